@@ -1,0 +1,12 @@
+/// <summary>
+/// Adds nothing to CharacterBase.
+/// </summary>
+public class CharacterCottonCandy : CharacterBase
+{
+    
+    public CharacterCottonCandy()
+    {
+        
+    }
+
+}
