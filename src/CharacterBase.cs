@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 
 /// <summary>
 /// Shared behaviour for the per-hero character cards: showing the model, the state panels, unlock

@@ -290,6 +290,9 @@ public enum ConfigBossType{
   B,
   C,
   D,
+  BOSS_BALD = 1,
+  BOSS_BEAR = 2,
+  BOSS_MARS = 3,
 
 //*************无. 20结尾 表格-枚举/类型名自动生成
 
@@ -534,6 +537,8 @@ public enum HERO_STATE : uint{
   UNLOCK = 0,
   ACTIVE = 1,
   EQUIP = 2,
+  LOCK = 3,
+  UNUNLOCK = 3,
   //*************无. 20结尾 表格-枚举/类型名自动生成
 }
 
@@ -814,6 +819,8 @@ public enum ObstacleType {
   FLOWERMOVING_CAR,
 
   INDICATOR,
+  Obstacle_Archeddoor,
+  Obstacle_Qiaoqiaoban = QIAOQIAOBAN,
 
 //*************无. 20结尾 表格-枚举/类型名自动生成
 

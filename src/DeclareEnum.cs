@@ -141,6 +141,7 @@ public enum VipBuffType
 	PkFree,
 	Relive,
 	PropExTime,
+	IAP_OnlyOne_Extral_Gift,
 
 }
 

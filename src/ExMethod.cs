@@ -680,6 +680,24 @@ public static class ExMethod
         return tempKvp.Value;
     }
 
+    /// <summary>
+    /// 获取某dic的最大key (0 when the dic is empty)
+    /// </summary>
+    public static int GetMaxKey<T>(this IDictionary<int, T> dic)
+    {
+        int maxKey = 0;
+        bool first = true;
+        foreach (KeyValuePair<int, T> kvp in dic)
+        {
+            if (first || kvp.Key > maxKey)
+            {
+                maxKey = kvp.Key;
+                first = false;
+            }
+        }
+        return maxKey;
+    }
+
 
 
 

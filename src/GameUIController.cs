@@ -3,16 +3,6 @@ using UnityEngine;
 using GameLogicNew.RoleLogicNew;
 
 /// <summary>
-/// Kinds of death passed to EnterDeath; the Chinese notes mark falling out of the scene, health
-/// reaching zero, and a monster dying on timeout.
-/// </summary>
-public enum DEATH_TYPE {
-	FALL,     //角色意外从场景中掉落
-	HURT,     //角色体力值减少为0
-    Monster,  //怪物超时死亡
-}
-
-/// <summary>
 /// Singleton that drives a run from start to end: reset, pause, revive, death routing, final
 /// scoring with chip unlocks, sharing, and server feature switches.
 /// </summary>

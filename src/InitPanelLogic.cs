@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ProtoBuf;
-using Holoville.HOTween;
 using GameLogicNew.RoleLogicNew;
 using System.Collections;
 using LitJson;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Holoville.HOTween;
 
 /// <summary>
 /// Panel shown before a run, for buying starting boosters and launching the game.

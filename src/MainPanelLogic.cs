@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using GameLogicNew.RoleLogicNew;
 using LitJson;
-using MyJson;
 using GameLogicNew.ItemLogic;
 
 public class MainPanelLogic :BaseWin {
@@ -264,7 +263,7 @@ public class MainPanelLogic :BaseWin {
     public void Invoke_ResurrectYesGoOn()
     {
         PopPackageLogic.m_pIns.VipLevelInfpLittlePanel.SetActive(false);
-        VipRunningData.Instance.FreeRevive();
+        Singleton<VipRunningData>.Instance.FreeRevive();
         PrixLogic.Instance.Revive();
         
         GameUIController.m_pIns.haveShowResurrect = false;

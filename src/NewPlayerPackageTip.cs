@@ -20,7 +20,7 @@ public class NewPlayerPackageTip : MonoBehaviour
         // Grants 5000 coins, then recounts upgradable items, since that count depends on the coin
         // total.
         GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].AddCurrency(5000);
-        Panel.PowerupsPanelLogic.m_pIns.CouldUpgradeItemNumber();
+        PowerupsPanelLogic.m_pIns.CouldUpgradeItemNumber();
         // Switches to the received state and replays the tween and sound for the reward.
         NewPlayerPackageGet[0].SetActive(false);
         NewPlayerPackageGet[1].SetActive(true);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Panel;
 
 /// <summary>
 /// 场景运行主逻辑
@@ -1414,6 +1415,18 @@ public class PopPackageLogic : MonoBehaviour
 
     private bool bInGiftRedeem = false;
     private string cdKey = string.Empty; //考虑防止gift code重复点击
+
+    public void Invoke_Submit()
+    {
+        // A code being redeemed is not sent again.
+        if (bInGiftRedeem) return;
+        cdKey = redeemGiftTipObj.CDK.value.Trim();
+        if (cdKey.Equals(string.Empty)) return;
+
+        bInGiftRedeem = true;
+        Singleton<ServerLogic>.Instance.GetGift(SystemInfo.deviceUniqueIdentifier, cdKey, OnGetGiftSuccess, OnGetGiftError);
+        SoundController.m_pIns.PlaySoundByName("Button");
+    }
 
     /// <summary>
     /// The award popup is filled before AnalyseGift grants the rewards. Both read the same message.

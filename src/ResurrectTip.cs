@@ -152,7 +152,7 @@ public class ResurrectTip : MonoBehaviour {
         bool closeTogge = BossLogicManager.m_pIns.CurBossLogic != null && BossLogicManager.m_pIns.CurBossLogic.BStatus != BossLogic.BossStatus.Dismiss;
         if (closeTogge)
         {
-            int maxKey = GameLogicNew.ItemLogic.ExMethod.GetMaxKey(MainPanelLogic.m_pIns.MapInfo);
+            int maxKey = ExMethod.GetMaxKey(MainPanelLogic.m_pIns.MapInfo);
             // The boss index is clamped to the highest map key, e.g. DataIndex 7 with max key 5
             // gives 5.
             int bossShowIndex = BossLogicManager.m_pIns.DataIndex > maxKey ? maxKey : BossLogicManager.m_pIns.DataIndex;

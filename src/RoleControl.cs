@@ -1,6 +1,5 @@
 using UnityEngine;
 using GameLogicNew.RoleLogicNew;
-using GameLogicNew.EventArgments;
 using System.Collections;
 using System.Collections.Generic;
 using System;

@@ -1,12 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using LitJson;
- 
-public delegate void EventResultWithServerInfo(ServerInfo param);
-
-public delegate void EventResult(params string[] param);
-public delegate void EventResultNoParam();
-
 
 public class ServerInfo
 {

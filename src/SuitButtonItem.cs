@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GameLogicNew;
+using RoleLogicNew = GameLogicNew.RoleLogicNew;
 
 /// <summary>
 /// One costume button in the shop; Init reads the previewed role and its SuitIndex, then sets the

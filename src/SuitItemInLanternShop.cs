@@ -27,7 +27,7 @@ public class SuitItemInLanternShop : MonoBehaviour
         int roleNum = _lanternLogic.RoleClothesMap[_index].RoleNum;
         int suitNum = _lanternLogic.RoleClothesMap[_index].SuitNum;
         this.index = _index;
-        SuitInfo suitInfo = ChangeSuitManager.Instance.ConfigInfo.SuitConfigInfoMap[roleNum + "_" + suitNum];
+        SuitInfo suitInfo = Singleton<ChangeSuitManager>.Instance.ConfigInfo.SuitConfigInfoMap[roleNum + "_" + suitNum];
         ExMethod.SetText(SuitNameTxt, suitInfo.Name);
         // Every "X" in the effect text is replaced with ConfigValue.
         ExMethod.SetText(SuitDescTxt, suitInfo.SpecialEffStr.Replace("X", suitInfo.ConfigValue.ToString()));
@@ -44,13 +44,13 @@ public class SuitItemInLanternShop : MonoBehaviour
 
             lanternShopPanelLogic.RefreshLanternNum();
 
-            ChangeSuitManager.Instance.UnlockRoleOneSuit(this.lanternLogic.RoleClothesMap[this.index].RoleNum, this.lanternLogic.RoleClothesMap[this.index].SuitNum);
+            Singleton<ChangeSuitManager>.Instance.UnlockRoleOneSuit(this.lanternLogic.RoleClothesMap[this.index].RoleNum, this.lanternLogic.RoleClothesMap[this.index].SuitNum);
             // Runs after the unlock so the shop state reflects the newly owned suit.
             lanternShopPanelLogic.ClothesExchangeStateInit();
 
             int tRoleNum = this.lanternLogic.RoleClothesMap[this.index].RoleNum;
 
-            string curCloth = SuitCharacterPanel.m_pInstance.RoleNameMap[tRoleNum] + "的" + ChangeSuitManager.Instance.ConfigInfo.SuitConfigInfoMap[tRoleNum + "_" + this.lanternLogic.RoleClothesMap[this.index].SuitNum].Name;
+            string curCloth = SuitCharacterPanel.m_pInstance.RoleNameMap[tRoleNum] + "的" + Singleton<ChangeSuitManager>.Instance.ConfigInfo.SuitConfigInfoMap[tRoleNum + "_" + this.lanternLogic.RoleClothesMap[this.index].SuitNum].Name;
             CollectInfoManager.instance.BuyNewClotheEvent("LanternExchange", curCloth);
         }
         else

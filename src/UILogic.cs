@@ -517,7 +517,7 @@ public class UILogic : MonoBehaviour
             }
 
             if (FinishPanelLogic.m_pIns.IsForceIntoUpgrade
-                || PowerupLogic.Instance.IsForcePowerup || FinishPanelLogic.m_pIns.IsForceRestart)
+                || Singleton<PowerupLogic>.Instance.IsForcePowerup || FinishPanelLogic.m_pIns.IsForceRestart)
             {
                 return;
             }
@@ -543,12 +543,12 @@ public class UILogic : MonoBehaviour
         }
         else if(CurPanelName == PANEL_NAME.UPGRADE_PANEL)
         {
-            if (PowerupLogic.Instance.IsForceUpgradeRole)
+            if (Singleton<PowerupLogic>.Instance.IsForceUpgradeRole)
             {
                 return;
             }
 
-            if (PowerupLogic.Instance.IsForcePowerup)
+            if (Singleton<PowerupLogic>.Instance.IsForcePowerup)
             {
                 TutorialDialogManager.m_pIns.ForceClick(new Vector3(145f, 417.4f, 0), "FingerAnim");
             }
@@ -558,7 +558,7 @@ public class UILogic : MonoBehaviour
             UpgradePanelLogic.m_pIns.DestroyLevelUpEff();
         }else if(CurPanelName == PANEL_NAME.POWERUPS_PANEL)
         {
-            if (PowerupLogic.Instance.IsForcePowerup)
+            if (Singleton<PowerupLogic>.Instance.IsForcePowerup)
             {
                 return;
             }

@@ -1,0 +1,9 @@
+/// <summary>
+/// The corner icon that stays on screen with a panel.
+/// </summary>
+public enum ALWAYS_ICON
+{
+    MAINMENU,
+    PAUSE,
+    BACKARROW,
+}

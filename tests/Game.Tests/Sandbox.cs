@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Runtime.Loader;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs a test body in an AssemblyLoadContext of its own, with fresh copies of the engine stand-in,
+/// the game and the player, so every test starts from a new process state (statics included).
+/// </summary>
+static class Sandbox
+{
+    static readonly string[] Fresh = { "Assembly-CSharp", "UnityEngine", "UnityPlayer", "GameServer", "LitJson", "Game.Tests" };
+
+    public static void Run(Type type, string body)
+    {
+        Context context = new Context();
+        try
+        {
+            Assembly tests = context.LoadFromAssemblyPath(typeof(Sandbox).Assembly.Location);
+            tests.GetType(type.FullName).GetMethod(body, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
+                .Invoke(null, null);
+        }
+        catch (TargetInvocationException e)
+        {
+            ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+        }
+        finally
+        {
+            context.Unload();
+        }
+    }
+
+    class Context : AssemblyLoadContext
+    {
+        public Context() : base(true)
+        {
+        }
+
+        protected override Assembly Load(AssemblyName name)
+        {
+            if (Array.IndexOf(Fresh, name.Name) < 0)
+                return null;
+            return LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll"));
+        }
+    }
+}
+
+/// <summary>Starts the player's scenes inside a sandbox, with saved prefs in a file of the test's own.</summary>
+static class Play
+{
+    public static string PrefsPath;
+
+    public static void Start(string scene, string prefsPath = null)
+    {
+        PrefsPath = prefsPath ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+        Host.PlayerPrefsPath = PrefsPath;
+        Host.Log = TextWriter.Null;
+        Scenes.Register();
+        Host.LoadScene(scene);
+    }
+}
