@@ -126,7 +126,7 @@ public class CharacterBase : MonoBehaviour
     }
 
     /// <summary>
-    /// A locked hero shows the same panel as an unlockable one, but without refreshing the prices.
+    /// A hero not yet unlocked (LOCK is UNLOCK) shows the unlock panel with its prices.
     /// </summary>
     private void showRoleStats(RoleLogicNew.HeroInfoBase _heroInfo)
     {
@@ -145,7 +145,6 @@ public class CharacterBase : MonoBehaviour
             case HERO_STATE.ACTIVE:
                 ActiveCharacter.SetActive(true);
                 break;
-            case HERO_STATE.LOCK:
             default:
                 UnlockCharacter.SetActive(true);
                 break;

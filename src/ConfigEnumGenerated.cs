@@ -537,8 +537,8 @@ public enum HERO_STATE : uint{
   UNLOCK = 0,
   ACTIVE = 1,
   EQUIP = 2,
-  LOCK = 3,
-  UNUNLOCK = 3,
+  LOCK = UNLOCK,
+  UNUNLOCK = UNLOCK,
   //*************无. 20结尾 表格-枚举/类型名自动生成
 }
 

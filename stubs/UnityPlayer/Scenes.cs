@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
     public const string Boot = "logo";
     public const string Game = "game";
@@ -32,11 +32,18 @@ public static class Scenes
         Set(logo, "tipLst", new List<Texture>(Blanks("Tip", 1)));
     }
 
-    /// <summary>The game scene: the controllers and the UI root that the scripts look up.</summary>
-    static void BuildGame()
+    /// <summary>A root object of the scene carrying the given components.</summary>
+    public static GameObject Root(string name, params System.Type[] components)
     {
-        GameObject uiRoot = new GameObject("UI Root");
-        new GameObject("PopPackage").transform.parent = uiRoot.transform;
+        return new GameObject(name, components);
+    }
+
+    /// <summary>A child object carrying the given components.</summary>
+    public static GameObject Child(GameObject parent, string name, params System.Type[] components)
+    {
+        GameObject child = new GameObject(name, components);
+        child.transform.parent = parent.transform;
+        return child;
     }
 
     static Texture Blank(string name)

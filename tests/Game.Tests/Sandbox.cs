@@ -48,18 +48,3 @@ static class Sandbox
         }
     }
 }
-
-/// <summary>Starts the player's scenes inside a sandbox, with saved prefs in a file of the test's own.</summary>
-static class Play
-{
-    public static string PrefsPath;
-
-    public static void Start(string scene, string prefsPath = null)
-    {
-        PrefsPath = prefsPath ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
-        Host.PlayerPrefsPath = PrefsPath;
-        Host.Log = TextWriter.Null;
-        Scenes.Register();
-        Host.LoadScene(scene);
-    }
-}

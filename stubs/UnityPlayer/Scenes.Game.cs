@@ -1,0 +1,125 @@
+// Part of the start (stubs/UnityPlayer): scene "game", the roots that a Unity scene file would hold.
+// Objects are created in the order their Awake calls need (each reads the m_pIns of those before it).
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Scenes
+{
+    public const int HeroCount = 8;
+
+    static void BuildGame()
+    {
+        // Data, saves, settings and sound first: the others read them as they wake.
+        Root("GameRunningData", typeof(GameRunningData));
+        Root("AudioManager", typeof(AudioManager));
+        Root("MusicController", typeof(AudioSource), typeof(MusicController)).GetComponent<MusicController>().MusicClipArr = Clips("Music", 7);
+        Root("SoundController", typeof(SoundController)).GetComponent<SoundController>().SoundClipArr = new[] { Clip("LightnDown"), Clip("Rotation") };
+        Root("TutorialManager", typeof(TutorialManager));
+
+        // The interface: its root, its camera and the panel logic.
+        GameObject uiRoot = Root("UI Root");
+        GameObject uiCamera = Child(uiRoot, "Camera", typeof(Camera), typeof(UICamera));
+        GameObject pop = Child(uiRoot, "PopPackage");
+        Root("UILogic", typeof(UILogic));
+
+        // Purchases and the server.
+        Root("PGIAPManager", typeof(PGIAPManager));
+        Root("PayManager", typeof(PayManager));
+        Root("ActivityControl", typeof(ActivityControl));
+        Root("ServerControl", typeof(ServerControl));
+        Root("ServerTime", typeof(ServerTime));
+        Root("ActivityLogic", typeof(ActivityLogic));
+        Root("ActivityView", typeof(ActivityView));
+        Root("ActivityCenter", typeof(ActivityCenter));
+        Root("DayilyLoginLogic", typeof(DayilyLoginLogic));
+
+        // The camera that follows the runner.
+        GameObject cameraRoot = Root("CameraRoot", typeof(CameraFocus), typeof(CameraController));
+        GameObject mainCamera = Child(cameraRoot, "Main Camera", typeof(Camera));
+        mainCamera.tag = "MainCamera";
+        cameraRoot.GetComponent<CameraFocus>().m_ChildObj = mainCamera;
+        cameraRoot.GetComponent<CameraController>().MainCamera = mainCamera.GetComponent<Camera>();
+        cameraRoot.GetComponent<CameraController>().UICamera = uiCamera.GetComponent<Camera>();
+
+        BuildRun(uiRoot);
+
+        // The heroes shown in the menus, then the runner with its models.
+        GameObject roleModel = Root("RoleModel", typeof(RoleModel));
+        roleModel.GetComponent<RoleModel>().HeroModelLst = new List<GameObject>();
+        for (int i = 1; i <= HeroCount; i++)
+        {
+            GameObject model = HeroModel(roleModel, "MenuHero" + i, i, typeof(CharacterPanelRolePossAnim), typeof(ExpressionLogic));
+            model.GetComponent<CharacterPanelRolePossAnim>().m_Animation = model.GetComponent<Animation>();
+            model.GetComponent<CharacterPanelRolePossAnim>().ExpressionLogicObj = model.GetComponent<ExpressionLogic>();
+            roleModel.GetComponent<RoleModel>().HeroModelLst.Add(model);
+        }
+        Root("CharacterManager", typeof(CharacterManager));
+
+        GameObject role = Root("RoleControl", typeof(CharacterController), typeof(RoleControl), typeof(TouchScreenInput), typeof(SpeedManager), typeof(RoleLookBack), typeof(Animation));
+        role.GetComponent<RoleLookBack>().m_animation = role.GetComponent<Animation>();
+        GameObject roleLogic = Child(role, "RoleLogic", typeof(RoleLogic), typeof(RoleRunLogic));
+        for (int i = 1; i <= HeroCount; i++)
+        {
+            GameObject model = HeroModel(roleLogic, "Hero" + i, i, typeof(Hero));
+            model.GetComponent<Hero>().HeroType = i;
+        }
+        roleLogic.GetComponent<RoleLogic>().m_CurrentRolePosTransform = roleLogic.transform;
+        roleLogic.GetComponent<RoleLogic>().m_CurrentAnimEvent = roleLogic.transform.GetChild(0).GetComponent<RoleAnimEvent>();
+        Root("Shadow", typeof(MeshRenderer), typeof(Shadow));
+        GameObject voices = Root("SoundPlayerController");
+        for (int i = 0; i < HeroCount; i++)
+            voices.AddComponent<AudioSource>();
+        voices.AddComponent<SoundPlayerController>();
+
+        // The flow of the game and its pop-ups.
+        Root("GameUIController", typeof(GameUIController));
+        Root("PopPackageLogic", typeof(PopPackageLogic));
+        Root("ScoreMultipleLogic", typeof(ScoreMultipleLogic));
+        Root("SuitSkillLogic", typeof(SuitSkillLogic));
+        Child(uiRoot, "SuitPreviewLogic", typeof(SuitPreviewLogic));
+        Child(uiRoot, "SuitCharacterPanel", typeof(SuitCharacterPanel));
+        Child(uiRoot, "MagicBoxManager", typeof(MagicBoxManager));
+        Child(uiRoot, "MagicBoxView", typeof(MagicBoxView));
+        Child(uiRoot, "MailAwardIconTools", typeof(MailAwardIconTools));
+        Child(uiRoot, "RolePossAnimController", typeof(RolePossAnimController));
+        Child(uiRoot, "UIDialogShow", typeof(UIDialogShow));
+        Child(pop, "PKTutorialDialogManager", typeof(PKTutorialDialogManager));
+        GameObject dialogs = Child(pop, "TutorialDialogManager", typeof(TutorialDialogManager));
+        dialogs.GetComponent<TutorialDialogManager>().DialogPrefabLst = Dialogs(10);
+    }
+
+    /// <summary>A hero's model: animation, suit textures and the scripts that switch them.</summary>
+    static GameObject HeroModel(GameObject parent, string name, int heroType, params System.Type[] extra)
+    {
+        GameObject model = Child(parent, name, typeof(Animation), typeof(RoleTexture), typeof(RoleAnimEvent), typeof(HeroSuitManager));
+        foreach (System.Type type in extra)
+            model.AddComponent(type);
+        HeroSuitManager suits = model.GetComponent<HeroSuitManager>();
+        suits.RoleType = heroType;
+        suits.HeroBody = Child(model, "HeroBody", typeof(MeshRenderer));
+        suits.HeroSuitText = new List<Texture> { Blank(name + "Suit0"), Blank(name + "Suit1"), Blank(name + "Suit2") };
+        return model;
+    }
+
+    /// <summary>The tutorial's dialog bubbles: a "Content" label and a "Mask" button each.</summary>
+    static List<GameObject> Dialogs(int count)
+    {
+        List<GameObject> dialogs = new List<GameObject>();
+        for (int i = 0; i < count; i++)
+            dialogs.Add(Resources.Load("Prefabs/Dialog" + i) as GameObject);
+        return dialogs;
+    }
+
+    static AudioClip Clip(string name)
+    {
+        return new AudioClip { name = name };
+    }
+
+    static AudioClip[] Clips(string name, int count)
+    {
+        AudioClip[] clips = new AudioClip[count];
+        for (int i = 0; i < count; i++)
+            clips[i] = Clip(name + i);
+        return clips;
+    }
+}
