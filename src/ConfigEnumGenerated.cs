@@ -305,6 +305,7 @@ public enum ConfigBossType{
 public enum DB_ENV{
   PRD = 0,
   DEV = 1,
+  DBE_SANDBOX = DEV,
 }
 
 
@@ -978,6 +979,8 @@ public enum PayType {
   Item15 = 15,
   Item22 = 16,
   Item23 = 17,
+  BuyGem5 = Item23,
+  BuyGem6 = Item23,
   /// <summary>
   /// Names and values do not run together here. Item22 is 16, Item23 is 17 and Item16 is 100, so
   /// code that maps pay items must match by value, not by the digits in the name.

@@ -102,8 +102,8 @@ public class DailyLogPanel : BaseWin
     public bool MaskClick;
 
     /// <summary>
-    /// Keyed by sign-in count. AwardBefore is used when a hero for the chip is already owned, and
-    /// AwardAfter when none is.
+    /// Keyed by sign-in count. AwardBefore is used while a hero for the chip is still to be owned,
+    /// and AwardAfter once it is owned.
     /// </summary>
     private static readonly IDictionary<int, AddupAwardMap> dayAndAddupAwardMapNew = new Dictionary<int, AddupAwardMap>()
     {
@@ -112,8 +112,8 @@ public class DailyLogPanel : BaseWin
         { 7,  new AddupAwardMap(7, new AddupAward(50, BoxType.F, new ChipInfo(ChipType.FatherChip, 40)),  new AddupAward(50, BoxType.F, new ChipInfo(ChipType.IBDash, 3)))},
     };
     /// <summary>
-    /// Keyed by DayOfWeek, so Sunday is 0. Each entry pairs the prize for an owned hero with the
-    /// prize for an unowned one.
+    /// Keyed by DayOfWeek, so Sunday is 0. Each entry pairs the prize while the chip's hero is not
+    /// owned yet with the prize once it is.
     /// </summary>
     private static readonly IDictionary<int, DailyAwardMap> dayAndCoinMapNew = new Dictionary<int, DailyAwardMap>()
     {
@@ -139,7 +139,7 @@ public class DailyLogPanel : BaseWin
         updateHaveGetMask();
 
         int tSignNumber = LocalInfoLogic.m_pIns.GetInt("ThisWeekSignNumber");
-        // True when no hero for the father chip is owned yet.
+        // True when the hero of the father chip is owned.
         dadHave = !RoleState(ChipType.FatherChip);
 
         updateProgressBar(tSignNumber);
@@ -267,8 +267,8 @@ public class DailyLogPanel : BaseWin
         DailyAwardMap awardMap = dayAndCoinMapNew.GetValueByKey(today);
 
         ChipType ctype = awardMap.AwardBefore.CType;
-        // Only role chips switch prizes: the hero-owned entry or the alternative. Other types
-        // always use AwardBefore.
+        // Only role chips switch prizes: the chips while their hero is not owned, else the
+        // alternative. Other types always use AwardBefore.
         ChipInfo showInfo = ctype.IsRoleChip() ? (RoleState(ctype) ? awardMap.AwardBefore : awardMap.AwardAfter) : awardMap.AwardBefore;
 
         GameRunningData.m_pIns.AcceptReward(showInfo);
@@ -311,8 +311,8 @@ public class DailyLogPanel : BaseWin
     }
 
     /// <summary>
-    /// True if any hero linked to this chip type is owned. The cast assumes ChipType and
-    /// StudyItemType share numeric values.
+    /// True if a hero linked to this chip type is not owned yet (STATE_OWN.OWN). The cast assumes
+    /// ChipType and StudyItemType share numeric values.
     /// </summary>
     public bool RoleState(ChipType _chipType)
     {

@@ -53,9 +53,9 @@ public class DayilyLoginLogic : MonoBehaviour
 
             LocalInfoLogic.m_pIns.SetInt("ThisWeekSignNumber", 0);
 
-            // Gives the coming Sunday. For example, a Wednesday (3) adds 4 days, and a Sunday (0)
-            // adds 7 days, to the next Sunday.
-            thisWeekLastDate = thisLoginDate.AddDays(6 - (int)thisDayOfWeek + 1);
+            // Gives the Sunday that ends this week (Monday first, as the panel lays the days out).
+            // For example, a Wednesday (3) adds 4 days, and a Sunday (0) adds none.
+            thisWeekLastDate = thisLoginDate.AddDays((6 - (int)thisDayOfWeek + 1) % 7);
 
             // Stored in the current culture format and read back with DateTime.TryParse.
             string thisWeekLastDayStr = thisWeekLastDate.ToString();
@@ -142,7 +142,7 @@ public class DayilyLoginLogic : MonoBehaviour
         {
             UILogic.m_pIns.RegistPanel(PANEL_NAME.DAILYLOG_PANEL, "DailyLogPanel");
             DailyLogPanel.m_pIns.ShowDailyLog();
-            UILogic.m_pIns.BringPanelIn(PANEL_NAME.DAILYLOG_PANEL);
+            UILogic.m_pIns.BringIn(PANEL_NAME.DAILYLOG_PANEL);
             UILogic.m_pIns.PushPanel(PANEL_NAME.INIT_PANEL);
         }
     }
@@ -198,7 +198,7 @@ public class DayilyLoginLogic : MonoBehaviour
         {
             UILogic.m_pIns.RegistPanel(PANEL_NAME.DAILYLOG_PANEL, "DailyLogPanel");
             DailyLogPanel.m_pIns.ShowDailyLog();
-            UILogic.m_pIns.BringPanelIn(PANEL_NAME.DAILYLOG_PANEL);
+            UILogic.m_pIns.BringIn(PANEL_NAME.DAILYLOG_PANEL);
             UILogic.m_pIns.PushPanel(PANEL_NAME.INIT_PANEL);
         }
     }

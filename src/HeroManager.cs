@@ -4,15 +4,16 @@ using GameLogicNew.RoleLogicNew;
 
 /// <summary>
 /// The hero table: one HeroConfigInfo per hero id. Unlock prices are "TYPE:value" pairs; BHSon has
-/// none and is owned from the start.
+/// none and is owned from the start. XiaoMing is the one hero priced in gold, the others in candy
+/// (UnlockNewRoleTip, SuitCharacterPanel); the prices are those of XML/Chips.
 /// </summary>
 public class HeroManager
 {
     private HeroManager()
     {
         add(HeroType.BHSon, "大头儿子", SkillType.ScoreBuff, "");
-        add(HeroType.BHFather, "小头爸爸", SkillType.CoinBuff, "GOLD:20000");
-        add(HeroType.BHMother, "围裙妈妈", SkillType.HealHP, "GOLD:40000");
+        add(HeroType.BHFather, "小头爸爸", SkillType.CoinBuff, "GEM:50");
+        add(HeroType.BHMother, "围裙妈妈", SkillType.HealHP, "GEM:80");
         add(HeroType.Sugar, "棉花糖", SkillType.ScoreBuff2, "GEM:100");
         add(HeroType.XiaoMing, "小明", SkillType.AddLantern, "GOLD:45000");
         add(HeroType.MeiXian, "美仙老师", SkillType.Revive, "GEM:200");

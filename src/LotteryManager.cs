@@ -15,7 +15,7 @@ public class LotteryManager
     public class LotteryRunningData
     {
         /// <summary> Coins a run collects for each draw. </summary>
-        public const int COIN_PER_DRAW = 200;
+        public const int COIN_PER_DRAW = 50;
 
         public LotteryRunningData()
         {

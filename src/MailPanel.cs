@@ -53,12 +53,12 @@ public class MailPanel : BaseWin
     }
 
     /// <summary>
-    /// MailAwardLogic's close: hides the attachment show.
+    /// MailAwardLogic's close: hides the attachment show; the list shows the attachment taken.
     /// </summary>
     public void Close()
     {
         mailAwardLogic.gameObject.SetActive(false);
-        MailViewManager.m_pIns.RefreshShow();
+        MailViewManager.m_pIns.ShowMailInfo(Singleton<MailManager>.Instance.ItemLst);
     }
 
     public void Invoke_AcceptAll()
@@ -90,7 +90,7 @@ public class MailPanel : BaseWin
         if (acceptingCount == 0)
         {
             PopPackageLogic.m_pIns.ShowRequestCacheAnim(false, false);
-            MailViewManager.m_pIns.RefreshShow();
+            MailViewManager.m_pIns.ShowMailInfo(Singleton<MailManager>.Instance.ItemLst);
             mailPopTip.SetReceiveTipShow(true);
             SoundController.m_pIns.PlaySoundByName("GetProp");
         }

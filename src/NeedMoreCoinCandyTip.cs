@@ -156,8 +156,8 @@ public class NeedMoreCoinCandyTip : MonoBehaviour
             if (_curCost <= PayManager.m_pIns.ShopItemMap[(PayType)price].Value)
                 break;
         }
-        // If none covers it, falls back to the 250-candy pack.
-        PayType itemIndex = price > (int)_upperLimit ? PayType.Item23 : (PayType)price;
+        // If none covers it, falls back to BuyGem5 for coins and BuyGem6 otherwise.
+        PayType itemIndex = price > (int)_upperLimit ? (_type == CURRENCY_TYPE.GOLD ? PayType.BuyGem5 : PayType.BuyGem6) : (PayType)price;
         costNum = PayManager.m_pIns.ShopItemMap[itemIndex].Value;
         popPackageLogic.curBuyIndex = itemIndex;
         // The price is read from the IAP pay table using the same item index.

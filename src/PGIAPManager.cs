@@ -10,7 +10,7 @@ public class PGIAPManager : PGIAPManagerBase
 
 	public bool debugMode = false;
 	public bool debugIsFailed = false;
-	public DB_ENV dbEnv = DB_ENV.DEV;
+	public DB_ENV dbEnv = DB_ENV.DBE_SANDBOX;
 	public int MobileType = 1;
 
 	public bool clearData = false;

@@ -19,6 +19,7 @@ public class PKTutorialDialogManager : MonoBehaviour
     void Awake()
     {
         m_pIns = this;
+        Init();
     }
 
     //需要知道是左边还是右边

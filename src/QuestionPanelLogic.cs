@@ -206,7 +206,7 @@ public class QuestionPanelLogic : BaseWin
 
     #region chances
     /// <summary>
-    /// Buys MORE_CHANCE_COUNT chances with gems; short of gems, the gem shop opens and the
+    /// Buys MORE_CHANCE_COUNT chances with gems; short of gems, a gem pack is offered and the
     /// purchase comes back here.
     /// </summary>
     public void Invoke_MoreAnswerChanceYes()
@@ -214,6 +214,7 @@ public class QuestionPanelLogic : BaseWin
         if (!GameRunningData.m_pIns.CurrencyInfoMap.IsCurrencyEnough(moreChancePrice))
         {
             BuyQuesChance = true;
+            PopPackageLogic.m_pIns.ShowSecConfirmTip(5, 20 + "棒棒糖", buyGems);
             return;
         }
         GameRunningData.m_pIns.CurrencyInfoMap.UseCurrency(moreChancePrice);
@@ -221,6 +222,14 @@ public class QuestionPanelLogic : BaseWin
         UpdateRemainChance();
         BuyQuesChance = false;
         SoundController.m_pIns.PlaySoundByName("GetProp");
+    }
+
+    /// <summary>
+    /// The gem pack that the confirm tip buys (20 gems).
+    /// </summary>
+    private void buyGems()
+    {
+        PayManager.m_pIns.callPluginPurchase(PayType.Item9);
     }
 
     public void Invoke_MoreAnswerChancNo()

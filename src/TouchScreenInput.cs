@@ -56,7 +56,8 @@ public class TouchScreenInput : MonoBehaviour
             return;
         }
 
-        if (GameUIController.m_pIns.m_PauseGame)
+        // The jump lesson holds the run paused until the player jumps: its input goes through.
+        if (GameUIController.m_pIns.m_PauseGame && !TutorialJump.JumpTutorialFlag)
         {
             return;
         }

@@ -22,9 +22,9 @@ public class TutorialDialogManager : MonoBehaviour
     public static event Action<int> OnDialogIndexChangeEvent;
 
     /// <summary>
-    /// Z of the first run's finish line, on its first road.
+    /// Z of the first run's finish line, on its last road: past where the key node comes.
     /// </summary>
-    public static readonly float FinishLinePosZ = 60f;
+    public static readonly float FinishLinePosZ = 300f;
 
     public readonly int TutorialKeyNode = 4;
     public readonly int TutorialBossNode = 16;

@@ -93,10 +93,11 @@ public class UI_SlotMachine : MonoBehaviour
     }
 
     /// <summary>
-    /// Leaves the lottery for the finish panel.
+    /// Leaves the lottery for the finish panel; its entry in the panel history goes with it.
     /// </summary>
     public void Invoke_Return()
     {
+        UILogic.m_pIns.ExPanel();
         MainPanelLogic.m_pIns.Return();
     }
 }

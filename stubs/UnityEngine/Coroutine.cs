@@ -127,34 +127,42 @@ namespace UnityEngine
     /// An HTTP GET started at once on HttpClient, without blocking the frame loop. The proxy is
     /// read from http_proxy (or HTTP_PROXY) at each request, none when unset.
     /// </summary>
+    /// <summary>
+    /// An HTTP GET. The answer is waited for at the first look (isDone, text, error), as on a network
+    /// with no delay, so a request is answered within the frame that looks and runs repeat.
+    /// </summary>
     public class WWW : IDisposable
     {
         private string m_Text = "";
         private string m_Error;
-        private volatile bool m_Done;
+        private readonly Task m_Request;
 
         public WWW(string url)
         {
             this.url = url;
-            Task.Run(() => Get(url));
+            m_Request = Task.Run(() => Get(url));
         }
 
         public string url { get; private set; }
 
         public bool isDone
         {
-            get { return m_Done; }
+            get
+            {
+                m_Request.Wait();
+                return true;
+            }
         }
 
         public string text
         {
-            get { return m_Done ? m_Text : ""; }
+            get { return isDone ? m_Text : ""; }
         }
 
         /// <summary>Null on success; the failure or the HTTP status otherwise.</summary>
         public string error
         {
-            get { return m_Done ? m_Error : null; }
+            get { return isDone ? m_Error : null; }
         }
 
         private async Task Get(string url)
@@ -168,7 +176,7 @@ namespace UnityEngine
                 handler.UseProxy = !string.IsNullOrEmpty(proxy);
                 if (handler.UseProxy)
                     handler.Proxy = new WebProxy(proxy);
-                using (HttpClient client = new HttpClient(handler))
+                using (HttpClient client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(20) })
                 using (HttpResponseMessage response = await client.GetAsync(url))
                 {
                     m_Text = await response.Content.ReadAsStringAsync();
@@ -179,10 +187,6 @@ namespace UnityEngine
             catch (Exception e)
             {
                 m_Error = e.Message;
-            }
-            finally
-            {
-                m_Done = true;
             }
         }
 

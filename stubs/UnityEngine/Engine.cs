@@ -32,6 +32,7 @@ namespace UnityEngine
         internal static long invokeOrder;
         internal static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
         internal static readonly List<Collider> colliders = new List<Collider>();
+        internal static readonly List<Animation> animations = new List<Animation>();
         internal static readonly Queue<string[]> javaMessages = new Queue<string[]>();
 
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
@@ -60,6 +61,8 @@ namespace UnityEngine
         {
             if (c is Collider)
                 colliders.Add((Collider)c);
+            if (c is Animation)
+                animations.Add((Animation)c);
         }
 
         #region Frame
@@ -70,6 +73,7 @@ namespace UnityEngine
             time += deltaTime;
             realtime += Host.FrameTime;
             Input.BeginFrame();
+            RunStarts();
 
             while (javaMessages.Count > 0)
             {
@@ -81,7 +85,7 @@ namespace UnityEngine
                     target.SendMessage(msg[1], msg[2]);
             }
 
-            RunStarts();
+            Physics.Step(deltaTime);
             foreach (MonoBehaviour b in behaviours.ToArray())
             {
                 if (Running(b))
@@ -89,6 +93,11 @@ namespace UnityEngine
             }
             RunInvokes();
             RunCoroutines();
+            foreach (Animation a in animations.ToArray())
+            {
+                if (!a.destroyed && a.enabled && a.gameObject.activeInHierarchy)
+                    a.Sample();
+            }
             foreach (MonoBehaviour b in behaviours.ToArray())
             {
                 if (Running(b))
@@ -217,6 +226,7 @@ namespace UnityEngine
             }
             behaviours.RemoveAll(b => b.destroyed);
             colliders.RemoveAll(c => c.destroyed);
+            animations.RemoveAll(a => a.destroyed);
         }
 
         internal static void DestroyObject(Object obj)

@@ -335,13 +335,27 @@ namespace UnityEngine
         ClampForever = 8,
     }
 
-    /// <summary>An animation; a blank one lasts a second.</summary>
+    /// <summary>An animation; a blank one lasts a second. Its events are what it calls as it plays.</summary>
     public class AnimationClip : Object
     {
+        internal readonly List<AnimationEvent> m_Events = new List<AnimationEvent>();
+
         public float length
         {
             get { return 1f; }
         }
+
+        public void AddEvent(AnimationEvent evt)
+        {
+            m_Events.Add(evt);
+        }
+    }
+
+    /// <summary>A message that a clip sends, at its time, to the scripts on the animated object.</summary>
+    public class AnimationEvent
+    {
+        public string functionName;
+        public float time;
     }
 
     [Serializable]
@@ -355,6 +369,7 @@ namespace UnityEngine
         public WrapMode wrapMode = WrapMode.Default;
         internal bool playing;
         internal double startTime;
+        internal double sampled = -1;
 
         public AnimationClip clip
         {
@@ -442,6 +457,7 @@ namespace UnityEngine
             Stop();
             state.playing = true;
             state.startTime = Engine.time;
+            state.sampled = -1;
             return true;
         }
 
@@ -464,6 +480,32 @@ namespace UnityEngine
         public int GetClipCount()
         {
             return m_States.Count;
+        }
+
+        /// <summary>Gives the state of that name this clip (the clips and their events are the art's).</summary>
+        public void AddClip(AnimationClip clip, string newName)
+        {
+            this[newName].m_Clip = clip;
+        }
+
+        /// <summary>
+        /// After the scripts' Update: each playing state's clip sends the events that its time has
+        /// passed since the last frame (once a play, up to its end) to the scripts on this object.
+        /// </summary>
+        internal void Sample()
+        {
+            foreach (AnimationState s in m_States.ToArray())
+            {
+                if (!s.playing || s.m_Clip.m_Events.Count == 0)
+                    continue;
+                double now = Math.Min((Engine.time - s.startTime) * Math.Abs(s.speed), s.length);
+                foreach (AnimationEvent e in s.m_Clip.m_Events.ToArray())
+                {
+                    if (e.time > s.sampled && e.time <= now && s.playing)
+                        gameObject.SendMessage(e.functionName);
+                }
+                s.sampled = now;
+            }
         }
     }
 }

@@ -382,11 +382,14 @@ namespace UnityEngine
             set { m_Velocity = value; }
         }
 
-        /// <summary>Kept as a change of velocity over one physics step of 0.02 s (unit mass); nothing simulates it.</summary>
+        /// <summary>Kept as a change of velocity over one physics step of 0.02 s (unit mass).</summary>
         public void AddForce(Vector3 force)
         {
             m_Velocity += force * 0.02f;
         }
+
+        /// <summary>The solid colliders this body's collider touches, for OnCollisionEnter.</summary>
+        internal readonly List<Collider> touching = new List<Collider>();
     }
 
     public static class Physics
@@ -430,6 +433,38 @@ namespace UnityEngine
                     list.Add(c);
             }
             return list;
+        }
+
+        /// <summary>
+        /// One physics step before the scripts' Update: each non-kinematic Rigidbody moves by its
+        /// velocity (no gravity, drag or bounce), and when its solid collider starts to touch
+        /// another solid collider both objects get OnCollisionEnter.
+        /// </summary>
+        internal static void Step(float deltaTime)
+        {
+            foreach (Collider mover in Engine.colliders.ToArray())
+            {
+                Rigidbody body = mover.Live ? mover.GetComponent<Rigidbody>() : null;
+                if (body == null || body.isKinematic || mover.isTrigger)
+                    continue;
+                mover.transform.position += body.velocity * deltaTime;
+                Bounds me = mover.bounds;
+                foreach (Collider other in Candidates(mover))
+                {
+                    bool touches = !other.isTrigger && me.Intersects(other.bounds);
+                    bool touched = body.touching.Exists(c => c == (object)other);
+                    if (!touches && touched)
+                        Engine.RemoveRef(body.touching, other);
+                    if (!touches || touched)
+                        continue;
+                    body.touching.Add(other);
+                    Send(mover.gameObject, "OnCollisionEnter", new Collision(other));
+                    if (mover.Live && other.Live)
+                        Send(other.gameObject, "OnCollisionEnter", new Collision(mover));
+                    if (!mover.Live)
+                        break;
+                }
+            }
         }
 
         /// <summary>Sends a physics message to every script of the object, enabled or not.</summary>

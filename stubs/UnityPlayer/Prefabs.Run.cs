@@ -1,10 +1,15 @@
 // Part of the start (stubs/UnityPlayer): the run's prefabs (road sections, coins, obstacles, tricks,
 // bosses, chest monster and rewards): blank objects carrying the components, tags, layers and
-// colliders the scripts look up; the art is missing.
+// colliders the scripts look up; the art is missing. Also the layouts of the run's panels.
+using System.Collections.Generic;
+using GameLogicNew.ItemLogic;
 using UnityEngine;
 
 public static partial class Prefabs
 {
+    /// <summary>Hero.CreateWeapon's index: hero - 1 + 8 * (suit - 1), for 8 heroes in up to 3 suits.</summary>
+    public const int WeaponCount = 24;
+
     static void RegisterRun()
     {
         Run("Empty", "CEmpty", Common.DEFAULT_LAYER, null);
@@ -37,6 +42,67 @@ public static partial class Prefabs
         Run("DropGem", "Gem", Common.COIN_LAYER, null, typeof(DropGem));
         Run("ChestMonster", "ChestMonster", Common.DEFAULT_LAYER, null, typeof(BoxCollider), typeof(ChestMonsterLogic));
         Run("ExReward", "Untagged", Common.DEFAULT_LAYER, null, typeof(DropItemAnim));
+        // The heroes' thrown weapons in WeaponType order: the eight heroes' in suit 1, then suit 2, then suit 3.
+        for (int i = 0; i < WeaponCount; i++)
+        {
+            WeaponType type = (WeaponType)i;
+            Run("Weapon" + i, "Weapon", Common.DEFAULT_LAYER, go => go.GetComponent<Weapon>().WeaponType = type,
+                typeof(Rigidbody), typeof(BoxCollider), typeof(Weapon));
+        }
+
+        // The pre-run shop: plane, more HP and dash, in the slot order of SurplusNumber.
+        AddSetup("ItemBeginPanel", panel =>
+        {
+            ItemBeginPanelLogic begin = panel.GetComponent<ItemBeginPanelLogic>();
+            begin.IBPlaneInShop = ShopItem<BeginItemInShop>(panel, "IBPlaneInShop", ItemType.IBPlane);
+            begin.IBMoreHPInShop = ShopItem<BeginItemInShop>(panel, "IBMoreHPInShop", ItemType.IBMoreHP);
+            begin.IBDashInShop = ShopItem<BeginItemInShop>(panel, "IBDashInShop", ItemType.IBDash);
+            begin.SurplusNumber = Labels(panel, "SurplusNumber", 3);
+        });
+        // The run's HUD: the mini shop (dash, shield, heal; MainSurplusNumber in that order) and its buttons.
+        AddSetup("MainPanel", panel =>
+        {
+            MainPanelLogic main = panel.GetComponent<MainPanelLogic>();
+            main.IPDashInShop = ShopItem<ItemInMainPanelShop>(panel, "IPDashInShop", ItemType.IPDash);
+            main.IPShieldInShop = ShopItem<ItemInMainPanelShop>(panel, "IPShieldInShop", ItemType.IPShield);
+            main.IPHealHPInShop = ShopItem<ItemInMainPanelShop>(panel, "IPHealHPInShop", ItemType.IPHealHP);
+            main.MainSurplusNumber = Labels(panel, "MainSurplusNumber", 3);
+            main.IPItemBtnObj = Blanks(panel, "IPItemBtn", 3).ToArray();
+            main.ItemBtnParObj = Blanks(panel, "ItemBtnPar", 3).ToArray();
+            main.buyIAPTips = Blanks(panel, "BuyIAPTip", 3).ToArray();
+            main.GoodTxt = Blanks(panel, "GoodTxt", 3).ToArray();
+        });
+    }
+
+    /// <summary>A shop entry selling one item: a price icon and label for each CURRENCY_TYPE.</summary>
+    static T ShopItem<T>(GameObject panel, string name, int itemType) where T : ItemInShopBase
+    {
+        T item = (T)Scenes.Child(panel, name, typeof(T)).GetComponent(typeof(T));
+        item.CurItemType = itemType;
+        item.CurrencyIconLst = new List<UISprite>();
+        item.CurrencyValueLst = new List<UILabel>();
+        foreach (CURRENCY_TYPE currency in System.Enum.GetValues(typeof(CURRENCY_TYPE)))
+        {
+            item.CurrencyIconLst.Add(Scenes.Child(item.gameObject, currency + "Icon", typeof(UISprite)).GetComponent<UISprite>());
+            item.CurrencyValueLst.Add(Scenes.Child(item.gameObject, currency + "Value", typeof(UILabel)).GetComponent<UILabel>());
+        }
+        return item;
+    }
+
+    static List<GameObject> Blanks(GameObject parent, string name, int count)
+    {
+        List<GameObject> blanks = new List<GameObject>();
+        for (int i = 0; i < count; i++)
+            blanks.Add(Scenes.Child(parent, name + i));
+        return blanks;
+    }
+
+    static UILabel[] Labels(GameObject parent, string name, int count)
+    {
+        UILabel[] labels = new UILabel[count];
+        for (int i = 0; i < count; i++)
+            labels[i] = Scenes.Child(parent, name + i, typeof(UILabel)).GetComponent<UILabel>();
+        return labels;
     }
 
     /// <summary>Registers "Run/NAME": a root with a tag, a layer, components, then the setup.</summary>

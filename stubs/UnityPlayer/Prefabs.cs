@@ -16,7 +16,7 @@ public static partial class Prefabs
         { "OptionsPanel", new[] { typeof(OptionPanelLogic) } },
         { "DailyLogPanel", new[] { typeof(DailyLogPanel) } },
         { "FinishPanel", new[] { typeof(FinishPanelLogic) } },
-        { "CharacterPanel", new[] { typeof(CharacterPanelLogic) } },
+        { "CharacterPanel", new[] { typeof(CharacterBase), typeof(CharacterPanelLogic) } },
         { "PowerupsPanel", new[] { typeof(PowerupsPanelLogic) } },
         { "UpgradePanel", new[] { typeof(UpgradeView), typeof(UpgradePanelLogic) } },
         { "ItemBeginPanel", new[] { typeof(ItemBeginPanelLogic) } },
@@ -64,7 +64,7 @@ public static partial class Prefabs
             string name = "Dialog" + i;
             Host.RegisterPrefab("Prefabs/" + name, () =>
             {
-                GameObject dialog = new GameObject(name);
+                GameObject dialog = new GameObject(name, typeof(Animation));
                 Scenes.Child(dialog, "Content", typeof(UILabel));
                 Scenes.Child(dialog, "Mask", typeof(UISprite), typeof(NGUIButton));
                 return dialog;
@@ -77,17 +77,20 @@ public static partial class Prefabs
     // Each part of the game adds its prefabs and panel layouts in a file of its own.
     static void RegisterAreas()
     {
-        RegisterFramework();
         RegisterData();
         RegisterModes();
+        RegisterQinZi();
         RegisterOnline();
         RegisterPurchases();
         RegisterSuits();
+        // Last: the start screen's and the back key's layouts add to the panels the others lay out.
+        RegisterFramework();
     }
 
     static partial void RegisterFramework();
     static partial void RegisterData();
     static partial void RegisterModes();
+    static partial void RegisterQinZi();
     static partial void RegisterOnline();
     static partial void RegisterPurchases();
     static partial void RegisterSuits();

@@ -12,8 +12,10 @@ public static partial class Scenes
         // Data, saves, settings and sound first: the others read them as they wake.
         Root("GameRunningData", typeof(GameRunningData));
         Root("AudioManager", typeof(AudioManager));
-        Root("MusicController", typeof(AudioSource), typeof(MusicController)).GetComponent<MusicController>().MusicClipArr = Clips("Music", 7);
-        Root("SoundController", typeof(SoundController)).GetComponent<SoundController>().SoundClipArr = new[] { Clip("LightnDown"), Clip("Rotation") };
+        MusicController music = Root("MusicController", typeof(AudioSource), typeof(MusicController)).GetComponent<MusicController>();
+        music.MusicClipArr = Clips("Music", 7);
+        Set(music, "musicSource", music.GetComponent<AudioSource>());
+        Root("SoundController", typeof(SoundController)).GetComponent<SoundController>().SoundClipArr = new[] { Clip("LightnDown"), Clip("Rotation"), Clip("Button") };
         Root("TutorialManager", typeof(TutorialManager));
 
         // The interface: its root, its camera and the panel logic.
@@ -57,11 +59,14 @@ public static partial class Scenes
 
         GameObject role = Root("RoleControl", typeof(CharacterController), typeof(RoleControl), typeof(TouchScreenInput), typeof(SpeedManager), typeof(RoleLookBack), typeof(Animation));
         role.GetComponent<RoleLookBack>().m_animation = role.GetComponent<Animation>();
+        role.layer = 2; // Ignore Raycast: the ground ray of RoleControl.Revive clears what it hits, never the runner
+        BuildPaperPlane(role.GetComponent<RoleControl>());
         GameObject roleLogic = Child(role, "RoleLogic", typeof(RoleLogic), typeof(RoleRunLogic));
         for (int i = 1; i <= HeroCount; i++)
         {
             GameObject model = HeroModel(roleLogic, "Hero" + i, i, typeof(Hero));
             model.GetComponent<Hero>().HeroType = i;
+            AttackClips(model.GetComponent<Animation>());
         }
         roleLogic.GetComponent<RoleLogic>().m_CurrentRolePosTransform = roleLogic.transform;
         roleLogic.GetComponent<RoleLogic>().m_CurrentAnimEvent = roleLogic.transform.GetChild(0).GetComponent<RoleAnimEvent>();
@@ -73,16 +78,31 @@ public static partial class Scenes
 
         // The flow of the game and its pop-ups.
         Root("GameUIController", typeof(GameUIController));
-        Root("PopPackageLogic", typeof(PopPackageLogic));
+        GameObject popLogic = Root("PopPackageLogic", typeof(PopPackageLogic));
+        // The gift-code failure pop-ups (wrong code, no network), hidden until a redeem fails.
+        popLogic.GetComponent<PopPackageLogic>().RedeemFailedPanel = Child(popLogic, "RedeemFailedPanel");
+        popLogic.GetComponent<PopPackageLogic>().RedeemNetFailedPanel = Child(popLogic, "RedeemNetFailedPanel");
+        popLogic.GetComponent<PopPackageLogic>().RedeemFailedPanel.SetActive(false);
+        popLogic.GetComponent<PopPackageLogic>().RedeemNetFailedPanel.SetActive(false);
         Root("ScoreMultipleLogic", typeof(ScoreMultipleLogic));
         Root("SuitSkillLogic", typeof(SuitSkillLogic));
-        Child(uiRoot, "SuitPreviewLogic", typeof(SuitPreviewLogic));
+        GameObject suitPreview = Child(uiRoot, "SuitPreviewLogic", typeof(SuitPreviewLogic));
+        // The buttons of suits 2 and 3 (SuitButtonItem.Init pictures the previewed hero's).
+        SuitButtonItem[] suitButtons = { Child(suitPreview, "SuitButton2", typeof(SuitButtonItem)).GetComponent<SuitButtonItem>(), Child(suitPreview, "SuitButton3", typeof(SuitButtonItem)).GetComponent<SuitButtonItem>() };
+        suitButtons[0].SuitIndex = 2;
+        suitButtons[1].SuitIndex = 3;
+        Set(suitPreview.GetComponent<SuitPreviewLogic>(), "suitButtonItem", suitButtons);
         Child(uiRoot, "SuitCharacterPanel", typeof(SuitCharacterPanel));
         Child(uiRoot, "MagicBoxManager", typeof(MagicBoxManager));
-        Child(uiRoot, "MagicBoxView", typeof(MagicBoxView));
+        GameObject magicBox = Child(uiRoot, "MagicBoxView", typeof(MagicBoxView));
+        // The pre-run quiz's price: an icon and an amount a CURRENCY_TYPE (GOLD, GEM).
+        magicBox.GetComponent<MagicBoxView>().CurrencyIconLst = new List<UISprite> { Child(magicBox, "GoldIcon", typeof(UISprite)).GetComponent<UISprite>(), Child(magicBox, "GemIcon", typeof(UISprite)).GetComponent<UISprite>() };
+        magicBox.GetComponent<MagicBoxView>().CurrencyValueLst = new List<UILabel> { Child(magicBox, "GoldValue", typeof(UILabel)).GetComponent<UILabel>(), Child(magicBox, "GemValue", typeof(UILabel)).GetComponent<UILabel>() };
         Child(uiRoot, "MailAwardIconTools", typeof(MailAwardIconTools));
         Child(uiRoot, "RolePossAnimController", typeof(RolePossAnimController));
         Child(uiRoot, "UIDialogShow", typeof(UIDialogShow));
+        // The record totals and bests, bound by GameRunningData.Start.
+        Child(uiRoot, "RecordPanelLogic", typeof(RecordPanelLogic));
         Child(pop, "PKTutorialDialogManager", typeof(PKTutorialDialogManager));
         GameObject dialogs = Child(pop, "TutorialDialogManager", typeof(TutorialDialogManager));
         dialogs.GetComponent<TutorialDialogManager>().DialogPrefabLst = Dialogs(10);
@@ -98,6 +118,10 @@ public static partial class Scenes
         suits.RoleType = heroType;
         suits.HeroBody = Child(model, "HeroBody", typeof(MeshRenderer));
         suits.HeroSuitText = new List<Texture> { Blank(name + "Suit0"), Blank(name + "Suit1"), Blank(name + "Suit2") };
+        // A mount for each suit part ("hero_suit_part" in HeroSuitNameMap), suit after suit, named after its prefab.
+        List<string> parts = new List<string>(suits.HeroSuitNameMap.Keys).FindAll(key => key.StartsWith(heroType + "_"));
+        parts.Sort(string.CompareOrdinal);
+        suits.HeroSuitRoot = parts.ConvertAll(part => Child(model, suits.HeroSuitNameMap[part]));
         return model;
     }
 

@@ -31,7 +31,10 @@ public static partial class Scenes
         floor.GetComponent<BoxCollider>().size = new Vector3(8, 1, 30);
 
         System.Type weapons = typeof(GameRunningData).Assembly.GetType("WeaponManager");
-        Set(Root("WeaponManager", weapons).GetComponent(weapons), "PrefabLst", new List<GameObject>());
+        List<GameObject> weaponPrefabs = new List<GameObject>();
+        for (int i = 0; i < Prefabs.WeaponCount; i++)
+            weaponPrefabs.Add(Prefabs.Load("Run/Weapon" + i));
+        Set(Root("WeaponManager", weapons).GetComponent(weapons), "PrefabLst", weaponPrefabs);
         Root("ConditionController", typeof(ConditionController));
         BossAttackInfoManager bossAttack = Root("BossAttackInfoManager", typeof(BossAttackInfoManager)).GetComponent<BossAttackInfoManager>();
         bossAttack.WeaponPrefabLst = Prefabs.LoadAll("Run/BossWeapon1", "Run/BossWeapon2", "Run/BossWeapon3", "Run/BossWeapon4");
@@ -47,8 +50,40 @@ public static partial class Scenes
         for (int i = 0; i < 20; i++)
             chests.ExRewardPrefabLst.Add(Prefabs.Load("Run/ExReward"));
         Root("FlyControl", typeof(FlyControl));
-        Child(uiRoot, "CountDownLogic", typeof(CountDownLogic));
+        // The 3-2-1 countdown after a revive or a pause: its number sprite scales in (CountDownLogic.Start).
+        GameObject countDown = Child(uiRoot, "CountDownLogic", typeof(CountDownLogic));
+        countDown.GetComponent<CountDownLogic>().Sprite = Child(countDown, "Sprite", typeof(UISprite), typeof(TweenScale)).GetComponent<UISprite>();
         Child(uiRoot, "BossViewLogic", typeof(BossViewLogic));
         Child(uiRoot, "ChestMonsterViewLogic", typeof(ChestMonsterViewLogic));
+    }
+
+    /// <summary>
+    /// The paper plane that the runner starts on (set on RoleControl by the scene; no script sets
+    /// it): its place in the scene, its body (first child) and its flight and start animations.
+    /// </summary>
+    static void BuildPaperPlane(RoleControl role)
+    {
+        GameObject parent = Root("PlaneParent");
+        GameObject plane = Child(parent, "PaperPlane", typeof(Animation));
+        Child(plane, "Body");
+        role.PlaneParentObj = parent;
+        role.PaperPlaneObj = plane;
+        role.PaperPlaneAnim = plane.GetComponent<Animation>();
+        role.PaperStartAnim = Child(parent, "PaperStart", typeof(Animation)).GetComponent<Animation>();
+    }
+
+    /// <summary>
+    /// A runner hero's attack clips with their events: at the throw the strike starts
+    /// (RoleAnimEvent._event_Attack), at the end the run goes on (_event_Animation_End).
+    /// </summary>
+    static void AttackClips(Animation animation)
+    {
+        foreach (string name in new[] { "attack1", "attack2" })
+        {
+            AnimationClip clip = new AnimationClip { name = name };
+            clip.AddEvent(new AnimationEvent { functionName = "_event_Attack", time = 0.3f });
+            clip.AddEvent(new AnimationEvent { functionName = "_event_Animation_End", time = clip.length });
+            animation.AddClip(clip, name);
+        }
     }
 }

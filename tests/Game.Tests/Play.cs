@@ -27,6 +27,15 @@ static class Play
         Host.Frames(5);
     }
 
+    /// <summary>
+    /// Restarts the player: the static method body of type (taking the prefs path) runs in a fresh
+    /// context, as a new process would, on this test's saved prefs.
+    /// </summary>
+    public static void Restart(Type type, string body)
+    {
+        Sandbox.Run(type, body, PrefsPath);
+    }
+
     /// <summary>Runs typed commands of the player; returns what they print.</summary>
     public static string Cmd(params string[] lines)
     {

@@ -15,14 +15,15 @@ static class Sandbox
 {
     static readonly string[] Fresh = { "Assembly-CSharp", "UnityEngine", "UnityPlayer", "GameServer", "LitJson", "Game.Tests" };
 
-    public static void Run(Type type, string body)
+    /// <summary>Runs the static method body of type (with the given arguments: strings, numbers) in a fresh context.</summary>
+    public static void Run(Type type, string body, params object[] args)
     {
         Context context = new Context();
         try
         {
             Assembly tests = context.LoadFromAssemblyPath(typeof(Sandbox).Assembly.Location);
             tests.GetType(type.FullName).GetMethod(body, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-                .Invoke(null, null);
+                .Invoke(null, args);
         }
         catch (TargetInvocationException e)
         {

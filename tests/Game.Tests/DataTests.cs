@@ -1,0 +1,448 @@
+using GameLogicNew.ItemLogic;
+using GameLogicNew.RoleLogicNew;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The player's data: currency, heroes and their levels, power-ups, pre-run boosts, hero unlocks
+/// (currency, chips), the new-player package and the record totals, each through the game's own
+/// panels from the start screen, and kept over a restart.
+/// </summary>
+public class DataTests
+{
+    const string Init = "\"/UI Root/InitPanel\"";
+    const string Character = "\"/UI Root/CharacterPanel\"";
+    const string Upgrade = "\"/UI Root/UpgradePanel\"";
+    const string Powerups = "\"/UI Root/PowerupsPanel\"";
+    const string Package = "\"/UI Root/PopPackage/NewPlayer_Package(Clone)\"";
+
+    static int Gold { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
+    static int Gems { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
+
+    /// <summary>Player commands; each must reach its object.</summary>
+    static void Cmd(params string[] lines)
+    {
+        Assert.Equal(string.Empty, Play.Cmd(lines));
+    }
+
+    static RoleRunningInfoBase Hero(int heroType)
+    {
+        return GameRunningData.m_pIns.LoadedHeroInfoMap[heroType].RoleRunningInfoObj;
+    }
+
+    /// <summary>
+    /// A new player who has switched the tutorial off in the settings, on the start screen. The
+    /// server time's answer (none here: the device clock) is awaited first, so the daily sign-in
+    /// does not pop up over the panels.
+    /// </summary>
+    static void StartWithoutTutorial()
+    {
+        Play.StartGame();
+        // Three tries of at most 20 s each (1000 frames).
+        for (int i = 0; i < 3100 && !DayilyLoginLogic.m_pInstance.m_bSuccessGetDate; i++)
+            Host.Frame();
+        Assert.True(DayilyLoginLogic.m_pInstance.m_bSuccessGetDate);
+        Cmd("send " + Init + " Invoke_OptionsPanel", "frames 5", "send \"/UI Root/OptionsPanel\" Invoke_EnableTutorial",
+            "send \"/UI Root/OptionsPanel\" Invoke_BringInLastPanel", "frames 5");
+        Assert.False(TutorialManager.m_pIns.m_Enable);
+        Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+
+    /// <summary>The start screen's START: the character panel.</summary>
+    static void OpenCharacterPanel()
+    {
+        Cmd("send " + Init + " Invoke_CharacterPanel", "frames 5");
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+
+    #region 45 new-player package
+    [Fact]
+    public void NewPlayerPackageGivesFiveThousandGoldKeptOverARestart() => Sandbox.Run(typeof(DataTests), nameof(NewPlayerPackage));
+
+    static void NewPlayerPackage()
+    {
+        Play.StartGame();
+        Cmd("send " + Init + " Invoke_StepTutor", "frames 5");
+        Assert.Equal(PANEL_NAME.UPGRADE_PANEL, UILogic.m_pIns.CurPanelName);
+
+        Cmd("send " + Package + " Invoke_GetNewPlayerPackage", "frames 5");
+        Assert.Equal(5000, Gold);
+        Assert.Equal("5000", Play.Label("/UI Root/UpgradePanel/TotalCoinsTxt"));
+        Assert.Empty(Host.Exceptions);
+
+        Play.StartGame(Play.PrefsPath);
+        Assert.Equal(5000, Gold);
+    }
+    #endregion
+
+    #region 20 upgrade a hero
+    [Fact]
+    public void UpgradingAHeroSpendsGoldAndRaisesItsLevelKeptOverARestart() => Sandbox.Run(typeof(DataTests), nameof(UpgradeHero));
+
+    static void UpgradeHero()
+    {
+        StartWithoutTutorial();
+        GameRunningData.m_pIns.UpdateGold(1200);
+        OpenCharacterPanel();
+        Cmd("send " + Character + " Invoke_Upgrade", "send " + Upgrade + " Invoke_UpgradeNormal", "frames 60");
+
+        Assert.Equal(2, Hero(HeroType.BHSon).GetPropertyCurLevel(RolePropertyType.HP));
+        Assert.Equal(700, Gold);
+        Assert.Equal("等级:2", Play.Label("/UI Root/UpgradePanel/heroLevelTxt"));
+        Assert.Equal("结算时分数加成2%", Play.Label("/UI Root/UpgradePanel/skillDescTxt"));
+
+        // The next level costs 1000: not enough gold, nothing changes.
+        Cmd("send " + Upgrade + " Invoke_UpgradeNormal", "frames 5");
+        Assert.Equal(2, Hero(HeroType.BHSon).GetPropertyCurLevel(RolePropertyType.HP));
+        Assert.Equal(700, Gold);
+        Assert.Empty(Host.Exceptions);
+
+        Play.StartGame(Play.PrefsPath);
+        Assert.Equal(2, Hero(HeroType.BHSon).GetPropertyCurLevel(RolePropertyType.HP));
+        Assert.Equal(700, Gold);
+    }
+
+    [Fact]
+    public void AHeroAtTheTopLevelIsUpgradedNoFurther() => Sandbox.Run(typeof(DataTests), nameof(HeroTopLevel));
+
+    static void HeroTopLevel()
+    {
+        StartWithoutTutorial();
+        Hero(HeroType.BHSon).SetPropertyCurLevel(RolePropertyType.HP, RolePropertyManager.MAX_LEVEL - 1);
+        GameRunningData.m_pIns.UpdateGold(20000);
+        OpenCharacterPanel();
+        Cmd("send " + Character + " Invoke_Upgrade", "send " + Upgrade + " Invoke_UpgradeNormal", "send " + Upgrade + " Invoke_UpgradeNormal", "frames 5");
+
+        // Level 29 to 30 costs 29 × 500; the top level refuses the second press and shows the max-level pop-up.
+        Assert.Equal(RolePropertyManager.MAX_LEVEL, Hero(HeroType.BHSon).GetPropertyCurLevel(RolePropertyType.HP));
+        Assert.Equal(20000 - 14500, Gold);
+        Assert.Equal("大头儿子", Play.Label("/UI Root/PopPackage/MaxLevelTip(Clone)/roleNameTxt"));
+        Cmd("send " + Upgrade + " Invoke_Return", "frames 5");
+        Assert.Null(Play.Find("/UI Root/CharacterPanel/button_Upgrade"));
+        Assert.Empty(Host.Exceptions);
+    }
+    #endregion
+
+    #region 19 browse heroes, full-level preview
+    [Fact]
+    public void BrowsingShowsEachHeroAndOnlyOwnedOnesArePlayed() => Sandbox.Run(typeof(DataTests), nameof(BrowseHeroes));
+
+    static void BrowseHeroes()
+    {
+        StartWithoutTutorial();
+        OpenCharacterPanel();
+        Assert.Equal("大头儿子", Play.Label("/UI Root/CharacterPanel/HeroNameTxt"));
+
+        // BHFather is not owned: previewed with his price, while BHSon stays the hero played.
+        Cmd("send " + Character + " Invoke_NextPresentShowRole", "frames 5");
+        Assert.Equal(HeroType.BHFather, CharacterPanelLogic.m_pIns.PreSeeRoleType);
+        Assert.Equal("小头爸爸", Play.Label("/UI Root/CharacterPanel/HeroNameTxt"));
+        Assert.Equal("50", Play.Label("/UI Root/CharacterPanel/HeroUnlockGemText"));
+        Assert.Equal("50", Play.Label("/UI Root/CharacterPanel/text_PanelUnlockCost"));
+        Assert.Equal(HeroType.BHSon, GameRunningData.m_pIns.CurHeroType);
+
+        // The full-level preview shows level 30, saved per hero; pressed again it is put back.
+        Cmd("send " + Character + " Invoke_FullLevelBtn");
+        Assert.Equal("等级:30", Play.Label("/UI Root/CharacterPanel/HeroCurLevel"));
+        Assert.Equal("满级预览", Play.Label("/UI Root/CharacterPanel/HeroSkillDes"));
+        Assert.Equal(1, PlayerPrefs.GetInt("ThisRoleClickFullLevel" + HeroType.BHFather));
+        Cmd("send " + Character + " Invoke_FullLevelBtn");
+        Assert.Equal("等级:1", Play.Label("/UI Root/CharacterPanel/HeroCurLevel"));
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisRoleClickFullLevel" + HeroType.BHFather));
+
+        // To the last hero of the chain and back to the first.
+        for (int i = 0; i < 6; i++)
+            Cmd("send " + Character + " Invoke_NextPresentShowRole");
+        Assert.Equal(HeroType.IronFaceMan, CharacterPanelLogic.m_pIns.PreSeeRoleType);
+        Assert.Null(Play.Find("/UI Root/CharacterPanel/NextRoleBtn"));
+        for (int i = 0; i < 6; i++)
+            Cmd("send " + Character + " Invoke_LastPresentShowRole");
+        Assert.Equal(HeroType.BHSon, CharacterPanelLogic.m_pIns.PreSeeRoleType);
+        Assert.Null(Play.Find("/UI Root/CharacterPanel/LastRoleBtn"));
+        Assert.Empty(Host.Exceptions);
+    }
+    #endregion
+
+    #region 22 upgrade a power-up
+    [Fact]
+    public void UpgradingAPowerUpSpendsGoldAndRaisesItsLevelKeptOverARestart() => Sandbox.Run(typeof(DataTests), nameof(UpgradePowerUp));
+
+    static void UpgradePowerUp()
+    {
+        StartWithoutTutorial();
+        GameRunningData.m_pIns.UpdateGold(1500);
+        OpenCharacterPanel();
+        Cmd("send " + Character + " Invoke_Powerups", "frames 5", "send " + Powerups + " Invoke_UpgradICPMagnet", "frames 5");
+
+        Assert.Equal(2, ItemClassManager.m_pIns.GetCurLevel(ItemType.ICPMagnet));
+        Assert.Equal(500, Gold);
+        Assert.Equal("2", Play.Label("/UI Root/PowerupsPanel/ICPMagnetInShop/CurLevel"));
+        Assert.Equal("2000", Play.Label("/UI Root/PowerupsPanel/ICPMagnetInShop/GOLDValue"));
+        Assert.Null(Play.Find("/UI Root/PowerupsPanel/ICPMagnetInShop/FullLevelObj"));
+
+        // Level 2 costs 2000: refused, nothing spent.
+        Cmd("send " + Powerups + " Invoke_UpgradICPMagnet", "frames 5");
+        Assert.Equal(2, ItemClassManager.m_pIns.GetCurLevel(ItemType.ICPMagnet));
+        Assert.Equal(500, Gold);
+        Assert.Empty(Host.Exceptions);
+
+        Play.StartGame(Play.PrefsPath);
+        Assert.Equal(2, ItemClassManager.m_pIns.GetCurLevel(ItemType.ICPMagnet));
+        Assert.Equal(500, Gold);
+    }
+
+    [Fact]
+    public void APowerUpStopsAtItsTopLevelAndBoxFeverAndLotteryRaiseTheirOwnLevels() => Sandbox.Run(typeof(DataTests), nameof(PowerUpTopLevel));
+
+    static void PowerUpTopLevel()
+    {
+        StartWithoutTutorial();
+        GameRunningData.m_pIns.UpdateGold(20000);
+        OpenCharacterPanel();
+        Cmd("send " + Character + " Invoke_Powerups", "frames 5");
+        for (int i = 0; i < 5; i++)
+            Cmd("send " + Powerups + " Invoke_UpgradICPBoxFever");
+        Cmd("send " + Powerups + " Invoke_UpgradICPLottery", "frames 5");
+
+        // Four levels paid (1000 + 2000 + 4000 + 8000), the fifth press refused at the top; one lottery level.
+        Assert.Equal(5, ItemClassManager.m_pIns.GetCurLevel(ItemType.ICPBoxFever));
+        Assert.Equal(4000, Gold);
+        Assert.NotNull(Play.Find("/UI Root/PowerupsPanel/ICPBoxFeverInShop/FullLevelObj"));
+        Assert.Null(Play.Find("/UI Root/PowerupsPanel/ICPBoxFeverInShop/ButtonObj"));
+        Assert.Equal(MagicBoxConfig.LEVEL_COUNT - 1, MagicBoxManager.m_pIns.MBRunningData.CommonCurLevel);
+        Assert.Equal(3, LotteryManager.m_pIns.LRunningData.MaxLotteryCount);
+        Assert.Empty(Host.Exceptions);
+
+        Play.StartGame(Play.PrefsPath);
+        Assert.Equal(MagicBoxConfig.LEVEL_COUNT - 1, MagicBoxManager.m_pIns.MBRunningData.CommonCurLevel);
+        Assert.Equal(3, LotteryManager.m_pIns.LRunningData.MaxLotteryCount);
+    }
+    #endregion
+
+    #region 23 exchange gems for coins
+    [Fact]
+    public void ExchangingGemsGivesTheTiersCoins() => Sandbox.Run(typeof(DataTests), nameof(ExchangeGems));
+
+    static void ExchangeGems()
+    {
+        StartWithoutTutorial();
+        GameRunningData.m_pIns.UpdateGem(100);
+        OpenCharacterPanel();
+        Cmd("send " + Character + " Invoke_AddCoin", "frames 5",
+            "send " + Powerups + " Invoke_CoinsExchange \"/UI Root/PowerupsPanel/ExchangeBtn1\"", "frames 5");
+        Assert.Equal(40, Gems);
+        Assert.Equal(25000, Gold);
+        Assert.Equal("金币25000", Play.Label("/UI Root/PopPackage/ExchangeCoinSuccessTip(Clone)/coinNumTxt"));
+
+        // The 120-gem tier is more than is left: nothing changes.
+        Cmd("send " + Powerups + " Invoke_CoinsExchange \"/UI Root/PowerupsPanel/ExchangeBtn2\"", "frames 5");
+        Assert.Equal(40, Gems);
+        Assert.Equal(25000, Gold);
+        Assert.Empty(Host.Exceptions);
+
+        Play.StartGame(Play.PrefsPath);
+        Assert.Equal(40, Gems);
+        Assert.Equal(25000, Gold);
+    }
+    #endregion
+
+    #region 24 unlock a hero with candy or coins
+    /// <summary>From the character panel to a hero, then START: a hero not owned opens its unlock window.</summary>
+    static void StartWith(int heroType)
+    {
+        OpenCharacterPanel();
+        while (CharacterPanelLogic.m_pIns.PreSeeRoleType != heroType)
+            Cmd("send " + Character + " Invoke_NextPresentShowRole");
+        Cmd("send " + Character + " Invoke_StartGame", "frames 5");
+    }
+
+    [Fact]
+    public void UnlockingAHeroWithCandySpendsItAndOwnsTheHeroOverARestart() => Sandbox.Run(typeof(DataTests), nameof(UnlockWithCandy));
+
+    static void UnlockWithCandy()
+    {
+        StartWithoutTutorial();
+        GameRunningData.m_pIns.UpdateGem(250);
+        StartWith(HeroType.MeiXian);
+        Assert.Equal("200", Play.Label("/UI Root/Pop_Handnew/UnlockCostLabel"));
+        Assert.NotNull(Play.Find("/UI Root/Pop_Handnew/ComfirmBtn"));
+
+        Cmd("send \"/UI Root/Pop_Handnew\" Invoke_LockRoleByCurrency", "frames 5");
+        Assert.Equal(HERO_STATE.ACTIVE, Hero(HeroType.MeiXian).HeroState);
+        Assert.Equal(HeroType.MeiXian, GameRunningData.m_pIns.CurHeroType);
+        Assert.Equal(50, Gems);
+        Assert.Empty(Host.Exceptions);
+
+        Play.StartGame(Play.PrefsPath);
+        Assert.Equal(HERO_STATE.ACTIVE, Hero(HeroType.MeiXian).HeroState);
+        Assert.Equal(HeroType.MeiXian, GameRunningData.m_pIns.CurHeroType);
+        Assert.Equal(50, Gems);
+    }
+
+    [Fact]
+    public void AHeroWithASuitToBuyIsOfferedAloneOrWithItForCandy() => Sandbox.Run(typeof(DataTests), nameof(UnlockAloneOrWithSuit));
+
+    static void UnlockAloneOrWithSuit()
+    {
+        StartWithoutTutorial();
+        GameRunningData.m_pIns.UpdateGem(60);
+        StartWith(HeroType.BHFather);
+
+        // Only XiaoMing is priced in gold: BHFather costs 50 candy, or 100 with half his 100-candy suit.
+        const string Tip = "/UI Root/PopPackage/UnlockNewRoleTip(Clone)";
+        Assert.Equal("50", Play.Label(Tip + "/RoleNeedBuyCandyTxt"));
+        Assert.Equal("100", Play.Label(Tip + "/NeedAllCandy1"));
+        Assert.NotNull(Play.Find(Tip + "/RoleCandyEnoughObj"));
+        Assert.NotNull(Play.Find(Tip + "/TwoCandyNotEnoughObj"));
+
+        Cmd("send \"" + Tip + "\" Invoke_BuyNewRoleEnough", "frames 5");
+        Assert.Equal(HERO_STATE.ACTIVE, Hero(HeroType.BHFather).HeroState);
+        Assert.Equal(HeroType.BHFather, GameRunningData.m_pIns.CurHeroType);
+        Assert.Equal(10, Gems);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void WithoutEnoughCandyTheUnpaidPurchaseNeitherGrantsNorUnlocks() => Sandbox.Run(typeof(DataTests), nameof(UnlockShortOfCandy));
+
+    static void UnlockShortOfCandy()
+    {
+        StartWithoutTutorial();
+        GameRunningData.m_pIns.UpdateGem(120);
+        StartWith(HeroType.MeiXian);
+        Assert.NotNull(Play.Find("/UI Root/Pop_Handnew/IAPDecaPar"));
+        Assert.Equal("棒棒糖不足,是否购买100棒棒糖?", Play.Label("/UI Root/Pop_Handnew/TipInfoLabel"));
+
+        // The window's buy button, then the confirmation: billing answers unpaid.
+        Cmd("send \"/UI Root/Pop_Handnew\" Invoke_IAPBuy", "send /PopPackageLogic Invoke_SecConfirmTip_OK", "frames 10");
+        Assert.Contains(AndroidActivity.Calls, call => call.StartsWith("Billing("));
+        Assert.Equal(HERO_STATE.LOCK, Hero(HeroType.MeiXian).HeroState);
+        Assert.Equal(120, Gems);
+        Assert.Equal(HeroType.BHSon, GameRunningData.m_pIns.CurHeroType);
+
+        // Unlocking straight from the panel is refused too.
+        Cmd("send " + Character + " Invoke_UnlockCharacter");
+        Assert.Equal(HERO_STATE.LOCK, Hero(HeroType.MeiXian).HeroState);
+        Assert.Equal(120, Gems);
+        Assert.Empty(Host.Exceptions);
+    }
+    #endregion
+
+    #region runs
+    /// <summary>START on the character panel and on the pre-run panel: a run of the current hero.</summary>
+    static void StartRun()
+    {
+        OpenCharacterPanel();
+        Cmd("send " + Character + " Invoke_StartGame", "frames 5", "send \"/UI Root/ItemBeginPanel\" Invoke_StartGame", "frames 20");
+        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+
+    /// <summary>The run ends as when the player declines to revive: the finish panel settles it.</summary>
+    static void EndRun()
+    {
+        MainPanelLogic.m_pIns.Return();
+        Host.Frames(150);
+        Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+    #endregion
+
+    #region 11 pre-run boosts
+    [Fact]
+    public void PreRunBoostsAreBoughtWithGoldWhileItLasts() => Sandbox.Run(typeof(DataTests), nameof(BuyBoosts));
+
+    static void BuyBoosts()
+    {
+        StartWithoutTutorial();
+        GameRunningData.m_pIns.UpdateGold(3600);
+        OpenCharacterPanel();
+        Cmd("send " + Character + " Invoke_StartGame", "frames 5");
+        Assert.Equal(PANEL_NAME.ITEMBEGIN_PANEL, UILogic.m_pIns.CurPanelName);
+
+        Cmd("send \"/UI Root/ItemBeginPanel\" Invoke_BuyIBPlane", "send \"/UI Root/ItemBeginPanel\" Invoke_BuyIBDash",
+            "send \"/UI Root/ItemBeginPanel\" Invoke_BuyIBMoreHP");
+        Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBPlane));
+        Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBDash));
+        Assert.Equal("1", Play.Label("/UI Root/ItemBeginPanel/SurplusNumber0"));
+        // 2000 + 1500 spent; 100 left does not pay the 1000 of more HP.
+        Assert.Equal(0, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBMoreHP));
+        Assert.Equal(100, Gold);
+        Assert.Empty(Host.Exceptions);
+
+        Play.StartGame(Play.PrefsPath);
+        Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBPlane));
+        Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBDash));
+        Assert.Equal(100, Gold);
+    }
+    #endregion
+
+    #region 25 unlock a hero with chips
+    [Fact]
+    public void ARunEndUnlocksEachHeroWhoseChipsAreAllCollected() => Sandbox.Run(typeof(DataTests), nameof(UnlockWithChips));
+
+    static void UnlockWithChips()
+    {
+        StartWithoutTutorial();
+        StartRun();
+        // Picked up in the run: all of BHMother's chips, one short of BHFather's.
+        GameRunningData.m_pIns.CollectionManager.RunningCollectionMap[StudyItemType.MotherChip] = 100;
+        GameRunningData.m_pIns.CollectionManager.RunningCollectionMap[StudyItemType.FatherChip] = 99;
+        EndRun();
+
+        Assert.Equal(HERO_STATE.ACTIVE, Hero(HeroType.BHMother).HeroState);
+        Assert.Equal(HERO_STATE.LOCK, Hero(HeroType.BHFather).HeroState);
+        Assert.Equal("围裙妈妈", Play.Label("/UI Root/PopPackage/UnlockSuccessTip(Clone)/unlockRoleNameTxt"));
+        Assert.Empty(Host.Exceptions);
+
+        // The chips spent on the unlock are gone; those short of an unlock are kept.
+        Play.StartGame(Play.PrefsPath);
+        Assert.Equal(HERO_STATE.ACTIVE, Hero(HeroType.BHMother).HeroState);
+        Assert.Equal(0, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[StudyItemType.MotherChip].ItemCount);
+        Assert.Equal(99, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[StudyItemType.FatherChip].ItemCount);
+    }
+    #endregion
+
+    #region 9 record totals
+    [Fact]
+    public void TheRecordsShowTheTotalsAndBestOfTheRunsOverARestart() => Sandbox.Run(typeof(DataTests), nameof(RecordTotals));
+
+    static void RecordTotals()
+    {
+        StartWithoutTutorial();
+        StartRun();
+        RoleRunLogic.m_pIns.CurStatisticsInfo.Gold = 300;
+        EndRun();
+        Cmd("send \"/UI Root/FinishPanel\" Invoke_RestartGame", "frames 20");
+        RoleRunLogic.m_pIns.CurStatisticsInfo.Gold = 100;
+        EndRun();
+
+        Assert.Equal("2", Play.Label("/UI Root/RecordPanelLogic/GamePlayCount_TotalTxt"));
+        Assert.Equal("400", Play.Label("/UI Root/RecordPanelLogic/Coin_TotalTxt"));
+        Assert.Equal("300", Play.Label("/UI Root/RecordPanelLogic/Coin_SingleTxt"));
+        Assert.Equal(400, Gold);
+        Assert.Empty(Host.Exceptions);
+
+        Play.StartGame(Play.PrefsPath);
+        Assert.Equal("2", Play.Label("/UI Root/RecordPanelLogic/GamePlayCount_TotalTxt"));
+        Assert.Equal("400", Play.Label("/UI Root/RecordPanelLogic/Coin_TotalTxt"));
+        Assert.Equal("300", Play.Label("/UI Root/RecordPanelLogic/Coin_SingleTxt"));
+    }
+
+    [Fact]
+    public void ARunWithDoubledRewardsCountsOnceInTheTotals() => Sandbox.Run(typeof(DataTests), nameof(DoubledRunCountsOnce));
+
+    static void DoubledRunCountsOnce()
+    {
+        StartWithoutTutorial();
+        // A hero at the top level doubles a run's gold and gems.
+        Hero(HeroType.BHSon).SetPropertyCurLevel(RolePropertyType.HP, RolePropertyManager.MAX_LEVEL);
+        StartRun();
+        RoleRunLogic.m_pIns.CurStatisticsInfo.Gold = 100;
+        EndRun();
+
+        Assert.Equal(200, Gold);
+        Assert.Equal(1, GameRunningData.m_pIns.TotalStatisticsInfo.GamePlayCount);
+        Assert.Equal(200, GameRunningData.m_pIns.TotalStatisticsInfo.Gold);
+        Assert.Equal("200", Play.Label("/UI Root/RecordPanelLogic/Coin_TotalTxt"));
+    }
+    #endregion
+}

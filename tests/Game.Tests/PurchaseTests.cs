@@ -1,0 +1,335 @@
+using System;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using GameLogicNew.ItemLogic;
+using GameLogicNew.RoleLogicNew;
+using GameServerStub;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The purchases: packages, paid currency, revive, one-click max level, VIP, share reward, the
+/// channel's Java calls. Billing answers unpaid unless the test's own line sets BillingSucceeds.
+/// </summary>
+public class PurchaseTests
+{
+    #region Helpers
+    static int Gold { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
+    static int Gem { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
+
+    static int Count(int _itemType)
+    {
+        return ItemClassManager.m_pIns.GetItemSurplusNumber(_itemType);
+    }
+
+    /// <summary>A button press, then the frame in which the Java answer arrives.</summary>
+    static void Press(string path, string method)
+    {
+        Assert.Equal("", Play.Cmd("send " + path + " " + method, "frames 2"));
+    }
+
+    static void Confirm()
+    {
+        Press("/PopPackageLogic", "Invoke_SecConfirmTip_OK");
+    }
+
+    /// <summary>Runs frames until the condition holds (server answers come in real time).</summary>
+    static bool RunUntil(Func<bool> done, int seconds = 20)
+    {
+        Stopwatch watch = Stopwatch.StartNew();
+        while (!done())
+        {
+            if (watch.Elapsed.TotalSeconds > seconds)
+                return false;
+            Host.Frame();
+            Thread.Sleep(1);
+        }
+        return true;
+    }
+
+    /// <summary>A player past the tutorial (switched off in the options) takes today's login award and opens the heroes.</summary>
+    static void Heroes()
+    {
+        Play.StartGame();
+        Press("\"/UI Root/InitPanel\"", "Invoke_OptionsPanel");
+        Press("\"/UI Root/OptionsPanel\"", "Invoke_EnableTutorial");
+        Press("\"/UI Root/OptionsPanel\"", "Invoke_BringInLastPanel");
+        Assert.True(RunUntil(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL));
+        Press("\"/UI Root/DailyLogPanel\"", "Invoke_GetTodayAward");
+        Press("\"/UI Root/DailyLogPanel\"", "Invoke_LogAwardOK");
+        Press("\"/UI Root/InitPanel\"", "Invoke_CharacterPanel");
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+
+    /// <summary>A run with the first hero.</summary>
+    static void StartRun()
+    {
+        Heroes();
+        Press("\"/UI Root/CharacterPanel\"", "Invoke_StartGame");
+        Press("\"/UI Root/ItemBeginPanel\"", "Invoke_StartGame");
+        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+
+    /// <summary>The runner hits a block; the revive offer comes 0.8 s later.</summary>
+    static void Die()
+    {
+        Host.Frames(100);
+        RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
+        Host.Frames(50);
+        Assert.True(RoleControl.m_pIns.m_bDead);
+    }
+
+    /// <summary>The first death of an install: the tutorial's dialog (a tap shows it all, the next goes on), then a free revive.</summary>
+    static void FirstDeath()
+    {
+        Die();
+        Press(TutorialDialog, "OnClick");
+        Press(TutorialDialog, "OnClick");
+        Press(Revive, "Invoke_BuyRevive");
+        Assert.False(RoleControl.m_pIns.m_bDead);
+    }
+
+    static GameServer StartServer(string time = null)
+    {
+        GameServer server = new GameServer();
+        if (time != null)
+            server.Clock = () => DateTime.Parse(time);
+        server.Start(0);
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
+        return server;
+    }
+
+    static void StopServer(GameServer server)
+    {
+        server.Stop();
+        Environment.SetEnvironmentVariable("http_proxy", null);
+    }
+
+    const string TutorialDialog = "\"/UI Root/PopPackage/PKTutorialDialogManager/Dialog6(Clone)/Mask\"";
+    const string SpecialOffer = "\"/UI Root/PopPackage/SpecialOffer_Package(Clone)\"";
+    const string Revive = "\"/UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)\"";
+    #endregion
+
+    [Fact]
+    public void APackageIsGrantedOnlyWhenBillingPays() => Sandbox.Run(typeof(PurchaseTests), nameof(BuyPackage));
+
+    static void BuyPackage()
+    {
+        Play.StartGame();
+        Host.Exceptions.Clear();
+
+        // Unpaid (a carrier failure): the super package's contents are not given.
+        Press("/PopPackageLogic", "Invoke_BuySuperPackageBtn");
+        Assert.Equal("Billing(4)", AndroidActivity.Calls.Last());
+        Assert.Equal(0, Gold);
+        Assert.Equal(0, Gem);
+        Assert.Equal(0, Count(ItemType.IPDash));
+
+        AndroidActivity.BillingSucceeds = true;
+        Press("/PopPackageLogic", "Invoke_BuySuperPackageBtn");
+        Assert.Equal(45000, Gold);
+        Assert.Equal(80, Gem);
+        Assert.Equal(3, Count(ItemType.IPDash));
+        Assert.Equal(3, Count(ItemType.IPHealHP));
+        Assert.Equal(3, Count(ItemType.IPShield));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void MoreGamesShowsOnlyOnTheEgameChannel() => Sandbox.Run(typeof(PurchaseTests), nameof(MoreGames));
+
+    static void MoreGames()
+    {
+        Play.StartGame();
+        Assert.False(PopPackageLogic.m_pIns.MoreGameBtnForEgame.activeSelf);
+
+        // The Egame build's scene sets the channel flag.
+        Play.Start(Scenes.Game, Play.PrefsPath);
+        GameRunningData.m_pIns.m_bIsAloneEgame = true;
+        Host.Frames(5);
+        Host.Exceptions.Clear();
+        Assert.True(PopPackageLogic.m_pIns.MoreGameBtnForEgame.activeSelf);
+        Press("/PopPackageLogic", "Invoke_MoreGame");
+        Assert.Equal("More()", AndroidActivity.Calls.Last());
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void TheKugouChannelChecksPlayTimeOnStart() => Sandbox.Run(typeof(PurchaseTests), nameof(KugouPlayTime));
+
+    static void KugouPlayTime()
+    {
+        Play.Start(Scenes.Game);
+        GameRunningData.m_pIns.m_bIsKugouChannel = true;
+        Host.Frames(5);
+        Host.Exceptions.Clear();
+        Press("\"/UI Root/InitPanel\"", "Invoke_CharacterPanel");
+        Assert.Contains("YKLoading()", AndroidActivity.Calls);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void VipIsBoughtOnlyWhenPaidAndAwardsOnANewDay() => Sandbox.Run(typeof(PurchaseTests), nameof(Vip));
+
+    static void Vip()
+    {
+        // Server time a second before midnight: the clock ticks into the next day during the test.
+        GameServer server = StartServer(DateTime.Today.AddDays(1).AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss"));
+        try
+        {
+            Play.StartGame();
+            Host.Exceptions.Clear();
+            Press("/PopPackageLogic", "Invoke_ButtomVipTipBuy");
+            Confirm();
+            Assert.Equal("Billing(231)", AndroidActivity.Calls.Last());
+            Assert.Equal(0, Singleton<VipRunningData>.Instance.CurVipLevel);
+
+            AndroidActivity.BillingSucceeds = true;
+            Press("/PopPackageLogic", "Invoke_ButtomVipTipBuy");
+            Confirm();
+            Assert.Equal(1, Singleton<VipRunningData>.Instance.CurVipLevel);
+            Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("CurVipLevel", 0));
+            Assert.Equal(1, Singleton<VipRunningData>.Instance.FreeReviveCount);
+
+            // The new day's award of the gold level: 50 gems and a pre-run item of each kind.
+            int gem = Gem;
+            Assert.True(RunUntil(() => Gem > gem));
+            Assert.Equal(gem + 50, Gem);
+            Assert.Equal(1, Count(ItemType.IBDash));
+            Assert.Equal(1, Count(ItemType.IBPlane));
+            Assert.Empty(Host.Exceptions);
+        }
+        finally
+        {
+            StopServer(server);
+        }
+    }
+
+    [Fact]
+    public void ACandyShortfallOffersTheBiggestPackAndTheFirstPackCountsTwice() => Sandbox.Run(typeof(PurchaseTests), nameof(CandyShortfall));
+
+    static void CandyShortfall()
+    {
+        Heroes();
+        Press("\"/UI Root/CharacterPanel\"", "Invoke_Powerups");
+        Host.Exceptions.Clear();
+
+        // 200 gems for 98000 coins, with no gems: more than the 150-candy pack covers.
+        Assert.Equal("", Play.Cmd("send \"/UI Root/PowerupsPanel\" Invoke_CoinsExchange \"/UI Root/PowerupsPanel/ExchangeBtn3\""));
+        Press("\"/UI Root/PopPackage/NeedMoreCoinCandyTip(Clone)\"", "Invoke_GetMoreCoinCandyYES");
+        Assert.Equal("30元", Play.Label("/PopPackageLogic/PriceLeb"));
+        Assert.Equal("250棒棒糖", Play.Label("/PopPackageLogic/ItemLeb"));
+        AndroidActivity.BillingSucceeds = true;
+        Confirm();
+        Assert.Equal("Billing(17)", AndroidActivity.Calls.Last());
+        Assert.Equal(500, Gem);
+
+        Press("\"/UI Root/PowerupsPanel\"", "BuyCandy1");
+        Assert.Equal(520, Gem);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void AReviveIsPaidOnlyAfterTheFreeOffersAreUsed() => Sandbox.Run(typeof(PurchaseTests), nameof(PaidRevive));
+
+    static void PaidRevive()
+    {
+        StartRun();
+        Host.Exceptions.Clear();
+
+        FirstDeath();
+
+        // Then today's quiz (given up here), then the 0.1 yuan package, which revives when paid.
+        Die();
+        Press(Revive, "Invoke_BuyRevive");
+        Press("\"/UI Root/PreAnswerPanel\"", "AnswerQuit");
+        Press(Revive, "Invoke_BuyRevive");
+        Press(SpecialOffer, "Invoke_BuySpecialOfferPackage");
+        Confirm();
+        Assert.Equal("Billing(2)", AndroidActivity.Calls.Last());
+        Assert.True(RoleControl.m_pIns.m_bDead);
+        AndroidActivity.BillingSucceeds = true;
+        Press(Revive, "Invoke_BuyRevive");
+        Press(SpecialOffer, "Invoke_BuySpecialOfferPackage");
+        Confirm();
+        Assert.False(RoleControl.m_pIns.m_bDead);
+
+        // Then the 2 yuan revive (20 gems with the first) and the 4 yuan super revive.
+        AndroidActivity.BillingSucceeds = false;
+        Die();
+        int gem = Gem;
+        Press(Revive, "Invoke_BuyRevive");
+        Confirm();
+        Assert.Equal("Billing(13)", AndroidActivity.Calls.Last());
+        Assert.True(RoleControl.m_pIns.m_bDead);
+        AndroidActivity.BillingSucceeds = true;
+        Press(Revive, "Invoke_BuyRevive");
+        Confirm();
+        Assert.False(RoleControl.m_pIns.m_bDead);
+        Assert.Equal(gem + 20, Gem);
+
+        Die();
+        Press(Revive, "Invoke_BuySuperRevive");
+        Confirm();
+        Assert.Equal("Billing(14)", AndroidActivity.Calls.Last());
+        Assert.False(RoleControl.m_pIns.m_bDead);
+        Assert.True(MainPanelLogic.m_pIns.SuperReviveFlag);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void OneClickMaxLevelIsGivenOnlyWhenPaid() => Sandbox.Run(typeof(PurchaseTests), nameof(OneClickMaxLevel));
+
+    static void OneClickMaxLevel()
+    {
+        Heroes();
+        Press("\"/UI Root/CharacterPanel\"", "Invoke_Upgrade");
+        Host.Exceptions.Clear();
+        RoleRunningInfoBase hero = GameRunningData.m_pIns.CurHeroInfo.RoleRunningInfoObj;
+        Press("\"/UI Root/UpgradePanel\"", "Invoke_UpgradeAllByOneClick");
+        Assert.Equal("12元", Play.Label("/PopPackageLogic/PriceLeb"));
+        Confirm();
+        Assert.Equal("Billing(15)", AndroidActivity.Calls.Last());
+        Assert.True(hero.GetPropertyCurLevel(RolePropertyType.HP) < RolePropertyManager.MAX_LEVEL);
+
+        AndroidActivity.BillingSucceeds = true;
+        Press("\"/UI Root/UpgradePanel\"", "Invoke_UpgradeAllByOneClick");
+        Confirm();
+        Assert.Equal(RolePropertyManager.MAX_LEVEL, hero.GetPropertyCurLevel(RolePropertyType.HP));
+        Assert.Equal(RolePropertyManager.MAX_LEVEL, hero.GetPropertyCurLevel(RolePropertyType.Attack));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void ShareGivesTwoGemsOnceADay() => Sandbox.Run(typeof(PurchaseTests), nameof(Share));
+
+    static void Share()
+    {
+        GameServer server = StartServer();
+        try
+        {
+            StartRun();
+            FirstDeath();
+            Die();
+            Press(Revive, "Invoke_ResurrectNoReturn");
+            Host.Frames(150);
+            Host.Exceptions.Clear();
+            int gem = Gem;
+            Press("\"/UI Root/FinishPanel\"", "Invoke_Share");
+            Press("\"/UI Root/PopPackage/HighScoreShareTip(Clone)\"", "Invoke_ShareWEIXIN");
+            Assert.Equal("ShareWeixin()", AndroidActivity.Calls.Last());
+            Assert.Equal(gem + 2, Gem);
+            Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("TodayShareAwardGet", 0));
+
+            Press("\"/UI Root/FinishPanel\"", "Invoke_Share");
+            Press("\"/UI Root/PopPackage/HighScoreShareTip(Clone)\"", "Invoke_ShareQZONE");
+            Assert.Equal(gem + 2, Gem);
+            Assert.Empty(Host.Exceptions);
+        }
+        finally
+        {
+            StopServer(server);
+        }
+    }
+}

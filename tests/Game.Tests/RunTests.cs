@@ -1,0 +1,449 @@
+using System.Collections.Generic;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The run: picking a hero and starting, the runner's commands, what it runs into, the in-run
+/// items and their mini shop, pausing, death, reviving, the finish panel and restarting, each
+/// from the start screen through the game's own panels and the player's typed commands.
+/// </summary>
+public class RunTests
+{
+    const string Init = "\"/UI Root/InitPanel\"";
+    const string Character = "\"/UI Root/CharacterPanel\"";
+    const string ItemBegin = "\"/UI Root/ItemBeginPanel\"";
+    const string Main = "\"/UI Root/MainPanel\"";
+
+    static RoleControl Runner { get { return RoleControl.m_pIns; } }
+    static CurStatistics Stats { get { return RoleRunLogic.m_pIns.CurStatisticsInfo; } }
+    static int Gems { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
+
+    #region Helpers
+    /// <summary>
+    /// A new player who switched the tutorial off in the settings: the day's sign-in panel comes
+    /// up once the server's time request fails (no server here): when the lookup fails on the wall
+    /// clock, checked each 0.5 s, or at the latest when its three tries of 20 s have run out; the
+    /// award taken, the start screen.
+    /// </summary>
+    static void TutorialOff()
+    {
+        System.Environment.SetEnvironmentVariable("http_proxy", null);
+        Play.StartGame();
+        Play.Cmd("send " + Init + " Invoke_OptionsPanel", "send \"/UI Root/OptionsPanel\" Invoke_EnableTutorial",
+            "send \"/UI Root/OptionsPanel\" Invoke_BringInLastPanel");
+        for (int i = 0; i < 3200 && UILogic.m_pIns.CurPanelName != PANEL_NAME.DAILYLOG_PANEL; i++)
+        {
+            Host.Frame();
+            Thread.Sleep(1);
+        }
+        Play.Cmd("send \"/UI Root/DailyLogPanel\" Invoke_GetTodayAward", "frames 5", "send \"/UI Root/DailyLogPanel\" Invoke_LogAwardOK", "frames 5");
+        Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+
+    /// <summary>START, the first hero, the pre-run shop's START: the run waits for the first tap.</summary>
+    static void StartRun()
+    {
+        Play.Cmd("send " + Init + " Invoke_CharacterPanel", "frames 5", "send " + Character + " Invoke_StartGame", "frames 5",
+            "send " + ItemBegin + " Invoke_StartGame", "frames 5");
+    }
+
+    /// <summary>
+    /// Runs on until the runner dies (at most 5 minutes of play), changing lane toward the next
+    /// obstacle ahead; a tip's bubble is tapped away.
+    /// </summary>
+    static void RunUntilDeath()
+    {
+        for (int i = 0; i < 15000 && !Runner.m_bDead; i++)
+        {
+            Host.Frame();
+            if (GameUIController.m_pIns.m_PauseGame && Dialog() != null)
+                TapDialog();
+            if (i % 5 == 0)
+                SteerToNextObstacle();
+        }
+        Assert.True(Runner.m_bDead);
+    }
+
+    /// <summary>A lane change toward the next obstacle ahead, if it is in another lane.</summary>
+    static void SteerToNextObstacle()
+    {
+        Transform next = NextObstacle();
+        if (next != null && next.position.x < Runner.transform.position.x - 1f)
+            Play.Cmd("key A");
+        else if (next != null && next.position.x > Runner.transform.position.x + 1f)
+            Play.Cmd("key D");
+    }
+
+    /// <summary>Whether the next obstacle is in the runner's lane, 15 m ahead at most.</summary>
+    static bool ObstacleInLane()
+    {
+        Transform next = NextObstacle();
+        return next != null && System.Math.Abs(next.position.x - Runner.transform.position.x) < 1f
+            && next.position.z - Runner.transform.position.z < 15f;
+    }
+
+    /// <summary>The nearest obstacle (a road block) 5 to 40 m ahead of the runner, or null.</summary>
+    static Transform NextObstacle()
+    {
+        Transform next = null;
+        float z = Runner.transform.position.z;
+        foreach (RoadHelpCollider block in All<RoadHelpCollider>())
+        {
+            float ahead = block.transform.position.z - z;
+            if (block.m_Type == RoadHelpCollider.ColliderType.TYPE_BLOCK && block.gameObject.activeInHierarchy && ahead > 5f && ahead < 40f
+                && (next == null || ahead < next.position.z - z))
+                next = block.transform;
+        }
+        return next;
+    }
+
+    /// <summary>The components of a type on the scene's objects.</summary>
+    static List<T> All<T>() where T : Component
+    {
+        List<T> found = new List<T>();
+        Stack<Transform> nodes = new Stack<Transform>();
+        foreach (GameObject root in Host.SceneRoots())
+        {
+            if (root != null)
+                nodes.Push(root.transform);
+        }
+        while (nodes.Count > 0)
+        {
+            Transform node = nodes.Pop();
+            T component = node.GetComponent<T>();
+            if (component != null)
+                found.Add(component);
+            for (int i = 0; i < node.childCount; i++)
+                nodes.Push(node.GetChild(i));
+        }
+        return found;
+    }
+
+    /// <summary>The bubble of a tip in the run (PKTutorialDialogManager's dialogs), or null.</summary>
+    static GameObject Dialog()
+    {
+        GameObject dialog = PKTutorialDialogManager.m_pIns.DialogObj;
+        return dialog != null && dialog.name.EndsWith("(Clone)") ? dialog : null;
+    }
+
+    /// <summary>Taps the bubble: the first tap shows the whole text, the second goes on.</summary>
+    static void TapDialog()
+    {
+        for (int i = 0; i < 2 && Dialog() != null; i++)
+            Play.Cmd("send \"/UI Root/PopPackage/PKTutorialDialogManager/" + Dialog().name + "/Mask\" OnClick", "frames 1");
+    }
+
+    /// <summary>A run under way: started, the first tap given, 100 frames (2 s) run; the same roads each time.</summary>
+    static void Running()
+    {
+        TutorialOff();
+        Host.Seed(1);
+        StartRun();
+        Play.Cmd("key W", "frames 100");
+    }
+    #endregion
+
+    #region 10 pick a hero and start a run
+    [Fact]
+    public void PickAHeroAndStartARun() => Sandbox.Run(typeof(RunTests), nameof(StartARun));
+
+    static void StartARun()
+    {
+        TutorialOff();
+        StartRun();
+
+        // The run's panel is up and the game waits, paused, for the first tap.
+        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.True(GameUIController.m_pIns.m_PauseGame);
+        Assert.Equal(1, GameRunningData.m_pIns.CurHeroType);
+        Play.Cmd("frames 50");
+        Assert.Equal(0f, Stats.Length);
+
+        Play.Cmd("key W", "frames 100");
+        Assert.False(GameUIController.m_pIns.m_PauseGame);
+        Assert.InRange(Stats.Length, 20f, 40f);
+        Assert.Equal(100, Stats.GetHP());
+        Assert.Empty(Host.Exceptions);
+    }
+    #endregion
+
+    #region 12 move, jump, drop, turn, attack
+    [Fact]
+    public void TheRunnerChangesLaneJumpsDropsTurnsAndAttacks() => Sandbox.Run(typeof(RunTests), nameof(Commands));
+
+    static void Commands()
+    {
+        Running();
+
+        // Left and right: a lane over and back.
+        Play.Cmd("key A", "frames 15");
+        Assert.InRange(Runner.transform.position.x, -2.5f, -1.5f);
+        Play.Cmd("key D", "frames 25");
+        Assert.InRange(Runner.transform.position.x, -0.5f, 0.5f);
+
+        // Space: the weapon in the hand, thrown at the swing (the attack clip's event), then the run goes on.
+        Play.Cmd("key Space", "frames 1");
+        Assert.Equal(CharacterState.Attacking, Runner.m_characterState);
+        Assert.True(Runner.HaveWeaponInHand);
+        Play.Cmd("frames 20");
+        Assert.Contains(All<Weapon>(), w => w.gameObject.activeInHierarchy && w.transform.parent == null && w.rigidbody.velocity.z > 20f);
+        Play.Cmd("frames 50");
+        Assert.Equal(CharacterState.Running, Runner.m_characterState);
+
+        // A jump is still high in the air after 0.6 s (it lasts about 1 s); a drop brings it down in 0.25 s.
+        Play.Cmd("key W", "frames 30");
+        Assert.Equal(CharacterState.Jumping, Runner.m_characterState);
+        Assert.True(Runner.transform.position.y > 1f);
+        Play.Cmd("key S", "frames 12");
+        Assert.InRange(Runner.transform.position.y, -0.1f, 0.1f);
+
+        // The road turns at the end of its last section: the runner goes on to the next road.
+        GameObject road = SceneBuilder.m_pIns.m_CurrentRoad.m_Obj;
+        float length = Stats.Length;
+        Play.Cmd("frames 500");
+        Assert.NotSame(road, SceneBuilder.m_pIns.m_CurrentRoad.m_Obj);
+        Assert.True(Stats.Length > length + 100f);
+
+        // Thrown at an obstacle ahead in the lane, the weapon breaks against it.
+        for (int i = 0; i < 3000 && !(ObstacleInLane() && Runner.m_characterState == CharacterState.Running); i++)
+        {
+            Host.Frame();
+            SteerToNextObstacle();
+        }
+        Transform obstacle = NextObstacle();
+        Play.Cmd("key Space", "frames 17");
+        Weapon weapon = All<Weapon>().Find(w => w.gameObject.activeInHierarchy && w.transform.parent == null && w.rigidbody.velocity.z > 20f);
+        Assert.NotNull(weapon);
+        Play.Cmd("frames 15");
+        Assert.False(weapon.gameObject.activeSelf);
+        Assert.InRange(weapon.transform.position.z, obstacle.position.z - 3f, obstacle.position.z + 3f);
+        Assert.Empty(Host.Exceptions);
+    }
+    #endregion
+
+    #region 13 collisions: coins, obstacles, tricks
+    [Fact]
+    public void CoinsAreCountedObstaclesHurtAndTricksBounceSpeedUpAndSlowDown() => Sandbox.Run(typeof(RunTests), nameof(Collisions));
+
+    static void Collisions()
+    {
+        Running();
+
+        // Straight ahead through the first roads: what the runner meets shows in its state.
+        float baseSpeed = Runner.m_runSpeed;
+        bool coin = false, hurt = false, bounce = false, faster = false, slower = false;
+        int hp = Stats.GetHP(), gold = Stats.Gold;
+        for (int i = 0; i < 3000 && !(coin && hurt && bounce && faster && slower); i++)
+        {
+            Host.Frame();
+            coin |= Stats.Gold == gold + 1 && Play.Label(Main.Trim('"') + "/Coin_Txt") == Stats.Gold.ToString();
+            hurt |= Stats.GetHP() == hp - 10;
+            bounce |= Runner.BInBounceState && Runner.transform.position.y > 1f;
+            faster |= Runner.BInAccelerateState && Runner.m_runSpeed > baseSpeed;
+            slower |= Runner.m_runSpeed < baseSpeed && !Runner.BInBounceState;
+            hp = Stats.GetHP();
+            gold = Stats.Gold;
+        }
+        Assert.Equal("coin hurt bounce faster slower", string.Join(" ", new[] { coin ? "coin" : "", hurt ? "hurt" : "", bounce ? "bounce" : "", faster ? "faster" : "", slower ? "slower" : "" }));
+        Assert.Empty(Host.Exceptions);
+    }
+    #endregion
+
+    #region 14 in-run items and their mini shop
+    [Fact]
+    public void AnItemWithNoneLeftIsBoughtWithGemsInTheMiniShopAndUsed() => Sandbox.Run(typeof(RunTests), nameof(Items));
+
+    static void Items()
+    {
+        Running();
+        Assert.Equal(0, Gems);
+
+        // None left: the mini shop opens, paused; with no gems, buying asks to pay for a gem pack.
+        Play.Cmd("send " + Main + " Invoke_UseIPShield", "frames 1");
+        Assert.True(GameUIController.m_pIns.m_PauseGame);
+        Assert.NotNull(Play.Find("/UI Root/MainPanel/IPShieldInShop"));
+        Play.Cmd("send " + Main + " Invoke_BuyIPShield", "frames 1");
+        Assert.False(RoleRunLogic.m_pIns.BeInShield);
+        Assert.Equal("5元", PopPackageLogic.m_pIns.PriceLeb.text);
+        AndroidActivity.BillingSucceeds = true;
+        Play.Cmd("send /PopPackageLogic Invoke_SecConfirmTip_OK", "frames 2");
+        int gems = Gems;
+        Assert.True(gems >= 20);
+        Play.Cmd("send " + Main + " Invoke_ReturnFromShop", "frames 1");
+        Assert.False(GameUIController.m_pIns.m_PauseGame);
+
+        // Bought with 3 gems, it is used at once and the run goes on (here just before an obstacle).
+        for (int i = 0; i < 3000 && !ObstacleInLane(); i++)
+        {
+            Host.Frame();
+            SteerToNextObstacle();
+        }
+        Play.Cmd("send " + Main + " Invoke_UseIPShield", "send " + Main + " Invoke_BuyIPShield", "frames 1");
+        Assert.Equal(gems - 3, Gems);
+        Assert.True(RoleRunLogic.m_pIns.BeInShield);
+        Assert.False(GameUIController.m_pIns.m_PauseGame);
+
+        // The shield takes one hit (before its 5 s are up), and is gone.
+        int hp = Stats.GetHP(), frames = 0;
+        for (; frames < 3000 && RoleRunLogic.m_pIns.BeInShield; frames++)
+        {
+            Host.Frame();
+            SteerToNextObstacle();
+        }
+        Assert.InRange(frames, 1, 240);
+        Assert.Equal(hp, Stats.GetHP());
+
+        // The dash smashes through what it meets.
+        Play.Cmd("send " + Main + " Invoke_UseIPDash", "send " + Main + " Invoke_BuyIPDash", "frames 1");
+        Assert.True(Runner.m_bDash);
+        for (int i = 0; i < 200 && Runner.m_bDash; i++)
+        {
+            Host.Frame();
+            SteerToNextObstacle();
+        }
+        Assert.Equal(hp, Stats.GetHP());
+
+        // Heal: at full HP nothing is spent; after a hit it heals.
+        Play.Cmd("send " + Main + " Invoke_UseIPHealHP", "frames 1");
+        Assert.False(GameUIController.m_pIns.m_PauseGame);
+        Assert.Equal(gems - 6, Gems);
+        for (int i = 0; i < 3000 && Stats.GetHP() == Stats.MaxHP; i++)
+        {
+            Host.Frame();
+            SteerToNextObstacle();
+        }
+        hp = Stats.GetHP();
+        Play.Cmd("send " + Main + " Invoke_UseIPHealHP", "send " + Main + " Invoke_BuyIPHealHP", "frames 1");
+        Assert.True(Stats.GetHP() > hp);
+        Assert.Equal(gems - 9, Gems);
+        Assert.Equal((gems - 9).ToString(), LocalInfoLogic.m_pIns.GetInt("GEM").ToString());
+        Assert.Empty(Host.Exceptions);
+    }
+    #endregion
+
+    #region 18 pause, go back to the run or quit it
+    [Fact]
+    public void TheBackKeyPausesTheRunWhichGoesOnAfterTheCountdownOrIsQuit() => Sandbox.Run(typeof(RunTests), nameof(Pause));
+
+    static void Pause()
+    {
+        Running();
+
+        Play.Cmd("key Escape", "frames 1");
+        Assert.Equal(PANEL_NAME.PAUSE_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.True(GameUIController.m_pIns.m_PauseGame);
+        float length = Stats.Length;
+        Play.Cmd("frames 50");
+        Assert.Equal(length, Stats.Length);
+
+        // Back to the run: it goes on after the 3-2-1 countdown.
+        Play.Cmd("send \"/UI Root/PausePanel\" Invoke_BackToGame", "frames 100");
+        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal(length, Stats.Length);
+        Play.Cmd("frames 100");
+        Assert.True(Stats.Length > length + 10f);
+
+        // Quit: back to the hero choice, the run stopped; starting again starts a new run.
+        Play.Cmd("key Escape", "frames 1", "send \"/UI Root/PausePanel\" Invoke_BackToMenu", "frames 50");
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.True(GameUIController.m_pIns.m_PauseGame);
+        Play.Cmd("send " + Character + " Invoke_StartGame", "frames 5", "send " + ItemBegin + " Invoke_StartGame", "frames 5");
+        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal(0f, Stats.Length);
+        Assert.Empty(Host.Exceptions);
+    }
+    #endregion
+
+    #region 15-17 death, the free revive, the finish panel, restart
+    const string Tip = "\"/UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)\"";
+
+    [Fact]
+    public void TheFirstDeathRevivesFreeTheNextEndsOnTheFinishPanelWithRewardsSavedAndARestart() => Sandbox.Run(typeof(RunTests), nameof(Death));
+
+    static void Death()
+    {
+        Running();
+        int gold = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue;
+        RunUntilDeath();
+
+        // The first death of the install: Mum's bubble offers a revive for free.
+        Play.Cmd("frames 60");
+        Assert.Equal(0, Stats.GetHP());
+        Assert.True(GameUIController.m_pIns.m_PauseGame);
+        TapDialog();
+        Assert.NotNull(Play.Find(Tip.Trim('"')));
+        Play.Cmd("send " + Tip + " Invoke_BuyRevive", "frames 200");
+        Assert.False(Runner.m_bDead);
+        Assert.Equal(Stats.MaxHP, Stats.GetHP());
+        float length = Stats.Length;
+        Play.Cmd("frames 100");
+        Assert.True(Stats.Length > length + 10f);
+        Assert.Equal(0, Gems);
+
+        RunUntilDeath();
+        // The second: the revive tip; declined, the lottery for the run's coins (left at once),
+        // then the finish panel shows the run, and its coins are added to the saved gold.
+        Play.Cmd("frames 60");
+        Assert.NotNull(Play.Find(Tip.Trim('"')));
+        Play.Cmd("send " + Tip + " Invoke_ResurrectNoReturn", "frames 5");
+        Assert.True(LotteryManager.m_pIns.LRunningData.LotteryCount > 0);
+        Play.Cmd("send \"/UI Root/LotteryPanel\" Invoke_Return", "frames 60");
+        Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal(Stats.Gold.ToString(), Play.Label("/UI Root/FinishPanel/CoinNumText"));
+        Assert.Equal(Stats.Score.ToString(), Play.Label("/UI Root/FinishPanel/TotalScoreText"));
+        Assert.Equal(((int)Stats.Length).ToString(), Play.Label("/UI Root/FinishPanel/DistanceText"));
+        Assert.Equal("历史最高分" + Stats.Score, Play.Label("/UI Root/FinishPanel/text_highRecord"));
+        Assert.Equal(gold + Stats.Gold, LocalInfoLogic.m_pIns.GetInt("GOLD"));
+
+        // Restart: a new run from the finish panel, waiting for the first tap.
+        Play.Cmd("frames 100", "send \"/UI Root/FinishPanel\" Invoke_RestartGame", "frames 5");
+        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal(0f, Stats.Length);
+        Assert.Equal(100, Stats.GetHP());
+        Play.Cmd("key W", "frames 100");
+        Assert.True(Stats.Length > 20f);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    #endregion
+
+    #region 16 a VIP's free revive
+    [Fact]
+    public void BecomingAVipAtTheReviveOfferRevivesForFreeOnce() => Sandbox.Run(typeof(RunTests), nameof(VipRevive));
+
+    static void VipRevive()
+    {
+        Running();
+        RunUntilDeath();
+        Play.Cmd("frames 60");
+        TapDialog();
+        Play.Cmd("send " + Tip + " Invoke_BuyRevive", "frames 200");
+
+        // The next revive offer (today's quiz) has the VIP tip beside it; paying 6 yuan for VIP
+        // gold turns the offer into a free revive.
+        RunUntilDeath();
+        Play.Cmd("frames 60");
+        Assert.Equal("答对题目,免费复活！", Play.Label(Tip.Trim('"') + "/FreeReadVideo_TitleTxt"));
+        Play.Cmd("send /PopPackageLogic Invoke_ButtomVipTipBuy");
+        Assert.Equal("6元", PopPackageLogic.m_pIns.PriceLeb.text);
+        AndroidActivity.BillingSucceeds = true;
+        Play.Cmd("send /PopPackageLogic Invoke_SecConfirmTip_OK", "frames 2");
+        AndroidActivity.BillingSucceeds = false;
+        Assert.Equal(1, Singleton<VipRunningData>.Instance.CurVipLevel);
+        Assert.Equal("贵族免费复活", Play.Label(Tip.Trim('"') + "/FreeReadVideo_TitleTxt"));
+        int calls = AndroidActivity.Calls.Count;
+        Play.Cmd("send " + Tip + " Invoke_BuyRevive", "frames 200");
+        Assert.False(Runner.m_bDead);
+        Assert.Equal(calls, AndroidActivity.Calls.Count);
+        Assert.Equal(0, Singleton<VipRunningData>.Instance.FreeReviveCount);
+
+        // Used up: the next offer is no longer free.
+        RunUntilDeath();
+        Play.Cmd("frames 60");
+        Assert.NotEqual("贵族免费复活", Play.Label(Tip.Trim('"') + "/FreeReadVideo_TitleTxt"));
+        Assert.Empty(Host.Exceptions);
+    }
+    #endregion
+}
