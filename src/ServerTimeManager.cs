@@ -1,7 +1,8 @@
 using System;
+using UnityEngine;
 
 /// <summary>
-/// The server's clock: set from ServerTime's answer and ticked on from the device clock, the
+/// The server's clock: set from ServerTime's answer and ticked on by the real time since, the
 /// device clock alone until the server has answered. OnDateChangeEvent fires when the ticking
 /// date passes midnight.
 /// </summary>
@@ -10,7 +11,7 @@ public class ServerTimeManager
     public static event Action<DateTime> OnDateChangeEvent;
 
     private DateTime serverTimeWhenGet;
-    private DateTime localTimeWhenGet;
+    private float realtimeWhenGet;
     private bool hasServerTime = false;
 
     public DateTime CurTime { get; private set; }
@@ -32,7 +33,7 @@ public class ServerTimeManager
         if (DateTime.TryParse(_param[0], out _serverTime))
         {
             serverTimeWhenGet = _serverTime;
-            localTimeWhenGet = DateTime.Now;
+            realtimeWhenGet = Time.realtimeSinceStartup;
             hasServerTime = true;
             CurTime = _serverTime;
         }
@@ -41,7 +42,7 @@ public class ServerTimeManager
     public void Tick()
     {
         DateTime _lastTime = CurTime;
-        CurTime = hasServerTime ? serverTimeWhenGet.Add(DateTime.Now.Subtract(localTimeWhenGet)) : DateTime.Now;
+        CurTime = hasServerTime ? serverTimeWhenGet.AddSeconds(Time.realtimeSinceStartup - realtimeWhenGet) : DateTime.Now;
 
         if (CurTime.Date > _lastTime.Date && OnDateChangeEvent != null)
         {

@@ -124,22 +124,21 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// An HTTP GET started at once on HttpClient, without blocking the frame loop. The proxy is
-    /// read from http_proxy (or HTTP_PROXY) at each request, none when unset.
-    /// </summary>
-    /// <summary>
-    /// An HTTP GET. The answer is waited for at the first look (isDone, text, error), as on a network
-    /// with no delay, so a request is answered within the frame that looks and runs repeat.
+    /// An HTTP GET (proxy from http_proxy or HTTP_PROXY, none when unset). As in Unity it is not
+    /// done in the frame that sent it; from the next frame on, the answer is waited for at the first
+    /// look (isDone, text, error), as on a network with no delay, so runs repeat.
     /// </summary>
     public class WWW : IDisposable
     {
         private string m_Text = "";
         private string m_Error;
         private readonly Task m_Request;
+        private readonly int m_Frame;
 
         public WWW(string url)
         {
             this.url = url;
+            m_Frame = Engine.frameCount;
             m_Request = Task.Run(() => Get(url));
         }
 
@@ -149,6 +148,8 @@ namespace UnityEngine
         {
             get
             {
+                if (Engine.frameCount == m_Frame)
+                    return false;
                 m_Request.Wait();
                 return true;
             }

@@ -107,7 +107,7 @@ public static class Program
         for (int i = 0; i < node.childCount; i++)
         {
             Transform child = node.GetChild(i);
-            if (child.gameObject.activeSelf || System.Environment.GetEnvironmentVariable("SHOWALL") != null)
+            if (child.gameObject.activeSelf)
                 Show(child, depth + 1, output);
         }
     }

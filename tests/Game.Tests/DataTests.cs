@@ -30,24 +30,6 @@ public class DataTests
         return GameRunningData.m_pIns.LoadedHeroInfoMap[heroType].RoleRunningInfoObj;
     }
 
-    /// <summary>
-    /// A new player who has switched the tutorial off in the settings, on the start screen. The
-    /// server time's answer (none here: the device clock) is awaited first, so the daily sign-in
-    /// does not pop up over the panels.
-    /// </summary>
-    static void StartWithoutTutorial()
-    {
-        Play.StartGame();
-        // Three tries of at most 20 s each (1000 frames).
-        for (int i = 0; i < 3100 && !DayilyLoginLogic.m_pInstance.m_bSuccessGetDate; i++)
-            Host.Frame();
-        Assert.True(DayilyLoginLogic.m_pInstance.m_bSuccessGetDate);
-        Cmd("send " + Init + " Invoke_OptionsPanel", "frames 5", "send \"/UI Root/OptionsPanel\" Invoke_EnableTutorial",
-            "send \"/UI Root/OptionsPanel\" Invoke_BringInLastPanel", "frames 5");
-        Assert.False(TutorialManager.m_pIns.m_Enable);
-        Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
-    }
-
     /// <summary>The start screen's START: the character panel.</summary>
     static void OpenCharacterPanel()
     {
@@ -69,9 +51,14 @@ public class DataTests
         Assert.Equal(5000, Gold);
         Assert.Equal("5000", Play.Label("/UI Root/UpgradePanel/TotalCoinsTxt"));
         Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(DataTests), nameof(NewPlayerPackageRestarted));
+    }
 
-        Play.StartGame(Play.PrefsPath);
+    static void NewPlayerPackageRestarted(string prefsPath)
+    {
+        Play.StartGame(prefsPath);
         Assert.Equal(5000, Gold);
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -81,7 +68,7 @@ public class DataTests
 
     static void UpgradeHero()
     {
-        StartWithoutTutorial();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGold(1200);
         OpenCharacterPanel();
         Cmd("send " + Character + " Invoke_Upgrade", "send " + Upgrade + " Invoke_UpgradeNormal", "frames 60");
@@ -96,10 +83,15 @@ public class DataTests
         Assert.Equal(2, Hero(HeroType.BHSon).GetPropertyCurLevel(RolePropertyType.HP));
         Assert.Equal(700, Gold);
         Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(DataTests), nameof(UpgradeHeroRestarted));
+    }
 
-        Play.StartGame(Play.PrefsPath);
+    static void UpgradeHeroRestarted(string prefsPath)
+    {
+        Play.StartGame(prefsPath);
         Assert.Equal(2, Hero(HeroType.BHSon).GetPropertyCurLevel(RolePropertyType.HP));
         Assert.Equal(700, Gold);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -107,7 +99,7 @@ public class DataTests
 
     static void HeroTopLevel()
     {
-        StartWithoutTutorial();
+        Play.StartWithoutTutorial();
         Hero(HeroType.BHSon).SetPropertyCurLevel(RolePropertyType.HP, RolePropertyManager.MAX_LEVEL - 1);
         GameRunningData.m_pIns.UpdateGold(20000);
         OpenCharacterPanel();
@@ -129,7 +121,7 @@ public class DataTests
 
     static void BrowseHeroes()
     {
-        StartWithoutTutorial();
+        Play.StartWithoutTutorial();
         OpenCharacterPanel();
         Assert.Equal("大头儿子", Play.Label("/UI Root/CharacterPanel/HeroNameTxt"));
 
@@ -169,7 +161,7 @@ public class DataTests
 
     static void UpgradePowerUp()
     {
-        StartWithoutTutorial();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGold(1500);
         OpenCharacterPanel();
         Cmd("send " + Character + " Invoke_Powerups", "frames 5", "send " + Powerups + " Invoke_UpgradICPMagnet", "frames 5");
@@ -185,10 +177,15 @@ public class DataTests
         Assert.Equal(2, ItemClassManager.m_pIns.GetCurLevel(ItemType.ICPMagnet));
         Assert.Equal(500, Gold);
         Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(DataTests), nameof(UpgradePowerUpRestarted));
+    }
 
-        Play.StartGame(Play.PrefsPath);
+    static void UpgradePowerUpRestarted(string prefsPath)
+    {
+        Play.StartGame(prefsPath);
         Assert.Equal(2, ItemClassManager.m_pIns.GetCurLevel(ItemType.ICPMagnet));
         Assert.Equal(500, Gold);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -196,7 +193,7 @@ public class DataTests
 
     static void PowerUpTopLevel()
     {
-        StartWithoutTutorial();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGold(20000);
         OpenCharacterPanel();
         Cmd("send " + Character + " Invoke_Powerups", "frames 5");
@@ -212,10 +209,15 @@ public class DataTests
         Assert.Equal(MagicBoxConfig.LEVEL_COUNT - 1, MagicBoxManager.m_pIns.MBRunningData.CommonCurLevel);
         Assert.Equal(3, LotteryManager.m_pIns.LRunningData.MaxLotteryCount);
         Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(DataTests), nameof(PowerUpTopLevelRestarted));
+    }
 
-        Play.StartGame(Play.PrefsPath);
+    static void PowerUpTopLevelRestarted(string prefsPath)
+    {
+        Play.StartGame(prefsPath);
         Assert.Equal(MagicBoxConfig.LEVEL_COUNT - 1, MagicBoxManager.m_pIns.MBRunningData.CommonCurLevel);
         Assert.Equal(3, LotteryManager.m_pIns.LRunningData.MaxLotteryCount);
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -225,7 +227,7 @@ public class DataTests
 
     static void ExchangeGems()
     {
-        StartWithoutTutorial();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(100);
         OpenCharacterPanel();
         Cmd("send " + Character + " Invoke_AddCoin", "frames 5",
@@ -239,10 +241,15 @@ public class DataTests
         Assert.Equal(40, Gems);
         Assert.Equal(25000, Gold);
         Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(DataTests), nameof(ExchangeGemsRestarted));
+    }
 
-        Play.StartGame(Play.PrefsPath);
+    static void ExchangeGemsRestarted(string prefsPath)
+    {
+        Play.StartGame(prefsPath);
         Assert.Equal(40, Gems);
         Assert.Equal(25000, Gold);
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -261,7 +268,7 @@ public class DataTests
 
     static void UnlockWithCandy()
     {
-        StartWithoutTutorial();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(250);
         StartWith(HeroType.MeiXian);
         Assert.Equal("200", Play.Label("/UI Root/Pop_Handnew/UnlockCostLabel"));
@@ -272,11 +279,16 @@ public class DataTests
         Assert.Equal(HeroType.MeiXian, GameRunningData.m_pIns.CurHeroType);
         Assert.Equal(50, Gems);
         Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(DataTests), nameof(UnlockWithCandyRestarted));
+    }
 
-        Play.StartGame(Play.PrefsPath);
+    static void UnlockWithCandyRestarted(string prefsPath)
+    {
+        Play.StartGame(prefsPath);
         Assert.Equal(HERO_STATE.ACTIVE, Hero(HeroType.MeiXian).HeroState);
         Assert.Equal(HeroType.MeiXian, GameRunningData.m_pIns.CurHeroType);
         Assert.Equal(50, Gems);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -284,7 +296,7 @@ public class DataTests
 
     static void UnlockAloneOrWithSuit()
     {
-        StartWithoutTutorial();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(60);
         StartWith(HeroType.BHFather);
 
@@ -307,7 +319,7 @@ public class DataTests
 
     static void UnlockShortOfCandy()
     {
-        StartWithoutTutorial();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(120);
         StartWith(HeroType.MeiXian);
         Assert.NotNull(Play.Find("/UI Root/Pop_Handnew/IAPDecaPar"));
@@ -352,7 +364,7 @@ public class DataTests
 
     static void BuyBoosts()
     {
-        StartWithoutTutorial();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGold(3600);
         OpenCharacterPanel();
         Cmd("send " + Character + " Invoke_StartGame", "frames 5");
@@ -367,11 +379,16 @@ public class DataTests
         Assert.Equal(0, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBMoreHP));
         Assert.Equal(100, Gold);
         Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(DataTests), nameof(BuyBoostsRestarted));
+    }
 
-        Play.StartGame(Play.PrefsPath);
+    static void BuyBoostsRestarted(string prefsPath)
+    {
+        Play.StartGame(prefsPath);
         Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBPlane));
         Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBDash));
         Assert.Equal(100, Gold);
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -381,7 +398,7 @@ public class DataTests
 
     static void UnlockWithChips()
     {
-        StartWithoutTutorial();
+        Play.StartWithoutTutorial();
         StartRun();
         // Picked up in the run: all of BHMother's chips, one short of BHFather's.
         GameRunningData.m_pIns.CollectionManager.RunningCollectionMap[StudyItemType.MotherChip] = 100;
@@ -392,12 +409,17 @@ public class DataTests
         Assert.Equal(HERO_STATE.LOCK, Hero(HeroType.BHFather).HeroState);
         Assert.Equal("围裙妈妈", Play.Label("/UI Root/PopPackage/UnlockSuccessTip(Clone)/unlockRoleNameTxt"));
         Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(DataTests), nameof(UnlockWithChipsRestarted));
+    }
 
-        // The chips spent on the unlock are gone; those short of an unlock are kept.
-        Play.StartGame(Play.PrefsPath);
+    /// <summary>The chips spent on the unlock are gone; those short of an unlock are kept.</summary>
+    static void UnlockWithChipsRestarted(string prefsPath)
+    {
+        Play.StartGame(prefsPath);
         Assert.Equal(HERO_STATE.ACTIVE, Hero(HeroType.BHMother).HeroState);
         Assert.Equal(0, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[StudyItemType.MotherChip].ItemCount);
         Assert.Equal(99, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[StudyItemType.FatherChip].ItemCount);
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -407,7 +429,7 @@ public class DataTests
 
     static void RecordTotals()
     {
-        StartWithoutTutorial();
+        Play.StartWithoutTutorial();
         StartRun();
         RoleRunLogic.m_pIns.CurStatisticsInfo.Gold = 300;
         EndRun();
@@ -420,11 +442,16 @@ public class DataTests
         Assert.Equal("300", Play.Label("/UI Root/RecordPanelLogic/Coin_SingleTxt"));
         Assert.Equal(400, Gold);
         Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(DataTests), nameof(RecordTotalsRestarted));
+    }
 
-        Play.StartGame(Play.PrefsPath);
+    static void RecordTotalsRestarted(string prefsPath)
+    {
+        Play.StartGame(prefsPath);
         Assert.Equal("2", Play.Label("/UI Root/RecordPanelLogic/GamePlayCount_TotalTxt"));
         Assert.Equal("400", Play.Label("/UI Root/RecordPanelLogic/Coin_TotalTxt"));
         Assert.Equal("300", Play.Label("/UI Root/RecordPanelLogic/Coin_SingleTxt"));
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -432,7 +459,7 @@ public class DataTests
 
     static void DoubledRunCountsOnce()
     {
-        StartWithoutTutorial();
+        Play.StartWithoutTutorial();
         // A hero at the top level doubles a run's gold and gems.
         Hero(HeroType.BHSon).SetPropertyCurLevel(RolePropertyType.HP, RolePropertyManager.MAX_LEVEL);
         StartRun();

@@ -30,7 +30,7 @@ public class FrameworkTests
 
     static void StartScreen()
     {
-        StartGame();
+        Play.StartGame();
 
         // A new player: the tutorial is on, so back and settings wait until its first run is done.
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
@@ -43,7 +43,7 @@ public class FrameworkTests
 
     static void TutorialRun()
     {
-        StartGame();
+        Play.StartGame();
         string next = "send \"/UI Root/PopPackage/TutorialDialogManager\" Invoke_NextAction";
 
         // START: the welcome (a tap shows all its text, the next closes it) starts the first run.
@@ -85,7 +85,7 @@ public class FrameworkTests
 
     static void SkipTutorial()
     {
-        StartGame();
+        Play.StartGame();
 
         // START opens the tutorial's first dialog with the skip button; back does nothing meanwhile.
         Play.Cmd("send " + Init + " Invoke_CharacterPanel", "frames 2", "key Escape", "frames 2");
@@ -114,7 +114,7 @@ public class FrameworkTests
     /// </summary>
     static void PastTheTutorial()
     {
-        AwaitServerTime();
+        Play.AwaitServerTime();
         Play.Cmd("send " + Init + " Invoke_CharacterPanel", "frames 2", "send \"/UI Root/PopPackage/StepBtn(Clone)\" OnClick", "frames 2",
             "send \"/UI Root/UpgradePanel\" Invoke_Return", "frames 2", "send \"/UI Root/FinishPanel\" Invoke_Return", "frames 2",
             "send " + Init + " Invoke_OptionsPanel", "frames 2", "send " + Options + " Invoke_EnableTutorial", "frames 2",
@@ -126,7 +126,7 @@ public class FrameworkTests
 
     static void BackKey()
     {
-        StartGame();
+        Play.StartGame();
         PastTheTutorial();
 
         // Each screen goes back to the one it was opened from.
@@ -163,7 +163,7 @@ public class FrameworkTests
 
     static void Exit()
     {
-        StartGame();
+        Play.StartGame();
 
         // Not while the tutorial is on.
         Play.Cmd("key Escape", "frames 2", "send " + Init + " Invoke_ShowExitGameTip");
@@ -188,7 +188,7 @@ public class FrameworkTests
 
     static void Settings()
     {
-        StartGame();
+        Play.StartGame();
         PastTheTutorial();
 
         // Off: music silent, sounds silent (the switch's own click sounds before the switch).
@@ -203,12 +203,17 @@ public class FrameworkTests
             "frames 2", "send \"/UI Root/ItemBeginPanel\" Invoke_StartGame", "frames 2");
         Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal(0f, Music().volume);
+        Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(FrameworkTests), nameof(SettingsRestarted));
+    }
 
-        // Restart: all three switches come back off and are applied (back closes the day's login award).
-        StartGame(Play.PrefsPath);
+    /// <summary>Restart: all three switches come back off and are applied (back closes the day's login award).</summary>
+    static void SettingsRestarted(string prefsPath)
+    {
+        Play.StartGame(prefsPath);
         Assert.False(TutorialManager.m_pIns.m_Enable);
         Assert.Equal(0f, Music().volume);
-        AwaitServerTime();
+        Play.AwaitServerTime();
         Play.Cmd("key Escape", "frames 2", "send " + Init + " Invoke_OptionsPanel", "frames 2");
         Assert.Equal(PANEL_NAME.OPTIONS_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.False(OptionPanelLogic.m_pIns.MusicOn.activeSelf);
@@ -220,38 +225,15 @@ public class FrameworkTests
         Play.Cmd("send \"/UI Root/OptionsPanel/SystemSettings\" Invoke_SetMusicState true", "frames 2");
         Assert.Equal(AudioManager.MUSIC_VOLUME, Music().volume);
         Assert.True(OptionPanelLogic.m_pIns.MusicOn.activeSelf);
-        StartGame(Play.PrefsPath);
+        Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(FrameworkTests), nameof(MusicOnRestarted));
+    }
+
+    static void MusicOnRestarted(string prefsPath)
+    {
+        Play.StartGame(prefsPath);
         Assert.Equal(AudioManager.MUSIC_VOLUME, Music().volume);
         Assert.Empty(Host.Exceptions);
-    }
-
-    static int serverTimeAnswers;
-    static int serverTimeRequests;
-
-    /// <summary>
-    /// Starts the game (again, with the prefs file given) and counts the answers to the server-time
-    /// requests that ServerTime sends as it starts (Start and OnApplicationPause(false)).
-    /// </summary>
-    static void StartGame(string prefsPath = null)
-    {
-        if (prefsPath == null)
-        {
-            ServerTime.OnGetServerTimeSuccess += strs => serverTimeAnswers++;
-            ServerTime.OnGetServerTimeFailed += strs => serverTimeAnswers++;
-        }
-        serverTimeRequests += 2;
-        Play.StartGame(prefsPath);
-    }
-
-    /// <summary>
-    /// Runs frames until the server's date (or its failure, after the game's own time-outs) has come:
-    /// with the tutorial off it opens the daily login wherever the player is.
-    /// </summary>
-    static void AwaitServerTime()
-    {
-        for (int i = 0; i < 3500 && serverTimeAnswers < serverTimeRequests; i++)
-            Host.Frame();
-        Assert.Equal(serverTimeRequests, serverTimeAnswers);
     }
 
     static AudioSource Music()

@@ -1,9 +1,6 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Threading;
 using GameServerStub;
 using UnityEngine;
 using Xunit;
@@ -19,45 +16,6 @@ public class OnlineTests
     /// <summary>The server's clock for most tests: a Wednesday, 12:30, inside the weekly coin activity (12:00-14:00, coins x2).</summary>
     const string Wednesday = "2014-01-08 12:30:00";
 
-    /// <summary>
-    /// Starts the server stand-in (its clock stopped at the given time, its data changed by edit)
-    /// and points the game's WWW at it through http_proxy, which Restore clears.
-    /// </summary>
-    static GameServer StartServer(string time = null, Action<JsonObject> edit = null)
-    {
-        string data = null;
-        if (edit != null)
-        {
-            JsonObject json = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json"))).AsObject();
-            edit(json);
-            data = Path.Combine(Path.GetTempPath(), "server-" + Guid.NewGuid().ToString("N") + ".json");
-            File.WriteAllText(data, json.ToJsonString());
-        }
-        GameServer server = new GameServer(data);
-        if (time != null)
-        {
-            DateTime clock = DateTime.Parse(time);
-            server.Clock = () => clock;
-        }
-        server.Start(0);
-        if (!proxySaved)
-        {
-            proxyBefore = Environment.GetEnvironmentVariable("http_proxy");
-            proxySaved = true;
-        }
-        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
-        return server;
-    }
-
-    static string proxyBefore;
-    static bool proxySaved;
-
-    /// <summary>The server is down: http_proxy points at a port where nothing listens any more.</summary>
-    static void ServerDown()
-    {
-        StartServer().Stop();
-    }
-
     /// <summary>Sets a switch of every channel in the server's data.</summary>
     static void SetSwitch(JsonObject data, string name, string value)
     {
@@ -65,55 +23,15 @@ public class OnlineTests
             channel.Value[name] = value;
     }
 
-    static void Restore()
-    {
-        Environment.SetEnvironmentVariable("http_proxy", proxyBefore);
-    }
-
-    /// <summary>Starts the game for a player who has played before: the tutorial done, and the given saves.</summary>
-    static void StartReturningPlayer(params (string key, object value)[] saves)
-    {
-        Host.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
-        PlayerPrefs.SetInt("TutorialState", 0);
-        foreach ((string key, object value) in saves)
-        {
-            if (value is int)
-                PlayerPrefs.SetInt(key, (int)value);
-            else
-                PlayerPrefs.SetString(key, (string)value);
-        }
-        Play.StartGame(Host.PlayerPrefsPath);
-    }
-
     /// <summary>A returning player who has taken Wednesday's daily award already, so the start screen stays up.</summary>
     static void StartSignedInPlayer(params (string key, object value)[] saves)
     {
-        StartReturningPlayer(saves.Concat(new (string, object)[] { ("ThisWeekLastDay", "2014-01-12 12:30:00"), ("LoginDayOfWeek3", 1), ("loginDays", 8) }).ToArray());
+        Play.StartReturningPlayer(saves.Concat(new (string, object)[] { ("ThisWeekLastDay", "2014-01-12 12:30:00"), ("LoginDayOfWeek3", 1), ("loginDays", 8) }).ToArray());
     }
 
     const string MailList = "/UI Root/MailPanel/MailList";
 
     static readonly (string, object)[] Registered = { ("UserUID", "10001"), ("UserName", "跑酷达人"), ("UserIcon", "Head_Dad") };
-
-    /// <summary>Runs frames until the condition holds (server answers arrive in real time); false after the wait.</summary>
-    static bool RunUntil(Func<bool> done, double seconds = 10)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done())
-        {
-            if (watch.Elapsed.TotalSeconds > seconds)
-                return false;
-            Host.Frame();
-            Thread.Sleep(5);
-        }
-        return true;
-    }
-
-    /// <summary>Runs frames for a while of real time, for answers that must not come.</summary>
-    static void RunFor(double seconds)
-    {
-        RunUntil(() => false, seconds);
-    }
 
     static int Count(GameServer server, string file)
     {
@@ -172,32 +90,25 @@ public class OnlineTests
 
     static void ServerSwitches()
     {
-        StartServer(edit: data =>
+        Play.StartServer(edit: data =>
         {
             SetSwitch(data, "ENABLE_SHARE", "3");
             SetSwitch(data, "ENABLE_PAY_CHANNEL", "2");
         });
-        try
-        {
-            Play.StartGame();
-            Assert.True(RunUntil(() => ServerControl.m_pIns.m_ServerInfo != null));
+        Play.StartGame();
+        Assert.True(Play.Until(() => ServerControl.m_pIns.m_ServerInfo != null));
 
-            Assert.True(GameUIController.m_pIns.enableShare);
-            Assert.True(GameUIController.m_pIns.enable_IAP_tip);
-            Assert.Equal("2", GameUIController.m_pIns.curPayChannel);
-            Assert.Contains("SetPayChannelID(2)", AndroidActivity.Calls);
-            Assert.False(ServerControl.m_pIns.Active360SDK);
+        Assert.True(GameUIController.m_pIns.enableShare);
+        Assert.True(GameUIController.m_pIns.enable_IAP_tip);
+        Assert.Equal("2", GameUIController.m_pIns.curPayChannel);
+        Assert.Contains("SetPayChannelID(2)", AndroidActivity.Calls);
+        Assert.False(ServerControl.m_pIns.Active360SDK);
 
-            // The Java side of a 360 build adds its switch to the channel's config.
-            AndroidActivity.UnitySendMessage("ServerControl", "CallBackJava", "YOUR_APP_ID;YOUR_SECRET_KEY;http://api.example/1.6/manager_channel_name.php;PRD;true");
-            Host.Frame();
-            Assert.True(ServerControl.m_pIns.Active360SDK);
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        // The Java side of a 360 build adds its switch to the channel's config.
+        AndroidActivity.UnitySendMessage("ServerControl", "CallBackJava", "YOUR_APP_ID;YOUR_SECRET_KEY;http://api.example/1.6/manager_channel_name.php;PRD;true");
+        Host.Frame();
+        Assert.True(ServerControl.m_pIns.Active360SDK);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -205,15 +116,15 @@ public class OnlineTests
 
     static void WrongChannelKey()
     {
-        GameServer server = StartServer(Wednesday);
+        GameServer server = Play.StartServer(Wednesday);
         string secretBefore = Environment.GetEnvironmentVariable("SERVER_SECRET");
         Environment.SetEnvironmentVariable("SERVER_SECRET", "WRONG_KEY");
         try
         {
             StartSignedInPlayer();
             // The request is tried three times in all, then given up.
-            Assert.True(RunUntil(() => Count(server, "manager_channel_name.php") == 3));
-            RunFor(0.5);
+            Assert.True(Play.Until(() => Count(server, "manager_channel_name.php") == 3));
+            Host.Frames(50);
             Assert.Equal(3, Count(server, "manager_channel_name.php"));
             Assert.Null(ServerControl.m_pIns.m_ServerInfo);
             Assert.False(GameUIController.m_pIns.enableShare);
@@ -225,7 +136,6 @@ public class OnlineTests
         finally
         {
             Environment.SetEnvironmentVariable("SERVER_SECRET", secretBefore);
-            Restore();
         }
     }
 
@@ -234,24 +144,17 @@ public class OnlineTests
 
     static void ForcedUpdate()
     {
-        StartServer(edit: data => SetSwitch(data, "ENABLE_UPDATE", "1"));
-        try
-        {
-            Play.StartGame();
-            Assert.True(RunUntil(() => ServerControl.m_pIns.m_ServerInfo != null));
-            NewVersionTip tip = (NewVersionTip)UnityEngine.Object.FindObjectOfType(typeof(NewVersionTip));
-            Assert.True(tip.gameObject.activeInHierarchy);
+        Play.StartServer(edit: data => SetSwitch(data, "ENABLE_UPDATE", "1"));
+        Play.StartGame();
+        Assert.True(Play.Until(() => ServerControl.m_pIns.m_ServerInfo != null));
+        NewVersionTip tip = (NewVersionTip)UnityEngine.Object.FindObjectOfType(typeof(NewVersionTip));
+        Assert.True(tip.gameObject.activeInHierarchy);
 
-            tip.gameObject.SendMessage("Invoke_GotoDownLoadUrl");
-            Assert.Equal(new[] { "http://api.example/download/game.apk" }, Host.OpenedUrls);
-            tip.gameObject.SendMessage("Invoke_CloseNewVersionPanel");
-            Assert.True(Host.QuitRequested);
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        tip.gameObject.SendMessage("Invoke_GotoDownLoadUrl");
+        Assert.Equal(new[] { "http://api.example/download/game.apk" }, Host.OpenedUrls);
+        tip.gameObject.SendMessage("Invoke_CloseNewVersionPanel");
+        Assert.True(Host.QuitRequested);
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -261,28 +164,21 @@ public class OnlineTests
 
     static void DailyLoginByServerTime()
     {
-        StartServer(Wednesday);
-        try
-        {
-            // Last played on Monday of the week before, with a score that day.
-            StartReturningPlayer(("ThisWeekLastDay", "2014-01-05 09:00:00"), ("LoginDayOfWeek1", 1), ("ThisWeekSignNumber", 1),
-                ("loginDays", 30), ("TodayGameScore", 5000));
-            Assert.True(RunUntil(() => DayilyLoginLogic.m_pInstance.m_bSuccessGetDate));
+        Play.StartServer(Wednesday);
+        // Last played on Monday of the week before, with a score that day.
+        Play.StartReturningPlayer(("ThisWeekLastDay", "2014-01-05 09:00:00"), ("LoginDayOfWeek1", 1), ("ThisWeekSignNumber", 1),
+            ("loginDays", 30), ("TodayGameScore", 5000));
+        Assert.True(Play.Until(() => DayilyLoginLogic.m_pInstance.m_bSuccessGetDate));
 
-            // A new week (ending on Sunday the 12th) and a new day: the sign-ins and today's score are cleared.
-            Assert.Equal(3, DayilyLoginLogic.m_pInstance.GetDayOfWeek());
-            Assert.Equal(new DateTime(2014, 1, 12), DateTime.Parse(PlayerPrefs.GetString("ThisWeekLastDay")).Date);
-            Assert.Equal(0, PlayerPrefs.GetInt("LoginDayOfWeek1"));
-            Assert.Equal(0, PlayerPrefs.GetInt("ThisWeekSignNumber"));
-            Assert.Equal(8, PlayerPrefs.GetInt("loginDays"));
-            Assert.Equal(0, PlayerPrefs.GetInt("TodayGameScore"));
-            Assert.Equal(PANEL_NAME.DAILYLOG_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        // A new week (ending on Sunday the 12th) and a new day: the sign-ins and today's score are cleared.
+        Assert.Equal(3, DayilyLoginLogic.m_pInstance.GetDayOfWeek());
+        Assert.Equal(new DateTime(2014, 1, 12), DateTime.Parse(PlayerPrefs.GetString("ThisWeekLastDay")).Date);
+        Assert.Equal(0, PlayerPrefs.GetInt("LoginDayOfWeek1"));
+        Assert.Equal(0, PlayerPrefs.GetInt("ThisWeekSignNumber"));
+        Assert.Equal(8, PlayerPrefs.GetInt("loginDays"));
+        Assert.Equal(0, PlayerPrefs.GetInt("TodayGameScore"));
+        Assert.Equal(PANEL_NAME.DAILYLOG_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -290,21 +186,14 @@ public class OnlineTests
 
     static void DailyLoginByDeviceClock()
     {
-        ServerDown();
-        try
-        {
-            StartReturningPlayer();
-            Assert.True(RunUntil(() => DayilyLoginLogic.m_pInstance.m_bSuccessGetDate));
+        Play.ServerDown();
+        Play.StartReturningPlayer();
+        Assert.True(Play.Until(() => DayilyLoginLogic.m_pInstance.m_bSuccessGetDate));
 
-            Assert.Equal((int)DateTime.Now.DayOfWeek, DayilyLoginLogic.m_pInstance.GetDayOfWeek());
-            Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("loginDays"));
-            Assert.Equal(PANEL_NAME.DAILYLOG_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        Assert.Equal((int)DateTime.Now.DayOfWeek, DayilyLoginLogic.m_pInstance.GetDayOfWeek());
+        Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("loginDays"));
+        Assert.Equal(PANEL_NAME.DAILYLOG_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -314,27 +203,20 @@ public class OnlineTests
 
     static void ActivityMultiplier()
     {
-        StartServer(Wednesday);
-        try
-        {
-            StartSignedInPlayer();
-            Assert.True(RunUntil(() => ActivityLogic.m_pIns.CoinRate == 2f));
-            Host.Frames(2);
-            Assert.Equal(1f, ActivityLogic.m_pIns.GemRate);
-            // The character panel counts down to the end at 14:00.
-            Assert.True(CharacterPanelLogic.m_pIns.Active_Pic.activeSelf);
-            Assert.StartsWith("01:29:", CharacterPanelLogic.m_pIns.LimitPreActivity_lab.text);
+        Play.StartServer(Wednesday);
+        StartSignedInPlayer();
+        Assert.True(Play.Until(() => ActivityLogic.m_pIns.CoinRate == 2f));
+        Host.Frames(2);
+        Assert.Equal(1f, ActivityLogic.m_pIns.GemRate);
+        // The character panel counts down to the end at 14:00.
+        Assert.True(CharacterPanelLogic.m_pIns.Active_Pic.activeSelf);
+        Assert.StartsWith("01:29:", CharacterPanelLogic.m_pIns.LimitPreActivity_lab.text);
 
-            FinishRun(0, 100, 10);
-            Host.Frames(100);
-            Assert.Equal(200, Currency(CURRENCY_TYPE.GOLD));
-            Assert.Equal(10, Currency(CURRENCY_TYPE.GEM));
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        FinishRun(0, 100, 10);
+        Host.Frames(100);
+        Assert.Equal(200, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Equal(10, Currency(CURRENCY_TYPE.GEM));
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -342,22 +224,15 @@ public class OnlineTests
 
     static void ActivityNotYet()
     {
-        GameServer server = StartServer("2014-01-08 11:30:00");
-        try
-        {
-            StartSignedInPlayer();
-            Assert.True(RunUntil(() => CharacterPanelLogic.m_pIns.LimitPreActivity_lab.text != string.Empty));
-            Assert.StartsWith("00:29:", CharacterPanelLogic.m_pIns.LimitPreActivity_lab.text);
-            Assert.True(CharacterPanelLogic.m_pIns.LimitActivityNotStart_Lab.gameObject.activeSelf);
-            Assert.False(CharacterPanelLogic.m_pIns.Active_Pic.activeSelf);
-            Assert.Equal(1f, ActivityLogic.m_pIns.CoinRate);
-            Assert.False(GameRunningData.m_pIns.m_bIsActivityAwared);
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        GameServer server = Play.StartServer("2014-01-08 11:30:00");
+        StartSignedInPlayer();
+        Assert.True(Play.Until(() => CharacterPanelLogic.m_pIns.LimitPreActivity_lab.text != string.Empty));
+        Assert.StartsWith("00:29:", CharacterPanelLogic.m_pIns.LimitPreActivity_lab.text);
+        Assert.True(CharacterPanelLogic.m_pIns.LimitActivityNotStart_Lab.gameObject.activeSelf);
+        Assert.False(CharacterPanelLogic.m_pIns.Active_Pic.activeSelf);
+        Assert.Equal(1f, ActivityLogic.m_pIns.CoinRate);
+        Assert.False(GameRunningData.m_pIns.m_bIsActivityAwared);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -365,28 +240,21 @@ public class OnlineTests
 
     static void ActivityCenterList()
     {
-        StartServer(Wednesday);
-        try
-        {
-            StartSignedInPlayer();
-            Assert.True(RunUntil(() => Singleton<ActivityItemManager>.Instance.ItemLst.Count > 0));
-            Play.Cmd("send \"/UI Root/InitPanel\" Invoke_EnterActivityCenter", "frames 2");
-            Assert.Equal(PANEL_NAME.ACTIVITYCENTER_PANEL, UILogic.m_pIns.CurPanelName);
-            GameObject[] rows = Rows("/UI Root/ActivityCenterPanel/ActivityList");
-            Assert.Equal(new[] { "Activity_PK", "Activity_Rank", "Activity_Question", "Activity_250Gem", "Activity_Old" }, rows.Select(row => Sprite(row, "bgSprite")));
+        Play.StartServer(Wednesday);
+        StartSignedInPlayer();
+        Assert.True(Play.Until(() => Singleton<ActivityItemManager>.Instance.ItemLst.Count > 0));
+        Play.Cmd("send \"/UI Root/InitPanel\" Invoke_EnterActivityCenter", "frames 2");
+        Assert.Equal(PANEL_NAME.ACTIVITYCENTER_PANEL, UILogic.m_pIns.CurPanelName);
+        GameObject[] rows = Rows("/UI Root/ActivityCenterPanel/ActivityList");
+        Assert.Equal(new[] { "Activity_PK", "Activity_Rank", "Activity_Question", "Activity_250Gem", "Activity_Old" }, rows.Select(row => Sprite(row, "bgSprite")));
 
-            // The rank activity's page, then its answer: the grand prix asks an unregistered player to sign up.
-            rows[1].SendMessage("Invoke_Click");
-            Assert.Contains("OpenURL(http://api.example/activity/rank.html)", AndroidActivity.Calls);
-            AndroidActivity.UnitySendMessage("ActivityCenter", "pluginCallBack", "rank|{\"code\":\"0\",\"id\":\"2\",\"atta\":\"\"}");
-            Host.Frames(2);
-            Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        // The rank activity's page, then its answer: the grand prix asks an unregistered player to sign up.
+        rows[1].SendMessage("Invoke_Click");
+        Assert.Contains("OpenURL(http://api.example/activity/rank.html)", AndroidActivity.Calls);
+        AndroidActivity.UnitySendMessage("ActivityCenter", "pluginCallBack", "rank|{\"code\":\"0\",\"id\":\"2\",\"atta\":\"\"}");
+        Host.Frames(2);
+        Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -396,44 +264,37 @@ public class OnlineTests
 
     static void MailRoundTrip()
     {
-        GameServer server = StartServer(Wednesday);
-        try
-        {
-            StartSignedInPlayer(Registered);
-            Assert.True(RunUntil(() => Singleton<MailManager>.Instance.ItemLst.Count == 3));
-            Assert.Equal("3", PanelLabel(PANEL_NAME.INIT_PANEL, "mailNewCountTxt"));
+        GameServer server = Play.StartServer(Wednesday);
+        StartSignedInPlayer(Registered);
+        Assert.True(Play.Until(() => Singleton<MailManager>.Instance.ItemLst.Count == 3));
+        Assert.Equal("3", PanelLabel(PANEL_NAME.INIT_PANEL, "mailNewCountTxt"));
 
-            Play.Cmd("send \"/UI Root/InitPanel\" Invoke_OpenMailPanel");
-            Assert.True(RunUntil(() => Rows(MailList).Length == 3));
-            Row(MailList, "欢迎加入跑酷之旅").SendMessage("Invoke_Click");
-            Assert.Equal(PANEL_NAME.MAILDETAIL_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.Equal("送您1000金币和20棒棒糖，祝您玩得开心！", Play.Label("/UI Root/MailDetailPanel/contentTxt"));
-            Assert.Equal("2", PanelLabel(PANEL_NAME.INIT_PANEL, "mailNewCountTxt"));
+        Play.Cmd("send \"/UI Root/InitPanel\" Invoke_OpenMailPanel");
+        Assert.True(Play.Until(() => Rows(MailList).Length == 3));
+        Row(MailList, "欢迎加入跑酷之旅").SendMessage("Invoke_Click");
+        Assert.Equal(PANEL_NAME.MAILDETAIL_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal("送您1000金币和20棒棒糖，祝您玩得开心！", Play.Label("/UI Root/MailDetailPanel/contentTxt"));
+        Assert.Equal("2", PanelLabel(PANEL_NAME.INIT_PANEL, "mailNewCountTxt"));
 
-            // Closing the mail collects its attachment, once.
-            Play.Cmd("send \"/UI Root/MailDetailPanel/closeBtn\" OnClick");
-            Assert.True(RunUntil(() => Currency(CURRENCY_TYPE.GOLD) == 1000));
-            Assert.Equal(20, Currency(CURRENCY_TYPE.GEM));
-            Assert.Equal(PANEL_NAME.MAIL_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.True(GameObject.Find("/UI Root/MailPanel/MailAward").activeSelf);
-            Play.Cmd("send \"/UI Root/MailPanel/MailAward\" Invoke_Close");
-            GameObject read = Row(MailList, "欢迎加入跑酷之旅");
-            Assert.True(read.transform.Find("readMark").gameObject.activeSelf);
-            Assert.False(read.transform.Find("attachmentMark").gameObject.activeSelf);
+        // Closing the mail collects its attachment, once.
+        Play.Cmd("send \"/UI Root/MailDetailPanel/closeBtn\" OnClick");
+        Assert.True(Play.Until(() => Currency(CURRENCY_TYPE.GOLD) == 1000));
+        Assert.Equal(20, Currency(CURRENCY_TYPE.GEM));
+        Assert.Equal(PANEL_NAME.MAIL_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.True(GameObject.Find("/UI Root/MailPanel/MailAward").activeSelf);
+        Play.Cmd("send \"/UI Root/MailPanel/MailAward\" Invoke_Close");
+        GameObject read = Row(MailList, "欢迎加入跑酷之旅");
+        Assert.True(read.transform.Find("readMark").gameObject.activeSelf);
+        Assert.False(read.transform.Find("attachmentMark").gameObject.activeSelf);
 
-            // Deleting the read mails takes only that one.
-            Play.Cmd("send \"/UI Root/MailPanel\" Invoke_DeleteAllCheckedMail", "send \"/UI Root/MailPanel/MailPopTip\" Invoke_ConfirmDeleteAllCheckedMail");
-            Assert.True(RunUntil(() => Singleton<MailManager>.Instance.ItemLst.Count == 2));
-            Assert.Contains(server.Requests, r => r.EndsWith("delete_mail.php?uid=10001&mail_ids=1"));
-            Assert.Null(Row(MailList, "欢迎加入跑酷之旅"));
-            Assert.NotNull(Row(MailList, "大奖赛奖励"));
-            Assert.Equal(1000, Currency(CURRENCY_TYPE.GOLD));
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        // Deleting the read mails takes only that one.
+        Play.Cmd("send \"/UI Root/MailPanel\" Invoke_DeleteAllCheckedMail", "send \"/UI Root/MailPanel/MailPopTip\" Invoke_ConfirmDeleteAllCheckedMail");
+        Assert.True(Play.Until(() => Singleton<MailManager>.Instance.ItemLst.Count == 2));
+        Assert.Contains(server.Requests, r => r.EndsWith("delete_mail.php?uid=10001&mail_ids=1"));
+        Assert.Null(Row(MailList, "欢迎加入跑酷之旅"));
+        Assert.NotNull(Row(MailList, "大奖赛奖励"));
+        Assert.Equal(1000, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -441,36 +302,29 @@ public class OnlineTests
 
     static void MailCollectAll()
     {
-        GameServer server = StartServer(Wednesday);
-        try
-        {
-            StartSignedInPlayer(Registered);
-            Assert.True(RunUntil(() => Singleton<MailManager>.Instance.ItemLst.Count == 3));
-            Play.Cmd("send \"/UI Root/InitPanel\" Invoke_OpenMailPanel");
-            Assert.True(RunUntil(() => Rows(MailList).Length == 3));
+        GameServer server = Play.StartServer(Wednesday);
+        StartSignedInPlayer(Registered);
+        Assert.True(Play.Until(() => Singleton<MailManager>.Instance.ItemLst.Count == 3));
+        Play.Cmd("send \"/UI Root/InitPanel\" Invoke_OpenMailPanel");
+        Assert.True(Play.Until(() => Rows(MailList).Length == 3));
 
-            Play.Cmd("send \"/UI Root/MailPanel\" Invoke_AcceptAll");
-            Assert.True(RunUntil(() => GameObject.Find("/UI Root/MailPanel/MailPopTip/ReceiveAllAwardPop") != null));
-            Assert.Equal(1000, Currency(CURRENCY_TYPE.GOLD));
-            Assert.Equal(70, Currency(CURRENCY_TYPE.GEM));
-            Assert.False(Row(MailList, "大奖赛奖励").transform.Find("attachmentMark").gameObject.activeSelf);
-            Assert.Equal(5, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[(StudyItemType)ChipType.MotherChip].ItemCount);
-            // A second press finds nothing left to take.
-            Play.Cmd("send \"/UI Root/MailPanel\" Invoke_AcceptAll");
-            RunFor(0.5);
-            Assert.Equal(2, Count(server, "get_mail_attachment.php"));
+        Play.Cmd("send \"/UI Root/MailPanel\" Invoke_AcceptAll");
+        Assert.True(Play.Until(() => GameObject.Find("/UI Root/MailPanel/MailPopTip/ReceiveAllAwardPop") != null));
+        Assert.Equal(1000, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Equal(70, Currency(CURRENCY_TYPE.GEM));
+        Assert.False(Row(MailList, "大奖赛奖励").transform.Find("attachmentMark").gameObject.activeSelf);
+        Assert.Equal(5, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[(StudyItemType)ChipType.MotherChip].ItemCount);
+        // A second press finds nothing left to take.
+        Play.Cmd("send \"/UI Root/MailPanel\" Invoke_AcceptAll");
+        Host.Frames(50);
+        Assert.Equal(2, Count(server, "get_mail_attachment.php"));
 
-            // The mail without attachment was never opened: it stays.
-            Play.Cmd("send \"/UI Root/MailPanel/MailPopTip\" Invoke_ConfirmDeleteAllCheckedMail");
-            Assert.True(RunUntil(() => Singleton<MailManager>.Instance.ItemLst.Count == 1));
-            Assert.Equal("大奖赛开赛啦", Singleton<MailManager>.Instance.ItemLst[0].Title);
-            Assert.Equal("1", PanelLabel(PANEL_NAME.INIT_PANEL, "mailNewCountTxt"));
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        // The mail without attachment was never opened: it stays.
+        Play.Cmd("send \"/UI Root/MailPanel/MailPopTip\" Invoke_ConfirmDeleteAllCheckedMail");
+        Assert.True(Play.Until(() => Singleton<MailManager>.Instance.ItemLst.Count == 1));
+        Assert.Equal("大奖赛开赛啦", Singleton<MailManager>.Instance.ItemLst[0].Title);
+        Assert.Equal("1", PanelLabel(PANEL_NAME.INIT_PANEL, "mailNewCountTxt"));
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -478,27 +332,20 @@ public class OnlineTests
 
     static void MailServerDown()
     {
-        GameServer server = StartServer(Wednesday);
-        try
-        {
-            StartSignedInPlayer(Registered);
-            Assert.True(RunUntil(() => Singleton<MailManager>.Instance.ItemLst.Count == 3));
-            Play.Cmd("send \"/UI Root/InitPanel\" Invoke_OpenMailPanel");
-            Assert.True(RunUntil(() => Rows(MailList).Length == 3));
-            Row(MailList, "欢迎加入跑酷之旅").SendMessage("Invoke_Click");
+        GameServer server = Play.StartServer(Wednesday);
+        StartSignedInPlayer(Registered);
+        Assert.True(Play.Until(() => Singleton<MailManager>.Instance.ItemLst.Count == 3));
+        Play.Cmd("send \"/UI Root/InitPanel\" Invoke_OpenMailPanel");
+        Assert.True(Play.Until(() => Rows(MailList).Length == 3));
+        Row(MailList, "欢迎加入跑酷之旅").SendMessage("Invoke_Click");
 
-            server.Stop();
-            Play.Cmd("send \"/UI Root/MailDetailPanel/closeBtn\" OnClick");
-            Assert.True(RunUntil(() => GameObject.FindObjectOfType(typeof(RequestFailNewTip)) != null));
-            Assert.Equal(0, Currency(CURRENCY_TYPE.GOLD));
-            Assert.NotNull(Singleton<MailManager>.Instance.ItemLst.First(m => m.EmailID == 1).AttachmentMap);
-            Assert.False(GameObject.Find("/UI Root/MailPanel/MailAward"));
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        server.Stop();
+        Play.Cmd("send \"/UI Root/MailDetailPanel/closeBtn\" OnClick");
+        Assert.True(Play.Until(() => GameObject.FindObjectOfType(typeof(RequestFailNewTip)) != null));
+        Assert.Equal(0, Currency(CURRENCY_TYPE.GOLD));
+        Assert.NotNull(Singleton<MailManager>.Instance.ItemLst.First(m => m.EmailID == 1).AttachmentMap);
+        Assert.False(GameObject.Find("/UI Root/MailPanel/MailAward"));
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -508,34 +355,27 @@ public class OnlineTests
 
     static void LadderRise()
     {
-        StartServer(Wednesday);
-        try
-        {
-            StartSignedInPlayer();
-            Host.Frames(5);
-            // 60000 passes 小明 (5000), 棉花糖 (20000) and 美仙 (50000): from 6th to 3rd.
-            FinishRun(60000, 0, 0);
-            Host.Frames(120);
-            Assert.True(RankLogic.m_pIns.ForceSeeRank);
-            Play.Cmd("send \"/UI Root/FinishPanel/invokeBtn\" OnClick");
-            Assert.Equal(PANEL_NAME.RANK_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.Equal(9000, Currency(CURRENCY_TYPE.GOLD));
-            Assert.Equal(35, Currency(CURRENCY_TYPE.GEM));
-            Assert.Equal(5, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[(StudyItemType)ChipType.MotherChip].ItemCount);
-            Assert.Equal(5, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[(StudyItemType)ChipType.XiaoMingChip].ItemCount);
-            Assert.Equal(3, RankLogic.m_pIns.LastRank);
+        Play.StartServer(Wednesday);
+        StartSignedInPlayer();
+        Host.Frames(5);
+        // 60000 passes 小明 (5000), 棉花糖 (20000) and 美仙 (50000): from 6th to 3rd.
+        FinishRun(60000, 0, 0);
+        Host.Frames(120);
+        Assert.True(RankLogic.m_pIns.ForceSeeRank);
+        Play.Cmd("send \"/UI Root/FinishPanel/invokeBtn\" OnClick");
+        Assert.Equal(PANEL_NAME.RANK_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal(9000, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Equal(35, Currency(CURRENCY_TYPE.GEM));
+        Assert.Equal(5, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[(StudyItemType)ChipType.MotherChip].ItemCount);
+        Assert.Equal(5, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[(StudyItemType)ChipType.XiaoMingChip].ItemCount);
+        Assert.Equal(3, RankLogic.m_pIns.LastRank);
 
-            Host.Frames(160);
-            GameObject[] ladder = Rows("/UI Root/RankPanel/ItemRoot");
-            Assert.Equal(new[] { "小头爸爸", "围裙妈妈", "你", "美仙", "棉花糖", "小明" }, ladder.Select(row => Text(row, "nameTxt")));
-            Assert.Equal("Icon_Num3", Sprite(ladder[2], "rankIcon"));
-            Assert.Equal("第三名", Play.Label("/UI Root/PopPackage/RankAwardTip(Clone)/rank123Txt"));
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        Host.Frames(160);
+        GameObject[] ladder = Rows("/UI Root/RankPanel/ItemRoot");
+        Assert.Equal(new[] { "小头爸爸", "围裙妈妈", "你", "美仙", "棉花糖", "小明" }, ladder.Select(row => Text(row, "nameTxt")));
+        Assert.Equal("Icon_Num3", Sprite(ladder[2], "rankIcon"));
+        Assert.Equal("第三名", Play.Label("/UI Root/PopPackage/RankAwardTip(Clone)/rank123Txt"));
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -545,32 +385,25 @@ public class OnlineTests
 
     static void GrandPrixSignUp()
     {
-        GameServer server = StartServer(Wednesday);
-        try
-        {
-            StartSignedInPlayer();
-            Assert.True(RunUntil(() => Singleton<ClientRankLogic>.Instance.BInActivity));
-            Play.Cmd("send \"/UI Root/InitPanel\" Invoke_EnterRankModel");
-            Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
-            Play.Cmd("send \"/UI Root/RegistPanel\" Invoke_SelectIcon", "send \"/UI Root/IconSelectPanel/Head_Mum\" OnClick");
-            Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
-            GameObject.Find("/UI Root/RegistPanel/nameInput").GetComponent<UIInput>().value = "新玩家";
-            Play.Cmd("send \"/UI Root/RegistPanel\" Invoke_Regist");
+        GameServer server = Play.StartServer(Wednesday);
+        StartSignedInPlayer();
+        Assert.True(Play.Until(() => Singleton<ClientRankLogic>.Instance.BInActivity));
+        Play.Cmd("send \"/UI Root/InitPanel\" Invoke_EnterRankModel");
+        Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
+        Play.Cmd("send \"/UI Root/RegistPanel\" Invoke_SelectIcon", "send \"/UI Root/IconSelectPanel/Head_Mum\" OnClick");
+        Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
+        GameObject.Find("/UI Root/RegistPanel/nameInput").GetComponent<UIInput>().value = "新玩家";
+        Play.Cmd("send \"/UI Root/RegistPanel\" Invoke_Regist");
 
-            Assert.True(RunUntil(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.RANKLST_PANEL && Count(server, "get_rank_list.php") == 1));
-            Assert.True(RunUntil(() => PanelLabel(PANEL_NAME.RANKLST_PANEL, "myRankTxt") != string.Empty));
-            Assert.Equal("10003", PlayerPrefs.GetString("UserUID"));
-            Assert.Equal("Head_Mum", PlayerPrefs.GetString("UserIcon"));
-            Assert.Contains(server.Requests, r => r.Contains("regist.php?name=" + Uri.EscapeDataString("新玩家") + "&icon=Head_Mum"));
-            Assert.Equal("未上榜", PanelLabel(PANEL_NAME.RANKLST_PANEL, "myRankTxt"));
-            Assert.Equal("第1期大奖赛", PanelLabel(PANEL_NAME.RANKLST_PANEL, "seasonTxt"));
-            Assert.NotNull(Row("/UI Root/CurRankPanel/RankList", "跑酷达人"));
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        Assert.True(Play.Until(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.RANKLST_PANEL && Count(server, "get_rank_list.php") == 1));
+        Assert.True(Play.Until(() => PanelLabel(PANEL_NAME.RANKLST_PANEL, "myRankTxt") != string.Empty));
+        Assert.Equal("10003", PlayerPrefs.GetString("UserUID"));
+        Assert.Equal("Head_Mum", PlayerPrefs.GetString("UserIcon"));
+        Assert.Contains(server.Requests, r => r.Contains("regist.php?name=" + Uri.EscapeDataString("新玩家") + "&icon=Head_Mum"));
+        Assert.Equal("未上榜", PanelLabel(PANEL_NAME.RANKLST_PANEL, "myRankTxt"));
+        Assert.Equal("第1期大奖赛", PanelLabel(PANEL_NAME.RANKLST_PANEL, "seasonTxt"));
+        Assert.NotNull(Row("/UI Root/CurRankPanel/RankList", "跑酷达人"));
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -578,32 +411,25 @@ public class OnlineTests
 
     static void GrandPrixRun()
     {
-        GameServer server = StartServer(Wednesday);
-        try
-        {
-            StartSignedInPlayer(("UserUID", "10002"), ("UserName", "糖果小子"), ("UserIcon", "Head_Mum"));
-            Assert.True(RunUntil(() => Singleton<ClientRankLogic>.Instance.BInActivity));
-            Play.Cmd("send \"/UI Root/InitPanel\" Invoke_EnterRankModel");
-            Assert.True(RunUntil(() => PanelLabel(PANEL_NAME.RANKLST_PANEL, "myRankTxt") != string.Empty));
-            Play.Cmd("send \"/UI Root/CurRankPanel\" Invoke_StartRankGame");
-            Assert.True(Singleton<PrixLogic>.Instance.IsInRankModel);
-            Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+        GameServer server = Play.StartServer(Wednesday);
+        StartSignedInPlayer(("UserUID", "10002"), ("UserName", "糖果小子"), ("UserIcon", "Head_Mum"));
+        Assert.True(Play.Until(() => Singleton<ClientRankLogic>.Instance.BInActivity));
+        Play.Cmd("send \"/UI Root/InitPanel\" Invoke_EnterRankModel");
+        Assert.True(Play.Until(() => PanelLabel(PANEL_NAME.RANKLST_PANEL, "myRankTxt") != string.Empty));
+        Play.Cmd("send \"/UI Root/CurRankPanel\" Invoke_StartRankGame");
+        Assert.True(Singleton<PrixLogic>.Instance.IsInRankModel);
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
 
-            // The run ends with 100000; the finish panel's main button submits it with the list request.
-            FinishRun(100000, 0, 0);
-            Play.Cmd("send \"/UI Root/FinishPanel/invokeBtn\" OnClick");
-            Assert.True(RunUntil(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.RANKUP_PANEL));
-            string submit = server.Requests.Last(r => r.Contains("get_rank_list.php"));
-            Assert.Contains("&season=1&score=100000&", submit);
-            Assert.Equal("第2名", Play.Label("/UI Root/RankUpPanel/curRankTxt"));
-            Assert.Equal("未上榜", Play.Label("/UI Root/RankUpPanel/preRankTxt"));
-            Assert.Equal("第2名  100000", PanelLabel(PANEL_NAME.RANKLST_PANEL, "myRankTxt"));
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        // The run ends with 100000; the finish panel's main button submits it with the list request.
+        FinishRun(100000, 0, 0);
+        Play.Cmd("send \"/UI Root/FinishPanel/invokeBtn\" OnClick");
+        Assert.True(Play.Until(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.RANKUP_PANEL));
+        string submit = server.Requests.Last(r => r.Contains("get_rank_list.php"));
+        Assert.Contains("&season=1&score=100000&", submit);
+        Assert.Equal("第2名", Play.Label("/UI Root/RankUpPanel/curRankTxt"));
+        Assert.Equal("未上榜", Play.Label("/UI Root/RankUpPanel/preRankTxt"));
+        Assert.Equal("第2名  100000", PanelLabel(PANEL_NAME.RANKLST_PANEL, "myRankTxt"));
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -613,23 +439,16 @@ public class OnlineTests
 
     static void GiftRedeemed()
     {
-        GameServer server = StartServer(Wednesday);
-        try
-        {
-            StartSignedInPlayer();
-            PopPackageLogic.m_pIns.Invoke_OpenRedeemPanel();
-            RedeemGiftTip tip = PopPackageLogic.m_pIns.redeemGiftTipObj;
-            tip.CDK.value = " lollipop ";
-            tip.gameObject.SendMessage("Invoke_Submit");
-            Assert.True(RunUntil(() => Currency(CURRENCY_TYPE.GEM) == 30));
-            Assert.False(tip.gameObject.activeSelf);
-            Assert.Equal("棒棒糖 30", Play.Label("/UI Root/PopPackage/RedeemGiftSuccessTip(Clone)/root/GiftAwardItem(Clone)/descAndCountTxt"));
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        GameServer server = Play.StartServer(Wednesday);
+        StartSignedInPlayer();
+        PopPackageLogic.m_pIns.Invoke_OpenRedeemPanel();
+        RedeemGiftTip tip = PopPackageLogic.m_pIns.redeemGiftTipObj;
+        tip.CDK.value = " lollipop ";
+        tip.gameObject.SendMessage("Invoke_Submit");
+        Assert.True(Play.Until(() => Currency(CURRENCY_TYPE.GEM) == 30));
+        Assert.False(tip.gameObject.activeSelf);
+        Assert.Equal("棒棒糖 30", Play.Label("/UI Root/PopPackage/RedeemGiftSuccessTip(Clone)/root/GiftAwardItem(Clone)/descAndCountTxt"));
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -637,31 +456,24 @@ public class OnlineTests
 
     static void GiftRefused()
     {
-        GameServer server = StartServer(Wednesday);
-        try
-        {
-            StartSignedInPlayer();
-            PopPackageLogic logic = PopPackageLogic.m_pIns;
-            logic.Invoke_OpenRedeemPanel();
-            logic.redeemGiftTipObj.CDK.value = "NOSUCHCODE";
-            logic.Invoke_Submit();
-            Assert.True(RunUntil(() => logic.RedeemFailedPanel.activeSelf));
-            Assert.False(logic.RedeemNetFailedPanel.activeSelf);
+        GameServer server = Play.StartServer(Wednesday);
+        StartSignedInPlayer();
+        PopPackageLogic logic = PopPackageLogic.m_pIns;
+        logic.Invoke_OpenRedeemPanel();
+        logic.redeemGiftTipObj.CDK.value = "NOSUCHCODE";
+        logic.Invoke_Submit();
+        Assert.True(Play.Until(() => logic.RedeemFailedPanel.activeSelf));
+        Assert.False(logic.RedeemNetFailedPanel.activeSelf);
 
-            server.Stop();
-            logic.Invoke_CloseRedeemFailedPanel();
-            logic.Invoke_OpenRedeemPanel();
-            logic.redeemGiftTipObj.CDK.value = "LOLLIPOP";
-            logic.Invoke_Submit();
-            Assert.True(RunUntil(() => logic.RedeemNetFailedPanel.activeSelf));
-            Assert.False(logic.RedeemFailedPanel.activeSelf);
-            Assert.Equal(0, Currency(CURRENCY_TYPE.GEM));
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Restore();
-        }
+        server.Stop();
+        logic.Invoke_CloseRedeemFailedPanel();
+        logic.Invoke_OpenRedeemPanel();
+        logic.redeemGiftTipObj.CDK.value = "LOLLIPOP";
+        logic.Invoke_Submit();
+        Assert.True(Play.Until(() => logic.RedeemNetFailedPanel.activeSelf));
+        Assert.False(logic.RedeemFailedPanel.activeSelf);
+        Assert.Equal(0, Currency(CURRENCY_TYPE.GEM));
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 }

@@ -1,8 +1,5 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Threading;
 using GameServerStub;
 using UnityEngine;
 using Xunit;
@@ -15,63 +12,23 @@ public class PKTests
     /// Starts the server stand-in in-process, then the game for a player who has played before
     /// (tutorial done, and the given saves).
     /// </summary>
-    static GameServer StartWithServer(string prefsPath, params (string key, object value)[] saves)
+    static GameServer StartWithServer(params (string key, object value)[] saves)
     {
-        GameServer server = new GameServer();
-        server.Start(0);
-        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
-        Host.PlayerPrefsPath = prefsPath;
-        PlayerPrefs.SetInt("TutorialState", 0);
-        foreach ((string key, object value) in saves)
-        {
-            if (value is int)
-                PlayerPrefs.SetInt(key, (int)value);
-            else
-                PlayerPrefs.SetString(key, (string)value);
-        }
-        StartGame(prefsPath);
+        GameServer server = Play.StartServer();
+        Play.StartReturningPlayer(saves);
+        AwaitPK();
         return server;
     }
 
     /// <summary>
-    /// Starts the game and runs it until the server's PK season and time have come; the day's
-    /// login award (and a VIP's daily award) is taken when it shows, so the start screen is up.
+    /// Runs the game until the server's PK season has come; the day's login award (and a VIP's
+    /// daily award) is taken when it shows, so the start screen is up.
     /// </summary>
-    static void StartGame(string prefsPath)
+    static void AwaitPK()
     {
-        Play.StartGame(prefsPath);
-        Assert.True(Until(() => Singleton<PKActivityManager>.Instance.IsActive() && ServerTime.m_pIns.DateString != string.Empty));
+        Assert.True(Play.Until(() => Singleton<PKActivityManager>.Instance.IsActive()));
         Host.Frames(2);
-        if (Panel == PANEL_NAME.DAILYLOG_PANEL)
-            Play.Cmd("send \"/UI Root/DailyLogPanel\" Invoke_GetTodayAward", "send \"/UI Root/DailyLogPanel\" Invoke_LogAwardOK", "frames 2");
-        if (Panel == PANEL_NAME.DAILYLOG_PANEL)
-            Play.Cmd("send /PopPackageLogic Invoke_CloseDailyGetAwardPanel", "frames 2");
-        Assert.Equal(PANEL_NAME.INIT_PANEL, Panel);
-    }
-
-    static string NewPrefs()
-    {
-        return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
-    }
-
-    static void Stop(GameServer server)
-    {
-        Environment.SetEnvironmentVariable("http_proxy", null);
-        server.Stop();
-    }
-
-    /// <summary>Runs frames until the condition holds (server answers arrive in real time); false after the wait.</summary>
-    static bool Until(Func<bool> done, int seconds = 10)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done())
-        {
-            if (watch.Elapsed.TotalSeconds > seconds)
-                return false;
-            Host.Frame();
-            Thread.Sleep(1);
-        }
-        return true;
+        Play.TakeDailyAward();
     }
 
     /// <summary>From the start screen to the PK entrance, closing the hero package that the server's switch shows first.</summary>
@@ -114,55 +71,48 @@ public class PKTests
 
     static void PKMatchBody()
     {
-        GameServer server = StartWithServer(NewPrefs());
-        try
-        {
-            // The PK season is on and the account is not registered: sign up first.
-            Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
-            Assert.Equal(PANEL_NAME.REGIST_PANEL, Panel);
-            Play.Find("/UI Root/RegistPanel").GetComponentInChildren<UIInput>().value = "小跑手";
-            Play.Cmd("send \"/UI Root/RegistPanel\" Invoke_Regist");
-            Assert.True(Until(() => Panel == PANEL_NAME.PKENTERANCEPANEL));
-            Assert.True(UserAccount.Instance.IsRegisted);
-            Assert.Contains(server.Requests, r => r.Contains("/regist.php?name="));
-            Assert.Equal("免费1次", Play.Label("/UI Root/PKEntrancePanel/RoomFreeTxt0"));
+        GameServer server = StartWithServer();
+        // The PK season is on and the account is not registered: sign up first.
+        Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
+        Assert.Equal(PANEL_NAME.REGIST_PANEL, Panel);
+        Play.Find("/UI Root/RegistPanel").GetComponentInChildren<UIInput>().value = "小跑手";
+        Play.Cmd("send \"/UI Root/RegistPanel\" Invoke_Regist");
+        Assert.True(Play.Until(() => Panel == PANEL_NAME.PKENTERANCEPANEL));
+        Assert.True(UserAccount.Instance.IsRegisted);
+        Assert.Contains(server.Requests, r => r.Contains("/regist.php?name="));
+        Assert.Equal("免费1次", Play.Label("/UI Root/PKEntrancePanel/RoomFreeTxt0"));
 
-            // Room 1's first entry of the day is free; every turn of this draw is a distance race.
-            int gold = Currency(CURRENCY_TYPE.GOLD), gem = Currency(CURRENCY_TYPE.GEM);
-            Host.Seed(35);
-            Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom1", "frames 2");
-            Assert.Equal(gold, Currency(CURRENCY_TYPE.GOLD));
-            Assert.Equal(string.Empty, PKEntrancePanelLogic.m_pIns.RoomFreeTxt[0].text);
+        // Room 1's first entry of the day is free; every turn of this draw is a distance race.
+        int gold = Currency(CURRENCY_TYPE.GOLD), gem = Currency(CURRENCY_TYPE.GEM);
+        Host.Seed(35);
+        Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom1", "frames 2");
+        Assert.Equal(gold, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Equal(string.Empty, PKEntrancePanelLogic.m_pIns.RoomFreeTxt[0].text);
+        Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
+        Assert.Equal("本轮比赛：比谁跑得远", Play.Label("/UI Root/PKTreeViewPanel/ThemeTxt"));
+
+        for (int turn = PKLogic.MAX_TURN; turn >= 1; turn--)
+        {
+            Assert.NotNull(Play.Find("/UI Root/PKTreeViewPanel/CurTurnObj" + (PKLogic.MAX_TURN - turn)));
+            Race();
+            Assert.NotNull(Play.Find("/UI Root/PKContrastPanel/PlayerItem/WinObj"));
+            Assert.Null(Play.Find("/UI Root/PKContrastPanel/AgainBtn"));
+            Play.Cmd("send \"/UI Root/PKContrastPanel\" Invoke_Continue", "frames 2");
             Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
-            Assert.Equal("本轮比赛：比谁跑得远", Play.Label("/UI Root/PKTreeViewPanel/ThemeTxt"));
-
-            for (int turn = PKLogic.MAX_TURN; turn >= 1; turn--)
-            {
-                Assert.NotNull(Play.Find("/UI Root/PKTreeViewPanel/CurTurnObj" + (PKLogic.MAX_TURN - turn)));
-                Race();
-                Assert.NotNull(Play.Find("/UI Root/PKContrastPanel/PlayerItem/WinObj"));
-                Assert.Null(Play.Find("/UI Root/PKContrastPanel/AgainBtn"));
-                Play.Cmd("send \"/UI Root/PKContrastPanel\" Invoke_Continue", "frames 2");
-                Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
-                Assert.Equal(turn - 1, PKRunningLogic.m_pIns.TurnID);
-            }
-
-            // The final won: the champion's awards of room 1 are paid and the tournament is over.
-            Assert.NotNull(Play.Find("/UI Root/PKTreeViewPanel/ChampionObj"));
-            Play.Cmd("send \"/UI Root/PKTreeViewPanel\" Invoke_Continue", "frames 2");
-            Assert.Equal(PANEL_NAME.PKCHAMPIONPANEL, Panel);
-            Assert.Equal("3000", Play.Label("/UI Root/PKChampionPanel/AwardIcon0/AwardTxt"));
-            Assert.Equal(gold + 3000, Currency(CURRENCY_TYPE.GOLD));
-            Assert.Equal(gem + 5, Currency(CURRENCY_TYPE.GEM));
-            Assert.Equal(0, PlayerPrefs.GetInt("PKInProgress", -1));
-            Play.Cmd("send \"/UI Root/PKChampionPanel\" Restart", "frames 2");
-            Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
-            Assert.Empty(Host.Exceptions);
+            Assert.Equal(turn - 1, PKRunningLogic.m_pIns.TurnID);
         }
-        finally
-        {
-            Stop(server);
-        }
+
+        // The final won: the champion's awards of room 1 are paid and the tournament is over.
+        Assert.NotNull(Play.Find("/UI Root/PKTreeViewPanel/ChampionObj"));
+        Play.Cmd("send \"/UI Root/PKTreeViewPanel\" Invoke_Continue", "frames 2");
+        Assert.Equal(PANEL_NAME.PKCHAMPIONPANEL, Panel);
+        Assert.Equal("3000", Play.Label("/UI Root/PKChampionPanel/AwardIcon0/AwardTxt"));
+        Assert.Equal(gold + 3000, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Equal(gem + 5, Currency(CURRENCY_TYPE.GEM));
+        Assert.Equal(0, PlayerPrefs.GetInt("PKInProgress", -1));
+        Play.Cmd("send \"/UI Root/PKChampionPanel\" Restart", "frames 2");
+        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -170,45 +120,38 @@ public class PKTests
 
     static void LostRaceBody()
     {
-        GameServer server = StartWithServer(NewPrefs(), ("UserUID", "10001"), ("GOLD", 5000), ("GEM", 10));
-        try
-        {
-            // Room 2 has no free entry: its fee is paid. Turn 4 of this draw counts the numbers picked up.
-            Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
-            int gold = Currency(CURRENCY_TYPE.GOLD);
-            Host.Seed(94);
-            Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom2", "frames 2");
-            Assert.Equal(gold - 3000, Currency(CURRENCY_TYPE.GOLD));
-            Assert.Equal("本轮比赛：比谁拾取的数字多", Play.Label("/UI Root/PKTreeViewPanel/ThemeTxt"));
+        StartWithServer(("UserUID", "10001"), ("GOLD", 5000), ("GEM", 10));
+        // Room 2 has no free entry: its fee is paid. Turn 4 of this draw counts the numbers picked up.
+        Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
+        int gold = Currency(CURRENCY_TYPE.GOLD);
+        Host.Seed(94);
+        Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom2", "frames 2");
+        Assert.Equal(gold - 3000, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Equal("本轮比赛：比谁拾取的数字多", Play.Label("/UI Root/PKTreeViewPanel/ThemeTxt"));
 
-            // The rival picks up more numbers: the race is lost and may be played again for 4 gems.
-            Race();
-            Assert.NotNull(Play.Find("/UI Root/PKContrastPanel/PlayerItem/LoseObj"));
-            Assert.Equal("4", Play.Label("/UI Root/PKContrastPanel/AgainCostTxt"));
-            Play.Cmd("send \"/UI Root/PKContrastPanel\" Invoke_RestartThisTurn", "frames 2");
-            Assert.Equal(6, Currency(CURRENCY_TYPE.GEM));
-            Assert.Equal(PANEL_NAME.CHARACTER_PANEL, Panel);
-            Play.Cmd("send \"/UI Root/CharacterPanel\" Invoke_Return", "frames 2");
-            Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
-            Assert.Equal(PKLogic.MAX_TURN, PKRunningLogic.m_pIns.TurnID);
+        // The rival picks up more numbers: the race is lost and may be played again for 4 gems.
+        Race();
+        Assert.NotNull(Play.Find("/UI Root/PKContrastPanel/PlayerItem/LoseObj"));
+        Assert.Equal("4", Play.Label("/UI Root/PKContrastPanel/AgainCostTxt"));
+        Play.Cmd("send \"/UI Root/PKContrastPanel\" Invoke_RestartThisTurn", "frames 2");
+        Assert.Equal(6, Currency(CURRENCY_TYPE.GEM));
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, Panel);
+        Play.Cmd("send \"/UI Root/CharacterPanel\" Invoke_Return", "frames 2");
+        Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
+        Assert.Equal(PKLogic.MAX_TURN, PKRunningLogic.m_pIns.TurnID);
 
-            // Lost again: going on shows the awards for going out in the first round, paid on leaving.
-            Race();
-            gold = Currency(CURRENCY_TYPE.GOLD);
-            Play.Cmd("send \"/UI Root/PKContrastPanel\" Invoke_Continue", "frames 2");
-            Assert.Equal(PANEL_NAME.PKLOSEORGIVEUPPANEL, Panel);
-            Assert.Equal("x500", Play.Label("/UI Root/PKLoseOrGiveUpPanel/AwardIcon0/AwardTxt"));
-            Assert.Null(Play.Find("/UI Root/PKLoseOrGiveUpPanel/AwardIcon1"));
-            Play.Cmd("send \"/UI Root/PKLoseOrGiveUpPanel\" Invoke_OK", "frames 2");
-            Assert.Equal(gold + 500, Currency(CURRENCY_TYPE.GOLD));
-            Assert.Equal(0, PlayerPrefs.GetInt("PKInProgress", -1));
-            Assert.False(PKRunningLogic.m_pIns.BeInPKModel);
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Stop(server);
-        }
+        // Lost again: going on shows the awards for going out in the first round, paid on leaving.
+        Race();
+        gold = Currency(CURRENCY_TYPE.GOLD);
+        Play.Cmd("send \"/UI Root/PKContrastPanel\" Invoke_Continue", "frames 2");
+        Assert.Equal(PANEL_NAME.PKLOSEORGIVEUPPANEL, Panel);
+        Assert.Equal("x500", Play.Label("/UI Root/PKLoseOrGiveUpPanel/AwardIcon0/AwardTxt"));
+        Assert.Null(Play.Find("/UI Root/PKLoseOrGiveUpPanel/AwardIcon1"));
+        Play.Cmd("send \"/UI Root/PKLoseOrGiveUpPanel\" Invoke_OK", "frames 2");
+        Assert.Equal(gold + 500, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Equal(0, PlayerPrefs.GetInt("PKInProgress", -1));
+        Assert.False(PKRunningLogic.m_pIns.BeInPKModel);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -216,55 +159,57 @@ public class PKTests
 
     static void SavedTournamentBody()
     {
-        string prefs = NewPrefs();
-        GameServer server = StartWithServer(prefs, ("UserUID", "10001"), ("GOLD", 5000));
-        try
-        {
-            // The tree is left through its exit prompt, back to the start screen (not to the day's
-            // login panel shown before); the entrance then offers to continue.
-            Host.Seed(35);
-            ShowPK();
-            Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom1", "frames 2", "key Escape", "frames 2");
-            Play.Cmd("send \"/UI Root/PopPackage/PKExitTip(Clone)\" Invoke_ExitPKPopOK", "frames 2");
-            Assert.Equal(PANEL_NAME.INIT_PANEL, Panel);
-            Assert.False(PKRunningLogic.m_pIns.BeInPKModel);
-            ShowPK();
-            Play.Cmd("send \"/UI Root/PopPackage/PKArchiveTip(Clone)\" Invoke_ArchivePopContinue", "frames 2");
-            Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
+        StartWithServer(("UserUID", "10001"), ("GOLD", 5000));
+        // The tree is left through its exit prompt, back to the start screen (not to the day's
+        // login panel shown before); the entrance then offers to continue.
+        Host.Seed(35);
+        ShowPK();
+        Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom1", "frames 2", "key Escape", "frames 2");
+        Play.Cmd("send \"/UI Root/PopPackage/PKExitTip(Clone)\" Invoke_ExitPKPopOK", "frames 2");
+        Assert.Equal(PANEL_NAME.INIT_PANEL, Panel);
+        Assert.False(PKRunningLogic.m_pIns.BeInPKModel);
+        ShowPK();
+        Play.Cmd("send \"/UI Root/PopPackage/PKArchiveTip(Clone)\" Invoke_ArchivePopContinue", "frames 2");
+        Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
 
-            // The first round is won and the tree left again.
-            Race();
-            Play.Cmd("send \"/UI Root/PKContrastPanel\" Invoke_Continue", "frames 2", "key Escape", "frames 2",
-                "send \"/UI Root/PopPackage/PKExitTip(Clone)\" Invoke_ExitPKPopOK", "frames 2");
-            Assert.Equal(PANEL_NAME.INIT_PANEL, Panel);
-            string rivals = string.Join(",", PKLogic.m_pIns.PKHistoryInfo.HistoryMap.Values.Select(r => r.NPCType + ":" + r.NPCLevel + ":" + r.ThemeID));
+        // The first round is won and the tree left again.
+        Race();
+        Play.Cmd("send \"/UI Root/PKContrastPanel\" Invoke_Continue", "frames 2", "key Escape", "frames 2",
+            "send \"/UI Root/PopPackage/PKExitTip(Clone)\" Invoke_ExitPKPopOK", "frames 2");
+        Assert.Equal(PANEL_NAME.INIT_PANEL, Panel);
+        string rivals = string.Join(",", PKLogic.m_pIns.PKHistoryInfo.HistoryMap.Values.Select(r => r.NPCType + ":" + r.NPCLevel + ":" + r.ThemeID));
 
-            // After a restart the entrance offers the saved tournament, at its round and with its
-            // rivals, once the hero package that the server's switch shows first is closed.
-            StartGame(prefs);
-            Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
-            Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
-            Assert.NotNull(Play.Find("/UI Root/PKEntrancePanel/RoomProgressObj0"));
-            Assert.Null(Play.Find("/UI Root/PopPackage/PKArchiveTip(Clone)"));
-            Play.Cmd("send /PopPackageLogic Invoke_CloseIconFacePackage", "frames 2");
-            Assert.Equal("（已保存的锦标赛进度：第二轮）", Play.Label("/UI Root/PopPackage/PKArchiveTip(Clone)/ArchiveTxt"));
-            Assert.Equal(rivals, string.Join(",", PKLogic.m_pIns.PKHistoryInfo.HistoryMap.Values.Select(r => r.NPCType + ":" + r.NPCLevel + ":" + r.ThemeID)));
+        Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(PKTests), nameof(SavedTournamentRestarted), rivals);
+    }
 
-            // Giving it up shows the awards for going out in the second round, paid on leaving.
-            int gold = Currency(CURRENCY_TYPE.GOLD);
-            Play.Cmd("send \"/UI Root/PopPackage/PKArchiveTip(Clone)\" Invoke_ArchivePopGiveUp", "frames 2");
-            Assert.Equal(PANEL_NAME.PKLOSEORGIVEUPPANEL, Panel);
-            Assert.Equal("你放弃了这次比赛！", Play.Label("/UI Root/PKLoseOrGiveUpPanel/TitleTxt"));
-            Play.Cmd("send \"/UI Root/PKLoseOrGiveUpPanel\" Invoke_OK", "frames 2");
-            Assert.Equal(gold + 500, Currency(CURRENCY_TYPE.GOLD));
-            Assert.False(PKEntrancePanelLogic.m_pIns.RoomProgressObj[0].activeSelf);
-            Assert.Equal(0, PlayerPrefs.GetInt("PKInProgress", -1));
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Stop(server);
-        }
+    /// <summary>
+    /// After a restart the entrance offers the saved tournament, at its round and with its
+    /// rivals, once the hero package that the server's switch shows first is closed.
+    /// </summary>
+    static void SavedTournamentRestarted(string prefs, string rivals)
+    {
+        Play.StartGame(prefs);
+        Play.AwaitServerTime();
+        AwaitPK();
+        Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
+        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
+        Assert.NotNull(Play.Find("/UI Root/PKEntrancePanel/RoomProgressObj0"));
+        Assert.Null(Play.Find("/UI Root/PopPackage/PKArchiveTip(Clone)"));
+        Play.Cmd("send /PopPackageLogic Invoke_CloseIconFacePackage", "frames 2");
+        Assert.Equal("（已保存的锦标赛进度：第二轮）", Play.Label("/UI Root/PopPackage/PKArchiveTip(Clone)/ArchiveTxt"));
+        Assert.Equal(rivals, string.Join(",", PKLogic.m_pIns.PKHistoryInfo.HistoryMap.Values.Select(r => r.NPCType + ":" + r.NPCLevel + ":" + r.ThemeID)));
+
+        // Giving it up shows the awards for going out in the second round, paid on leaving.
+        int gold = Currency(CURRENCY_TYPE.GOLD);
+        Play.Cmd("send \"/UI Root/PopPackage/PKArchiveTip(Clone)\" Invoke_ArchivePopGiveUp", "frames 2");
+        Assert.Equal(PANEL_NAME.PKLOSEORGIVEUPPANEL, Panel);
+        Assert.Equal("你放弃了这次比赛！", Play.Label("/UI Root/PKLoseOrGiveUpPanel/TitleTxt"));
+        Play.Cmd("send \"/UI Root/PKLoseOrGiveUpPanel\" Invoke_OK", "frames 2");
+        Assert.Equal(gold + 500, Currency(CURRENCY_TYPE.GOLD));
+        Assert.False(PKEntrancePanelLogic.m_pIns.RoomProgressObj[0].activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("PKInProgress", -1));
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -273,45 +218,38 @@ public class PKTests
     static void EntryBody()
     {
         // A VIP who has logged in today already, with the day's free entries still to use.
-        GameServer server = StartWithServer(NewPrefs(), ("UserUID", "10001"), ("GOLD", 1500), ("GEM", 5), ("CurVipLevel", 1),
+        StartWithServer(("UserUID", "10001"), ("GOLD", 1500), ("GEM", 5), ("CurVipLevel", 1),
             ("ThisWeekLastDay", DateTime.Now.Date.AddDays(7).ToString()), ("LoginDayOfWeek" + (int)DateTime.Now.DayOfWeek, 1),
             ("TodayFirstEntryPKRoom1", 1), ("FreeCountPKRoom1", 1), ("FreeCountPKRoom4", 1));
-        try
+        // Room 1: the day's free entry and the VIP's one, then the fee; room 4: the VIP's entry.
+        ShowPK();
+        Assert.Equal("免费2次", Play.Label("/UI Root/PKEntrancePanel/RoomFreeTxt0"));
+        (int room, int gold)[] entries = { (1, 0), (1, 0), (1, 1000), (4, 0) };
+        foreach ((int room, int gold) entry in entries)
         {
-            // Room 1: the day's free entry and the VIP's one, then the fee; room 4: the VIP's entry.
+            // Each entry starts a tournament, which is then left and given up (its first-round
+            // award of 200 coins paid, 2000 in room 4) so that the next one starts anew.
+            int gold = Currency(CURRENCY_TYPE.GOLD);
+            Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom" + entry.room, "frames 2");
+            Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
+            Assert.Equal(gold - entry.gold, Currency(CURRENCY_TYPE.GOLD));
+            Play.Cmd("key Escape", "frames 2", "send \"/UI Root/PopPackage/PKExitTip(Clone)\" Invoke_ExitPKPopOK", "frames 2");
+            Assert.Equal(PANEL_NAME.INIT_PANEL, Panel);
             ShowPK();
-            Assert.Equal("免费2次", Play.Label("/UI Root/PKEntrancePanel/RoomFreeTxt0"));
-            (int room, int gold)[] entries = { (1, 0), (1, 0), (1, 1000), (4, 0) };
-            foreach ((int room, int gold) entry in entries)
-            {
-                // Each entry starts a tournament, which is then left and given up (its first-round
-                // award of 200 coins paid, 2000 in room 4) so that the next one starts anew.
-                int gold = Currency(CURRENCY_TYPE.GOLD);
-                Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom" + entry.room, "frames 2");
-                Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
-                Assert.Equal(gold - entry.gold, Currency(CURRENCY_TYPE.GOLD));
-                Play.Cmd("key Escape", "frames 2", "send \"/UI Root/PopPackage/PKExitTip(Clone)\" Invoke_ExitPKPopOK", "frames 2");
-                Assert.Equal(PANEL_NAME.INIT_PANEL, Panel);
-                ShowPK();
-                Play.Cmd("send \"/UI Root/PopPackage/PKArchiveTip(Clone)\" Invoke_ArchivePopGiveUp", "frames 2",
-                    "send \"/UI Root/PKLoseOrGiveUpPanel\" Invoke_OK", "frames 2");
-                Assert.Equal(gold - entry.gold + (entry.room == 1 ? 200 : 2000), Currency(CURRENCY_TYPE.GOLD));
-                ShowPK();
-            }
-            Assert.Equal(string.Empty, Play.Label("/UI Root/PKEntrancePanel/RoomFreeTxt0"));
+            Play.Cmd("send \"/UI Root/PopPackage/PKArchiveTip(Clone)\" Invoke_ArchivePopGiveUp", "frames 2",
+                "send \"/UI Root/PKLoseOrGiveUpPanel\" Invoke_OK", "frames 2");
+            Assert.Equal(gold - entry.gold + (entry.room == 1 ? 200 : 2000), Currency(CURRENCY_TYPE.GOLD));
+            ShowPK();
+        }
+        Assert.Equal(string.Empty, Play.Label("/UI Root/PKEntrancePanel/RoomFreeTxt0"));
 
-            // 5 gems do not pay room 4's 20: no tournament starts and the shortage is shown.
-            Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom4", "frames 2");
-            Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
-            Assert.Equal(5, Currency(CURRENCY_TYPE.GEM));
-            Assert.False(PKLogic.m_pIns.PKProgressInfoObj.IsInProgress);
-            Assert.NotNull(Play.Find("/UI Root/PopPackage/NeedMoreCoinCandyTip(Clone)"));
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Stop(server);
-        }
+        // 5 gems do not pay room 4's 20: no tournament starts and the shortage is shown.
+        Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom4", "frames 2");
+        Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
+        Assert.Equal(5, Currency(CURRENCY_TYPE.GEM));
+        Assert.False(PKLogic.m_pIns.PKProgressInfoObj.IsInProgress);
+        Assert.NotNull(Play.Find("/UI Root/PopPackage/NeedMoreCoinCandyTip(Clone)"));
+        Assert.Empty(Host.Exceptions);
     }
 
     const string Lottery = "/UI Root/PKLotteryPanel";
@@ -340,34 +278,27 @@ public class PKTests
 
     static void LotteryWithTicketBody()
     {
-        GameServer server = StartWithServer(NewPrefs(), ("UserUID", "10001"), ("CollectionCu", 1));
-        try
-        {
-            OpenLottery();
-            Assert.Equal("1", Play.Label(Lottery + "/TotalLerreryTxt"));
-            Assert.Equal("5", Play.Label(Lottery + "/RemainTxt"));
+        GameServer server = StartWithServer(("UserUID", "10001"), ("CollectionCu", 1));
+        OpenLottery();
+        Assert.Equal("1", Play.Label(Lottery + "/TotalLerreryTxt"));
+        Assert.Equal("5", Play.Label(Lottery + "/RemainTxt"));
 
-            // The wheel spins while the server draws; it stops on the prize the server chose.
-            Play.Cmd("send \"" + Lottery + "\" Invoke_Lottery");
-            Assert.True(Until(() => Play.Find(WinTip) != null));
-            Assert.Contains(server.Requests, r => r.EndsWith("/pk_lottery.php?uid=10001&ticket=0&season=" + Singleton<PKActivityManager>.Instance.CurSeasonInfo.SeasonID));
-            Assert.Equal(0, Tickets(TICKET_TYPE.Cu));
-            Assert.Equal("4", Play.Label(Lottery + "/RemainTxt"));
-            Assert.True(PKLotteryPanel.m_pIns.CanClick);
+        // The wheel spins while the server draws; it stops on the prize the server chose.
+        Play.Cmd("send \"" + Lottery + "\" Invoke_Lottery");
+        Assert.True(Play.Until(() => Play.Find(WinTip) != null));
+        Assert.Contains(server.Requests, r => r.EndsWith("/pk_lottery.php?uid=10001&ticket=0&season=" + Singleton<PKActivityManager>.Instance.CurSeasonInfo.SeasonID));
+        Assert.Equal(0, Tickets(TICKET_TYPE.Cu));
+        Assert.Equal("4", Play.Label(Lottery + "/RemainTxt"));
+        Assert.True(PKLotteryPanel.m_pIns.CanClick);
 
-            // The server mails the prize: "go to mail" shows it in the mail list.
-            string count = Play.Label(WinTip + "/awardCountTxt");
-            Play.Cmd("send \"" + WinTip + "\" Invoke_GotoMail");
-            Assert.Equal(PANEL_NAME.MAIL_PANEL, Panel);
-            Assert.True(Until(() => Singleton<MailManager>.Instance.ItemLst.Any(m => m.Title == "对战抽奖奖励")));
-            Mail prize = Singleton<MailManager>.Instance.ItemLst.First(m => m.Title == "对战抽奖奖励");
-            Assert.Equal("x" + prize.AttachmentMap.Single().Value, count);
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Stop(server);
-        }
+        // The server mails the prize: "go to mail" shows it in the mail list.
+        string count = Play.Label(WinTip + "/awardCountTxt");
+        Play.Cmd("send \"" + WinTip + "\" Invoke_GotoMail");
+        Assert.Equal(PANEL_NAME.MAIL_PANEL, Panel);
+        Assert.True(Play.Until(() => Singleton<MailManager>.Instance.ItemLst.Any(m => m.Title == "对战抽奖奖励")));
+        Mail prize = Singleton<MailManager>.Instance.ItemLst.First(m => m.Title == "对战抽奖奖励");
+        Assert.Equal("x" + prize.AttachmentMap.Single().Value, count);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -375,36 +306,29 @@ public class PKTests
 
     static void LotteryWithoutTicketBody()
     {
-        GameServer server = StartWithServer(NewPrefs(), ("UserUID", "10001"), ("GEM", 10));
-        try
-        {
-            OpenLottery();
+        GameServer server = StartWithServer(("UserUID", "10001"), ("GEM", 10));
+        OpenLottery();
 
-            // No ticket: the first press only asks; its OK buys a copper ticket for 5 gems and draws.
-            Play.Cmd("send \"" + Lottery + "\" Invoke_Lottery", "frames 2");
-            Assert.NotNull(Play.Find(Lottery + "/NeedUseCandyPop"));
-            Assert.Equal(10, Currency(CURRENCY_TYPE.GEM));
-            Assert.Equal(0, Draws(server));
-            Play.Cmd("send \"" + Lottery + "\" Invoke_PopOKBtn");
-            Assert.Equal(5, Currency(CURRENCY_TYPE.GEM));
-            Assert.True(Until(() => Play.Find(WinTip) != null));
-            Assert.Equal(1, Draws(server));
-            Assert.Equal(0, Tickets(TICKET_TYPE.Cu));
-            Assert.Equal("4", Play.Label(Lottery + "/RemainTxt"));
+        // No ticket: the first press only asks; its OK buys a copper ticket for 5 gems and draws.
+        Play.Cmd("send \"" + Lottery + "\" Invoke_Lottery", "frames 2");
+        Assert.NotNull(Play.Find(Lottery + "/NeedUseCandyPop"));
+        Assert.Equal(10, Currency(CURRENCY_TYPE.GEM));
+        Assert.Equal(0, Draws(server));
+        Play.Cmd("send \"" + Lottery + "\" Invoke_PopOKBtn");
+        Assert.Equal(5, Currency(CURRENCY_TYPE.GEM));
+        Assert.True(Play.Until(() => Play.Find(WinTip) != null));
+        Assert.Equal(1, Draws(server));
+        Assert.Equal(0, Tickets(TICKET_TYPE.Cu));
+        Assert.Equal("4", Play.Label(Lottery + "/RemainTxt"));
 
-            // A silver ticket costs 10 gems: with 5 left nothing is bought or drawn.
-            Play.Cmd("send \"" + WinTip + "\" Invoke_ClosePop", "send \"" + Lottery + "\" Invoke_SwitchAgLottery",
-                "send \"" + Lottery + "\" Invoke_Lottery", "send \"" + Lottery + "\" Invoke_PopOKBtn", "frames 50");
-            Assert.Equal(5, Currency(CURRENCY_TYPE.GEM));
-            Assert.Equal(0, Tickets(TICKET_TYPE.Ag));
-            Assert.Equal(1, Draws(server));
-            Assert.True(PKLotteryPanel.m_pIns.CanClick);
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Stop(server);
-        }
+        // A silver ticket costs 10 gems: with 5 left nothing is bought or drawn.
+        Play.Cmd("send \"" + WinTip + "\" Invoke_ClosePop", "send \"" + Lottery + "\" Invoke_SwitchAgLottery",
+            "send \"" + Lottery + "\" Invoke_Lottery", "send \"" + Lottery + "\" Invoke_PopOKBtn", "frames 50");
+        Assert.Equal(5, Currency(CURRENCY_TYPE.GEM));
+        Assert.Equal(0, Tickets(TICKET_TYPE.Ag));
+        Assert.Equal(1, Draws(server));
+        Assert.True(PKLotteryPanel.m_pIns.CanClick);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -412,32 +336,25 @@ public class PKTests
 
     static void LotteryRefusedBody()
     {
-        GameServer server = StartWithServer(NewPrefs(), ("UserUID", "10001"), ("CollectionAu", 2), ("CollectionCu", 1));
-        try
-        {
-            OpenLottery();
+        GameServer server = StartWithServer(("UserUID", "10001"), ("CollectionAu", 2), ("CollectionCu", 1));
+        OpenLottery();
 
-            // The gold wheel allows one draw a day: the second is refused and keeps its ticket.
-            Play.Cmd("send \"" + Lottery + "\" Invoke_SwitchAuLottery", "send \"" + Lottery + "\" Invoke_Lottery");
-            Assert.True(Until(() => Play.Find(WinTip) != null));
-            Play.Cmd("send \"" + WinTip + "\" Invoke_ClosePop", "send \"" + Lottery + "\" Invoke_Lottery", "frames 2");
-            Assert.Equal("今天的抽奖次数已达到上限，请明天再来吧！", Play.Label(FailTip + "/noPriceTxt"));
-            Assert.Equal(1, Tickets(TICKET_TYPE.Au));
-            Assert.Equal(1, Draws(server));
+        // The gold wheel allows one draw a day: the second is refused and keeps its ticket.
+        Play.Cmd("send \"" + Lottery + "\" Invoke_SwitchAuLottery", "send \"" + Lottery + "\" Invoke_Lottery");
+        Assert.True(Play.Until(() => Play.Find(WinTip) != null));
+        Play.Cmd("send \"" + WinTip + "\" Invoke_ClosePop", "send \"" + Lottery + "\" Invoke_Lottery", "frames 2");
+        Assert.Equal("今天的抽奖次数已达到上限，请明天再来吧！", Play.Label(FailTip + "/noPriceTxt"));
+        Assert.Equal(1, Tickets(TICKET_TYPE.Au));
+        Assert.Equal(1, Draws(server));
 
-            // With the server down the draw fails: the copper ticket and today's draws are kept.
-            server.Stop();
-            Play.Cmd("send \"" + FailTip + "\" Invoke_ClosePop", "send \"" + Lottery + "\" Invoke_SwitchCuLottery", "send \"" + Lottery + "\" Invoke_Lottery");
-            Assert.True(Until(() => Play.Find(FailTip) != null));
-            Assert.Equal("咦，网络好像有问题？快去更换信号通畅的网络吧！", Play.Label(FailTip + "/noPriceTxt"));
-            Assert.Equal(1, Tickets(TICKET_TYPE.Cu));
-            Assert.Equal(5, Singleton<PKLotteryManager>.Instance.GetPKLotteryRemainNumber(TICKET_TYPE.Cu));
-            Assert.True(PKLotteryPanel.m_pIns.CanClick);
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Stop(server);
-        }
+        // With the server down the draw fails: the copper ticket and today's draws are kept.
+        server.Stop();
+        Play.Cmd("send \"" + FailTip + "\" Invoke_ClosePop", "send \"" + Lottery + "\" Invoke_SwitchCuLottery", "send \"" + Lottery + "\" Invoke_Lottery");
+        Assert.True(Play.Until(() => Play.Find(FailTip) != null));
+        Assert.Equal("咦，网络好像有问题？快去更换信号通畅的网络吧！", Play.Label(FailTip + "/noPriceTxt"));
+        Assert.Equal(1, Tickets(TICKET_TYPE.Cu));
+        Assert.Equal(5, Singleton<PKLotteryManager>.Instance.GetPKLotteryRemainNumber(TICKET_TYPE.Cu));
+        Assert.True(PKLotteryPanel.m_pIns.CanClick);
+        Assert.Empty(Host.Exceptions);
     }
 }

@@ -1,6 +1,12 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.Loader;
+using System.Text.Json.Nodes;
+using GameServerStub;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// Plays the game inside a sandbox as the player (stubs/UnityPlayer) does: its scenes and prefabs,
@@ -10,12 +16,24 @@ static class Play
 {
     public static string PrefsPath;
 
+    static int serverTimeAsked, serverTimeAnswered;
+    static bool listening;
+
     /// <summary>Loads a scene of the player's; prefs from the given file (a new one when null).</summary>
     public static void Start(string scene, string prefsPath = null)
     {
-        PrefsPath = prefsPath ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+        PrefsPath = prefsPath ?? NewPrefsPath();
         Host.PlayerPrefsPath = PrefsPath;
         Host.Log = TextWriter.Null;
+        if (!listening)
+        {
+            ServerTime.OnGetServerTimeSuccess += strs => serverTimeAnswered++;
+            ServerTime.OnGetServerTimeFailed += strs => serverTimeAnswered++;
+            listening = true;
+        }
+        // ServerTime asks as it starts and on the OnApplicationPause(false) that Unity sends then.
+        if (scene == Scenes.Game)
+            serverTimeAsked += 2;
         Scenes.Register();
         Host.LoadScene(scene);
     }
@@ -28,12 +46,129 @@ static class Play
     }
 
     /// <summary>
-    /// Restarts the player: the static method body of type (taking the prefs path) runs in a fresh
-    /// context, as a new process would, on this test's saved prefs.
+    /// Runs frames until ServerTime's requests have been answered, or have failed (at once with
+    /// the server down), so that nothing of theirs comes later.
     /// </summary>
-    public static void Restart(Type type, string body)
+    public static void AwaitServerTime()
     {
-        Sandbox.Run(type, body, PrefsPath);
+        Assert.True(Until(() => serverTimeAnswered >= serverTimeAsked), "no server time");
+    }
+
+    /// <summary>
+    /// A new player past the tutorial by the game's own path: the start's server time awaited (the
+    /// tutorial still on, so the day's sign-in does not open), then the tutorial switched off in
+    /// the settings; the start screen is up. Saves (key, int or string) go into the new prefs first.
+    /// </summary>
+    public static void StartWithoutTutorial(params (string key, object value)[] saves)
+    {
+        StartGame(NewPrefs(saves));
+        AwaitServerTime();
+        Cmd("send \"/UI Root/InitPanel\" Invoke_OptionsPanel", "frames 5", "send \"/UI Root/OptionsPanel\" Invoke_EnableTutorial",
+            "send \"/UI Root/OptionsPanel\" Invoke_BringInLastPanel", "frames 5");
+        Assert.False(TutorialManager.m_pIns.m_Enable);
+        Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+
+    /// <summary>
+    /// A player who has played before (the tutorial done, and the given saves) starts the game;
+    /// the server time is awaited, so the day's sign-in shows unless today is signed already.
+    /// </summary>
+    public static void StartReturningPlayer(params (string key, object value)[] saves)
+    {
+        (string, object)[] all = new (string, object)[saves.Length + 1];
+        all[0] = ("TutorialState", 0);
+        saves.CopyTo(all, 1);
+        StartGame(NewPrefs(all));
+        AwaitServerTime();
+    }
+
+    /// <summary>Takes the day's sign-in award if it shows (and closes a VIP's daily award after it): the start screen.</summary>
+    public static void TakeDailyAward()
+    {
+        if (UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL)
+            Cmd("send \"/UI Root/DailyLogPanel\" Invoke_GetTodayAward", "send \"/UI Root/DailyLogPanel\" Invoke_LogAwardOK", "frames 2");
+        if (UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL)
+            Cmd("send /PopPackageLogic Invoke_CloseDailyGetAwardPanel", "frames 2");
+        Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+
+    /// <summary>A new prefs file holding the saves (key, int or string).</summary>
+    static string NewPrefs((string key, object value)[] saves)
+    {
+        Host.PlayerPrefsPath = NewPrefsPath();
+        foreach ((string key, object value) in saves)
+        {
+            if (value is int)
+                PlayerPrefs.SetInt(key, (int)value);
+            else
+                PlayerPrefs.SetString(key, (string)value);
+        }
+        return Host.PlayerPrefsPath;
+    }
+
+    static string NewPrefsPath()
+    {
+        return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+    }
+
+    /// <summary>
+    /// Restarts the player: the static method body of type (taking the prefs path, then the given
+    /// arguments) runs in a fresh context, as a new process would, on this test's saved prefs.
+    /// </summary>
+    public static void Restart(Type type, string body, params object[] args)
+    {
+        object[] all = new object[args.Length + 1];
+        all[0] = PrefsPath;
+        args.CopyTo(all, 1);
+        Sandbox.Run(type, body, all);
+    }
+
+    /// <summary>Runs frames until the condition holds, at most the given number; whether it holds.</summary>
+    public static bool Until(Func<bool> done, int frames = 500)
+    {
+        for (int i = 0; i < frames && !done(); i++)
+            Host.Frame();
+        return done();
+    }
+
+    /// <summary>
+    /// Starts the server stand-in in-process (its clock stopped at the given time, its data
+    /// changed by edit) and points the game's WWW at it through http_proxy. It stops with the
+    /// test's context; a restart inside the test still reaches it.
+    /// </summary>
+    public static GameServer StartServer(string time = null, Action<JsonObject> edit = null)
+    {
+        string data = null;
+        if (edit != null)
+        {
+            JsonObject json = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json"))).AsObject();
+            edit(json);
+            data = Path.Combine(Path.GetTempPath(), "server-" + Guid.NewGuid().ToString("N") + ".json");
+            File.WriteAllText(data, json.ToJsonString());
+        }
+        GameServer server = new GameServer(data);
+        if (time != null)
+        {
+            DateTime clock = DateTime.Parse(time);
+            server.Clock = () => clock;
+        }
+        server.Start(0);
+        AssemblyLoadContext.GetLoadContext(typeof(Play).Assembly).Unloading += context => server.Stop();
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
+        return server;
+    }
+
+    /// <summary>
+    /// The server is down: http_proxy points at a port where nothing listens, so every request
+    /// fails at once (as each test begins: the game's placeholder hosts never reach the network).
+    /// </summary>
+    public static void ServerDown()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
     }
 
     /// <summary>Runs typed commands of the player; returns what they print.</summary>

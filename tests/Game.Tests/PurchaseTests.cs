@@ -1,10 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using GameLogicNew.ItemLogic;
 using GameLogicNew.RoleLogicNew;
-using GameServerStub;
 using UnityEngine;
 using Xunit;
 
@@ -34,30 +31,10 @@ public class PurchaseTests
         Press("/PopPackageLogic", "Invoke_SecConfirmTip_OK");
     }
 
-    /// <summary>Runs frames until the condition holds (server answers come in real time).</summary>
-    static bool RunUntil(Func<bool> done, int seconds = 20)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done())
-        {
-            if (watch.Elapsed.TotalSeconds > seconds)
-                return false;
-            Host.Frame();
-            Thread.Sleep(1);
-        }
-        return true;
-    }
-
-    /// <summary>A player past the tutorial (switched off in the options) takes today's login award and opens the heroes.</summary>
+    /// <summary>A player past the tutorial opens the heroes.</summary>
     static void Heroes()
     {
-        Play.StartGame();
-        Press("\"/UI Root/InitPanel\"", "Invoke_OptionsPanel");
-        Press("\"/UI Root/OptionsPanel\"", "Invoke_EnableTutorial");
-        Press("\"/UI Root/OptionsPanel\"", "Invoke_BringInLastPanel");
-        Assert.True(RunUntil(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.DAILYLOG_PANEL));
-        Press("\"/UI Root/DailyLogPanel\"", "Invoke_GetTodayAward");
-        Press("\"/UI Root/DailyLogPanel\"", "Invoke_LogAwardOK");
+        Play.StartWithoutTutorial();
         Press("\"/UI Root/InitPanel\"", "Invoke_CharacterPanel");
         Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
     }
@@ -88,22 +65,6 @@ public class PurchaseTests
         Press(TutorialDialog, "OnClick");
         Press(Revive, "Invoke_BuyRevive");
         Assert.False(RoleControl.m_pIns.m_bDead);
-    }
-
-    static GameServer StartServer(string time = null)
-    {
-        GameServer server = new GameServer();
-        if (time != null)
-            server.Clock = () => DateTime.Parse(time);
-        server.Start(0);
-        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
-        return server;
-    }
-
-    static void StopServer(GameServer server)
-    {
-        server.Stop();
-        Environment.SetEnvironmentVariable("http_proxy", null);
     }
 
     const string TutorialDialog = "\"/UI Root/PopPackage/PKTutorialDialogManager/Dialog6(Clone)/Mask\"";
@@ -144,8 +105,13 @@ public class PurchaseTests
         Play.StartGame();
         Assert.False(PopPackageLogic.m_pIns.MoreGameBtnForEgame.activeSelf);
 
-        // The Egame build's scene sets the channel flag.
-        Play.Start(Scenes.Game, Play.PrefsPath);
+        Play.Restart(typeof(PurchaseTests), nameof(EgameBuild));
+    }
+
+    /// <summary>The Egame build's scene sets the channel flag.</summary>
+    static void EgameBuild(string prefsPath)
+    {
+        Play.Start(Scenes.Game, prefsPath);
         GameRunningData.m_pIns.m_bIsAloneEgame = true;
         Host.Frames(5);
         Host.Exceptions.Clear();
@@ -175,35 +141,29 @@ public class PurchaseTests
     static void Vip()
     {
         // Server time a second before midnight: the clock ticks into the next day during the test.
-        GameServer server = StartServer(DateTime.Today.AddDays(1).AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss"));
-        try
-        {
-            Play.StartGame();
-            Host.Exceptions.Clear();
-            Press("/PopPackageLogic", "Invoke_ButtomVipTipBuy");
-            Confirm();
-            Assert.Equal("Billing(231)", AndroidActivity.Calls.Last());
-            Assert.Equal(0, Singleton<VipRunningData>.Instance.CurVipLevel);
+        Play.StartServer(DateTime.Today.AddDays(1).AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss"));
+        Play.StartGame();
+        Host.Exceptions.Clear();
+        Press("/PopPackageLogic", "Invoke_ButtomVipTipBuy");
+        Confirm();
+        Assert.Equal("Billing(231)", AndroidActivity.Calls.Last());
+        Assert.Equal(0, Singleton<VipRunningData>.Instance.CurVipLevel);
 
-            AndroidActivity.BillingSucceeds = true;
-            Press("/PopPackageLogic", "Invoke_ButtomVipTipBuy");
-            Confirm();
-            Assert.Equal(1, Singleton<VipRunningData>.Instance.CurVipLevel);
-            Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("CurVipLevel", 0));
-            Assert.Equal(1, Singleton<VipRunningData>.Instance.FreeReviveCount);
+        AndroidActivity.BillingSucceeds = true;
+        Press("/PopPackageLogic", "Invoke_ButtomVipTipBuy");
+        Confirm();
+        Assert.Equal(1, Singleton<VipRunningData>.Instance.CurVipLevel);
+        Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("CurVipLevel", 0));
+        Assert.Equal(1, Singleton<VipRunningData>.Instance.FreeReviveCount);
 
-            // The new day's award of the gold level: 50 gems and a pre-run item of each kind.
-            int gem = Gem;
-            Assert.True(RunUntil(() => Gem > gem));
-            Assert.Equal(gem + 50, Gem);
-            Assert.Equal(1, Count(ItemType.IBDash));
-            Assert.Equal(1, Count(ItemType.IBPlane));
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            StopServer(server);
-        }
+        // The new day's award of the gold level: 50 gems and a pre-run item of each kind, once the
+        // server's time has ticked past midnight.
+        int gem = Gem;
+        Assert.True(Play.Until(() => Gem > gem));
+        Assert.Equal(gem + 50, Gem);
+        Assert.Equal(1, Count(ItemType.IBDash));
+        Assert.Equal(1, Count(ItemType.IBPlane));
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -306,30 +266,23 @@ public class PurchaseTests
 
     static void Share()
     {
-        GameServer server = StartServer();
-        try
-        {
-            StartRun();
-            FirstDeath();
-            Die();
-            Press(Revive, "Invoke_ResurrectNoReturn");
-            Host.Frames(150);
-            Host.Exceptions.Clear();
-            int gem = Gem;
-            Press("\"/UI Root/FinishPanel\"", "Invoke_Share");
-            Press("\"/UI Root/PopPackage/HighScoreShareTip(Clone)\"", "Invoke_ShareWEIXIN");
-            Assert.Equal("ShareWeixin()", AndroidActivity.Calls.Last());
-            Assert.Equal(gem + 2, Gem);
-            Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("TodayShareAwardGet", 0));
+        Play.StartServer();
+        StartRun();
+        FirstDeath();
+        Die();
+        Press(Revive, "Invoke_ResurrectNoReturn");
+        Host.Frames(150);
+        Host.Exceptions.Clear();
+        int gem = Gem;
+        Press("\"/UI Root/FinishPanel\"", "Invoke_Share");
+        Press("\"/UI Root/PopPackage/HighScoreShareTip(Clone)\"", "Invoke_ShareWEIXIN");
+        Assert.Equal("ShareWeixin()", AndroidActivity.Calls.Last());
+        Assert.Equal(gem + 2, Gem);
+        Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("TodayShareAwardGet", 0));
 
-            Press("\"/UI Root/FinishPanel\"", "Invoke_Share");
-            Press("\"/UI Root/PopPackage/HighScoreShareTip(Clone)\"", "Invoke_ShareQZONE");
-            Assert.Equal(gem + 2, Gem);
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            StopServer(server);
-        }
+        Press("\"/UI Root/FinishPanel\"", "Invoke_Share");
+        Press("\"/UI Root/PopPackage/HighScoreShareTip(Clone)\"", "Invoke_ShareQZONE");
+        Assert.Equal(gem + 2, Gem);
+        Assert.Empty(Host.Exceptions);
     }
 }

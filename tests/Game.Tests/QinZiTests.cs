@@ -1,9 +1,5 @@
 using System;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
-using System.Threading;
-using GameServerStub;
 using UnityEngine;
 using Xunit;
 
@@ -12,49 +8,13 @@ public class QinZiTests
 {
     #region Helpers
     /// <summary>
-    /// Starts the game with the server stand-in down (the device's clock then dates the day and the
-    /// day's chances are dealt), from the given saves, and switches the tutorial off in the settings;
-    /// the same random draws from there on. Disposing points the game's WWW back at the network.
+    /// A player past the tutorial, from the given saves (the server is down: the device's clock
+    /// dates the day and the day's chances are dealt); the same random draws from there on.
     /// </summary>
-    static IDisposable StartWithoutTutorial(params (string key, int value)[] saves)
+    static void StartWithoutTutorial(params (string key, object value)[] saves)
     {
-        GameServer server = new GameServer();
-        server.Start(0);
-        server.Stop();
-        Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + server.Port);
-        Host.PlayerPrefsPath = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
-        foreach ((string key, int value) in saves)
-            PlayerPrefs.SetInt(key, value);
-        Play.StartGame(Host.PlayerPrefsPath);
-        Assert.True(RunUntil(() => DayilyLoginLogic.m_pInstance.whetherShowDailyLog()));
+        Play.StartWithoutTutorial(saves);
         Host.Seed(1);
-        Send("InitPanel", "Invoke_OptionsPanel");
-        Send("OptionsPanel", "Invoke_EnableTutorial");
-        Send("OptionsPanel", "Invoke_BringInLastPanel");
-        Assert.False(TutorialManager.m_pIns.m_Enable);
-        return new Restore();
-    }
-
-    class Restore : IDisposable
-    {
-        public void Dispose()
-        {
-            Environment.SetEnvironmentVariable("http_proxy", null);
-        }
-    }
-
-    /// <summary>Runs frames until the condition holds (the server's answers arrive in real time); false after the wait.</summary>
-    static bool RunUntil(Func<bool> done, int seconds = 20)
-    {
-        Stopwatch watch = Stopwatch.StartNew();
-        while (!done())
-        {
-            if (watch.Elapsed.TotalSeconds > seconds)
-                return false;
-            Host.Frame();
-            Thread.Sleep(1);
-        }
-        return true;
     }
 
     /// <summary>A button of a panel under /UI Root, then a few frames.</summary>
@@ -138,42 +98,40 @@ public class QinZiTests
 
     static void QuestionRound()
     {
-        using (StartWithoutTutorial())
+        StartWithoutTutorial();
+        Send("InitPanel", "Invoke_QuestionButton");
+        Assert.Equal(PANEL_NAME.QUESTION_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal("10", Play.Label("/UI Root/QuestionPanel/RemainChanceTxt"));
+
+        // A round left half-way pays the right answers so far.
+        int chips = Chips;
+        Send("QuestionPanel", "Invoke_StartAnswer");
+        Send("QuestionPanel", "Invoke_Choice" + "ABCD"[QuestionLogic.Instance.CurQuestion.QAnswerIndex]);
+        Play.Cmd("key Escape", "frames 5");
+        Assert.Equal(chips + 1, Chips);
+        Send("InitPanel", "Invoke_QuestionButton");
+
+        // Eight more left at once; the last one is played: right, wrong, right, wrong, right.
+        LeaveRounds(8);
+        chips = Chips;
+        Send("QuestionPanel", "Invoke_StartAnswer");
+        Assert.Equal(QuestionState.ANSWER, QuestionPanelLogic.m_pIns.CurQuestionState);
+        for (int i = 0; i < QuestionLogic.QUESTION_COUNT; i++)
         {
-            Send("InitPanel", "Invoke_QuestionButton");
-            Assert.Equal(PANEL_NAME.QUESTION_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.Equal("10", Play.Label("/UI Root/QuestionPanel/RemainChanceTxt"));
-
-            // A round left half-way pays the right answers so far.
-            int chips = Chips;
-            Send("QuestionPanel", "Invoke_StartAnswer");
-            Send("QuestionPanel", "Invoke_Choice" + "ABCD"[QuestionLogic.Instance.CurQuestion.QAnswerIndex]);
-            Play.Cmd("key Escape", "frames 5");
-            Assert.Equal(chips + 1, Chips);
-            Send("InitPanel", "Invoke_QuestionButton");
-
-            // Eight more left at once; the last one is played: right, wrong, right, wrong, right.
-            LeaveRounds(8);
-            chips = Chips;
-            Send("QuestionPanel", "Invoke_StartAnswer");
-            Assert.Equal(QuestionState.ANSWER, QuestionPanelLogic.m_pIns.CurQuestionState);
-            for (int i = 0; i < QuestionLogic.QUESTION_COUNT; i++)
-            {
-                int option = (QuestionLogic.Instance.CurQuestion.QAnswerIndex + i % 2) % 4;
-                Send("QuestionPanel", "Invoke_Choice" + "ABCD"[option], 60);
-            }
-
-            Assert.Equal(QuestionState.FINISH, QuestionPanelLogic.m_pIns.CurQuestionState);
-            Assert.Equal("答对3题", Play.Label("/UI Root/QuestionPanel/ResultTxt"));
-            Assert.Equal(chips + 3, Chips);
-            Assert.Equal(0, PlayerPrefs.GetInt("TodayAnswerChance"));
-            Assert.True(Shown<NoAnswerChanceTip>());
-            Press<NoAnswerChanceTip>("Invoke_HaveNoChanceOK");
-            Send("QuestionPanel", "Invoke_StartAnswer");
-            Assert.True(Shown<MoreAnswerChanceTip>());
-            Assert.Equal(QuestionState.REGULATION, QuestionPanelLogic.m_pIns.CurQuestionState);
-            Assert.Empty(Host.Exceptions);
+            int option = (QuestionLogic.Instance.CurQuestion.QAnswerIndex + i % 2) % 4;
+            Send("QuestionPanel", "Invoke_Choice" + "ABCD"[option], 60);
         }
+
+        Assert.Equal(QuestionState.FINISH, QuestionPanelLogic.m_pIns.CurQuestionState);
+        Assert.Equal("答对3题", Play.Label("/UI Root/QuestionPanel/ResultTxt"));
+        Assert.Equal(chips + 3, Chips);
+        Assert.Equal(0, PlayerPrefs.GetInt("TodayAnswerChance"));
+        Assert.True(Shown<NoAnswerChanceTip>());
+        Press<NoAnswerChanceTip>("Invoke_HaveNoChanceOK");
+        Send("QuestionPanel", "Invoke_StartAnswer");
+        Assert.True(Shown<MoreAnswerChanceTip>());
+        Assert.Equal(QuestionState.REGULATION, QuestionPanelLogic.m_pIns.CurQuestionState);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -181,33 +139,31 @@ public class QinZiTests
 
     static void MoreAnswerChances()
     {
-        using (StartWithoutTutorial())
-        {
-            Send("InitPanel", "Invoke_QuestionButton");
-            LeaveRounds(10);
-            Send("QuestionPanel", "Invoke_StartAnswer");
-            Assert.True(Shown<MoreAnswerChanceTip>());
+        StartWithoutTutorial();
+        Send("InitPanel", "Invoke_QuestionButton");
+        LeaveRounds(10);
+        Send("QuestionPanel", "Invoke_StartAnswer");
+        Assert.True(Shown<MoreAnswerChanceTip>());
 
-            // No gems: the gem pack is offered; unpaid, nothing is bought.
-            Press<MoreAnswerChanceTip>("Invoke_MoreAnswerChanceYes");
-            Assert.True(PopPackageLogic.m_pIns.SecConfirmTipObj.activeSelf);
-            Play.Cmd("send /PopPackageLogic Invoke_SecConfirmTip_OK", "frames 2");
-            Assert.Equal(0, Gems);
-            Assert.Equal(0, PlayerPrefs.GetInt("TodayAnswerChance"));
+        // No gems: the gem pack is offered; unpaid, nothing is bought.
+        Press<MoreAnswerChanceTip>("Invoke_MoreAnswerChanceYes");
+        Assert.True(PopPackageLogic.m_pIns.SecConfirmTipObj.activeSelf);
+        Play.Cmd("send /PopPackageLogic Invoke_SecConfirmTip_OK", "frames 2");
+        Assert.Equal(0, Gems);
+        Assert.Equal(0, PlayerPrefs.GetInt("TodayAnswerChance"));
 
-            // Paid: the pack's gems buy the chances once its success tip is closed.
-            Send("QuestionPanel", "Invoke_StartAnswer");
-            Press<MoreAnswerChanceTip>("Invoke_MoreAnswerChanceYes");
-            AndroidActivity.BillingSucceeds = true;
-            Play.Cmd("send /PopPackageLogic Invoke_SecConfirmTip_OK", "frames 2");
-            int paid = Gems;
-            Assert.True(paid >= 20);
-            Press<SuccessPayTip>("Invoke_CloseSuccessBuy");
-            Assert.Equal(paid - 10, Gems);
-            Assert.Equal(5, PlayerPrefs.GetInt("TodayAnswerChance"));
-            Assert.Equal("5", Play.Label("/UI Root/QuestionPanel/RemainChanceTxt"));
-            Assert.Empty(Host.Exceptions);
-        }
+        // Paid: the pack's gems buy the chances once its success tip is closed.
+        Send("QuestionPanel", "Invoke_StartAnswer");
+        Press<MoreAnswerChanceTip>("Invoke_MoreAnswerChanceYes");
+        AndroidActivity.BillingSucceeds = true;
+        Play.Cmd("send /PopPackageLogic Invoke_SecConfirmTip_OK", "frames 2");
+        int paid = Gems;
+        Assert.True(paid >= 20);
+        Press<SuccessPayTip>("Invoke_CloseSuccessBuy");
+        Assert.Equal(paid - 10, Gems);
+        Assert.Equal(5, PlayerPrefs.GetInt("TodayAnswerChance"));
+        Assert.Equal("5", Play.Label("/UI Root/QuestionPanel/RemainChanceTxt"));
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -217,36 +173,34 @@ public class QinZiTests
 
     static void PreRunQuiz()
     {
-        using (StartWithoutTutorial(("GEM", 5)))
-        {
-            Send("InitPanel", "Invoke_CharacterPanel");
-            Send("CharacterPanel", "Invoke_StartGame");
-            Assert.Equal(PANEL_NAME.ITEMBEGIN_PANEL, UILogic.m_pIns.CurPanelName);
-            MagicBoxRunningData box = MagicBoxManager.m_pIns.MBRunningData;
+        StartWithoutTutorial(("GEM", 5));
+        Send("InitPanel", "Invoke_CharacterPanel");
+        Send("CharacterPanel", "Invoke_StartGame");
+        Assert.Equal(PANEL_NAME.ITEMBEGIN_PANEL, UILogic.m_pIns.CurPanelName);
+        MagicBoxRunningData box = MagicBoxManager.m_pIns.MBRunningData;
 
-            // Three free chances a day: a wrong answer grants nothing, a right one a random box.
-            Send("ItemBeginPanel", "Invoke_PrewarAnswer");
-            Assert.True(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
-            Answer(false);
-            Assert.False(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
-            Assert.Equal(-1, box.CurActiveMB);
-            Send("ItemBeginPanel", "Invoke_PrewarAnswer");
-            Answer(true);
-            Assert.InRange(box.CurActiveMB, (int)MagicBoxType.MBScore, (int)MagicBoxType.MBHurt);
-            Assert.Equal(MagicBoxManager.m_pIns.GetDesc((MagicBoxType)box.CurActiveMB), Play.Label("/UI Root/MagicBoxView/MagicBoxDesc"));
-            Send("ItemBeginPanel", "Invoke_PrewarAnswer");
-            Answer(false);
-            Assert.Equal(5, Gems);
+        // Three free chances a day: a wrong answer grants nothing, a right one a random box.
+        Send("ItemBeginPanel", "Invoke_PrewarAnswer");
+        Assert.True(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
+        Answer(false);
+        Assert.False(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
+        Assert.Equal(-1, box.CurActiveMB);
+        Send("ItemBeginPanel", "Invoke_PrewarAnswer");
+        Answer(true);
+        Assert.InRange(box.CurActiveMB, (int)MagicBoxType.MBScore, (int)MagicBoxType.MBHurt);
+        Assert.Equal(MagicBoxManager.m_pIns.GetDesc((MagicBoxType)box.CurActiveMB), Play.Label("/UI Root/MagicBoxView/MagicBoxDesc"));
+        Send("ItemBeginPanel", "Invoke_PrewarAnswer");
+        Answer(false);
+        Assert.Equal(5, Gems);
 
-            // Then each costs 5 gems; short of them the quiz does not open.
-            Send("ItemBeginPanel", "Invoke_PrewarAnswer");
-            Assert.True(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
-            Assert.Equal(0, Gems);
-            Answer(true);
-            Send("ItemBeginPanel", "Invoke_PrewarAnswer");
-            Assert.False(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
-            Assert.Empty(Host.Exceptions);
-        }
+        // Then each costs 5 gems; short of them the quiz does not open.
+        Send("ItemBeginPanel", "Invoke_PrewarAnswer");
+        Assert.True(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
+        Assert.Equal(0, Gems);
+        Answer(true);
+        Send("ItemBeginPanel", "Invoke_PrewarAnswer");
+        Assert.False(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -254,28 +208,26 @@ public class QinZiTests
 
     static void QuizRevive()
     {
-        using (StartWithoutTutorial())
-        {
-            Send("InitPanel", "Invoke_CharacterPanel");
-            Run();
-            Die();
+        StartWithoutTutorial();
+        Send("InitPanel", "Invoke_CharacterPanel");
+        Run();
+        Die();
 
-            // The day's quiz revive: a right answer revives the runner.
-            Press<ResurrectTip>("Invoke_BuyRevive");
-            Assert.True(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
-            Assert.Equal(0, PlayerPrefs.GetInt("ReviveAnswerChance"));
-            Answer(true);
-            Assert.False(GameUIController.m_pIns.haveShowResurrect);
-            Host.Frames(300);
-            Assert.False(RoleControl.m_pIns.m_bDead);
+        // The day's quiz revive: a right answer revives the runner.
+        Press<ResurrectTip>("Invoke_BuyRevive");
+        Assert.True(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("ReviveAnswerChance"));
+        Answer(true);
+        Assert.False(GameUIController.m_pIns.haveShowResurrect);
+        Host.Frames(300);
+        Assert.False(RoleControl.m_pIns.m_bDead);
 
-            // Used up: the next revive offers the special package instead.
-            Die();
-            Press<ResurrectTip>("Invoke_BuyRevive");
-            Assert.False(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
-            Assert.True(Shown<SpecialOfferPackageTip>());
-            Assert.Empty(Host.Exceptions);
-        }
+        // Used up: the next revive offers the special package instead.
+        Die();
+        Press<ResurrectTip>("Invoke_BuyRevive");
+        Assert.False(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
+        Assert.True(Shown<SpecialOfferPackageTip>());
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -311,36 +263,34 @@ public class QinZiTests
 
     static void QinZiChallenge()
     {
-        using (StartWithoutTutorial())
-        {
-            StartQinZi();
-            QinZiLogic qinZi = QinZiLogic.m_pIns;
-            bool childFirst = qinZi.ChildInfo.IsChild;
-            Assert.Equal(childFirst ? "宝宝" : "爸爸妈妈", Play.Label("/UI Root/QinZiPanel/ParentOrChildTxt"));
-            int first = QinZiGame();
+        StartWithoutTutorial();
+        StartQinZi();
+        QinZiLogic qinZi = QinZiLogic.m_pIns;
+        bool childFirst = qinZi.ChildInfo.IsChild;
+        Assert.Equal(childFirst ? "宝宝" : "爸爸妈妈", Play.Label("/UI Root/QinZiPanel/ParentOrChildTxt"));
+        int first = QinZiGame();
 
-            // The other side plays the same goal.
-            Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.Equal("第二局", Play.Label("/UI Root/QinZiPanel/GameNumberTxt"));
-            Assert.Equal(childFirst ? "爸爸妈妈" : "宝宝", Play.Label("/UI Root/QinZiPanel/ParentOrChildTxt"));
-            int second = QinZiGame();
+        // The other side plays the same goal.
+        Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal("第二局", Play.Label("/UI Root/QinZiPanel/GameNumberTxt"));
+        Assert.Equal(childFirst ? "爸爸妈妈" : "宝宝", Play.Label("/UI Root/QinZiPanel/ParentOrChildTxt"));
+        int second = QinZiGame();
 
-            Assert.Equal(PANEL_NAME.QINZIRESULT_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.Equal(first.ToString(), Play.Label("/UI Root/QinZiResultPanel/FormerResultNumber"));
-            Assert.Equal(second.ToString(), Play.Label("/UI Root/QinZiResultPanel/LatterResultNumber"));
-            bool childWon = (childFirst ? first - second : second - first) >= 0;
-            Assert.Equal(childWon, qinZi.ChildWin);
+        Assert.Equal(PANEL_NAME.QINZIRESULT_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal(first.ToString(), Play.Label("/UI Root/QinZiResultPanel/FormerResultNumber"));
+        Assert.Equal(second.ToString(), Play.Label("/UI Root/QinZiResultPanel/LatterResultNumber"));
+        bool childWon = (childFirst ? first - second : second - first) >= 0;
+        Assert.Equal(childWon, qinZi.ChildWin);
 
-            // The winner's side spins; the promise the reels stop on is shown on the challenge panel.
-            Send("QinZiResultPanel", "Invoke_StartQinZiLottory", 300);
-            Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.StartsWith(childWon ? "爸爸妈妈" : "宝宝", Play.Label("/UI Root/QinZiPanel/LottoryResultTxt"));
-            Assert.Equal(childWon ? "宝宝赢了！转动转盘，爸爸妈妈要遵守约定哦！" : "爸爸妈妈赢了！转动转盘，宝宝要遵守约定哦！", Play.Label("/UI Root/QinZiPanel/AwardAbide"));
-            Send("QinZiPanel", "Invoke_QinZiReturnBtn");
-            Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.False(qinZi.IsInQinZiMode);
-            Assert.Empty(Host.Exceptions);
-        }
+        // The winner's side spins; the promise the reels stop on is shown on the challenge panel.
+        Send("QinZiResultPanel", "Invoke_StartQinZiLottory", 300);
+        Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.StartsWith(childWon ? "爸爸妈妈" : "宝宝", Play.Label("/UI Root/QinZiPanel/LottoryResultTxt"));
+        Assert.Equal(childWon ? "宝宝赢了！转动转盘，爸爸妈妈要遵守约定哦！" : "爸爸妈妈赢了！转动转盘，宝宝要遵守约定哦！", Play.Label("/UI Root/QinZiPanel/AwardAbide"));
+        Send("QinZiPanel", "Invoke_QinZiReturnBtn");
+        Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.False(qinZi.IsInQinZiMode);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -348,27 +298,25 @@ public class QinZiTests
 
     static void LeaveQinZi()
     {
-        using (StartWithoutTutorial())
-        {
-            StartQinZi();
-            Send("QinZiPanel", "Invoke_ContinueIntoQinZiGame");
-            Run();
-            Play.Cmd("key Escape", "frames 5");
-            Assert.Equal(PANEL_NAME.PAUSE_PANEL, UILogic.m_pIns.CurPanelName);
+        StartWithoutTutorial();
+        StartQinZi();
+        Send("QinZiPanel", "Invoke_ContinueIntoQinZiGame");
+        Run();
+        Play.Cmd("key Escape", "frames 5");
+        Assert.Equal(PANEL_NAME.PAUSE_PANEL, UILogic.m_pIns.CurPanelName);
 
-            // Back to the menu asks first; "no" stays in the game.
-            Send("PausePanel", "Invoke_BackToMenu");
-            Assert.True(Shown<QinZiExitTip>());
-            Press<QinZiExitTip>("InvokeQinZiExitNo");
-            Assert.False(Shown<QinZiExitTip>());
-            Assert.True(QinZiLogic.m_pIns.IsInQinZiMode);
+        // Back to the menu asks first; "no" stays in the game.
+        Send("PausePanel", "Invoke_BackToMenu");
+        Assert.True(Shown<QinZiExitTip>());
+        Press<QinZiExitTip>("InvokeQinZiExitNo");
+        Assert.False(Shown<QinZiExitTip>());
+        Assert.True(QinZiLogic.m_pIns.IsInQinZiMode);
 
-            Send("PausePanel", "Invoke_BackToMenu");
-            Press<QinZiExitTip>("Invoke_QinZiExitYes");
-            Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.False(QinZiLogic.m_pIns.IsInQinZiMode);
-            Assert.Empty(Host.Exceptions);
-        }
+        Send("PausePanel", "Invoke_BackToMenu");
+        Press<QinZiExitTip>("Invoke_QinZiExitYes");
+        Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.False(QinZiLogic.m_pIns.IsInQinZiMode);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -376,17 +324,15 @@ public class QinZiTests
 
     static void BackBeforePlay()
     {
-        using (StartWithoutTutorial())
-        {
-            StartQinZi();
-            Play.Cmd("key Escape", "frames 5");
-            Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.True(Play.Find("/UI Root/QinZiPanel/State0") != null);
-            Play.Cmd("key Escape", "frames 5");
-            Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.False(QinZiLogic.m_pIns.IsInQinZiMode);
-            Assert.Empty(Host.Exceptions);
-        }
+        StartWithoutTutorial();
+        StartQinZi();
+        Play.Cmd("key Escape", "frames 5");
+        Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.True(Play.Find("/UI Root/QinZiPanel/State0") != null);
+        Play.Cmd("key Escape", "frames 5");
+        Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.False(QinZiLogic.m_pIns.IsInQinZiMode);
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 
@@ -396,39 +342,37 @@ public class QinZiTests
 
     static void EndOfRunLottery()
     {
-        using (StartWithoutTutorial())
-        {
-            Send("InitPanel", "Invoke_CharacterPanel");
-            Run(5);
-            CurStatistics run = RoleRunLogic.m_pIns.CurStatisticsInfo;
-            for (int i = 0; i < 10000 && run.Gold < LotteryManager.LotteryRunningData.COIN_PER_DRAW && !RoleControl.m_pIns.m_bDead; i++)
-                Host.Frame();
-            Assert.True(run.Gold >= LotteryManager.LotteryRunningData.COIN_PER_DRAW);
-            Die();
+        StartWithoutTutorial();
+        Send("InitPanel", "Invoke_CharacterPanel");
+        Run(5);
+        CurStatistics run = RoleRunLogic.m_pIns.CurStatisticsInfo;
+        for (int i = 0; i < 10000 && run.Gold < LotteryManager.LotteryRunningData.COIN_PER_DRAW && !RoleControl.m_pIns.m_bDead; i++)
+            Host.Frame();
+        Assert.True(run.Gold >= LotteryManager.LotteryRunningData.COIN_PER_DRAW);
+        Die();
 
-            // Declining the revive: one draw (the lottery power-up at level 0), spun on the lottery panel.
-            Send("MainPanel", "Invoke_ResurrectNoReturn");
-            Assert.True(Shown<LotteryPanelLogic>());
-            Assert.Equal("1", Play.Label("/UI Root/LotteryPanel/LotteryCountTxt"));
-            int gold = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue;
-            Host.Seed(14); // a draw that wins coins
-            Send("LotteryPanel", "Invoke_Spin", 200);
-            Assert.Equal(0, LotteryManager.m_pIns.LRunningData.LotteryCount);
-            Assert.Equal("0", Play.Label("/UI Root/LotteryPanel/LotteryCountTxt"));
-            int won;
-            LotteryManager.m_pIns.RewardMap.TryGetValue(ChipType.Coin, out won);
-            Assert.True(won > 0);
-            Assert.Equal(gold + won, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
-            Assert.Equal("金币 x" + won + "\n", Play.Label("/UI Root/LotteryPanel/RewardListTxt"));
+        // Declining the revive: one draw (the lottery power-up at level 0), spun on the lottery panel.
+        Send("MainPanel", "Invoke_ResurrectNoReturn");
+        Assert.True(Shown<LotteryPanelLogic>());
+        Assert.Equal("1", Play.Label("/UI Root/LotteryPanel/LotteryCountTxt"));
+        int gold = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue;
+        Host.Seed(14); // a draw that wins coins
+        Send("LotteryPanel", "Invoke_Spin", 200);
+        Assert.Equal(0, LotteryManager.m_pIns.LRunningData.LotteryCount);
+        Assert.Equal("0", Play.Label("/UI Root/LotteryPanel/LotteryCountTxt"));
+        int won;
+        LotteryManager.m_pIns.RewardMap.TryGetValue(ChipType.Coin, out won);
+        Assert.True(won > 0);
+        Assert.Equal(gold + won, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
+        Assert.Equal("金币 x" + won + "\n", Play.Label("/UI Root/LotteryPanel/RewardListTxt"));
 
-            // Then the finish panel, and back from it to the heroes as after any run.
-            Send("LotteryPanel", "Invoke_Return", 150);
-            Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.False(Shown<LotteryPanelLogic>());
-            Play.Cmd("key Escape", "frames 5");
-            Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
-            Assert.Empty(Host.Exceptions);
-        }
+        // Then the finish panel, and back from it to the heroes as after any run.
+        Send("LotteryPanel", "Invoke_Return", 150);
+        Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.False(Shown<LotteryPanelLogic>());
+        Play.Cmd("key Escape", "frames 5");
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Empty(Host.Exceptions);
     }
     #endregion
 }

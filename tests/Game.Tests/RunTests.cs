@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -20,27 +19,6 @@ public class RunTests
     static int Gems { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
 
     #region Helpers
-    /// <summary>
-    /// A new player who switched the tutorial off in the settings: the day's sign-in panel comes
-    /// up once the server's time request fails (no server here): when the lookup fails on the wall
-    /// clock, checked each 0.5 s, or at the latest when its three tries of 20 s have run out; the
-    /// award taken, the start screen.
-    /// </summary>
-    static void TutorialOff()
-    {
-        System.Environment.SetEnvironmentVariable("http_proxy", null);
-        Play.StartGame();
-        Play.Cmd("send " + Init + " Invoke_OptionsPanel", "send \"/UI Root/OptionsPanel\" Invoke_EnableTutorial",
-            "send \"/UI Root/OptionsPanel\" Invoke_BringInLastPanel");
-        for (int i = 0; i < 3200 && UILogic.m_pIns.CurPanelName != PANEL_NAME.DAILYLOG_PANEL; i++)
-        {
-            Host.Frame();
-            Thread.Sleep(1);
-        }
-        Play.Cmd("send \"/UI Root/DailyLogPanel\" Invoke_GetTodayAward", "frames 5", "send \"/UI Root/DailyLogPanel\" Invoke_LogAwardOK", "frames 5");
-        Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
-    }
-
     /// <summary>START, the first hero, the pre-run shop's START: the run waits for the first tap.</summary>
     static void StartRun()
     {
@@ -137,7 +115,7 @@ public class RunTests
     /// <summary>A run under way: started, the first tap given, 100 frames (2 s) run; the same roads each time.</summary>
     static void Running()
     {
-        TutorialOff();
+        Play.StartWithoutTutorial();
         Host.Seed(1);
         StartRun();
         Play.Cmd("key W", "frames 100");
@@ -150,7 +128,7 @@ public class RunTests
 
     static void StartARun()
     {
-        TutorialOff();
+        Play.StartWithoutTutorial();
         StartRun();
 
         // The run's panel is up and the game waits, paused, for the first tap.

@@ -15,9 +15,17 @@ static class Sandbox
 {
     static readonly string[] Fresh = { "Assembly-CSharp", "UnityEngine", "UnityPlayer", "GameServer", "LitJson", "Game.Tests" };
 
-    /// <summary>Runs the static method body of type (with the given arguments: strings, numbers) in a fresh context.</summary>
+    /// <summary>
+    /// Runs the static method body of type (with the given arguments: strings, numbers) in a fresh
+    /// context. A test starts with the server stand-in down and leaves http_proxy as it found it;
+    /// a restart inside it (a run from a sandbox) keeps the test's.
+    /// </summary>
     public static void Run(Type type, string body, params object[] args)
     {
+        bool test = AssemblyLoadContext.GetLoadContext(typeof(Sandbox).Assembly) == AssemblyLoadContext.Default;
+        string proxy = Environment.GetEnvironmentVariable("http_proxy");
+        if (test)
+            Play.ServerDown();
         Context context = new Context();
         try
         {
@@ -32,6 +40,8 @@ static class Sandbox
         finally
         {
             context.Unload();
+            if (test)
+                Environment.SetEnvironmentVariable("http_proxy", proxy);
         }
     }
 

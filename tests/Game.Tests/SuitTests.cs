@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using GameLogicNew.RoleLogicNew;
 using UnityEngine;
 using Xunit;
@@ -8,18 +7,12 @@ using Xunit;
 public class SuitTests
 {
     #region Helpers
-    /// <summary>
-    /// Starts scene "game" for a player past the tutorial. No server answers here: the server-time
-    /// request is stopped, and the sign-in tests hand DayilyLoginLogic the date as ServerTime does.
-    /// </summary>
-    static string Start(string prefs = null)
+    /// <summary>A restart of the player past the tutorial: its day's sign-in, if it shows, taken.</summary>
+    static void Restart(string prefs)
     {
-        prefs = prefs ?? Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N") + ".txt");
-        Host.PlayerPrefsPath = prefs;
-        PlayerPrefs.SetInt("TutorialState", 0);
         Play.StartGame(prefs);
-        ServerTime.m_pIns.gameObject.SetActive(false);
-        return prefs;
+        Play.AwaitServerTime();
+        Play.TakeDailyAward();
     }
 
     static void Send(string path, string method)
@@ -43,6 +36,7 @@ public class SuitTests
     const string Shop = "/UI Root/LanternShopPanel";
     const string Daily = "/UI Root/DailyLogPanel";
 
+    /// <summary>The server's date (none here), handed to DayilyLoginLogic as ServerTime does.</summary>
     static void SignIn(string _date)
     {
         DayilyLoginLogic.m_pInstance.HandleOnGetServerTimeSuccess(new[] { _date });
@@ -56,7 +50,7 @@ public class SuitTests
 
     static void BuySuit()
     {
-        Start();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(150);
         Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
         Send(Preview, "Invoke_ChangeSuitBtn");
@@ -85,7 +79,7 @@ public class SuitTests
 
     static void PreviewLocked()
     {
-        Start();
+        Play.StartWithoutTutorial();
         Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
 
         // Suit 2 is also sold for lanterns; suit 3 only for gems.
@@ -115,7 +109,7 @@ public class SuitTests
 
     static void TooFewGems()
     {
-        Start();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(50);
         Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
         Send(Preview, "Invoke_ChangeSuitBtn");
@@ -147,7 +141,7 @@ public class SuitTests
 
     static void CoinSuit()
     {
-        Start();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(30);
         GameRunningData.m_pIns.UpdateGold(50000);
         Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
@@ -179,7 +173,7 @@ public class SuitTests
 
     static void ReviveOnce()
     {
-        Start();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(240);
         Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
         Send("/UI Root/CharacterPanel", "Invoke_NextPresentShowRole");
@@ -211,7 +205,7 @@ public class SuitTests
 
     static void HealByDistance()
     {
-        Start();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.CollectionManager.GetItem(StudyItemType.LANTERN, 100);
         Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
         Send("/UI Root/CharacterPanel", "Invoke_EnterLanternShop");
@@ -238,7 +232,7 @@ public class SuitTests
 
     static void LanternShop()
     {
-        string prefs = Start();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.CollectionManager.GetItem(StudyItemType.LANTERN, 150);
         Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
         Send("/UI Root/CharacterPanel", "Invoke_EnterLanternShop");
@@ -256,8 +250,13 @@ public class SuitTests
         Assert.Null(Play.Find(Shop + "/OptionItem1/GiftGrid/GiftItem4"));
         Assert.Equal("棒棒糖 30", Play.Label("/UI Root/PopPackage/ExchangeAwardSuccessTip(Clone)/root/giftAwardItemPrefab(Clone)/descAndCountTxt"));
         Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(SuitTests), nameof(LanternShopRestarted));
+    }
 
-        Start(prefs);
+    /// <summary>After a restart the one-time gift and the suit bought stay off the shop; the repeatable gift stays.</summary>
+    static void LanternShopRestarted(string prefs)
+    {
+        Restart(prefs);
         Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
         Send("/UI Root/CharacterPanel", "Invoke_EnterLanternShop");
         Send(Shop, "Invoke_SpringFestivalGift");
@@ -272,7 +271,7 @@ public class SuitTests
 
     static void TooFewLanterns()
     {
-        Start();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.CollectionManager.GetItem(StudyItemType.LANTERN, 30);
         Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
         Send("/UI Root/CharacterPanel", "Invoke_EnterLanternShop");
@@ -302,7 +301,7 @@ public class SuitTests
 
     static void ThreeDays()
     {
-        Start();
+        Play.StartWithoutTutorial();
         Host.Seed(1);
         // Monday, Tuesday, Wednesday of one week: 1000 coins, 10 chips of the father (not owned), 5 gems.
         foreach (string day in new[] { "2100-01-04 10:00:00", "2100-01-05 10:00:00", "2100-01-06 10:00:00" })
@@ -332,7 +331,7 @@ public class SuitTests
 
     static void WeekRules()
     {
-        Start();
+        Play.StartWithoutTutorial();
         // A first sign-in on a Sunday ends its week: the Monday after starts a new one.
         SignIn("2100-01-03 10:00:00");
         Send(Daily, "Invoke_GetTodayAward");
@@ -367,7 +366,7 @@ public class SuitTests
 
     static void FatherOwned()
     {
-        Start();
+        Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UnlockAllHero();
         int planes = ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IBPlane);
         foreach (string day in new[] { "2100-01-04 10:00:00", "2100-01-05 10:00:00", "2100-01-06 10:00:00" })
@@ -428,7 +427,7 @@ public class SuitTests
 
     static void PopUpRules()
     {
-        string prefs = Start();
+        Play.StartWithoutTutorial();
         // On the character panel, only while the server allows purchase tips: the special offer at
         // a roll under 0.3 as long as it was never bought.
         NextRoll(0f, 0.3f);
@@ -442,26 +441,42 @@ public class SuitTests
         CharacterPanelPop();
         Assert.True(Shown("SpecialOffer_Package"));
 
-        // After a run: the free package at the first and third, the special offer at the second.
-        foreach (int plays in new[] { 1, 2, 3 })
+        Assert.Empty(Host.Exceptions);
+
+        // After a run (the count of runs played as saved): the free package at the first and
+        // third, the special offer at the second; from the fourth on the roll picks one.
+        foreach (int plays in new[] { 1, 2, 3, 4 })
         {
             PlayerPrefs.SetInt("TimesOfPlayGame", plays);
-            Start(prefs);
+            Play.Restart(typeof(SuitTests), nameof(PopUpAfterRuns), plays);
+        }
+    }
+
+    static void PopUpAfterRuns(string prefs, int plays)
+    {
+        Restart(prefs);
+        if (plays < 4)
+        {
             FinishPop(0.9f, 1f);
             Assert.Equal(plays != 2, Shown("FreePackageTip"));
             Assert.Equal(plays == 2, Shown("SpecialOffer_Package"));
+            Assert.Empty(Host.Exceptions);
+            return;
         }
-
-        // From the fourth on the roll picks one (free under 0.1, over-value from 0.7), which then
-        // comes back after every run whatever the roll.
-        PlayerPrefs.SetInt("TimesOfPlayGame", 4);
-        Start(prefs);
+        // The pick (free under 0.1, over-value from 0.7) then comes back after every run whatever
+        // the roll, until a restart.
         FinishPop(0.7f, 1f);
         Assert.True(Shown("OverValuePackageTip"));
         FinishPop(0f, 0.1f);
         Assert.True(Shown("OverValuePackageTip"));
         Assert.False(Shown("FreePackageTip"));
-        Start(prefs);
+        Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(SuitTests), nameof(PopUpPickedAnew));
+    }
+
+    static void PopUpPickedAnew(string prefs)
+    {
+        Restart(prefs);
         FinishPop(0f, 0.1f);
         Assert.True(Shown("FreePackageTip"));
         Assert.Empty(Host.Exceptions);
