@@ -8,7 +8,7 @@ namespace UnityEngine
     /// A Java object: Call runs the C# method of that name on the object it wraps (the activity
     /// stand-in), recording the call first.
     /// </summary>
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         private readonly object target;
         private readonly string className;
@@ -57,10 +57,6 @@ namespace UnityEngine
                 }
             }
             throw new Exception("java.lang.NoSuchMethodError: " + methodName);
-        }
-
-        public void Dispose()
-        {
         }
     }
 

@@ -124,8 +124,6 @@ namespace UnityEngine
                             string key = Unescape(parts[1]), value = Unescape(parts[2]);
                             if (parts[0] == "int")
                                 prefs[key] = int.Parse(value, CultureInfo.InvariantCulture);
-                            else if (parts[0] == "float")
-                                prefs[key] = float.Parse(value, CultureInfo.InvariantCulture);
                             else
                                 prefs[key] = value;
                         }
@@ -162,21 +160,6 @@ namespace UnityEngine
             Set(key, value);
         }
 
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return Get(key, defaultValue);
-        }
-
-        public static float GetFloat(string key)
-        {
-            return Get(key, 0f);
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Set(key, value);
-        }
-
         public static string GetString(string key, string defaultValue)
         {
             return Get(key, defaultValue);
@@ -190,11 +173,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             Set(key, value ?? "");
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Prefs.ContainsKey(key);
         }
 
         public static void DeleteKey(string key)
@@ -214,8 +192,8 @@ namespace UnityEngine
             StringBuilder text = new StringBuilder();
             foreach (KeyValuePair<string, object> pair in Prefs)
             {
-                string type = pair.Value is int ? "int" : pair.Value is float ? "float" : "string";
-                string value = pair.Value is float ? ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture) : Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
+                string type = pair.Value is int ? "int" : "string";
+                string value = Convert.ToString(pair.Value, CultureInfo.InvariantCulture);
                 text.Append(type).Append('\t').Append(Escape(pair.Key)).Append('\t').Append(Escape(value)).Append('\n');
             }
             string dir = Path.GetDirectoryName(Path.GetFullPath(loadedFrom));

@@ -42,7 +42,6 @@ namespace UnityEngine
             }
             root.transform.m_LocalPosition = position ?? source.transform.position;
             root.transform.m_LocalRotation = rotation ?? source.transform.rotation;
-            root.transform.m_LocalScale = source.transform.m_LocalScale;
             root.Refresh();
             return map[original];
         }

@@ -198,13 +198,13 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(string methodName)
         {
-            MethodInfo m = Engine.FindMessage(GetType(), methodName, null);
+            MethodInfo m = Engine.FindMessage(GetType(), methodName, Engine.NoArg);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
             {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { null }));
+            return StartCoroutine((IEnumerator)m.Invoke(this, null));
         }
 
         /// <summary>
@@ -212,7 +212,7 @@ namespace UnityEngine
         /// </summary>
         public void Invoke(string methodName, float time)
         {
-            Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Engine.time + Math.Max(0f, time), order = Engine.invokeOrder++ });
+            Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, due = Engine.time + Math.Max(0f, time) });
         }
 
         public void CancelInvoke(string methodName)

@@ -128,7 +128,7 @@ namespace UnityEngine
     /// done in the frame that sent it; from the next frame on, the answer is waited for at the first
     /// look (isDone, text, error), as on a network with no delay, so runs repeat.
     /// </summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         private string m_Text = "";
         private string m_Error;
@@ -137,12 +137,9 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             m_Frame = Engine.frameCount;
             m_Request = Task.Run(() => Get(url));
         }
-
-        public string url { get; private set; }
 
         public bool isDone
         {
@@ -189,10 +186,6 @@ namespace UnityEngine
             {
                 m_Error = e.Message;
             }
-        }
-
-        public void Dispose()
-        {
         }
     }
 }

@@ -1,6 +1,7 @@
 // Part of the stand-in for the Unity engine: the player loop (frames, scenes, script calls) behind Host.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -12,7 +13,6 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string method;
             public double due;
-            public long order;
         }
 
         #region State
@@ -29,7 +29,6 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
-        internal static long invokeOrder;
         internal static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
         internal static readonly List<Collider> colliders = new List<Collider>();
         internal static readonly List<Animation> animations = new List<Animation>();
@@ -86,11 +85,7 @@ namespace UnityEngine
             }
 
             Physics.Step(deltaTime);
-            foreach (MonoBehaviour b in behaviours.ToArray())
-            {
-                if (Running(b))
-                    Run(b, Messages.For(b.GetType()).Update, null);
-            }
+            RunAll(m => m.Update);
             RunInvokes();
             RunCoroutines();
             foreach (Animation a in animations.ToArray())
@@ -98,23 +93,20 @@ namespace UnityEngine
                 if (!a.destroyed && a.enabled && a.gameObject.activeInHierarchy)
                     a.Sample();
             }
-            foreach (MonoBehaviour b in behaviours.ToArray())
-            {
-                if (Running(b))
-                    Run(b, Messages.For(b.GetType()).LateUpdate, null);
-            }
-            foreach (MonoBehaviour b in behaviours.ToArray())
-            {
-                if (Running(b))
-                    Run(b, Messages.For(b.GetType()).OnGUI, null);
-            }
+            RunAll(m => m.LateUpdate);
+            RunAll(m => m.OnGUI);
             EndOfFrame();
             Input.EndFrame();
         }
 
-        private static bool Running(MonoBehaviour b)
+        /// <summary>Calls the picked message on every script that has started and is enabled.</summary>
+        private static void RunAll(Func<Messages, MethodInfo> pick)
         {
-            return !b.destroyed && b.enableCalled && b.started;
+            foreach (MonoBehaviour b in behaviours.ToArray())
+            {
+                if (!b.destroyed && b.enableCalled && b.started)
+                    Run(b, pick(Messages.For(b.GetType())), null);
+            }
         }
 
         /// <summary>
@@ -132,10 +124,8 @@ namespace UnityEngine
                     if (b.destroyed || !b.enableCalled || b.started)
                         continue;
                     b.started = true;
-                    Messages msgs = Messages.For(b.GetType());
-                    if (msgs.OnApplicationPause != null)
-                        Run(b, msgs.OnApplicationPause, msgs.OnApplicationPause.GetParameters().Length == 0 ? null : new object[] { false });
-                    Run(b, msgs.Start, null);
+                    Send(b, "OnApplicationPause", false);
+                    Run(b, Messages.For(b.GetType()).Start, null);
                 }
             }
         }
@@ -146,8 +136,7 @@ namespace UnityEngine
             if (due.Count == 0)
                 return;
             invokes.RemoveAll(i => i.due <= time + TimeEpsilon);
-            due.Sort((a, b) => a.due != b.due ? a.due.CompareTo(b.due) : a.order.CompareTo(b.order));
-            foreach (Invocation i in due)
+            foreach (Invocation i in due.OrderBy(d => d.due))
             {
                 if (i.owner.destroyed)
                     continue;
@@ -396,7 +385,7 @@ namespace UnityEngine
     {
         private static readonly Dictionary<Type, Messages> cache = new Dictionary<Type, Messages>();
 
-        internal MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy, OnApplicationPause;
+        internal MethodInfo Awake, OnEnable, Start, Update, LateUpdate, OnGUI, OnDisable, OnDestroy;
 
         internal static Messages For(Type type)
         {
@@ -413,7 +402,6 @@ namespace UnityEngine
                     OnGUI = Engine.FindMessage(type, "OnGUI", Engine.NoArg),
                     OnDisable = Engine.FindMessage(type, "OnDisable", Engine.NoArg),
                     OnDestroy = Engine.FindMessage(type, "OnDestroy", Engine.NoArg),
-                    OnApplicationPause = Engine.FindMessage(type, "OnApplicationPause", false),
                 };
                 cache[type] = msgs;
             }

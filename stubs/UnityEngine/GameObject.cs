@@ -171,12 +171,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component c in components)
-            {
-                if (c is T && !c.destroyed)
-                    return (T)(object)c;
-            }
-            return default(T);
+            return (T)(object)GetComponent(typeof(T));
         }
 
         public T[] GetComponents<T>()
@@ -213,21 +208,16 @@ namespace UnityEngine
         #region Messages
         public void SendMessage(string methodName)
         {
-            SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-        }
-
-        public void SendMessage(string methodName, object value)
-        {
-            SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
+            SendMessage(methodName, null);
         }
 
         /// <summary>
         /// Calls the method of that name (any visibility, no parameter or one that takes value) on
         /// every script of this active object.
         /// </summary>
-        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        public void SendMessage(string methodName, object value)
         {
-            if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
+            if (!Deliver(methodName, value))
                 Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
         }
 

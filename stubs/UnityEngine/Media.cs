@@ -331,7 +331,6 @@ namespace UnityEngine
         Default = 0,
         Once = 1,
         Loop = 2,
-        PingPong = 4,
         ClampForever = 8,
     }
 
@@ -391,10 +390,16 @@ namespace UnityEngine
             {
                 if (!playing)
                     return false;
-                if (wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong || wrapMode == WrapMode.ClampForever || speed == 0f)
+                if (wrapMode == WrapMode.Loop || wrapMode == WrapMode.ClampForever || speed == 0f)
                     return true;
-                return (Engine.time - startTime) * Math.Abs(speed) < length;
+                return Elapsed < length;
             }
+        }
+
+        /// <summary>Clip time since Play at the state's speed.</summary>
+        internal double Elapsed
+        {
+            get { return (Engine.time - startTime) * Math.Abs(speed); }
         }
     }
 
@@ -498,7 +503,7 @@ namespace UnityEngine
             {
                 if (!s.playing || s.m_Clip.m_Events.Count == 0)
                     continue;
-                double now = Math.Min((Engine.time - s.startTime) * Math.Abs(s.speed), s.length);
+                double now = Math.Min(s.Elapsed, s.length);
                 foreach (AnimationEvent e in s.m_Clip.m_Events.ToArray())
                 {
                     if (e.time > s.sampled && e.time <= now && s.playing)

@@ -105,13 +105,9 @@ namespace UnityEngine
         {
             foreach (GameObject go in Engine.LiveObjects())
             {
-                if (type.IsInstanceOfType(go))
-                    return go;
-                foreach (Component c in go.components)
-                {
-                    if (type.IsInstanceOfType(c))
-                        return c;
-                }
+                Component c = go.GetComponent(type);
+                if (c != null)
+                    return c;
             }
             return null;
         }

@@ -15,19 +15,9 @@ namespace UnityEngine
             m_Extents = size * 0.5f;
         }
 
-        public Vector3 center
-        {
-            get { return m_Center; }
-        }
-
         public Vector3 size
         {
             get { return m_Extents * 2f; }
-        }
-
-        public Vector3 extents
-        {
-            get { return m_Extents; }
         }
 
         public Vector3 min
@@ -327,7 +317,7 @@ namespace UnityEngine
                 flags |= CollisionFlags.CollidedBelow;
             }
             foreach (Collider other in hits)
-                Physics.Send(gameObject, "OnControllerColliderHit", new ControllerColliderHit(other));
+                gameObject.Deliver("OnControllerColliderHit", new ControllerColliderHit(other));
             UpdateTriggers();
             return flags;
         }
@@ -349,8 +339,8 @@ namespace UnityEngine
                 Engine.RemoveRef(triggersInside, left);
                 if (left.Live && Live)
                 {
-                    Physics.Send(gameObject, "OnTriggerExit", left);
-                    Physics.Send(left.gameObject, "OnTriggerExit", this);
+                    gameObject.Deliver("OnTriggerExit", left);
+                    left.gameObject.Deliver("OnTriggerExit", this);
                 }
             }
             foreach (Collider entered in now)
@@ -358,8 +348,8 @@ namespace UnityEngine
                 if (triggersInside.Exists(c => c == (object)entered) || !entered.Live || !Live)
                     continue;
                 triggersInside.Add(entered);
-                Physics.Send(gameObject, "OnTriggerEnter", entered);
-                Physics.Send(entered.gameObject, "OnTriggerEnter", this);
+                gameObject.Deliver("OnTriggerEnter", entered);
+                entered.gameObject.Deliver("OnTriggerEnter", this);
             }
         }
     }
@@ -458,22 +448,12 @@ namespace UnityEngine
                     if (!touches || touched)
                         continue;
                     body.touching.Add(other);
-                    Send(mover.gameObject, "OnCollisionEnter", new Collision(other));
+                    mover.gameObject.Deliver("OnCollisionEnter", new Collision(other));
                     if (mover.Live && other.Live)
-                        Send(other.gameObject, "OnCollisionEnter", new Collision(mover));
+                        other.gameObject.Deliver("OnCollisionEnter", new Collision(mover));
                     if (!mover.Live)
                         break;
                 }
-            }
-        }
-
-        /// <summary>Sends a physics message to every script of the object, enabled or not.</summary>
-        internal static void Send(GameObject target, string message, object arg)
-        {
-            foreach (Component c in target.components.ToArray())
-            {
-                if (c is MonoBehaviour && !c.destroyed && ((MonoBehaviour)c).awoken)
-                    Engine.Send(c, message, arg);
             }
         }
 
