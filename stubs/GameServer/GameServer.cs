@@ -38,15 +38,15 @@ namespace GameServerStub
         private int nextUid;
         private int nextMailId;
         private readonly Random random = new Random();
+        private readonly string dataPath;
 
-        public string DataPath { get; private set; }
         public int Port { get; private set; }
         /// <summary>The server's clock; a test may set it.</summary>
         public Func<DateTime> Clock = () => DateTime.Now;
 
         public GameServer(string _dataPath = null)
         {
-            DataPath = _dataPath ?? Path.Combine(AppContext.BaseDirectory, "data.json");
+            dataPath = _dataPath ?? Path.Combine(AppContext.BaseDirectory, "data.json");
         }
 
         /// <summary>The request targets received so far, in order.</summary>
@@ -72,7 +72,7 @@ namespace GameServerStub
 
         private void load()
         {
-            data = JsonNode.Parse(File.ReadAllText(DataPath)).AsObject();
+            data = JsonNode.Parse(File.ReadAllText(dataPath)).AsObject();
             foreach (JsonObject _user in data["users"].AsArray())
                 users[(string)_user["uid"]] = _user;
             foreach (JsonObject _mail in data["mails"].AsArray())
@@ -343,15 +343,9 @@ namespace GameServerStub
 
         #region Rank
         /// <summary>
-        /// Seasons follow one another every season_days from first_start; the one holding now is
-        /// current: its id, start and end.
+        /// The season holding now, of a schedule {first_start, season_days}: seasons follow one
+        /// another every season_days from first_start; its id, start and end.
         /// </summary>
-        private void curSeason(out int _id, out DateTime _start, out DateTime _end)
-        {
-            season(data["rank"].AsObject(), out _id, out _start, out _end);
-        }
-
-        /// <summary>The season holding now, of a schedule {first_start, season_days}.</summary>
         private void season(JsonObject _schedule, out int _id, out DateTime _start, out DateTime _end)
         {
             DateTime _first = DateTime.Parse((string)_schedule["first_start"]);
@@ -394,8 +388,8 @@ namespace GameServerStub
         private string rankSeason(Dictionary<string, string> q)
         {
             int _id; DateTime _start, _end;
-            curSeason(out _id, out _start, out _end);
             JsonObject _rank = data["rank"].AsObject();
+            season(_rank, out _id, out _start, out _end);
             int _size = (int)_rank["list_size"];
             List<JsonObject> _cur = ranked(entriesOf(_id).Values);
             List<JsonObject> _last = rankEntries.ContainsKey(_id - 1) ? ranked(rankEntries[_id - 1].Values) : ranked(_rank["last_season"].AsArray());
@@ -423,7 +417,7 @@ namespace GameServerStub
             if (!users.TryGetValue(_uid, out _user)) return "Error|unknown user";
 
             int _id; DateTime _start, _end;
-            curSeason(out _id, out _start, out _end);
+            season(data["rank"].AsObject(), out _id, out _start, out _end);
             Dictionary<string, JsonObject> _entries = entriesOf(_id);
             if (q.ContainsKey("score"))
             {

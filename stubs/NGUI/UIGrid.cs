@@ -1,16 +1,8 @@
-// Part of the stand-in for the NGUI library: lays its active children out in one column or row.
+// Part of the stand-in for the NGUI library: lays its active children out in one column.
 using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement
-    {
-        Horizontal,
-        Vertical,
-    }
-
-    public Arrangement arrangement = Arrangement.Vertical;
-    public float cellWidth = 200f;
     public float cellHeight = 200f;
     /// <summary>
     /// Set to lay the children out again on the next Update.
@@ -31,10 +23,7 @@ public class UIGrid : MonoBehaviour
             if (!child.gameObject.activeSelf)
                 continue;
 
-            if (arrangement == Arrangement.Horizontal)
-                child.localPosition = new Vector3(cellWidth * index, 0f, child.localPosition.z);
-            else
-                child.localPosition = new Vector3(0f, -cellHeight * index, child.localPosition.z);
+            child.localPosition = new Vector3(0f, -cellHeight * index, child.localPosition.z);
             index++;
         }
     }

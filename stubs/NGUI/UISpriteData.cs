@@ -2,15 +2,12 @@
 public class UISpriteData
 {
     public string name;
-    public int x;
-    public int y;
     public int width;
     public int height;
 
+    /// <summary>The frame's size; its place in the atlas is not kept (nothing reads it).</summary>
     public void SetRect(int _x, int _y, int _width, int _height)
     {
-        x = _x;
-        y = _y;
         width = _width;
         height = _height;
     }

@@ -1,7 +1,7 @@
 // Part of the start (stubs/UnityPlayer): the layouts of the panels and tips that show the player's
 // data: the character panel (heroes, unlocks, full-level preview), the power-up shop with its
 // gem-to-coin exchange, and the new-player package. Blank objects carrying the components and the
-// sized lists and arrays the scripts index. AddSetup (below) also serves the other parts' layouts.
+// sized lists and arrays the scripts index.
 using System;
 using System.Collections.Generic;
 using GameLogicNew.ItemLogic;
@@ -27,17 +27,13 @@ public static partial class Prefabs
         {
             PowerupsPanelLogic shop = panel.GetComponent<PowerupsPanelLogic>();
             int tabs = Enum.GetValues(typeof(OptionItem)).Length;
-            shop.OptionCards = new UISprite[tabs];
-            shop.OptionItems = new GameObject[tabs];
-            for (int i = 0; i < tabs; i++)
-            {
-                shop.OptionCards[i] = Scenes.Child(panel, "OptionCard" + i, typeof(UISprite), typeof(NGUIButton)).GetComponent<UISprite>();
-                shop.OptionItems[i] = Scenes.Child(panel, "OptionItem" + i, typeof(UIScrollView));
-                shop.OptionItems[i].GetComponent<UIScrollView>().verticalScrollBar = Scenes.Child(shop.OptionItems[i], "ScrollBar", typeof(UIProgressBar)).GetComponent<UIProgressBar>();
-            }
-            shop.OptionNamesPic = Blanks(panel, "OptionNamePic", tabs).ToArray();
-            shop.OptionNamesLabel = Blanks(panel, "OptionNameLabel", tabs).ToArray();
-            shop.ExchangeBtns = Blanks(panel, "ExchangeBtn", shop.GemsMap.Count).ToArray();
+            shop.OptionCards = Components<UISprite>(panel, "OptionCard", tabs, typeof(NGUIButton));
+            shop.OptionItems = Children(panel, "OptionItem", tabs, typeof(UIScrollView));
+            foreach (GameObject item in shop.OptionItems)
+                item.GetComponent<UIScrollView>().verticalScrollBar = Scenes.Child(item, "ScrollBar", typeof(UIProgressBar)).GetComponent<UIProgressBar>();
+            shop.OptionNamesPic = Children(panel, "OptionNamePic", tabs);
+            shop.OptionNamesLabel = Children(panel, "OptionNameLabel", tabs);
+            shop.ExchangeBtns = Children(panel, "ExchangeBtn", shop.GemsMap.Count);
             shop.IBPlaneInShop = PowerUp(panel, "IBPlaneInShop", ItemType.IBPlane);
             shop.IBMoreHPInShop = PowerUp(panel, "IBMoreHPInShop", ItemType.IBMoreHP);
             shop.IBDashInShop = PowerUp(panel, "IBDashInShop", ItemType.IBDash);
@@ -54,10 +50,7 @@ public static partial class Prefabs
         Host.RegisterPrefab("Tip/ExchangeCoinSuccessTip", () =>
         {
             GameObject tip = new GameObject("ExchangeCoinSuccessTip", typeof(ExchangeCoinSuccessTip));
-            UISprite[] icons = new UISprite[4];
-            for (int i = 0; i < icons.Length; i++)
-                icons[i] = Scenes.Child(tip, "CoinIcon" + i, typeof(UISprite)).GetComponent<UISprite>();
-            Scenes.Set(tip.GetComponent<ExchangeCoinSuccessTip>(), "coinIconArr", icons);
+            Scenes.Set(tip.GetComponent<ExchangeCoinSuccessTip>(), "coinIconArr", Components<UISprite>(tip, "CoinIcon", 4));
             return tip;
         });
 
@@ -78,12 +71,5 @@ public static partial class Prefabs
         item.FullLevelObj = Scenes.Child(item.gameObject, "FullLevelObj");
         item.FullLevelObj.SetActive(false);
         return item;
-    }
-
-    /// <summary>Adds a layout step to a panel's setup: several parts of the game lay out the same panel.</summary>
-    static void AddSetup(string name, Action<GameObject> setup)
-    {
-        Action<GameObject> before;
-        PanelSetups[name] = PanelSetups.TryGetValue(name, out before) ? before + setup : setup;
     }
 }

@@ -7,46 +7,46 @@ public static partial class Prefabs
 {
     static partial void RegisterModes()
     {
-        PanelSetups["PKEntrancePanel"] = panel =>
+        AddSetup("PKEntrancePanel", panel =>
         {
             PKEntrancePanelLogic logic = panel.GetComponent<PKEntrancePanelLogic>();
-            logic.RoomFeeTxt = PKRow<UILabel>(panel, "RoomFeeTxt", 4);
-            logic.RoomFreeTxt = PKRow<UILabel>(panel, "RoomFreeTxt", 4);
-            logic.RoomProgressObj = PKObjects(panel, "RoomProgressObj", 4);
-        };
-        PanelSetups["PKTreeViewPanel"] = panel =>
+            logic.RoomFeeTxt = Components<UILabel>(panel, "RoomFeeTxt", 4);
+            logic.RoomFreeTxt = Components<UILabel>(panel, "RoomFreeTxt", 4);
+            logic.RoomProgressObj = Children(panel, "RoomProgressObj", 4);
+        });
+        AddSetup("PKTreeViewPanel", panel =>
         {
             UIExtension.PKTreeViewPanelLogic logic = panel.GetComponent<UIExtension.PKTreeViewPanelLogic>();
-            logic.RivalIcon = PKRow<UISprite>(panel, "RivalIcon", PKLogic.MAX_TURN);
-            logic.TurnWinObj = PKObjects(panel, "TurnWinObj", PKLogic.MAX_TURN);
-            logic.CurTurnObj = PKObjects(panel, "CurTurnObj", PKLogic.MAX_TURN);
-        };
-        PanelSetups["PKLoseOrGiveUpPanel"] = panel =>
+            logic.RivalIcon = Components<UISprite>(panel, "RivalIcon", PKLogic.MAX_TURN);
+            logic.TurnWinObj = Children(panel, "TurnWinObj", PKLogic.MAX_TURN);
+            logic.CurTurnObj = Children(panel, "CurTurnObj", PKLogic.MAX_TURN);
+        });
+        AddSetup("PKLoseOrGiveUpPanel", panel =>
         {
             // Each award's count sits on its icon, which is hidden for an empty award.
             PKLoseOrGiveUpPanelLogic logic = panel.GetComponent<PKLoseOrGiveUpPanelLogic>();
-            logic.AwardIcon = PKRow<UISprite>(panel, "AwardIcon", 2);
-            logic.AwardTxt = PKLabels(logic.AwardIcon, "AwardTxt");
-            logic.NextAwardIcon = PKRow<UISprite>(panel, "NextAwardIcon", 2);
-            logic.NextAwardTxt = PKLabels(logic.NextAwardIcon, "NextAwardTxt");
-            logic.ChampionAwardIcon = PKRow<UISprite>(panel, "ChampionAwardIcon", 2);
-            logic.ChampionAwardTxt = PKLabels(logic.ChampionAwardIcon, "ChampionAwardTxt");
-        };
-        PanelSetups["PKChampionPanel"] = panel =>
+            logic.AwardIcon = Components<UISprite>(panel, "AwardIcon", 2);
+            logic.AwardTxt = IconLabels(logic.AwardIcon, "AwardTxt");
+            logic.NextAwardIcon = Components<UISprite>(panel, "NextAwardIcon", 2);
+            logic.NextAwardTxt = IconLabels(logic.NextAwardIcon, "NextAwardTxt");
+            logic.ChampionAwardIcon = Components<UISprite>(panel, "ChampionAwardIcon", 2);
+            logic.ChampionAwardTxt = IconLabels(logic.ChampionAwardIcon, "ChampionAwardTxt");
+        });
+        AddSetup("PKChampionPanel", panel =>
         {
             PKChampingPanel logic = panel.GetComponent<PKChampingPanel>();
-            logic.AwardIcon = PKRow<UISprite>(panel, "AwardIcon", 2);
-            logic.AwardTxt = PKLabels(logic.AwardIcon, "AwardTxt");
-            logic.AwardName = PKLabels(logic.AwardIcon, "AwardName");
-        };
-        PanelSetups["PKLotteryPanel"] = panel =>
+            logic.AwardIcon = Components<UISprite>(panel, "AwardIcon", 2);
+            logic.AwardTxt = IconLabels(logic.AwardIcon, "AwardTxt");
+            logic.AwardName = IconLabels(logic.AwardIcon, "AwardName");
+        });
+        AddSetup("PKLotteryPanel", panel =>
         {
             PKLotteryPanel logic = panel.GetComponent<PKLotteryPanel>();
             // The tabs: gold, silver, copper, each a button whose sprite shows which is chosen.
-            logic.TitleSpr = PKRow<UISprite>(panel, "TitleSpr", 3);
+            logic.TitleSpr = Components<UISprite>(panel, "TitleSpr", 3);
             foreach (UISprite title in logic.TitleSpr)
                 title.gameObject.AddComponent<NGUIButton>();
-            logic.GoldenTxt = PKRow<UILabel>(panel, "GoldenTxt", 3);
+            logic.GoldenTxt = Components<UILabel>(panel, "GoldenTxt", 3);
             logic.NeedUseCandyPop = Scenes.Child(panel, "NeedUseCandyPop");
             logic.NeedUseCandyPop.SetActive(false);
 
@@ -59,7 +59,7 @@ public static partial class Prefabs
             Scenes.Set(view.GetComponent<PKLotteryView>(), "winTip", win);
             Scenes.Set(view.GetComponent<PKLotteryView>(), "failTip", fail);
             Scenes.Set(logic, "curLotteryView", view.GetComponent<PKLotteryView>());
-        };
+        });
 
         // A slot of the wheel: its description sits in a box of its own that entity prizes show.
         Host.RegisterPrefab("Prefabs/PKLotteryAward", () =>
@@ -98,30 +98,5 @@ public static partial class Prefabs
             });
         }
         Host.RegisterPrefab("NPC/FinishLinePrefab", () => new GameObject("FinishLinePrefab"));
-    }
-
-    static T[] PKRow<T>(GameObject parent, string name, int count) where T : Component
-    {
-        T[] children = new T[count];
-        for (int i = 0; i < count; i++)
-            children[i] = Scenes.Child(parent, name + i, typeof(T)).GetComponent<T>();
-        return children;
-    }
-
-    /// <summary>A label on each of the icons, named after the field.</summary>
-    static UILabel[] PKLabels(UISprite[] icons, string name)
-    {
-        UILabel[] labels = new UILabel[icons.Length];
-        for (int i = 0; i < icons.Length; i++)
-            labels[i] = Scenes.Child(icons[i].gameObject, name, typeof(UILabel)).GetComponent<UILabel>();
-        return labels;
-    }
-
-    static GameObject[] PKObjects(GameObject parent, string name, int count)
-    {
-        GameObject[] children = new GameObject[count];
-        for (int i = 0; i < count; i++)
-            children[i] = Scenes.Child(parent, name + i);
-        return children;
     }
 }

@@ -9,7 +9,7 @@ public static partial class Prefabs
 {
     static partial void RegisterOnline()
     {
-        OnlineLayout("MailPanel", panel =>
+        AddSetup("MailPanel", panel =>
         {
             // The list, the attachment show and the two confirm pop-ups (receive all, delete read).
             Scenes.Child(panel, "MailList", typeof(MailViewManager));
@@ -21,9 +21,9 @@ public static partial class Prefabs
             Scenes.Set(pops.GetComponent<MailPopTip>(), "deleteAllReadPop", Hidden(pops, "DeleteAllReadPop"));
             Scenes.Set(panel.GetComponent<MailPanel>(), "mailPopTip", pops.GetComponent<MailPopTip>());
         });
-        OnlineLayout("CurRankPanel", panel => Scenes.Child(panel, "RankList", typeof(RankViewManager)));
-        OnlineLayout("ActivityCenterPanel", panel => Scenes.Child(panel, "ActivityList", typeof(ActivityViewManager)));
-        OnlineLayout("IconSelectPanel", panel =>
+        AddSetup("CurRankPanel", panel => Scenes.Child(panel, "RankList", typeof(RankViewManager)));
+        AddSetup("ActivityCenterPanel", panel => Scenes.Child(panel, "ActivityList", typeof(ActivityViewManager)));
+        AddSetup("IconSelectPanel", panel =>
         {
             string[] icons = { "Head_Son", "Head_Dad", "Head_Mum", "Head_XiaoMing" };
             NGUIButton[] buttons = new NGUIButton[icons.Length];
@@ -34,7 +34,7 @@ public static partial class Prefabs
             }
             Scenes.Set(panel.GetComponent<IconSelectPanel>(), "iconBtns", buttons);
         });
-        OnlineLayout("RankPanel", panel =>
+        AddSetup("RankPanel", panel =>
         {
             // The row that flies up on a rank rise: a ladder row with its animation, hidden until then.
             RankPanelLogic ladder = panel.GetComponent<RankPanelLogic>();
@@ -52,15 +52,9 @@ public static partial class Prefabs
         Host.RegisterPrefab("Tip/RankAwardTip", () =>
         {
             GameObject tip = new GameObject("RankAwardTip", typeof(RankAwardTip));
-            UISprite[] pics = new UISprite[6];
-            UILabel[] texts = new UILabel[6];
-            for (int i = 0; i < pics.Length; i++)
-            {
-                pics[i] = Scenes.Child(tip, "AwardPic" + i, typeof(UISprite)).GetComponent<UISprite>();
-                texts[i] = Scenes.Child(pics[i].gameObject, "AwardTxt", typeof(UILabel)).GetComponent<UILabel>();
-            }
+            UISprite[] pics = Components<UISprite>(tip, "AwardPic", 6);
             Scenes.Set(tip.GetComponent<RankAwardTip>(), "awardPic", pics);
-            Scenes.Set(tip.GetComponent<RankAwardTip>(), "awardTxt", texts);
+            Scenes.Set(tip.GetComponent<RankAwardTip>(), "awardTxt", IconLabels(pics, "AwardTxt"));
             return tip;
         });
 
@@ -78,13 +72,5 @@ public static partial class Prefabs
         GameObject child = Scenes.Child(parent, name, components);
         child.SetActive(false);
         return child;
-    }
-
-    /// <summary>Adds a layout step to a panel's prefab, after any that another part registered.</summary>
-    static void OnlineLayout(string name, Action<GameObject> setup)
-    {
-        Action<GameObject> before;
-        PanelSetups.TryGetValue(name, out before);
-        PanelSetups[name] = before + setup;
     }
 }

@@ -1,7 +1,6 @@
 // Part of the start (stubs/UnityPlayer): the run's prefabs (road sections, coins, obstacles, tricks,
 // bosses, chest monster and rewards): blank objects carrying the components, tags, layers and
 // colliders the scripts look up; the art is missing. Also the layouts of the run's panels.
-using System.Collections.Generic;
 using GameLogicNew.ItemLogic;
 using UnityEngine;
 
@@ -57,7 +56,7 @@ public static partial class Prefabs
             begin.IBPlaneInShop = ShopItem<BeginItemInShop>(panel, "IBPlaneInShop", ItemType.IBPlane);
             begin.IBMoreHPInShop = ShopItem<BeginItemInShop>(panel, "IBMoreHPInShop", ItemType.IBMoreHP);
             begin.IBDashInShop = ShopItem<BeginItemInShop>(panel, "IBDashInShop", ItemType.IBDash);
-            begin.SurplusNumber = Labels(panel, "SurplusNumber", 3);
+            begin.SurplusNumber = Components<UILabel>(panel, "SurplusNumber", 3);
         });
         // The run's HUD: the mini shop (dash, shield, heal; MainSurplusNumber in that order) and its buttons.
         AddSetup("MainPanel", panel =>
@@ -66,43 +65,21 @@ public static partial class Prefabs
             main.IPDashInShop = ShopItem<ItemInMainPanelShop>(panel, "IPDashInShop", ItemType.IPDash);
             main.IPShieldInShop = ShopItem<ItemInMainPanelShop>(panel, "IPShieldInShop", ItemType.IPShield);
             main.IPHealHPInShop = ShopItem<ItemInMainPanelShop>(panel, "IPHealHPInShop", ItemType.IPHealHP);
-            main.MainSurplusNumber = Labels(panel, "MainSurplusNumber", 3);
-            main.IPItemBtnObj = Blanks(panel, "IPItemBtn", 3).ToArray();
-            main.ItemBtnParObj = Blanks(panel, "ItemBtnPar", 3).ToArray();
-            main.buyIAPTips = Blanks(panel, "BuyIAPTip", 3).ToArray();
-            main.GoodTxt = Blanks(panel, "GoodTxt", 3).ToArray();
+            main.MainSurplusNumber = Components<UILabel>(panel, "MainSurplusNumber", 3);
+            main.IPItemBtnObj = Children(panel, "IPItemBtn", 3);
+            main.ItemBtnParObj = Children(panel, "ItemBtnPar", 3);
+            main.buyIAPTips = Children(panel, "BuyIAPTip", 3);
+            main.GoodTxt = Children(panel, "GoodTxt", 3);
         });
     }
 
-    /// <summary>A shop entry selling one item: a price icon and label for each CURRENCY_TYPE.</summary>
+    /// <summary>A shop entry selling one item, with its price tags.</summary>
     static T ShopItem<T>(GameObject panel, string name, int itemType) where T : ItemInShopBase
     {
         T item = (T)Scenes.Child(panel, name, typeof(T)).GetComponent(typeof(T));
         item.CurItemType = itemType;
-        item.CurrencyIconLst = new List<UISprite>();
-        item.CurrencyValueLst = new List<UILabel>();
-        foreach (CURRENCY_TYPE currency in System.Enum.GetValues(typeof(CURRENCY_TYPE)))
-        {
-            item.CurrencyIconLst.Add(Scenes.Child(item.gameObject, currency + "Icon", typeof(UISprite)).GetComponent<UISprite>());
-            item.CurrencyValueLst.Add(Scenes.Child(item.gameObject, currency + "Value", typeof(UILabel)).GetComponent<UILabel>());
-        }
+        Scenes.PriceTags(item.gameObject, out item.CurrencyIconLst, out item.CurrencyValueLst);
         return item;
-    }
-
-    static List<GameObject> Blanks(GameObject parent, string name, int count)
-    {
-        List<GameObject> blanks = new List<GameObject>();
-        for (int i = 0; i < count; i++)
-            blanks.Add(Scenes.Child(parent, name + i));
-        return blanks;
-    }
-
-    static UILabel[] Labels(GameObject parent, string name, int count)
-    {
-        UILabel[] labels = new UILabel[count];
-        for (int i = 0; i < count; i++)
-            labels[i] = Scenes.Child(parent, name + i, typeof(UILabel)).GetComponent<UILabel>();
-        return labels;
     }
 
     /// <summary>Registers "Run/NAME": a root with a tag, a layer, components, then the setup.</summary>

@@ -49,17 +49,27 @@ public static partial class Prefabs
     };
 
     /// <summary>Arrays that a panel's scripts index at once, with the sizes its layout has.</summary>
-    static readonly Dictionary<string, Action<GameObject>> PanelSetups = new Dictionary<string, Action<GameObject>>
+    static readonly Dictionary<string, Action<GameObject>> PanelSetups = new Dictionary<string, Action<GameObject>>();
+
+    /// <summary>The tutorial's dialog bubbles: Prefabs/Dialog0 and on.</summary>
+    public const int DialogCount = 10;
+
+    /// <summary>Adds a layout step to a panel's setup, after those added before: several parts of the game lay out the same panel.</summary>
+    static void AddSetup(string name, Action<GameObject> setup)
     {
-        // The main panel's tweens that the start screen closes; registering them brings the start screen's panel in.
-        { "MainPanel", panel => Scenes.Set(panel.GetComponent<MainPanelLogic>(), "forceColseTweenArr", new[] { PlayTween(panel, "ForceCloseTween") }) },
-    };
+        Action<GameObject> before;
+        PanelSetups.TryGetValue(name, out before);
+        PanelSetups[name] = before + setup;
+    }
 
     public static void Register()
     {
         foreach (KeyValuePair<string, Type[]> panel in Panels)
             RegisterPanel(panel.Key, panel.Value);
-        for (int i = 0; i < 10; i++)
+        // The main panel's tweens that the start screen closes; registering them brings the start screen's panel in.
+        AddSetup("MainPanel", panel => Scenes.Set(panel.GetComponent<MainPanelLogic>(), "forceColseTweenArr",
+            new[] { Scenes.Child(panel, "ForceCloseTween", typeof(UIPlayTween)).GetComponent<UIPlayTween>() }));
+        for (int i = 0; i < DialogCount; i++)
         {
             string name = "Dialog" + i;
             Host.RegisterPrefab("Prefabs/" + name, () =>
@@ -83,7 +93,7 @@ public static partial class Prefabs
         RegisterOnline();
         RegisterPurchases();
         RegisterSuits();
-        // Last: the start screen's and the back key's layouts add to the panels the others lay out.
+        // Last: it hides a tip that RegisterPurchases registers.
         RegisterFramework();
     }
 
@@ -109,11 +119,25 @@ public static partial class Prefabs
         });
     }
 
-    static UIPlayTween PlayTween(GameObject parent, string name)
+    /// <summary>Children NAME0, NAME1, ... of the parent, carrying the given components.</summary>
+    static GameObject[] Children(GameObject parent, string name, int count, params Type[] components)
     {
-        UIPlayTween play = Scenes.Child(parent, name, typeof(UIPlayTween)).GetComponent<UIPlayTween>();
-        play.tweenTarget = play.gameObject;
-        return play;
+        GameObject[] children = new GameObject[count];
+        for (int i = 0; i < count; i++)
+            children[i] = Scenes.Child(parent, name + i, components);
+        return children;
+    }
+
+    /// <summary>The T on each of Children(parent, name, count, others): T is added after the others.</summary>
+    static T[] Components<T>(GameObject parent, string name, int count, params Type[] others) where T : Component
+    {
+        return Array.ConvertAll(Children(parent, name, count, others), child => child.AddComponent<T>());
+    }
+
+    /// <summary>A label NAME on each of the icons.</summary>
+    static UILabel[] IconLabels(UISprite[] icons, string name)
+    {
+        return Array.ConvertAll(icons, icon => Scenes.Child(icon.gameObject, name, typeof(UILabel)).GetComponent<UILabel>());
     }
 
     public static GameObject Load(string path)

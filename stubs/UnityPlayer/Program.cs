@@ -76,7 +76,7 @@ public static class Program
     }
 
     /// <summary>Prints the active objects under path (all roots when null), one a line, indented.</summary>
-    public static void Show(string path, TextWriter output)
+    static void Show(string path, TextWriter output)
     {
         if (path != null)
         {

@@ -49,12 +49,7 @@ public static partial class Scenes
         GameObject roleModel = Root("RoleModel", typeof(RoleModel));
         roleModel.GetComponent<RoleModel>().HeroModelLst = new List<GameObject>();
         for (int i = 1; i <= HeroCount; i++)
-        {
-            GameObject model = HeroModel(roleModel, "MenuHero" + i, i, typeof(CharacterPanelRolePossAnim), typeof(ExpressionLogic));
-            model.GetComponent<CharacterPanelRolePossAnim>().m_Animation = model.GetComponent<Animation>();
-            model.GetComponent<CharacterPanelRolePossAnim>().ExpressionLogicObj = model.GetComponent<ExpressionLogic>();
-            roleModel.GetComponent<RoleModel>().HeroModelLst.Add(model);
-        }
+            roleModel.GetComponent<RoleModel>().HeroModelLst.Add(MenuModel(HeroModel(roleModel, "MenuHero" + i, i)));
         Root("CharacterManager", typeof(CharacterManager));
 
         GameObject role = Root("RoleControl", typeof(CharacterController), typeof(RoleControl), typeof(TouchScreenInput), typeof(SpeedManager), typeof(RoleLookBack), typeof(Animation));
@@ -94,10 +89,9 @@ public static partial class Scenes
         Set(suitPreview.GetComponent<SuitPreviewLogic>(), "suitButtonItem", suitButtons);
         Child(uiRoot, "SuitCharacterPanel", typeof(SuitCharacterPanel));
         Child(uiRoot, "MagicBoxManager", typeof(MagicBoxManager));
-        GameObject magicBox = Child(uiRoot, "MagicBoxView", typeof(MagicBoxView));
-        // The pre-run quiz's price: an icon and an amount a CURRENCY_TYPE (GOLD, GEM).
-        magicBox.GetComponent<MagicBoxView>().CurrencyIconLst = new List<UISprite> { Child(magicBox, "GoldIcon", typeof(UISprite)).GetComponent<UISprite>(), Child(magicBox, "GemIcon", typeof(UISprite)).GetComponent<UISprite>() };
-        magicBox.GetComponent<MagicBoxView>().CurrencyValueLst = new List<UILabel> { Child(magicBox, "GoldValue", typeof(UILabel)).GetComponent<UILabel>(), Child(magicBox, "GemValue", typeof(UILabel)).GetComponent<UILabel>() };
+        // The pre-run quiz's price.
+        MagicBoxView magicBox = Child(uiRoot, "MagicBoxView", typeof(MagicBoxView)).GetComponent<MagicBoxView>();
+        PriceTags(magicBox.gameObject, out magicBox.CurrencyIconLst, out magicBox.CurrencyValueLst);
         Child(uiRoot, "MailAwardIconTools", typeof(MailAwardIconTools));
         Child(uiRoot, "RolePossAnimController", typeof(RolePossAnimController));
         Child(uiRoot, "UIDialogShow", typeof(UIDialogShow));
@@ -105,7 +99,7 @@ public static partial class Scenes
         Child(uiRoot, "RecordPanelLogic", typeof(RecordPanelLogic));
         Child(pop, "PKTutorialDialogManager", typeof(PKTutorialDialogManager));
         GameObject dialogs = Child(pop, "TutorialDialogManager", typeof(TutorialDialogManager));
-        dialogs.GetComponent<TutorialDialogManager>().DialogPrefabLst = Dialogs(10);
+        dialogs.GetComponent<TutorialDialogManager>().DialogPrefabLst = Dialogs();
     }
 
     /// <summary>A hero's model: animation, suit textures and the scripts that switch them.</summary>
@@ -125,12 +119,33 @@ public static partial class Scenes
         return model;
     }
 
+    /// <summary>A menu model: its pose script plays the model's animation with an ExpressionLogic of its own.</summary>
+    public static GameObject MenuModel(GameObject model)
+    {
+        CharacterPanelRolePossAnim poses = model.AddComponent<CharacterPanelRolePossAnim>();
+        poses.m_Animation = model.GetComponent<Animation>();
+        poses.ExpressionLogicObj = model.AddComponent<ExpressionLogic>();
+        return model;
+    }
+
+    /// <summary>A price tag for each CURRENCY_TYPE, in its order: an icon and an amount.</summary>
+    public static void PriceTags(GameObject owner, out List<UISprite> icons, out List<UILabel> values)
+    {
+        icons = new List<UISprite>();
+        values = new List<UILabel>();
+        foreach (CURRENCY_TYPE currency in System.Enum.GetValues(typeof(CURRENCY_TYPE)))
+        {
+            icons.Add(Child(owner, currency + "Icon", typeof(UISprite)).GetComponent<UISprite>());
+            values.Add(Child(owner, currency + "Value", typeof(UILabel)).GetComponent<UILabel>());
+        }
+    }
+
     /// <summary>The tutorial's dialog bubbles: a "Content" label and a "Mask" button each.</summary>
-    static List<GameObject> Dialogs(int count)
+    static List<GameObject> Dialogs()
     {
         List<GameObject> dialogs = new List<GameObject>();
-        for (int i = 0; i < count; i++)
-            dialogs.Add(Resources.Load("Prefabs/Dialog" + i) as GameObject);
+        for (int i = 0; i < Prefabs.DialogCount; i++)
+            dialogs.Add(Prefabs.Load("Prefabs/Dialog" + i));
         return dialogs;
     }
 
