@@ -10,31 +10,15 @@ using Xunit;
 /// </summary>
 public class DataTests
 {
-    const string Init = "\"/UI Root/InitPanel\"";
-    const string Character = "\"/UI Root/CharacterPanel\"";
-    const string Upgrade = "\"/UI Root/UpgradePanel\"";
-    const string Powerups = "\"/UI Root/PowerupsPanel\"";
-    const string Package = "\"/UI Root/PopPackage/NewPlayer_Package(Clone)\"";
-
-    static int Gold { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
-    static int Gems { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
-
-    /// <summary>Player commands; each must reach its object.</summary>
-    static void Cmd(params string[] lines)
-    {
-        Assert.Equal(string.Empty, Play.Cmd(lines));
-    }
+    const string Init = "/UI Root/InitPanel";
+    const string Character = "/UI Root/CharacterPanel";
+    const string Upgrade = "/UI Root/UpgradePanel";
+    const string Powerups = "/UI Root/PowerupsPanel";
+    const string Package = "/UI Root/PopPackage/NewPlayer_Package(Clone)";
 
     static RoleRunningInfoBase Hero(int heroType)
     {
         return GameRunningData.m_pIns.LoadedHeroInfoMap[heroType].RoleRunningInfoObj;
-    }
-
-    /// <summary>The start screen's START: the character panel.</summary>
-    static void OpenCharacterPanel()
-    {
-        Cmd("send " + Init + " Invoke_CharacterPanel", "frames 5");
-        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
     }
 
     #region 45 new-player package
@@ -44,11 +28,11 @@ public class DataTests
     static void NewPlayerPackage()
     {
         Play.StartGame();
-        Cmd("send " + Init + " Invoke_StepTutor", "frames 5");
+        Play.Send(Init, "Invoke_StepTutor");
         Assert.Equal(PANEL_NAME.UPGRADE_PANEL, UILogic.m_pIns.CurPanelName);
 
-        Cmd("send " + Package + " Invoke_GetNewPlayerPackage", "frames 5");
-        Assert.Equal(5000, Gold);
+        Play.Send(Package, "Invoke_GetNewPlayerPackage");
+        Assert.Equal(5000, Play.Gold);
         Assert.Equal("5000", Play.Label("/UI Root/UpgradePanel/TotalCoinsTxt"));
         Assert.Empty(Host.Exceptions);
         Play.Restart(typeof(DataTests), nameof(NewPlayerPackageRestarted));
@@ -57,7 +41,7 @@ public class DataTests
     static void NewPlayerPackageRestarted(string prefsPath)
     {
         Play.StartGame(prefsPath);
-        Assert.Equal(5000, Gold);
+        Assert.Equal(5000, Play.Gold);
         Assert.Empty(Host.Exceptions);
     }
     #endregion
@@ -70,18 +54,19 @@ public class DataTests
     {
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGold(1200);
-        OpenCharacterPanel();
-        Cmd("send " + Character + " Invoke_Upgrade", "send " + Upgrade + " Invoke_UpgradeNormal", "frames 60");
+        Play.OpenCharacterPanel();
+        Play.Send(Character, "Invoke_Upgrade", 0);
+        Play.Send(Upgrade, "Invoke_UpgradeNormal", 60);
 
         Assert.Equal(2, Hero(HeroType.BHSon).GetPropertyCurLevel(RolePropertyType.HP));
-        Assert.Equal(700, Gold);
+        Assert.Equal(700, Play.Gold);
         Assert.Equal("等级:2", Play.Label("/UI Root/UpgradePanel/heroLevelTxt"));
         Assert.Equal("结算时分数加成2%", Play.Label("/UI Root/UpgradePanel/skillDescTxt"));
 
         // The next level costs 1000: not enough gold, nothing changes.
-        Cmd("send " + Upgrade + " Invoke_UpgradeNormal", "frames 5");
+        Play.Send(Upgrade, "Invoke_UpgradeNormal");
         Assert.Equal(2, Hero(HeroType.BHSon).GetPropertyCurLevel(RolePropertyType.HP));
-        Assert.Equal(700, Gold);
+        Assert.Equal(700, Play.Gold);
         Assert.Empty(Host.Exceptions);
         Play.Restart(typeof(DataTests), nameof(UpgradeHeroRestarted));
     }
@@ -90,7 +75,7 @@ public class DataTests
     {
         Play.StartGame(prefsPath);
         Assert.Equal(2, Hero(HeroType.BHSon).GetPropertyCurLevel(RolePropertyType.HP));
-        Assert.Equal(700, Gold);
+        Assert.Equal(700, Play.Gold);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -102,15 +87,17 @@ public class DataTests
         Play.StartWithoutTutorial();
         Hero(HeroType.BHSon).SetPropertyCurLevel(RolePropertyType.HP, RolePropertyManager.MAX_LEVEL - 1);
         GameRunningData.m_pIns.UpdateGold(20000);
-        OpenCharacterPanel();
-        Cmd("send " + Character + " Invoke_Upgrade", "send " + Upgrade + " Invoke_UpgradeNormal", "send " + Upgrade + " Invoke_UpgradeNormal", "frames 5");
+        Play.OpenCharacterPanel();
+        Play.Send(Character, "Invoke_Upgrade", 0);
+        Play.Send(Upgrade, "Invoke_UpgradeNormal", 0);
+        Play.Send(Upgrade, "Invoke_UpgradeNormal");
 
         // Level 29 to 30 costs 29 × 500; the top level refuses the second press and shows the max-level pop-up.
         Assert.Equal(RolePropertyManager.MAX_LEVEL, Hero(HeroType.BHSon).GetPropertyCurLevel(RolePropertyType.HP));
-        Assert.Equal(20000 - 14500, Gold);
+        Assert.Equal(20000 - 14500, Play.Gold);
         Assert.Equal("大头儿子", Play.Label("/UI Root/PopPackage/MaxLevelTip(Clone)/roleNameTxt"));
-        Cmd("send " + Upgrade + " Invoke_Return", "frames 5");
-        Assert.Null(Play.Find("/UI Root/CharacterPanel/button_Upgrade"));
+        Play.Send(Upgrade, "Invoke_Return");
+        Assert.Null(GameObject.Find("/UI Root/CharacterPanel/button_Upgrade"));
         Assert.Empty(Host.Exceptions);
     }
     #endregion
@@ -122,11 +109,11 @@ public class DataTests
     static void BrowseHeroes()
     {
         Play.StartWithoutTutorial();
-        OpenCharacterPanel();
+        Play.OpenCharacterPanel();
         Assert.Equal("大头儿子", Play.Label("/UI Root/CharacterPanel/HeroNameTxt"));
 
         // BHFather is not owned: previewed with his price, while BHSon stays the hero played.
-        Cmd("send " + Character + " Invoke_NextPresentShowRole", "frames 5");
+        Play.Send(Character, "Invoke_NextPresentShowRole");
         Assert.Equal(HeroType.BHFather, CharacterPanelLogic.m_pIns.PreSeeRoleType);
         Assert.Equal("小头爸爸", Play.Label("/UI Root/CharacterPanel/HeroNameTxt"));
         Assert.Equal("50", Play.Label("/UI Root/CharacterPanel/HeroUnlockGemText"));
@@ -134,23 +121,23 @@ public class DataTests
         Assert.Equal(HeroType.BHSon, GameRunningData.m_pIns.CurHeroType);
 
         // The full-level preview shows level 30, saved per hero; pressed again it is put back.
-        Cmd("send " + Character + " Invoke_FullLevelBtn");
+        Play.Send(Character, "Invoke_FullLevelBtn", 0);
         Assert.Equal("等级:30", Play.Label("/UI Root/CharacterPanel/HeroCurLevel"));
         Assert.Equal("满级预览", Play.Label("/UI Root/CharacterPanel/HeroSkillDes"));
         Assert.Equal(1, PlayerPrefs.GetInt("ThisRoleClickFullLevel" + HeroType.BHFather));
-        Cmd("send " + Character + " Invoke_FullLevelBtn");
+        Play.Send(Character, "Invoke_FullLevelBtn", 0);
         Assert.Equal("等级:1", Play.Label("/UI Root/CharacterPanel/HeroCurLevel"));
         Assert.Equal(0, PlayerPrefs.GetInt("ThisRoleClickFullLevel" + HeroType.BHFather));
 
         // To the last hero of the chain and back to the first.
         for (int i = 0; i < 6; i++)
-            Cmd("send " + Character + " Invoke_NextPresentShowRole");
+            Play.Send(Character, "Invoke_NextPresentShowRole", 0);
         Assert.Equal(HeroType.IronFaceMan, CharacterPanelLogic.m_pIns.PreSeeRoleType);
-        Assert.Null(Play.Find("/UI Root/CharacterPanel/NextRoleBtn"));
+        Assert.Null(GameObject.Find("/UI Root/CharacterPanel/NextRoleBtn"));
         for (int i = 0; i < 6; i++)
-            Cmd("send " + Character + " Invoke_LastPresentShowRole");
+            Play.Send(Character, "Invoke_LastPresentShowRole", 0);
         Assert.Equal(HeroType.BHSon, CharacterPanelLogic.m_pIns.PreSeeRoleType);
-        Assert.Null(Play.Find("/UI Root/CharacterPanel/LastRoleBtn"));
+        Assert.Null(GameObject.Find("/UI Root/CharacterPanel/LastRoleBtn"));
         Assert.Empty(Host.Exceptions);
     }
     #endregion
@@ -163,19 +150,20 @@ public class DataTests
     {
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGold(1500);
-        OpenCharacterPanel();
-        Cmd("send " + Character + " Invoke_Powerups", "frames 5", "send " + Powerups + " Invoke_UpgradICPMagnet", "frames 5");
+        Play.OpenCharacterPanel();
+        Play.Send(Character, "Invoke_Powerups");
+        Play.Send(Powerups, "Invoke_UpgradICPMagnet");
 
         Assert.Equal(2, ItemClassManager.m_pIns.GetCurLevel(ItemType.ICPMagnet));
-        Assert.Equal(500, Gold);
+        Assert.Equal(500, Play.Gold);
         Assert.Equal("2", Play.Label("/UI Root/PowerupsPanel/ICPMagnetInShop/CurLevel"));
         Assert.Equal("2000", Play.Label("/UI Root/PowerupsPanel/ICPMagnetInShop/GOLDValue"));
-        Assert.Null(Play.Find("/UI Root/PowerupsPanel/ICPMagnetInShop/FullLevelObj"));
+        Assert.Null(GameObject.Find("/UI Root/PowerupsPanel/ICPMagnetInShop/FullLevelObj"));
 
         // Level 2 costs 2000: refused, nothing spent.
-        Cmd("send " + Powerups + " Invoke_UpgradICPMagnet", "frames 5");
+        Play.Send(Powerups, "Invoke_UpgradICPMagnet");
         Assert.Equal(2, ItemClassManager.m_pIns.GetCurLevel(ItemType.ICPMagnet));
-        Assert.Equal(500, Gold);
+        Assert.Equal(500, Play.Gold);
         Assert.Empty(Host.Exceptions);
         Play.Restart(typeof(DataTests), nameof(UpgradePowerUpRestarted));
     }
@@ -184,7 +172,7 @@ public class DataTests
     {
         Play.StartGame(prefsPath);
         Assert.Equal(2, ItemClassManager.m_pIns.GetCurLevel(ItemType.ICPMagnet));
-        Assert.Equal(500, Gold);
+        Assert.Equal(500, Play.Gold);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -195,17 +183,17 @@ public class DataTests
     {
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGold(20000);
-        OpenCharacterPanel();
-        Cmd("send " + Character + " Invoke_Powerups", "frames 5");
+        Play.OpenCharacterPanel();
+        Play.Send(Character, "Invoke_Powerups");
         for (int i = 0; i < 5; i++)
-            Cmd("send " + Powerups + " Invoke_UpgradICPBoxFever");
-        Cmd("send " + Powerups + " Invoke_UpgradICPLottery", "frames 5");
+            Play.Send(Powerups, "Invoke_UpgradICPBoxFever", 0);
+        Play.Send(Powerups, "Invoke_UpgradICPLottery");
 
         // Four levels paid (1000 + 2000 + 4000 + 8000), the fifth press refused at the top; one lottery level.
         Assert.Equal(5, ItemClassManager.m_pIns.GetCurLevel(ItemType.ICPBoxFever));
-        Assert.Equal(4000, Gold);
-        Assert.NotNull(Play.Find("/UI Root/PowerupsPanel/ICPBoxFeverInShop/FullLevelObj"));
-        Assert.Null(Play.Find("/UI Root/PowerupsPanel/ICPBoxFeverInShop/ButtonObj"));
+        Assert.Equal(4000, Play.Gold);
+        Assert.NotNull(GameObject.Find("/UI Root/PowerupsPanel/ICPBoxFeverInShop/FullLevelObj"));
+        Assert.Null(GameObject.Find("/UI Root/PowerupsPanel/ICPBoxFeverInShop/ButtonObj"));
         Assert.Equal(MagicBoxConfig.LEVEL_COUNT - 1, MagicBoxManager.m_pIns.MBRunningData.CommonCurLevel);
         Assert.Equal(3, LotteryManager.m_pIns.LRunningData.MaxLotteryCount);
         Assert.Empty(Host.Exceptions);
@@ -229,17 +217,17 @@ public class DataTests
     {
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(100);
-        OpenCharacterPanel();
-        Cmd("send " + Character + " Invoke_AddCoin", "frames 5",
-            "send " + Powerups + " Invoke_CoinsExchange \"/UI Root/PowerupsPanel/ExchangeBtn1\"", "frames 5");
-        Assert.Equal(40, Gems);
-        Assert.Equal(25000, Gold);
+        Play.OpenCharacterPanel();
+        Play.Send(Character, "Invoke_AddCoin");
+        Play.Send(Powerups, "Invoke_CoinsExchange", arg: Powerups + "/ExchangeBtn1");
+        Assert.Equal(40, Play.Gems);
+        Assert.Equal(25000, Play.Gold);
         Assert.Equal("金币25000", Play.Label("/UI Root/PopPackage/ExchangeCoinSuccessTip(Clone)/coinNumTxt"));
 
         // The 120-gem tier is more than is left: nothing changes.
-        Cmd("send " + Powerups + " Invoke_CoinsExchange \"/UI Root/PowerupsPanel/ExchangeBtn2\"", "frames 5");
-        Assert.Equal(40, Gems);
-        Assert.Equal(25000, Gold);
+        Play.Send(Powerups, "Invoke_CoinsExchange", arg: Powerups + "/ExchangeBtn2");
+        Assert.Equal(40, Play.Gems);
+        Assert.Equal(25000, Play.Gold);
         Assert.Empty(Host.Exceptions);
         Play.Restart(typeof(DataTests), nameof(ExchangeGemsRestarted));
     }
@@ -247,8 +235,8 @@ public class DataTests
     static void ExchangeGemsRestarted(string prefsPath)
     {
         Play.StartGame(prefsPath);
-        Assert.Equal(40, Gems);
-        Assert.Equal(25000, Gold);
+        Assert.Equal(40, Play.Gems);
+        Assert.Equal(25000, Play.Gold);
         Assert.Empty(Host.Exceptions);
     }
     #endregion
@@ -257,10 +245,10 @@ public class DataTests
     /// <summary>From the character panel to a hero, then START: a hero not owned opens its unlock window.</summary>
     static void StartWith(int heroType)
     {
-        OpenCharacterPanel();
+        Play.OpenCharacterPanel();
         while (CharacterPanelLogic.m_pIns.PreSeeRoleType != heroType)
-            Cmd("send " + Character + " Invoke_NextPresentShowRole");
-        Cmd("send " + Character + " Invoke_StartGame", "frames 5");
+            Play.Send(Character, "Invoke_NextPresentShowRole", 0);
+        Play.Send(Character, "Invoke_StartGame");
     }
 
     [Fact]
@@ -272,12 +260,12 @@ public class DataTests
         GameRunningData.m_pIns.UpdateGem(250);
         StartWith(HeroType.MeiXian);
         Assert.Equal("200", Play.Label("/UI Root/Pop_Handnew/UnlockCostLabel"));
-        Assert.NotNull(Play.Find("/UI Root/Pop_Handnew/ComfirmBtn"));
+        Assert.NotNull(GameObject.Find("/UI Root/Pop_Handnew/ComfirmBtn"));
 
-        Cmd("send \"/UI Root/Pop_Handnew\" Invoke_LockRoleByCurrency", "frames 5");
+        Play.Send("/UI Root/Pop_Handnew", "Invoke_LockRoleByCurrency");
         Assert.Equal(HERO_STATE.ACTIVE, Hero(HeroType.MeiXian).HeroState);
         Assert.Equal(HeroType.MeiXian, GameRunningData.m_pIns.CurHeroType);
-        Assert.Equal(50, Gems);
+        Assert.Equal(50, Play.Gems);
         Assert.Empty(Host.Exceptions);
         Play.Restart(typeof(DataTests), nameof(UnlockWithCandyRestarted));
     }
@@ -287,7 +275,7 @@ public class DataTests
         Play.StartGame(prefsPath);
         Assert.Equal(HERO_STATE.ACTIVE, Hero(HeroType.MeiXian).HeroState);
         Assert.Equal(HeroType.MeiXian, GameRunningData.m_pIns.CurHeroType);
-        Assert.Equal(50, Gems);
+        Assert.Equal(50, Play.Gems);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -304,13 +292,13 @@ public class DataTests
         const string Tip = "/UI Root/PopPackage/UnlockNewRoleTip(Clone)";
         Assert.Equal("50", Play.Label(Tip + "/RoleNeedBuyCandyTxt"));
         Assert.Equal("100", Play.Label(Tip + "/NeedAllCandy1"));
-        Assert.NotNull(Play.Find(Tip + "/RoleCandyEnoughObj"));
-        Assert.NotNull(Play.Find(Tip + "/TwoCandyNotEnoughObj"));
+        Assert.NotNull(GameObject.Find(Tip + "/RoleCandyEnoughObj"));
+        Assert.NotNull(GameObject.Find(Tip + "/TwoCandyNotEnoughObj"));
 
-        Cmd("send \"" + Tip + "\" Invoke_BuyNewRoleEnough", "frames 5");
+        Play.Send(Tip, "Invoke_BuyNewRoleEnough");
         Assert.Equal(HERO_STATE.ACTIVE, Hero(HeroType.BHFather).HeroState);
         Assert.Equal(HeroType.BHFather, GameRunningData.m_pIns.CurHeroType);
-        Assert.Equal(10, Gems);
+        Assert.Equal(10, Play.Gems);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -322,33 +310,26 @@ public class DataTests
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(120);
         StartWith(HeroType.MeiXian);
-        Assert.NotNull(Play.Find("/UI Root/Pop_Handnew/IAPDecaPar"));
+        Assert.NotNull(GameObject.Find("/UI Root/Pop_Handnew/IAPDecaPar"));
         Assert.Equal("棒棒糖不足,是否购买100棒棒糖?", Play.Label("/UI Root/Pop_Handnew/TipInfoLabel"));
 
         // The window's buy button, then the confirmation: billing answers unpaid.
-        Cmd("send \"/UI Root/Pop_Handnew\" Invoke_IAPBuy", "send /PopPackageLogic Invoke_SecConfirmTip_OK", "frames 10");
+        Play.Send("/UI Root/Pop_Handnew", "Invoke_IAPBuy", 0);
+        Play.Send("/PopPackageLogic", "Invoke_SecConfirmTip_OK", 10);
         Assert.Contains(AndroidActivity.Calls, call => call.StartsWith("Billing("));
         Assert.Equal(HERO_STATE.LOCK, Hero(HeroType.MeiXian).HeroState);
-        Assert.Equal(120, Gems);
+        Assert.Equal(120, Play.Gems);
         Assert.Equal(HeroType.BHSon, GameRunningData.m_pIns.CurHeroType);
 
         // Unlocking straight from the panel is refused too.
-        Cmd("send " + Character + " Invoke_UnlockCharacter");
+        Play.Send(Character, "Invoke_UnlockCharacter", 0);
         Assert.Equal(HERO_STATE.LOCK, Hero(HeroType.MeiXian).HeroState);
-        Assert.Equal(120, Gems);
+        Assert.Equal(120, Play.Gems);
         Assert.Empty(Host.Exceptions);
     }
     #endregion
 
     #region runs
-    /// <summary>START on the character panel and on the pre-run panel: a run of the current hero.</summary>
-    static void StartRun()
-    {
-        OpenCharacterPanel();
-        Cmd("send " + Character + " Invoke_StartGame", "frames 5", "send \"/UI Root/ItemBeginPanel\" Invoke_StartGame", "frames 20");
-        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
-    }
-
     /// <summary>The run ends as when the player declines to revive: the finish panel settles it.</summary>
     static void EndRun()
     {
@@ -366,18 +347,19 @@ public class DataTests
     {
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGold(3600);
-        OpenCharacterPanel();
-        Cmd("send " + Character + " Invoke_StartGame", "frames 5");
+        Play.OpenCharacterPanel();
+        Play.Send(Character, "Invoke_StartGame");
         Assert.Equal(PANEL_NAME.ITEMBEGIN_PANEL, UILogic.m_pIns.CurPanelName);
 
-        Cmd("send \"/UI Root/ItemBeginPanel\" Invoke_BuyIBPlane", "send \"/UI Root/ItemBeginPanel\" Invoke_BuyIBDash",
-            "send \"/UI Root/ItemBeginPanel\" Invoke_BuyIBMoreHP");
+        Play.Send("/UI Root/ItemBeginPanel", "Invoke_BuyIBPlane", 0);
+        Play.Send("/UI Root/ItemBeginPanel", "Invoke_BuyIBDash", 0);
+        Play.Send("/UI Root/ItemBeginPanel", "Invoke_BuyIBMoreHP", 0);
         Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBPlane));
         Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBDash));
         Assert.Equal("1", Play.Label("/UI Root/ItemBeginPanel/SurplusNumber0"));
         // 2000 + 1500 spent; 100 left does not pay the 1000 of more HP.
         Assert.Equal(0, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBMoreHP));
-        Assert.Equal(100, Gold);
+        Assert.Equal(100, Play.Gold);
         Assert.Empty(Host.Exceptions);
         Play.Restart(typeof(DataTests), nameof(BuyBoostsRestarted));
     }
@@ -387,7 +369,7 @@ public class DataTests
         Play.StartGame(prefsPath);
         Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBPlane));
         Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBDash));
-        Assert.Equal(100, Gold);
+        Assert.Equal(100, Play.Gold);
         Assert.Empty(Host.Exceptions);
     }
     #endregion
@@ -399,7 +381,8 @@ public class DataTests
     static void UnlockWithChips()
     {
         Play.StartWithoutTutorial();
-        StartRun();
+        Play.OpenCharacterPanel();
+        Play.StartRun();
         // Picked up in the run: all of BHMother's chips, one short of BHFather's.
         GameRunningData.m_pIns.CollectionManager.RunningCollectionMap[StudyItemType.MotherChip] = 100;
         GameRunningData.m_pIns.CollectionManager.RunningCollectionMap[StudyItemType.FatherChip] = 99;
@@ -417,8 +400,8 @@ public class DataTests
     {
         Play.StartGame(prefsPath);
         Assert.Equal(HERO_STATE.ACTIVE, Hero(HeroType.BHMother).HeroState);
-        Assert.Equal(0, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[StudyItemType.MotherChip].ItemCount);
-        Assert.Equal(99, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[StudyItemType.FatherChip].ItemCount);
+        Assert.Equal(0, Play.Collected(StudyItemType.MotherChip));
+        Assert.Equal(99, Play.Collected(StudyItemType.FatherChip));
         Assert.Empty(Host.Exceptions);
     }
     #endregion
@@ -430,17 +413,18 @@ public class DataTests
     static void RecordTotals()
     {
         Play.StartWithoutTutorial();
-        StartRun();
+        Play.OpenCharacterPanel();
+        Play.StartRun();
         RoleRunLogic.m_pIns.CurStatisticsInfo.Gold = 300;
         EndRun();
-        Cmd("send \"/UI Root/FinishPanel\" Invoke_RestartGame", "frames 20");
+        Play.Send("/UI Root/FinishPanel", "Invoke_RestartGame", 20);
         RoleRunLogic.m_pIns.CurStatisticsInfo.Gold = 100;
         EndRun();
 
         Assert.Equal("2", Play.Label("/UI Root/RecordPanelLogic/GamePlayCount_TotalTxt"));
         Assert.Equal("400", Play.Label("/UI Root/RecordPanelLogic/Coin_TotalTxt"));
         Assert.Equal("300", Play.Label("/UI Root/RecordPanelLogic/Coin_SingleTxt"));
-        Assert.Equal(400, Gold);
+        Assert.Equal(400, Play.Gold);
         Assert.Empty(Host.Exceptions);
         Play.Restart(typeof(DataTests), nameof(RecordTotalsRestarted));
     }
@@ -462,11 +446,12 @@ public class DataTests
         Play.StartWithoutTutorial();
         // A hero at the top level doubles a run's gold and gems.
         Hero(HeroType.BHSon).SetPropertyCurLevel(RolePropertyType.HP, RolePropertyManager.MAX_LEVEL);
-        StartRun();
+        Play.OpenCharacterPanel();
+        Play.StartRun();
         RoleRunLogic.m_pIns.CurStatisticsInfo.Gold = 100;
         EndRun();
 
-        Assert.Equal(200, Gold);
+        Assert.Equal(200, Play.Gold);
         Assert.Equal(1, GameRunningData.m_pIns.TotalStatisticsInfo.GamePlayCount);
         Assert.Equal(200, GameRunningData.m_pIns.TotalStatisticsInfo.Gold);
         Assert.Equal("200", Play.Label("/UI Root/RecordPanelLogic/Coin_TotalTxt"));

@@ -34,7 +34,7 @@ public class FrameworkTests
 
         // A new player: the tutorial is on, so back and settings wait until its first run is done.
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.NotNull(Play.Find("/UI Root/InitPanel"));
+        Assert.NotNull(GameObject.Find("/UI Root/InitPanel"));
         Assert.True(TutorialManager.m_pIns.m_Enable);
         Assert.False(InitPanelLogic.m_pIns.SetBtn.activeSelf);
         Assert.False(InitPanelLogic.m_pIns.BackBtn.activeSelf);
@@ -77,8 +77,7 @@ public class FrameworkTests
 
     static void RunUntilDialog(int index)
     {
-        for (int i = 0; i < 1000 && TutorialDialogManager.m_pIns.DialogIndex != index; i++)
-            Host.Frame();
+        Play.Until(() => TutorialDialogManager.m_pIns.DialogIndex == index, 1000);
         Assert.Equal(index, TutorialDialogManager.m_pIns.DialogIndex);
         Assert.True(GameUIController.m_pIns.m_PauseGame);
     }
@@ -91,15 +90,15 @@ public class FrameworkTests
         Play.Cmd("send " + Init + " Invoke_CharacterPanel", "frames 2", "key Escape", "frames 2");
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal(0, TutorialDialogManager.m_pIns.DialogIndex);
-        Assert.NotNull(Play.Find("/UI Root/PopPackage/TutorialDialogManager/Dialog0(Clone)"));
+        Assert.NotNull(GameObject.Find("/UI Root/PopPackage/TutorialDialogManager/Dialog0(Clone)"));
 
         // Skipping leaves the first run: on to the upgrade panel with the new player's package.
         Play.Cmd("send \"/UI Root/PopPackage/StepBtn(Clone)\" OnClick", "frames 2");
         Assert.Equal(PANEL_NAME.UPGRADE_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal(14, TutorialDialogManager.m_pIns.DialogIndex);
-        Assert.Null(Play.Find("/UI Root/PopPackage/TutorialDialogManager/Dialog0(Clone)"));
-        Assert.Null(Play.Find("/UI Root/PopPackage/StepBtn(Clone)"));
-        Assert.NotNull(Play.Find("/UI Root/PopPackage/NewPlayer_Package(Clone)"));
+        Assert.Null(GameObject.Find("/UI Root/PopPackage/TutorialDialogManager/Dialog0(Clone)"));
+        Assert.Null(GameObject.Find("/UI Root/PopPackage/StepBtn(Clone)"));
+        Assert.NotNull(GameObject.Find("/UI Root/PopPackage/NewPlayer_Package(Clone)"));
 
         // Back through the results to the start screen, whose settings now show.
         Play.Cmd("send \"/UI Root/UpgradePanel\" Invoke_Return", "frames 2", "send \"/UI Root/FinishPanel\" Invoke_Return", "frames 2");
@@ -121,7 +120,7 @@ public class FrameworkTests
             "send " + Options + " Invoke_BringInLastPanel", "frames 2", "key Escape", "frames 2");
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.False(TutorialManager.m_pIns.m_Enable);
-        Assert.Null(Play.Find("/UI Root/PopPackage/NewPlayer_Package(Clone)"));
+        Assert.Null(GameObject.Find("/UI Root/PopPackage/NewPlayer_Package(Clone)"));
     }
 
     static void BackKey()
@@ -130,7 +129,8 @@ public class FrameworkTests
         PastTheTutorial();
 
         // Each screen goes back to the one it was opened from.
-        Play.Cmd("send " + Init + " Invoke_CharacterPanel", "frames 2", "send \"/UI Root/CharacterPanel\" Invoke_StartGame", "frames 2");
+        Play.OpenCharacterPanel();
+        Play.Cmd("send \"/UI Root/CharacterPanel\" Invoke_StartGame", "frames 2");
         Assert.Equal(PANEL_NAME.ITEMBEGIN_PANEL, UILogic.m_pIns.CurPanelName);
         Play.Cmd("key Escape", "frames 2");
         Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
@@ -138,8 +138,9 @@ public class FrameworkTests
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
 
         // In a run back waits for the run to start truly, then pauses it; back again resumes it.
-        Play.Cmd("send " + Init + " Invoke_CharacterPanel", "frames 2", "send \"/UI Root/CharacterPanel\" Invoke_StartGame", "frames 2",
-            "send \"/UI Root/ItemBeginPanel\" Invoke_StartGame", "frames 2", "key Escape", "frames 2");
+        Play.OpenCharacterPanel();
+        Play.StartRun();
+        Play.Cmd("key Escape", "frames 2");
         Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
         Play.Cmd("key UpArrow", "frames 100");
         Assert.True(CameraFocus.GameStartTruly);
@@ -176,7 +177,7 @@ public class FrameworkTests
 
         // A channel without an exit screen of its own hands back to the game's prompt.
         Play.Cmd("send " + Init + " DefaultExit", "frames 2");
-        GameObject tip = Play.Find("/UI Root/PopPackage/GameExitTip(Clone)");
+        GameObject tip = GameObject.Find("/UI Root/PopPackage/GameExitTip(Clone)");
         Assert.NotNull(tip);
         Play.Cmd("send \"/UI Root/PopPackage/GameExitTip(Clone)\" Invoke_ExitGameTipNo", "frames 2");
         Assert.False(tip.activeSelf);
@@ -199,9 +200,9 @@ public class FrameworkTests
         Assert.NotEmpty(Sounds());
 
         // A run's music stays silent.
-        Play.Cmd("key Escape", "frames 2", "send " + Init + " Invoke_CharacterPanel", "frames 2", "send \"/UI Root/CharacterPanel\" Invoke_StartGame",
-            "frames 2", "send \"/UI Root/ItemBeginPanel\" Invoke_StartGame", "frames 2");
-        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+        Play.Cmd("key Escape", "frames 2");
+        Play.OpenCharacterPanel();
+        Play.StartRun();
         Assert.Equal(0f, Music().volume);
         Assert.Empty(Host.Exceptions);
         Play.Restart(typeof(FrameworkTests), nameof(SettingsRestarted));

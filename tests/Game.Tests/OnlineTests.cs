@@ -33,16 +33,6 @@ public class OnlineTests
 
     static readonly (string, object)[] Registered = { ("UserUID", "10001"), ("UserName", "跑酷达人"), ("UserIcon", "Head_Dad") };
 
-    static int Count(GameServer server, string file)
-    {
-        return server.Requests.Count(r => r.Contains("/" + file));
-    }
-
-    static int Currency(CURRENCY_TYPE type)
-    {
-        return GameRunningData.m_pIns.CurrencyInfoMap[type].CurrencyValue;
-    }
-
     /// <summary>The active rows of a list, in order.</summary>
     static GameObject[] Rows(string list)
     {
@@ -123,9 +113,9 @@ public class OnlineTests
         {
             StartSignedInPlayer();
             // The request is tried three times in all, then given up.
-            Assert.True(Play.Until(() => Count(server, "manager_channel_name.php") == 3));
+            Assert.True(Play.Until(() => Play.Count(server, "manager_channel_name.php") == 3));
             Host.Frames(50);
-            Assert.Equal(3, Count(server, "manager_channel_name.php"));
+            Assert.Equal(3, Play.Count(server, "manager_channel_name.php"));
             Assert.Null(ServerControl.m_pIns.m_ServerInfo);
             Assert.False(GameUIController.m_pIns.enableShare);
             Assert.DoesNotContain(AndroidActivity.Calls, c => c.StartsWith("SetPayChannelID"));
@@ -186,7 +176,6 @@ public class OnlineTests
 
     static void DailyLoginByDeviceClock()
     {
-        Play.ServerDown();
         Play.StartReturningPlayer();
         Assert.True(Play.Until(() => DayilyLoginLogic.m_pInstance.m_bSuccessGetDate));
 
@@ -214,8 +203,8 @@ public class OnlineTests
 
         FinishRun(0, 100, 10);
         Host.Frames(100);
-        Assert.Equal(200, Currency(CURRENCY_TYPE.GOLD));
-        Assert.Equal(10, Currency(CURRENCY_TYPE.GEM));
+        Assert.Equal(200, Play.Gold);
+        Assert.Equal(10, Play.Gems);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -224,7 +213,7 @@ public class OnlineTests
 
     static void ActivityNotYet()
     {
-        GameServer server = Play.StartServer("2014-01-08 11:30:00");
+        Play.StartServer("2014-01-08 11:30:00");
         StartSignedInPlayer();
         Assert.True(Play.Until(() => CharacterPanelLogic.m_pIns.LimitPreActivity_lab.text != string.Empty));
         Assert.StartsWith("00:29:", CharacterPanelLogic.m_pIns.LimitPreActivity_lab.text);
@@ -278,8 +267,8 @@ public class OnlineTests
 
         // Closing the mail collects its attachment, once.
         Play.Cmd("send \"/UI Root/MailDetailPanel/closeBtn\" OnClick");
-        Assert.True(Play.Until(() => Currency(CURRENCY_TYPE.GOLD) == 1000));
-        Assert.Equal(20, Currency(CURRENCY_TYPE.GEM));
+        Assert.True(Play.Until(() => Play.Gold == 1000));
+        Assert.Equal(20, Play.Gems);
         Assert.Equal(PANEL_NAME.MAIL_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.True(GameObject.Find("/UI Root/MailPanel/MailAward").activeSelf);
         Play.Cmd("send \"/UI Root/MailPanel/MailAward\" Invoke_Close");
@@ -293,7 +282,7 @@ public class OnlineTests
         Assert.Contains(server.Requests, r => r.EndsWith("delete_mail.php?uid=10001&mail_ids=1"));
         Assert.Null(Row(MailList, "欢迎加入跑酷之旅"));
         Assert.NotNull(Row(MailList, "大奖赛奖励"));
-        Assert.Equal(1000, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Equal(1000, Play.Gold);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -310,14 +299,14 @@ public class OnlineTests
 
         Play.Cmd("send \"/UI Root/MailPanel\" Invoke_AcceptAll");
         Assert.True(Play.Until(() => GameObject.Find("/UI Root/MailPanel/MailPopTip/ReceiveAllAwardPop") != null));
-        Assert.Equal(1000, Currency(CURRENCY_TYPE.GOLD));
-        Assert.Equal(70, Currency(CURRENCY_TYPE.GEM));
+        Assert.Equal(1000, Play.Gold);
+        Assert.Equal(70, Play.Gems);
         Assert.False(Row(MailList, "大奖赛奖励").transform.Find("attachmentMark").gameObject.activeSelf);
-        Assert.Equal(5, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[(StudyItemType)ChipType.MotherChip].ItemCount);
+        Assert.Equal(5, Play.Collected((StudyItemType)ChipType.MotherChip));
         // A second press finds nothing left to take.
         Play.Cmd("send \"/UI Root/MailPanel\" Invoke_AcceptAll");
         Host.Frames(50);
-        Assert.Equal(2, Count(server, "get_mail_attachment.php"));
+        Assert.Equal(2, Play.Count(server, "get_mail_attachment.php"));
 
         // The mail without attachment was never opened: it stays.
         Play.Cmd("send \"/UI Root/MailPanel/MailPopTip\" Invoke_ConfirmDeleteAllCheckedMail");
@@ -342,7 +331,7 @@ public class OnlineTests
         server.Stop();
         Play.Cmd("send \"/UI Root/MailDetailPanel/closeBtn\" OnClick");
         Assert.True(Play.Until(() => GameObject.FindObjectOfType(typeof(RequestFailNewTip)) != null));
-        Assert.Equal(0, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Equal(0, Play.Gold);
         Assert.NotNull(Singleton<MailManager>.Instance.ItemLst.First(m => m.EmailID == 1).AttachmentMap);
         Assert.False(GameObject.Find("/UI Root/MailPanel/MailAward"));
         Assert.Empty(Host.Exceptions);
@@ -364,10 +353,10 @@ public class OnlineTests
         Assert.True(RankLogic.m_pIns.ForceSeeRank);
         Play.Cmd("send \"/UI Root/FinishPanel/invokeBtn\" OnClick");
         Assert.Equal(PANEL_NAME.RANK_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal(9000, Currency(CURRENCY_TYPE.GOLD));
-        Assert.Equal(35, Currency(CURRENCY_TYPE.GEM));
-        Assert.Equal(5, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[(StudyItemType)ChipType.MotherChip].ItemCount);
-        Assert.Equal(5, (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[(StudyItemType)ChipType.XiaoMingChip].ItemCount);
+        Assert.Equal(9000, Play.Gold);
+        Assert.Equal(35, Play.Gems);
+        Assert.Equal(5, Play.Collected((StudyItemType)ChipType.MotherChip));
+        Assert.Equal(5, Play.Collected((StudyItemType)ChipType.XiaoMingChip));
         Assert.Equal(3, RankLogic.m_pIns.LastRank);
 
         Host.Frames(160);
@@ -395,7 +384,7 @@ public class OnlineTests
         GameObject.Find("/UI Root/RegistPanel/nameInput").GetComponent<UIInput>().value = "新玩家";
         Play.Cmd("send \"/UI Root/RegistPanel\" Invoke_Regist");
 
-        Assert.True(Play.Until(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.RANKLST_PANEL && Count(server, "get_rank_list.php") == 1));
+        Assert.True(Play.Until(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.RANKLST_PANEL && Play.Count(server, "get_rank_list.php") == 1));
         Assert.True(Play.Until(() => PanelLabel(PANEL_NAME.RANKLST_PANEL, "myRankTxt") != string.Empty));
         Assert.Equal("10003", PlayerPrefs.GetString("UserUID"));
         Assert.Equal("Head_Mum", PlayerPrefs.GetString("UserIcon"));
@@ -439,13 +428,13 @@ public class OnlineTests
 
     static void GiftRedeemed()
     {
-        GameServer server = Play.StartServer(Wednesday);
+        Play.StartServer(Wednesday);
         StartSignedInPlayer();
         PopPackageLogic.m_pIns.Invoke_OpenRedeemPanel();
         RedeemGiftTip tip = PopPackageLogic.m_pIns.redeemGiftTipObj;
         tip.CDK.value = " lollipop ";
         tip.gameObject.SendMessage("Invoke_Submit");
-        Assert.True(Play.Until(() => Currency(CURRENCY_TYPE.GEM) == 30));
+        Assert.True(Play.Until(() => Play.Gems == 30));
         Assert.False(tip.gameObject.activeSelf);
         Assert.Equal("棒棒糖 30", Play.Label("/UI Root/PopPackage/RedeemGiftSuccessTip(Clone)/root/GiftAwardItem(Clone)/descAndCountTxt"));
         Assert.Empty(Host.Exceptions);
@@ -472,7 +461,7 @@ public class OnlineTests
         logic.Invoke_Submit();
         Assert.True(Play.Until(() => logic.RedeemNetFailedPanel.activeSelf));
         Assert.False(logic.RedeemFailedPanel.activeSelf);
-        Assert.Equal(0, Currency(CURRENCY_TYPE.GEM));
+        Assert.Equal(0, Play.Gems);
         Assert.Empty(Host.Exceptions);
     }
     #endregion

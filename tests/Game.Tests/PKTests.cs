@@ -38,14 +38,15 @@ public class PKTests
         Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
     }
 
-    static int Currency(CURRENCY_TYPE type)
-    {
-        return GameRunningData.m_pIns.CurrencyInfoMap[type].CurrencyValue;
-    }
-
     static PANEL_NAME Panel
     {
         get { return UILogic.m_pIns.CurPanelName; }
+    }
+
+    /// <summary>The tournament's rivals as saved: type, level and theme of each.</summary>
+    static string Rivals()
+    {
+        return string.Join(",", PKLogic.m_pIns.PKHistoryInfo.HistoryMap.Values.Select(r => r.NPCType + ":" + r.NPCLevel + ":" + r.ThemeID));
     }
 
     /// <summary>
@@ -56,10 +57,9 @@ public class PKTests
     {
         Play.Cmd("send \"/UI Root/PKTreeViewPanel\" Invoke_Continue", "frames 2");
         Assert.Equal(PANEL_NAME.CHARACTER_PANEL, Panel);
-        Play.Cmd("send \"/UI Root/CharacterPanel\" Invoke_StartGame", "frames 2",
-            "send \"/UI Root/ItemBeginPanel\" Invoke_StartGame", "frames 2", "key UpArrow");
-        Assert.Equal(PANEL_NAME.MAIN_PANEL, Panel);
-        for (int i = 0; i < 100 && Play.Find("/UI Root/PopPackage/PKEndTip(Clone)") == null; i++)
+        Play.StartRun();
+        Play.Cmd("key UpArrow");
+        for (int i = 0; i < 100 && GameObject.Find("/UI Root/PopPackage/PKEndTip(Clone)") == null; i++)
             Host.Frames(50);
         Play.Cmd("send \"/UI Root/PopPackage/PKEndTip(Clone)\" Invoke_PKGameOverOK", "frames 2");
         Assert.Equal(PANEL_NAME.PKCONTRASTPANEL, Panel);
@@ -75,7 +75,7 @@ public class PKTests
         // The PK season is on and the account is not registered: sign up first.
         Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
         Assert.Equal(PANEL_NAME.REGIST_PANEL, Panel);
-        Play.Find("/UI Root/RegistPanel").GetComponentInChildren<UIInput>().value = "小跑手";
+        GameObject.Find("/UI Root/RegistPanel").GetComponentInChildren<UIInput>().value = "小跑手";
         Play.Cmd("send \"/UI Root/RegistPanel\" Invoke_Regist");
         Assert.True(Play.Until(() => Panel == PANEL_NAME.PKENTERANCEPANEL));
         Assert.True(UserAccount.Instance.IsRegisted);
@@ -83,32 +83,32 @@ public class PKTests
         Assert.Equal("免费1次", Play.Label("/UI Root/PKEntrancePanel/RoomFreeTxt0"));
 
         // Room 1's first entry of the day is free; every turn of this draw is a distance race.
-        int gold = Currency(CURRENCY_TYPE.GOLD), gem = Currency(CURRENCY_TYPE.GEM);
+        int gold = Play.Gold, gem = Play.Gems;
         Host.Seed(35);
         Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom1", "frames 2");
-        Assert.Equal(gold, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Equal(gold, Play.Gold);
         Assert.Equal(string.Empty, PKEntrancePanelLogic.m_pIns.RoomFreeTxt[0].text);
         Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
         Assert.Equal("本轮比赛：比谁跑得远", Play.Label("/UI Root/PKTreeViewPanel/ThemeTxt"));
 
         for (int turn = PKLogic.MAX_TURN; turn >= 1; turn--)
         {
-            Assert.NotNull(Play.Find("/UI Root/PKTreeViewPanel/CurTurnObj" + (PKLogic.MAX_TURN - turn)));
+            Assert.NotNull(GameObject.Find("/UI Root/PKTreeViewPanel/CurTurnObj" + (PKLogic.MAX_TURN - turn)));
             Race();
-            Assert.NotNull(Play.Find("/UI Root/PKContrastPanel/PlayerItem/WinObj"));
-            Assert.Null(Play.Find("/UI Root/PKContrastPanel/AgainBtn"));
+            Assert.NotNull(GameObject.Find("/UI Root/PKContrastPanel/PlayerItem/WinObj"));
+            Assert.Null(GameObject.Find("/UI Root/PKContrastPanel/AgainBtn"));
             Play.Cmd("send \"/UI Root/PKContrastPanel\" Invoke_Continue", "frames 2");
             Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
             Assert.Equal(turn - 1, PKRunningLogic.m_pIns.TurnID);
         }
 
         // The final won: the champion's awards of room 1 are paid and the tournament is over.
-        Assert.NotNull(Play.Find("/UI Root/PKTreeViewPanel/ChampionObj"));
+        Assert.NotNull(GameObject.Find("/UI Root/PKTreeViewPanel/ChampionObj"));
         Play.Cmd("send \"/UI Root/PKTreeViewPanel\" Invoke_Continue", "frames 2");
         Assert.Equal(PANEL_NAME.PKCHAMPIONPANEL, Panel);
         Assert.Equal("3000", Play.Label("/UI Root/PKChampionPanel/AwardIcon0/AwardTxt"));
-        Assert.Equal(gold + 3000, Currency(CURRENCY_TYPE.GOLD));
-        Assert.Equal(gem + 5, Currency(CURRENCY_TYPE.GEM));
+        Assert.Equal(gold + 3000, Play.Gold);
+        Assert.Equal(gem + 5, Play.Gems);
         Assert.Equal(0, PlayerPrefs.GetInt("PKInProgress", -1));
         Play.Cmd("send \"/UI Root/PKChampionPanel\" Restart", "frames 2");
         Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
@@ -123,18 +123,18 @@ public class PKTests
         StartWithServer(("UserUID", "10001"), ("GOLD", 5000), ("GEM", 10));
         // Room 2 has no free entry: its fee is paid. Turn 4 of this draw counts the numbers picked up.
         Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
-        int gold = Currency(CURRENCY_TYPE.GOLD);
+        int gold = Play.Gold;
         Host.Seed(94);
         Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom2", "frames 2");
-        Assert.Equal(gold - 3000, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Equal(gold - 3000, Play.Gold);
         Assert.Equal("本轮比赛：比谁拾取的数字多", Play.Label("/UI Root/PKTreeViewPanel/ThemeTxt"));
 
         // The rival picks up more numbers: the race is lost and may be played again for 4 gems.
         Race();
-        Assert.NotNull(Play.Find("/UI Root/PKContrastPanel/PlayerItem/LoseObj"));
+        Assert.NotNull(GameObject.Find("/UI Root/PKContrastPanel/PlayerItem/LoseObj"));
         Assert.Equal("4", Play.Label("/UI Root/PKContrastPanel/AgainCostTxt"));
         Play.Cmd("send \"/UI Root/PKContrastPanel\" Invoke_RestartThisTurn", "frames 2");
-        Assert.Equal(6, Currency(CURRENCY_TYPE.GEM));
+        Assert.Equal(6, Play.Gems);
         Assert.Equal(PANEL_NAME.CHARACTER_PANEL, Panel);
         Play.Cmd("send \"/UI Root/CharacterPanel\" Invoke_Return", "frames 2");
         Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
@@ -142,13 +142,13 @@ public class PKTests
 
         // Lost again: going on shows the awards for going out in the first round, paid on leaving.
         Race();
-        gold = Currency(CURRENCY_TYPE.GOLD);
+        gold = Play.Gold;
         Play.Cmd("send \"/UI Root/PKContrastPanel\" Invoke_Continue", "frames 2");
         Assert.Equal(PANEL_NAME.PKLOSEORGIVEUPPANEL, Panel);
         Assert.Equal("x500", Play.Label("/UI Root/PKLoseOrGiveUpPanel/AwardIcon0/AwardTxt"));
-        Assert.Null(Play.Find("/UI Root/PKLoseOrGiveUpPanel/AwardIcon1"));
+        Assert.Null(GameObject.Find("/UI Root/PKLoseOrGiveUpPanel/AwardIcon1"));
         Play.Cmd("send \"/UI Root/PKLoseOrGiveUpPanel\" Invoke_OK", "frames 2");
-        Assert.Equal(gold + 500, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Equal(gold + 500, Play.Gold);
         Assert.Equal(0, PlayerPrefs.GetInt("PKInProgress", -1));
         Assert.False(PKRunningLogic.m_pIns.BeInPKModel);
         Assert.Empty(Host.Exceptions);
@@ -177,10 +177,8 @@ public class PKTests
         Play.Cmd("send \"/UI Root/PKContrastPanel\" Invoke_Continue", "frames 2", "key Escape", "frames 2",
             "send \"/UI Root/PopPackage/PKExitTip(Clone)\" Invoke_ExitPKPopOK", "frames 2");
         Assert.Equal(PANEL_NAME.INIT_PANEL, Panel);
-        string rivals = string.Join(",", PKLogic.m_pIns.PKHistoryInfo.HistoryMap.Values.Select(r => r.NPCType + ":" + r.NPCLevel + ":" + r.ThemeID));
-
         Assert.Empty(Host.Exceptions);
-        Play.Restart(typeof(PKTests), nameof(SavedTournamentRestarted), rivals);
+        Play.Restart(typeof(PKTests), nameof(SavedTournamentRestarted), Rivals());
     }
 
     /// <summary>
@@ -194,19 +192,19 @@ public class PKTests
         AwaitPK();
         Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
         Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
-        Assert.NotNull(Play.Find("/UI Root/PKEntrancePanel/RoomProgressObj0"));
-        Assert.Null(Play.Find("/UI Root/PopPackage/PKArchiveTip(Clone)"));
+        Assert.NotNull(GameObject.Find("/UI Root/PKEntrancePanel/RoomProgressObj0"));
+        Assert.Null(GameObject.Find("/UI Root/PopPackage/PKArchiveTip(Clone)"));
         Play.Cmd("send /PopPackageLogic Invoke_CloseIconFacePackage", "frames 2");
         Assert.Equal("（已保存的锦标赛进度：第二轮）", Play.Label("/UI Root/PopPackage/PKArchiveTip(Clone)/ArchiveTxt"));
-        Assert.Equal(rivals, string.Join(",", PKLogic.m_pIns.PKHistoryInfo.HistoryMap.Values.Select(r => r.NPCType + ":" + r.NPCLevel + ":" + r.ThemeID)));
+        Assert.Equal(rivals, Rivals());
 
         // Giving it up shows the awards for going out in the second round, paid on leaving.
-        int gold = Currency(CURRENCY_TYPE.GOLD);
+        int gold = Play.Gold;
         Play.Cmd("send \"/UI Root/PopPackage/PKArchiveTip(Clone)\" Invoke_ArchivePopGiveUp", "frames 2");
         Assert.Equal(PANEL_NAME.PKLOSEORGIVEUPPANEL, Panel);
         Assert.Equal("你放弃了这次比赛！", Play.Label("/UI Root/PKLoseOrGiveUpPanel/TitleTxt"));
         Play.Cmd("send \"/UI Root/PKLoseOrGiveUpPanel\" Invoke_OK", "frames 2");
-        Assert.Equal(gold + 500, Currency(CURRENCY_TYPE.GOLD));
+        Assert.Equal(gold + 500, Play.Gold);
         Assert.False(PKEntrancePanelLogic.m_pIns.RoomProgressObj[0].activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt("PKInProgress", -1));
         Assert.Empty(Host.Exceptions);
@@ -229,16 +227,16 @@ public class PKTests
         {
             // Each entry starts a tournament, which is then left and given up (its first-round
             // award of 200 coins paid, 2000 in room 4) so that the next one starts anew.
-            int gold = Currency(CURRENCY_TYPE.GOLD);
+            int gold = Play.Gold;
             Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom" + entry.room, "frames 2");
             Assert.Equal(PANEL_NAME.PKTREEVIEWPANEL, Panel);
-            Assert.Equal(gold - entry.gold, Currency(CURRENCY_TYPE.GOLD));
+            Assert.Equal(gold - entry.gold, Play.Gold);
             Play.Cmd("key Escape", "frames 2", "send \"/UI Root/PopPackage/PKExitTip(Clone)\" Invoke_ExitPKPopOK", "frames 2");
             Assert.Equal(PANEL_NAME.INIT_PANEL, Panel);
             ShowPK();
             Play.Cmd("send \"/UI Root/PopPackage/PKArchiveTip(Clone)\" Invoke_ArchivePopGiveUp", "frames 2",
                 "send \"/UI Root/PKLoseOrGiveUpPanel\" Invoke_OK", "frames 2");
-            Assert.Equal(gold - entry.gold + (entry.room == 1 ? 200 : 2000), Currency(CURRENCY_TYPE.GOLD));
+            Assert.Equal(gold - entry.gold + (entry.room == 1 ? 200 : 2000), Play.Gold);
             ShowPK();
         }
         Assert.Equal(string.Empty, Play.Label("/UI Root/PKEntrancePanel/RoomFreeTxt0"));
@@ -246,9 +244,9 @@ public class PKTests
         // 5 gems do not pay room 4's 20: no tournament starts and the shortage is shown.
         Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom4", "frames 2");
         Assert.Equal(PANEL_NAME.PKENTERANCEPANEL, Panel);
-        Assert.Equal(5, Currency(CURRENCY_TYPE.GEM));
+        Assert.Equal(5, Play.Gems);
         Assert.False(PKLogic.m_pIns.PKProgressInfoObj.IsInProgress);
-        Assert.NotNull(Play.Find("/UI Root/PopPackage/NeedMoreCoinCandyTip(Clone)"));
+        Assert.NotNull(GameObject.Find("/UI Root/PopPackage/NeedMoreCoinCandyTip(Clone)"));
         Assert.Empty(Host.Exceptions);
     }
 
@@ -268,11 +266,6 @@ public class PKTests
         return Singleton<PKLotteryManager>.Instance.GetPKLotteryNumber(type);
     }
 
-    static int Draws(GameServer server)
-    {
-        return server.Requests.Count(r => r.Contains("/pk_lottery.php?"));
-    }
-
     [Fact]
     public void PKLotteryDrawWithATicketMailsThePrize() => Sandbox.Run(typeof(PKTests), nameof(LotteryWithTicketBody));
 
@@ -285,7 +278,7 @@ public class PKTests
 
         // The wheel spins while the server draws; it stops on the prize the server chose.
         Play.Cmd("send \"" + Lottery + "\" Invoke_Lottery");
-        Assert.True(Play.Until(() => Play.Find(WinTip) != null));
+        Assert.True(Play.Until(() => GameObject.Find(WinTip) != null));
         Assert.Contains(server.Requests, r => r.EndsWith("/pk_lottery.php?uid=10001&ticket=0&season=" + Singleton<PKActivityManager>.Instance.CurSeasonInfo.SeasonID));
         Assert.Equal(0, Tickets(TICKET_TYPE.Cu));
         Assert.Equal("4", Play.Label(Lottery + "/RemainTxt"));
@@ -311,22 +304,22 @@ public class PKTests
 
         // No ticket: the first press only asks; its OK buys a copper ticket for 5 gems and draws.
         Play.Cmd("send \"" + Lottery + "\" Invoke_Lottery", "frames 2");
-        Assert.NotNull(Play.Find(Lottery + "/NeedUseCandyPop"));
-        Assert.Equal(10, Currency(CURRENCY_TYPE.GEM));
-        Assert.Equal(0, Draws(server));
+        Assert.NotNull(GameObject.Find(Lottery + "/NeedUseCandyPop"));
+        Assert.Equal(10, Play.Gems);
+        Assert.Equal(0, Play.Count(server, "pk_lottery.php?"));
         Play.Cmd("send \"" + Lottery + "\" Invoke_PopOKBtn");
-        Assert.Equal(5, Currency(CURRENCY_TYPE.GEM));
-        Assert.True(Play.Until(() => Play.Find(WinTip) != null));
-        Assert.Equal(1, Draws(server));
+        Assert.Equal(5, Play.Gems);
+        Assert.True(Play.Until(() => GameObject.Find(WinTip) != null));
+        Assert.Equal(1, Play.Count(server, "pk_lottery.php?"));
         Assert.Equal(0, Tickets(TICKET_TYPE.Cu));
         Assert.Equal("4", Play.Label(Lottery + "/RemainTxt"));
 
         // A silver ticket costs 10 gems: with 5 left nothing is bought or drawn.
         Play.Cmd("send \"" + WinTip + "\" Invoke_ClosePop", "send \"" + Lottery + "\" Invoke_SwitchAgLottery",
             "send \"" + Lottery + "\" Invoke_Lottery", "send \"" + Lottery + "\" Invoke_PopOKBtn", "frames 50");
-        Assert.Equal(5, Currency(CURRENCY_TYPE.GEM));
+        Assert.Equal(5, Play.Gems);
         Assert.Equal(0, Tickets(TICKET_TYPE.Ag));
-        Assert.Equal(1, Draws(server));
+        Assert.Equal(1, Play.Count(server, "pk_lottery.php?"));
         Assert.True(PKLotteryPanel.m_pIns.CanClick);
         Assert.Empty(Host.Exceptions);
     }
@@ -341,16 +334,16 @@ public class PKTests
 
         // The gold wheel allows one draw a day: the second is refused and keeps its ticket.
         Play.Cmd("send \"" + Lottery + "\" Invoke_SwitchAuLottery", "send \"" + Lottery + "\" Invoke_Lottery");
-        Assert.True(Play.Until(() => Play.Find(WinTip) != null));
+        Assert.True(Play.Until(() => GameObject.Find(WinTip) != null));
         Play.Cmd("send \"" + WinTip + "\" Invoke_ClosePop", "send \"" + Lottery + "\" Invoke_Lottery", "frames 2");
         Assert.Equal("今天的抽奖次数已达到上限，请明天再来吧！", Play.Label(FailTip + "/noPriceTxt"));
         Assert.Equal(1, Tickets(TICKET_TYPE.Au));
-        Assert.Equal(1, Draws(server));
+        Assert.Equal(1, Play.Count(server, "pk_lottery.php?"));
 
         // With the server down the draw fails: the copper ticket and today's draws are kept.
         server.Stop();
         Play.Cmd("send \"" + FailTip + "\" Invoke_ClosePop", "send \"" + Lottery + "\" Invoke_SwitchCuLottery", "send \"" + Lottery + "\" Invoke_Lottery");
-        Assert.True(Play.Until(() => Play.Find(FailTip) != null));
+        Assert.True(Play.Until(() => GameObject.Find(FailTip) != null));
         Assert.Equal("咦，网络好像有问题？快去更换信号通畅的网络吧！", Play.Label(FailTip + "/noPriceTxt"));
         Assert.Equal(1, Tickets(TICKET_TYPE.Cu));
         Assert.Equal(5, Singleton<PKLotteryManager>.Instance.GetPKLotteryRemainNumber(TICKET_TYPE.Cu));

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.Loader;
@@ -14,23 +15,18 @@ using Xunit;
 /// </summary>
 static class Play
 {
-    public static string PrefsPath;
+    /// <summary>The revive offer of a run.</summary>
+    public const string ReviveTip = "/UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)";
 
     static int serverTimeAsked, serverTimeAnswered;
-    static bool listening;
 
     /// <summary>Loads a scene of the player's; prefs from the given file (a new one when null).</summary>
     public static void Start(string scene, string prefsPath = null)
     {
-        PrefsPath = prefsPath ?? NewPrefsPath();
-        Host.PlayerPrefsPath = PrefsPath;
+        Host.PlayerPrefsPath = prefsPath ?? NewPrefsPath();
         Host.Log = TextWriter.Null;
-        if (!listening)
-        {
-            ServerTime.OnGetServerTimeSuccess += strs => serverTimeAnswered++;
-            ServerTime.OnGetServerTimeFailed += strs => serverTimeAnswered++;
-            listening = true;
-        }
+        ServerTime.OnGetServerTimeSuccess += strs => serverTimeAnswered++;
+        ServerTime.OnGetServerTimeFailed += strs => serverTimeAnswered++;
         // ServerTime asks as it starts and on the OnApplicationPause(false) that Unity sends then.
         if (scene == Scenes.Game)
             serverTimeAsked += 2;
@@ -118,7 +114,7 @@ static class Play
     public static void Restart(Type type, string body, params object[] args)
     {
         object[] all = new object[args.Length + 1];
-        all[0] = PrefsPath;
+        all[0] = Host.PlayerPrefsPath;
         args.CopyTo(all, 1);
         Sandbox.Run(type, body, all);
     }
@@ -180,10 +176,72 @@ static class Play
         return output.ToString();
     }
 
-    /// <summary>The active object at a path, or null.</summary>
-    public static GameObject Find(string path)
+    /// <summary>A typed send to the active object at a path (with an argument, see Program), then frames; it must reach the object.</summary>
+    public static void Send(string path, string method, int frames = 5, string arg = null)
     {
-        return GameObject.Find(path);
+        Assert.Equal(string.Empty, Cmd("send \"" + path + "\" " + method + (arg == null ? "" : " \"" + arg + "\""), "frames " + frames));
+    }
+
+    /// <summary>The start screen's START: the character panel.</summary>
+    public static void OpenCharacterPanel()
+    {
+        Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+
+    /// <summary>START on the character panel and on the pre-run panel: the run of the current hero waits for the first tap.</summary>
+    public static void StartRun()
+    {
+        Send("/UI Root/CharacterPanel", "Invoke_StartGame");
+        Send("/UI Root/ItemBeginPanel", "Invoke_StartGame");
+        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+    }
+
+    /// <summary>The bubble of a tip in the run (PKTutorialDialogManager's dialogs), or null.</summary>
+    public static GameObject Dialog()
+    {
+        GameObject dialog = PKTutorialDialogManager.m_pIns.DialogObj;
+        return dialog != null && dialog.name.EndsWith("(Clone)") ? dialog : null;
+    }
+
+    /// <summary>Taps the bubble: the first tap shows the whole text, the second goes on.</summary>
+    public static void TapDialog()
+    {
+        for (int i = 0; i < 2; i++)
+            Send("/UI Root/PopPackage/PKTutorialDialogManager/" + Dialog().name + "/Mask", "OnClick", 1);
+    }
+
+    /// <summary>
+    /// The runner hits a block until the revive offer shows: the first death of an install brings
+    /// the tutorial's bubble instead, tapped through to its free revive, taken before dying again.
+    /// </summary>
+    public static void Die()
+    {
+        RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
+        Host.Frames(60);
+        Assert.True(RoleControl.m_pIns.m_bDead);
+        if (!GameUIController.m_pIns.haveShowResurrect)
+        {
+            TapDialog();
+            Send(ReviveTip, "Invoke_BuyRevive", 300);
+            Assert.False(RoleControl.m_pIns.m_bDead);
+            Die();
+        }
+    }
+
+    public static int Gold { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
+    public static int Gems { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
+
+    /// <summary>The saved count of a collection item (chips, lanterns).</summary>
+    public static int Collected(StudyItemType type)
+    {
+        return (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[type].ItemCount;
+    }
+
+    /// <summary>The requests the server stand-in got for a file.</summary>
+    public static int Count(GameServer server, string file)
+    {
+        return server.Requests.Count(r => r.Contains("/" + file));
     }
 
     /// <summary>The text of the label at a path.</summary>

@@ -12,64 +12,17 @@ using Xunit;
 public class PurchaseTests
 {
     #region Helpers
-    static int Gold { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
-    static int Gem { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
-
     static int Count(int _itemType)
     {
         return ItemClassManager.m_pIns.GetItemSurplusNumber(_itemType);
     }
 
-    /// <summary>A button press, then the frame in which the Java answer arrives.</summary>
-    static void Press(string path, string method)
-    {
-        Assert.Equal("", Play.Cmd("send " + path + " " + method, "frames 2"));
-    }
-
     static void Confirm()
     {
-        Press("/PopPackageLogic", "Invoke_SecConfirmTip_OK");
+        Play.Send("/PopPackageLogic", "Invoke_SecConfirmTip_OK");
     }
 
-    /// <summary>A player past the tutorial opens the heroes.</summary>
-    static void Heroes()
-    {
-        Play.StartWithoutTutorial();
-        Press("\"/UI Root/InitPanel\"", "Invoke_CharacterPanel");
-        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
-    }
-
-    /// <summary>A run with the first hero.</summary>
-    static void StartRun()
-    {
-        Heroes();
-        Press("\"/UI Root/CharacterPanel\"", "Invoke_StartGame");
-        Press("\"/UI Root/ItemBeginPanel\"", "Invoke_StartGame");
-        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
-    }
-
-    /// <summary>The runner hits a block; the revive offer comes 0.8 s later.</summary>
-    static void Die()
-    {
-        Host.Frames(100);
-        RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
-        Host.Frames(50);
-        Assert.True(RoleControl.m_pIns.m_bDead);
-    }
-
-    /// <summary>The first death of an install: the tutorial's dialog (a tap shows it all, the next goes on), then a free revive.</summary>
-    static void FirstDeath()
-    {
-        Die();
-        Press(TutorialDialog, "OnClick");
-        Press(TutorialDialog, "OnClick");
-        Press(Revive, "Invoke_BuyRevive");
-        Assert.False(RoleControl.m_pIns.m_bDead);
-    }
-
-    const string TutorialDialog = "\"/UI Root/PopPackage/PKTutorialDialogManager/Dialog6(Clone)/Mask\"";
-    const string SpecialOffer = "\"/UI Root/PopPackage/SpecialOffer_Package(Clone)\"";
-    const string Revive = "\"/UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)\"";
+    const string SpecialOffer = "/UI Root/PopPackage/SpecialOffer_Package(Clone)";
     #endregion
 
     [Fact]
@@ -81,16 +34,16 @@ public class PurchaseTests
         Host.Exceptions.Clear();
 
         // Unpaid (a carrier failure): the super package's contents are not given.
-        Press("/PopPackageLogic", "Invoke_BuySuperPackageBtn");
+        Play.Send("/PopPackageLogic", "Invoke_BuySuperPackageBtn");
         Assert.Equal("Billing(4)", AndroidActivity.Calls.Last());
-        Assert.Equal(0, Gold);
-        Assert.Equal(0, Gem);
+        Assert.Equal(0, Play.Gold);
+        Assert.Equal(0, Play.Gems);
         Assert.Equal(0, Count(ItemType.IPDash));
 
         AndroidActivity.BillingSucceeds = true;
-        Press("/PopPackageLogic", "Invoke_BuySuperPackageBtn");
-        Assert.Equal(45000, Gold);
-        Assert.Equal(80, Gem);
+        Play.Send("/PopPackageLogic", "Invoke_BuySuperPackageBtn");
+        Assert.Equal(45000, Play.Gold);
+        Assert.Equal(80, Play.Gems);
         Assert.Equal(3, Count(ItemType.IPDash));
         Assert.Equal(3, Count(ItemType.IPHealHP));
         Assert.Equal(3, Count(ItemType.IPShield));
@@ -116,7 +69,7 @@ public class PurchaseTests
         Host.Frames(5);
         Host.Exceptions.Clear();
         Assert.True(PopPackageLogic.m_pIns.MoreGameBtnForEgame.activeSelf);
-        Press("/PopPackageLogic", "Invoke_MoreGame");
+        Play.Send("/PopPackageLogic", "Invoke_MoreGame");
         Assert.Equal("More()", AndroidActivity.Calls.Last());
         Assert.Empty(Host.Exceptions);
     }
@@ -130,7 +83,7 @@ public class PurchaseTests
         GameRunningData.m_pIns.m_bIsKugouChannel = true;
         Host.Frames(5);
         Host.Exceptions.Clear();
-        Press("\"/UI Root/InitPanel\"", "Invoke_CharacterPanel");
+        Play.Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
         Assert.Contains("YKLoading()", AndroidActivity.Calls);
         Assert.Empty(Host.Exceptions);
     }
@@ -144,13 +97,13 @@ public class PurchaseTests
         Play.StartServer(DateTime.Today.AddDays(1).AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss"));
         Play.StartGame();
         Host.Exceptions.Clear();
-        Press("/PopPackageLogic", "Invoke_ButtomVipTipBuy");
+        Play.Send("/PopPackageLogic", "Invoke_ButtomVipTipBuy");
         Confirm();
         Assert.Equal("Billing(231)", AndroidActivity.Calls.Last());
         Assert.Equal(0, Singleton<VipRunningData>.Instance.CurVipLevel);
 
         AndroidActivity.BillingSucceeds = true;
-        Press("/PopPackageLogic", "Invoke_ButtomVipTipBuy");
+        Play.Send("/PopPackageLogic", "Invoke_ButtomVipTipBuy");
         Confirm();
         Assert.Equal(1, Singleton<VipRunningData>.Instance.CurVipLevel);
         Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("CurVipLevel", 0));
@@ -158,9 +111,9 @@ public class PurchaseTests
 
         // The new day's award of the gold level: 50 gems and a pre-run item of each kind, once the
         // server's time has ticked past midnight.
-        int gem = Gem;
-        Assert.True(Play.Until(() => Gem > gem));
-        Assert.Equal(gem + 50, Gem);
+        int gem = Play.Gems;
+        Assert.True(Play.Until(() => Play.Gems > gem));
+        Assert.Equal(gem + 50, Play.Gems);
         Assert.Equal(1, Count(ItemType.IBDash));
         Assert.Equal(1, Count(ItemType.IBPlane));
         Assert.Empty(Host.Exceptions);
@@ -171,22 +124,23 @@ public class PurchaseTests
 
     static void CandyShortfall()
     {
-        Heroes();
-        Press("\"/UI Root/CharacterPanel\"", "Invoke_Powerups");
+        Play.StartWithoutTutorial();
+        Play.OpenCharacterPanel();
+        Play.Send("/UI Root/CharacterPanel", "Invoke_Powerups");
         Host.Exceptions.Clear();
 
         // 200 gems for 98000 coins, with no gems: more than the 150-candy pack covers.
-        Assert.Equal("", Play.Cmd("send \"/UI Root/PowerupsPanel\" Invoke_CoinsExchange \"/UI Root/PowerupsPanel/ExchangeBtn3\""));
-        Press("\"/UI Root/PopPackage/NeedMoreCoinCandyTip(Clone)\"", "Invoke_GetMoreCoinCandyYES");
+        Play.Send("/UI Root/PowerupsPanel", "Invoke_CoinsExchange", 0, "/UI Root/PowerupsPanel/ExchangeBtn3");
+        Play.Send("/UI Root/PopPackage/NeedMoreCoinCandyTip(Clone)", "Invoke_GetMoreCoinCandyYES");
         Assert.Equal("30元", Play.Label("/PopPackageLogic/PriceLeb"));
         Assert.Equal("250棒棒糖", Play.Label("/PopPackageLogic/ItemLeb"));
         AndroidActivity.BillingSucceeds = true;
         Confirm();
         Assert.Equal("Billing(17)", AndroidActivity.Calls.Last());
-        Assert.Equal(500, Gem);
+        Assert.Equal(500, Play.Gems);
 
-        Press("\"/UI Root/PowerupsPanel\"", "BuyCandy1");
-        Assert.Equal(520, Gem);
+        Play.Send("/UI Root/PowerupsPanel", "BuyCandy1");
+        Assert.Equal(520, Play.Gems);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -195,42 +149,43 @@ public class PurchaseTests
 
     static void PaidRevive()
     {
-        StartRun();
+        Play.StartWithoutTutorial();
+        Play.OpenCharacterPanel();
+        Play.StartRun();
         Host.Exceptions.Clear();
 
-        FirstDeath();
-
-        // Then today's quiz (given up here), then the 0.1 yuan package, which revives when paid.
-        Die();
-        Press(Revive, "Invoke_BuyRevive");
-        Press("\"/UI Root/PreAnswerPanel\"", "AnswerQuit");
-        Press(Revive, "Invoke_BuyRevive");
-        Press(SpecialOffer, "Invoke_BuySpecialOfferPackage");
+        // The first death's free revive, then today's quiz (given up here), then the 0.1 yuan
+        // package, which revives when paid.
+        Play.Die();
+        Play.Send(Play.ReviveTip, "Invoke_BuyRevive");
+        Play.Send("/UI Root/PreAnswerPanel", "AnswerQuit");
+        Play.Send(Play.ReviveTip, "Invoke_BuyRevive");
+        Play.Send(SpecialOffer, "Invoke_BuySpecialOfferPackage");
         Confirm();
         Assert.Equal("Billing(2)", AndroidActivity.Calls.Last());
         Assert.True(RoleControl.m_pIns.m_bDead);
         AndroidActivity.BillingSucceeds = true;
-        Press(Revive, "Invoke_BuyRevive");
-        Press(SpecialOffer, "Invoke_BuySpecialOfferPackage");
+        Play.Send(Play.ReviveTip, "Invoke_BuyRevive");
+        Play.Send(SpecialOffer, "Invoke_BuySpecialOfferPackage");
         Confirm();
         Assert.False(RoleControl.m_pIns.m_bDead);
 
         // Then the 2 yuan revive (20 gems with the first) and the 4 yuan super revive.
         AndroidActivity.BillingSucceeds = false;
-        Die();
-        int gem = Gem;
-        Press(Revive, "Invoke_BuyRevive");
+        Play.Die();
+        int gem = Play.Gems;
+        Play.Send(Play.ReviveTip, "Invoke_BuyRevive");
         Confirm();
         Assert.Equal("Billing(13)", AndroidActivity.Calls.Last());
         Assert.True(RoleControl.m_pIns.m_bDead);
         AndroidActivity.BillingSucceeds = true;
-        Press(Revive, "Invoke_BuyRevive");
+        Play.Send(Play.ReviveTip, "Invoke_BuyRevive");
         Confirm();
         Assert.False(RoleControl.m_pIns.m_bDead);
-        Assert.Equal(gem + 20, Gem);
+        Assert.Equal(gem + 20, Play.Gems);
 
-        Die();
-        Press(Revive, "Invoke_BuySuperRevive");
+        Play.Die();
+        Play.Send(Play.ReviveTip, "Invoke_BuySuperRevive");
         Confirm();
         Assert.Equal("Billing(14)", AndroidActivity.Calls.Last());
         Assert.False(RoleControl.m_pIns.m_bDead);
@@ -243,18 +198,19 @@ public class PurchaseTests
 
     static void OneClickMaxLevel()
     {
-        Heroes();
-        Press("\"/UI Root/CharacterPanel\"", "Invoke_Upgrade");
+        Play.StartWithoutTutorial();
+        Play.OpenCharacterPanel();
+        Play.Send("/UI Root/CharacterPanel", "Invoke_Upgrade");
         Host.Exceptions.Clear();
         RoleRunningInfoBase hero = GameRunningData.m_pIns.CurHeroInfo.RoleRunningInfoObj;
-        Press("\"/UI Root/UpgradePanel\"", "Invoke_UpgradeAllByOneClick");
+        Play.Send("/UI Root/UpgradePanel", "Invoke_UpgradeAllByOneClick");
         Assert.Equal("12元", Play.Label("/PopPackageLogic/PriceLeb"));
         Confirm();
         Assert.Equal("Billing(15)", AndroidActivity.Calls.Last());
         Assert.True(hero.GetPropertyCurLevel(RolePropertyType.HP) < RolePropertyManager.MAX_LEVEL);
 
         AndroidActivity.BillingSucceeds = true;
-        Press("\"/UI Root/UpgradePanel\"", "Invoke_UpgradeAllByOneClick");
+        Play.Send("/UI Root/UpgradePanel", "Invoke_UpgradeAllByOneClick");
         Confirm();
         Assert.Equal(RolePropertyManager.MAX_LEVEL, hero.GetPropertyCurLevel(RolePropertyType.HP));
         Assert.Equal(RolePropertyManager.MAX_LEVEL, hero.GetPropertyCurLevel(RolePropertyType.Attack));
@@ -267,22 +223,23 @@ public class PurchaseTests
     static void Share()
     {
         Play.StartServer();
-        StartRun();
-        FirstDeath();
-        Die();
-        Press(Revive, "Invoke_ResurrectNoReturn");
+        Play.StartWithoutTutorial();
+        Play.OpenCharacterPanel();
+        Play.StartRun();
+        Play.Die();
+        Play.Send(Play.ReviveTip, "Invoke_ResurrectNoReturn");
         Host.Frames(150);
         Host.Exceptions.Clear();
-        int gem = Gem;
-        Press("\"/UI Root/FinishPanel\"", "Invoke_Share");
-        Press("\"/UI Root/PopPackage/HighScoreShareTip(Clone)\"", "Invoke_ShareWEIXIN");
+        int gem = Play.Gems;
+        Play.Send("/UI Root/FinishPanel", "Invoke_Share");
+        Play.Send("/UI Root/PopPackage/HighScoreShareTip(Clone)", "Invoke_ShareWEIXIN");
         Assert.Equal("ShareWeixin()", AndroidActivity.Calls.Last());
-        Assert.Equal(gem + 2, Gem);
+        Assert.Equal(gem + 2, Play.Gems);
         Assert.Equal(1, LocalInfoLogic.m_pIns.GetInt("TodayShareAwardGet", 0));
 
-        Press("\"/UI Root/FinishPanel\"", "Invoke_Share");
-        Press("\"/UI Root/PopPackage/HighScoreShareTip(Clone)\"", "Invoke_ShareQZONE");
-        Assert.Equal(gem + 2, Gem);
+        Play.Send("/UI Root/FinishPanel", "Invoke_Share");
+        Play.Send("/UI Root/PopPackage/HighScoreShareTip(Clone)", "Invoke_ShareQZONE");
+        Assert.Equal(gem + 2, Play.Gems);
         Assert.Empty(Host.Exceptions);
     }
 }

@@ -17,13 +17,6 @@ public class QinZiTests
         Host.Seed(1);
     }
 
-    /// <summary>A button of a panel under /UI Root, then a few frames.</summary>
-    static void Send(string panel, string method, int frames = 5)
-    {
-        string output = Play.Cmd("send \"/UI Root/" + panel + "\" " + method, "frames " + frames);
-        Assert.True(output.Length == 0, output + "(panel " + UILogic.m_pIns.CurPanelName + ")");
-    }
-
     /// <summary>A button of the tip or panel carrying T, then a few frames.</summary>
     static void Press<T>(string method, int frames = 5) where T : Component
     {
@@ -37,38 +30,13 @@ public class QinZiTests
         return tip != null && tip.gameObject.activeInHierarchy;
     }
 
-    static int Gems => (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue;
-
-    static int Chips => StudyItemTool.ChipLst.Sum(chip => (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[chip].ItemCount);
+    static int Chips => StudyItemTool.ChipLst.Sum(Play.Collected);
 
     /// <summary>From the hero panel through the pre-run shop into a run, started with the first tap.</summary>
     static void Run(int frames = 100)
     {
-        Send("CharacterPanel", "Invoke_StartGame");
-        Send("ItemBeginPanel", "Invoke_StartGame");
-        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+        Play.StartRun();
         Play.Cmd("key W", "frames " + frames);
-    }
-
-    /// <summary>
-    /// The runner dies until the revive tip shows: the first death of a player brings the mother's
-    /// free revive, taken before dying again.
-    /// </summary>
-    static void Die()
-    {
-        RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
-        Host.Frames(60);
-        if (!GameUIController.m_pIns.haveShowResurrect)
-        {
-            // The mother's bubble: a tap shows all its text, the next takes the revive.
-            GameObject mask = PKTutorialDialogManager.m_pIns.DialogObj.transform.FindChild("Mask").gameObject;
-            mask.SendMessage("OnClick");
-            mask.SendMessage("OnClick");
-            Press<ResurrectTip>("Invoke_BuyRevive", 300);
-            RoleControl.m_pIns.enterDeath(DEATH_TYPE.BLOCK);
-            Host.Frames(60);
-        }
-        Assert.True(GameUIController.m_pIns.haveShowResurrect);
     }
 
     /// <summary>Rounds of the question panel started and left at once with back (each uses a chance).</summary>
@@ -76,10 +44,10 @@ public class QinZiTests
     {
         for (int round = 0; round < count; round++)
         {
-            Send("QuestionPanel", "Invoke_StartAnswer");
+            Play.Send("/UI Root/QuestionPanel", "Invoke_StartAnswer");
             Play.Cmd("key Escape", "frames 5");
             Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
-            Send("InitPanel", "Invoke_QuestionButton");
+            Play.Send("/UI Root/InitPanel", "Invoke_QuestionButton");
         }
     }
 
@@ -99,27 +67,27 @@ public class QinZiTests
     static void QuestionRound()
     {
         StartWithoutTutorial();
-        Send("InitPanel", "Invoke_QuestionButton");
+        Play.Send("/UI Root/InitPanel", "Invoke_QuestionButton");
         Assert.Equal(PANEL_NAME.QUESTION_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal("10", Play.Label("/UI Root/QuestionPanel/RemainChanceTxt"));
 
         // A round left half-way pays the right answers so far.
         int chips = Chips;
-        Send("QuestionPanel", "Invoke_StartAnswer");
-        Send("QuestionPanel", "Invoke_Choice" + "ABCD"[QuestionLogic.Instance.CurQuestion.QAnswerIndex]);
+        Play.Send("/UI Root/QuestionPanel", "Invoke_StartAnswer");
+        Play.Send("/UI Root/QuestionPanel", "Invoke_Choice" + "ABCD"[QuestionLogic.Instance.CurQuestion.QAnswerIndex]);
         Play.Cmd("key Escape", "frames 5");
         Assert.Equal(chips + 1, Chips);
-        Send("InitPanel", "Invoke_QuestionButton");
+        Play.Send("/UI Root/InitPanel", "Invoke_QuestionButton");
 
         // Eight more left at once; the last one is played: right, wrong, right, wrong, right.
         LeaveRounds(8);
         chips = Chips;
-        Send("QuestionPanel", "Invoke_StartAnswer");
+        Play.Send("/UI Root/QuestionPanel", "Invoke_StartAnswer");
         Assert.Equal(QuestionState.ANSWER, QuestionPanelLogic.m_pIns.CurQuestionState);
         for (int i = 0; i < QuestionLogic.QUESTION_COUNT; i++)
         {
             int option = (QuestionLogic.Instance.CurQuestion.QAnswerIndex + i % 2) % 4;
-            Send("QuestionPanel", "Invoke_Choice" + "ABCD"[option], 60);
+            Play.Send("/UI Root/QuestionPanel", "Invoke_Choice" + "ABCD"[option], 60);
         }
 
         Assert.Equal(QuestionState.FINISH, QuestionPanelLogic.m_pIns.CurQuestionState);
@@ -128,7 +96,7 @@ public class QinZiTests
         Assert.Equal(0, PlayerPrefs.GetInt("TodayAnswerChance"));
         Assert.True(Shown<NoAnswerChanceTip>());
         Press<NoAnswerChanceTip>("Invoke_HaveNoChanceOK");
-        Send("QuestionPanel", "Invoke_StartAnswer");
+        Play.Send("/UI Root/QuestionPanel", "Invoke_StartAnswer");
         Assert.True(Shown<MoreAnswerChanceTip>());
         Assert.Equal(QuestionState.REGULATION, QuestionPanelLogic.m_pIns.CurQuestionState);
         Assert.Empty(Host.Exceptions);
@@ -140,27 +108,27 @@ public class QinZiTests
     static void MoreAnswerChances()
     {
         StartWithoutTutorial();
-        Send("InitPanel", "Invoke_QuestionButton");
+        Play.Send("/UI Root/InitPanel", "Invoke_QuestionButton");
         LeaveRounds(10);
-        Send("QuestionPanel", "Invoke_StartAnswer");
+        Play.Send("/UI Root/QuestionPanel", "Invoke_StartAnswer");
         Assert.True(Shown<MoreAnswerChanceTip>());
 
         // No gems: the gem pack is offered; unpaid, nothing is bought.
         Press<MoreAnswerChanceTip>("Invoke_MoreAnswerChanceYes");
         Assert.True(PopPackageLogic.m_pIns.SecConfirmTipObj.activeSelf);
         Play.Cmd("send /PopPackageLogic Invoke_SecConfirmTip_OK", "frames 2");
-        Assert.Equal(0, Gems);
+        Assert.Equal(0, Play.Gems);
         Assert.Equal(0, PlayerPrefs.GetInt("TodayAnswerChance"));
 
         // Paid: the pack's gems buy the chances once its success tip is closed.
-        Send("QuestionPanel", "Invoke_StartAnswer");
+        Play.Send("/UI Root/QuestionPanel", "Invoke_StartAnswer");
         Press<MoreAnswerChanceTip>("Invoke_MoreAnswerChanceYes");
         AndroidActivity.BillingSucceeds = true;
         Play.Cmd("send /PopPackageLogic Invoke_SecConfirmTip_OK", "frames 2");
-        int paid = Gems;
+        int paid = Play.Gems;
         Assert.True(paid >= 20);
         Press<SuccessPayTip>("Invoke_CloseSuccessBuy");
-        Assert.Equal(paid - 10, Gems);
+        Assert.Equal(paid - 10, Play.Gems);
         Assert.Equal(5, PlayerPrefs.GetInt("TodayAnswerChance"));
         Assert.Equal("5", Play.Label("/UI Root/QuestionPanel/RemainChanceTxt"));
         Assert.Empty(Host.Exceptions);
@@ -174,31 +142,31 @@ public class QinZiTests
     static void PreRunQuiz()
     {
         StartWithoutTutorial(("GEM", 5));
-        Send("InitPanel", "Invoke_CharacterPanel");
-        Send("CharacterPanel", "Invoke_StartGame");
+        Play.OpenCharacterPanel();
+        Play.Send("/UI Root/CharacterPanel", "Invoke_StartGame");
         Assert.Equal(PANEL_NAME.ITEMBEGIN_PANEL, UILogic.m_pIns.CurPanelName);
         MagicBoxRunningData box = MagicBoxManager.m_pIns.MBRunningData;
 
         // Three free chances a day: a wrong answer grants nothing, a right one a random box.
-        Send("ItemBeginPanel", "Invoke_PrewarAnswer");
+        Play.Send("/UI Root/ItemBeginPanel", "Invoke_PrewarAnswer");
         Assert.True(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
         Answer(false);
         Assert.False(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
         Assert.Equal(-1, box.CurActiveMB);
-        Send("ItemBeginPanel", "Invoke_PrewarAnswer");
+        Play.Send("/UI Root/ItemBeginPanel", "Invoke_PrewarAnswer");
         Answer(true);
         Assert.InRange(box.CurActiveMB, (int)MagicBoxType.MBScore, (int)MagicBoxType.MBHurt);
         Assert.Equal(MagicBoxManager.m_pIns.GetDesc((MagicBoxType)box.CurActiveMB), Play.Label("/UI Root/MagicBoxView/MagicBoxDesc"));
-        Send("ItemBeginPanel", "Invoke_PrewarAnswer");
+        Play.Send("/UI Root/ItemBeginPanel", "Invoke_PrewarAnswer");
         Answer(false);
-        Assert.Equal(5, Gems);
+        Assert.Equal(5, Play.Gems);
 
         // Then each costs 5 gems; short of them the quiz does not open.
-        Send("ItemBeginPanel", "Invoke_PrewarAnswer");
+        Play.Send("/UI Root/ItemBeginPanel", "Invoke_PrewarAnswer");
         Assert.True(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
-        Assert.Equal(0, Gems);
+        Assert.Equal(0, Play.Gems);
         Answer(true);
-        Send("ItemBeginPanel", "Invoke_PrewarAnswer");
+        Play.Send("/UI Root/ItemBeginPanel", "Invoke_PrewarAnswer");
         Assert.False(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
         Assert.Empty(Host.Exceptions);
     }
@@ -209,9 +177,9 @@ public class QinZiTests
     static void QuizRevive()
     {
         StartWithoutTutorial();
-        Send("InitPanel", "Invoke_CharacterPanel");
+        Play.OpenCharacterPanel();
         Run();
-        Die();
+        Play.Die();
 
         // The day's quiz revive: a right answer revives the runner.
         Press<ResurrectTip>("Invoke_BuyRevive");
@@ -223,7 +191,7 @@ public class QinZiTests
         Assert.False(RoleControl.m_pIns.m_bDead);
 
         // Used up: the next revive offers the special package instead.
-        Die();
+        Play.Die();
         Press<ResurrectTip>("Invoke_BuyRevive");
         Assert.False(PreWarAnswerPanelLogic.m_pInstance.PreWarAnsPanel.activeSelf);
         Assert.True(Shown<SpecialOfferPackageTip>());
@@ -235,26 +203,26 @@ public class QinZiTests
     /// <summary>Into the challenge from the start screen: today's sign-in comes first, then the rules and the goal.</summary>
     static void StartQinZi()
     {
-        Send("InitPanel", "Invoke_StartQinZi");
+        Play.Send("/UI Root/InitPanel", "Invoke_StartQinZi");
         Assert.Equal(PANEL_NAME.DAILYLOG_PANEL, UILogic.m_pIns.CurPanelName);
-        Send("DailyLogPanel", "Invoke_GetTodayAward");
-        Send("DailyLogPanel", "Invoke_LogAwardOK");
-        Send("InitPanel", "Invoke_StartQinZi");
+        Play.Send("/UI Root/DailyLogPanel", "Invoke_GetTodayAward");
+        Play.Send("/UI Root/DailyLogPanel", "Invoke_LogAwardOK");
+        Play.Send("/UI Root/InitPanel", "Invoke_StartQinZi");
         Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
-        Send("QinZiPanel", "Invoke_StartQinZiGame");
+        Play.Send("/UI Root/QinZiPanel", "Invoke_StartQinZiGame");
         Assert.Equal("第一局", Play.Label("/UI Root/QinZiPanel/GameNumberTxt"));
     }
 
     /// <summary>A game of the challenge: its goal, a run to the end, and on from the finish panel.</summary>
     static int QinZiGame()
     {
-        Send("QinZiPanel", "Invoke_ContinueIntoQinZiGame");
+        Play.Send("/UI Root/QinZiPanel", "Invoke_ContinueIntoQinZiGame");
         Run();
-        Die();
-        Send("MainPanel", "Invoke_ResurrectNoReturn");
+        Play.Die();
+        Play.Send("/UI Root/MainPanel", "Invoke_ResurrectNoReturn");
         Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
         int result = QinZiLogic.m_pIns.CurrentGameResult;
-        Send("FinishPanel", "Invoke_QinZiContinue");
+        Play.Send("/UI Root/FinishPanel", "Invoke_QinZiContinue");
         return result;
     }
 
@@ -283,11 +251,11 @@ public class QinZiTests
         Assert.Equal(childWon, qinZi.ChildWin);
 
         // The winner's side spins; the promise the reels stop on is shown on the challenge panel.
-        Send("QinZiResultPanel", "Invoke_StartQinZiLottory", 300);
+        Play.Send("/UI Root/QinZiResultPanel", "Invoke_StartQinZiLottory", 300);
         Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.StartsWith(childWon ? "爸爸妈妈" : "宝宝", Play.Label("/UI Root/QinZiPanel/LottoryResultTxt"));
         Assert.Equal(childWon ? "宝宝赢了！转动转盘，爸爸妈妈要遵守约定哦！" : "爸爸妈妈赢了！转动转盘，宝宝要遵守约定哦！", Play.Label("/UI Root/QinZiPanel/AwardAbide"));
-        Send("QinZiPanel", "Invoke_QinZiReturnBtn");
+        Play.Send("/UI Root/QinZiPanel", "Invoke_QinZiReturnBtn");
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.False(qinZi.IsInQinZiMode);
         Assert.Empty(Host.Exceptions);
@@ -300,19 +268,19 @@ public class QinZiTests
     {
         StartWithoutTutorial();
         StartQinZi();
-        Send("QinZiPanel", "Invoke_ContinueIntoQinZiGame");
+        Play.Send("/UI Root/QinZiPanel", "Invoke_ContinueIntoQinZiGame");
         Run();
         Play.Cmd("key Escape", "frames 5");
         Assert.Equal(PANEL_NAME.PAUSE_PANEL, UILogic.m_pIns.CurPanelName);
 
         // Back to the menu asks first; "no" stays in the game.
-        Send("PausePanel", "Invoke_BackToMenu");
+        Play.Send("/UI Root/PausePanel", "Invoke_BackToMenu");
         Assert.True(Shown<QinZiExitTip>());
         Press<QinZiExitTip>("InvokeQinZiExitNo");
         Assert.False(Shown<QinZiExitTip>());
         Assert.True(QinZiLogic.m_pIns.IsInQinZiMode);
 
-        Send("PausePanel", "Invoke_BackToMenu");
+        Play.Send("/UI Root/PausePanel", "Invoke_BackToMenu");
         Press<QinZiExitTip>("Invoke_QinZiExitYes");
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.False(QinZiLogic.m_pIns.IsInQinZiMode);
@@ -328,7 +296,7 @@ public class QinZiTests
         StartQinZi();
         Play.Cmd("key Escape", "frames 5");
         Assert.Equal(PANEL_NAME.QINZI_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.True(Play.Find("/UI Root/QinZiPanel/State0") != null);
+        Assert.True(GameObject.Find("/UI Root/QinZiPanel/State0") != null);
         Play.Cmd("key Escape", "frames 5");
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.False(QinZiLogic.m_pIns.IsInQinZiMode);
@@ -343,31 +311,30 @@ public class QinZiTests
     static void EndOfRunLottery()
     {
         StartWithoutTutorial();
-        Send("InitPanel", "Invoke_CharacterPanel");
+        Play.OpenCharacterPanel();
         Run(5);
         CurStatistics run = RoleRunLogic.m_pIns.CurStatisticsInfo;
-        for (int i = 0; i < 10000 && run.Gold < LotteryManager.LotteryRunningData.COIN_PER_DRAW && !RoleControl.m_pIns.m_bDead; i++)
-            Host.Frame();
+        Play.Until(() => run.Gold >= LotteryManager.LotteryRunningData.COIN_PER_DRAW || RoleControl.m_pIns.m_bDead, 10000);
         Assert.True(run.Gold >= LotteryManager.LotteryRunningData.COIN_PER_DRAW);
-        Die();
+        Play.Die();
 
         // Declining the revive: one draw (the lottery power-up at level 0), spun on the lottery panel.
-        Send("MainPanel", "Invoke_ResurrectNoReturn");
+        Play.Send("/UI Root/MainPanel", "Invoke_ResurrectNoReturn");
         Assert.True(Shown<LotteryPanelLogic>());
         Assert.Equal("1", Play.Label("/UI Root/LotteryPanel/LotteryCountTxt"));
-        int gold = (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue;
+        int gold = Play.Gold;
         Host.Seed(14); // a draw that wins coins
-        Send("LotteryPanel", "Invoke_Spin", 200);
+        Play.Send("/UI Root/LotteryPanel", "Invoke_Spin", 200);
         Assert.Equal(0, LotteryManager.m_pIns.LRunningData.LotteryCount);
         Assert.Equal("0", Play.Label("/UI Root/LotteryPanel/LotteryCountTxt"));
         int won;
         LotteryManager.m_pIns.RewardMap.TryGetValue(ChipType.Coin, out won);
         Assert.True(won > 0);
-        Assert.Equal(gold + won, (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue);
+        Assert.Equal(gold + won, Play.Gold);
         Assert.Equal("金币 x" + won + "\n", Play.Label("/UI Root/LotteryPanel/RewardListTxt"));
 
         // Then the finish panel, and back from it to the heroes as after any run.
-        Send("LotteryPanel", "Invoke_Return", 150);
+        Play.Send("/UI Root/LotteryPanel", "Invoke_Return", 150);
         Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.False(Shown<LotteryPanelLogic>());
         Play.Cmd("key Escape", "frames 5");

@@ -9,23 +9,12 @@ using Xunit;
 /// </summary>
 public class RunTests
 {
-    const string Init = "\"/UI Root/InitPanel\"";
-    const string Character = "\"/UI Root/CharacterPanel\"";
-    const string ItemBegin = "\"/UI Root/ItemBeginPanel\"";
     const string Main = "\"/UI Root/MainPanel\"";
 
     static RoleControl Runner { get { return RoleControl.m_pIns; } }
     static CurStatistics Stats { get { return RoleRunLogic.m_pIns.CurStatisticsInfo; } }
-    static int Gems { get { return GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
 
     #region Helpers
-    /// <summary>START, the first hero, the pre-run shop's START: the run waits for the first tap.</summary>
-    static void StartRun()
-    {
-        Play.Cmd("send " + Init + " Invoke_CharacterPanel", "frames 5", "send " + Character + " Invoke_StartGame", "frames 5",
-            "send " + ItemBegin + " Invoke_StartGame", "frames 5");
-    }
-
     /// <summary>
     /// Runs on until the runner dies (at most 5 minutes of play), changing lane toward the next
     /// obstacle ahead; a tip's bubble is tapped away.
@@ -35,8 +24,8 @@ public class RunTests
         for (int i = 0; i < 15000 && !Runner.m_bDead; i++)
         {
             Host.Frame();
-            if (GameUIController.m_pIns.m_PauseGame && Dialog() != null)
-                TapDialog();
+            if (GameUIController.m_pIns.m_PauseGame && Play.Dialog() != null)
+                Play.TapDialog();
             if (i % 5 == 0)
                 SteerToNextObstacle();
         }
@@ -98,26 +87,13 @@ public class RunTests
         return found;
     }
 
-    /// <summary>The bubble of a tip in the run (PKTutorialDialogManager's dialogs), or null.</summary>
-    static GameObject Dialog()
-    {
-        GameObject dialog = PKTutorialDialogManager.m_pIns.DialogObj;
-        return dialog != null && dialog.name.EndsWith("(Clone)") ? dialog : null;
-    }
-
-    /// <summary>Taps the bubble: the first tap shows the whole text, the second goes on.</summary>
-    static void TapDialog()
-    {
-        for (int i = 0; i < 2 && Dialog() != null; i++)
-            Play.Cmd("send \"/UI Root/PopPackage/PKTutorialDialogManager/" + Dialog().name + "/Mask\" OnClick", "frames 1");
-    }
-
     /// <summary>A run under way: started, the first tap given, 100 frames (2 s) run; the same roads each time.</summary>
     static void Running()
     {
         Play.StartWithoutTutorial();
         Host.Seed(1);
-        StartRun();
+        Play.OpenCharacterPanel();
+        Play.StartRun();
         Play.Cmd("key W", "frames 100");
     }
     #endregion
@@ -129,10 +105,10 @@ public class RunTests
     static void StartARun()
     {
         Play.StartWithoutTutorial();
-        StartRun();
+        Play.OpenCharacterPanel();
+        Play.StartRun();
 
         // The run's panel is up and the game waits, paused, for the first tap.
-        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.True(GameUIController.m_pIns.m_PauseGame);
         Assert.Equal(1, GameRunningData.m_pIns.CurHeroType);
         Play.Cmd("frames 50");
@@ -235,18 +211,18 @@ public class RunTests
     static void Items()
     {
         Running();
-        Assert.Equal(0, Gems);
+        Assert.Equal(0, Play.Gems);
 
         // None left: the mini shop opens, paused; with no gems, buying asks to pay for a gem pack.
         Play.Cmd("send " + Main + " Invoke_UseIPShield", "frames 1");
         Assert.True(GameUIController.m_pIns.m_PauseGame);
-        Assert.NotNull(Play.Find("/UI Root/MainPanel/IPShieldInShop"));
+        Assert.NotNull(GameObject.Find("/UI Root/MainPanel/IPShieldInShop"));
         Play.Cmd("send " + Main + " Invoke_BuyIPShield", "frames 1");
         Assert.False(RoleRunLogic.m_pIns.BeInShield);
         Assert.Equal("5元", PopPackageLogic.m_pIns.PriceLeb.text);
         AndroidActivity.BillingSucceeds = true;
         Play.Cmd("send /PopPackageLogic Invoke_SecConfirmTip_OK", "frames 2");
-        int gems = Gems;
+        int gems = Play.Gems;
         Assert.True(gems >= 20);
         Play.Cmd("send " + Main + " Invoke_ReturnFromShop", "frames 1");
         Assert.False(GameUIController.m_pIns.m_PauseGame);
@@ -258,7 +234,7 @@ public class RunTests
             SteerToNextObstacle();
         }
         Play.Cmd("send " + Main + " Invoke_UseIPShield", "send " + Main + " Invoke_BuyIPShield", "frames 1");
-        Assert.Equal(gems - 3, Gems);
+        Assert.Equal(gems - 3, Play.Gems);
         Assert.True(RoleRunLogic.m_pIns.BeInShield);
         Assert.False(GameUIController.m_pIns.m_PauseGame);
 
@@ -285,7 +261,7 @@ public class RunTests
         // Heal: at full HP nothing is spent; after a hit it heals.
         Play.Cmd("send " + Main + " Invoke_UseIPHealHP", "frames 1");
         Assert.False(GameUIController.m_pIns.m_PauseGame);
-        Assert.Equal(gems - 6, Gems);
+        Assert.Equal(gems - 6, Play.Gems);
         for (int i = 0; i < 3000 && Stats.GetHP() == Stats.MaxHP; i++)
         {
             Host.Frame();
@@ -294,7 +270,7 @@ public class RunTests
         hp = Stats.GetHP();
         Play.Cmd("send " + Main + " Invoke_UseIPHealHP", "send " + Main + " Invoke_BuyIPHealHP", "frames 1");
         Assert.True(Stats.GetHP() > hp);
-        Assert.Equal(gems - 9, Gems);
+        Assert.Equal(gems - 9, Play.Gems);
         Assert.Equal((gems - 9).ToString(), LocalInfoLogic.m_pIns.GetInt("GEM").ToString());
         Assert.Empty(Host.Exceptions);
     }
@@ -325,47 +301,43 @@ public class RunTests
         // Quit: back to the hero choice, the run stopped; starting again starts a new run.
         Play.Cmd("key Escape", "frames 1", "send \"/UI Root/PausePanel\" Invoke_BackToMenu", "frames 50");
         Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.True(GameUIController.m_pIns.m_PauseGame);
-        Play.Cmd("send " + Character + " Invoke_StartGame", "frames 5", "send " + ItemBegin + " Invoke_StartGame", "frames 5");
-        Assert.Equal(PANEL_NAME.MAIN_PANEL, UILogic.m_pIns.CurPanelName);
+        Play.StartRun();
         Assert.Equal(0f, Stats.Length);
         Assert.Empty(Host.Exceptions);
     }
     #endregion
 
     #region 15-17 death, the free revive, the finish panel, restart
-    const string Tip = "\"/UI Root/MainPanel/rescurrectRootTrans/ResurrectTip(Clone)\"";
-
     [Fact]
     public void TheFirstDeathRevivesFreeTheNextEndsOnTheFinishPanelWithRewardsSavedAndARestart() => Sandbox.Run(typeof(RunTests), nameof(Death));
 
     static void Death()
     {
         Running();
-        int gold = GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue;
+        int gold = Play.Gold;
         RunUntilDeath();
 
         // The first death of the install: Mum's bubble offers a revive for free.
         Play.Cmd("frames 60");
         Assert.Equal(0, Stats.GetHP());
         Assert.True(GameUIController.m_pIns.m_PauseGame);
-        TapDialog();
-        Assert.NotNull(Play.Find(Tip.Trim('"')));
-        Play.Cmd("send " + Tip + " Invoke_BuyRevive", "frames 200");
+        Play.TapDialog();
+        Assert.NotNull(GameObject.Find(Play.ReviveTip));
+        Play.Send(Play.ReviveTip, "Invoke_BuyRevive", 200);
         Assert.False(Runner.m_bDead);
         Assert.Equal(Stats.MaxHP, Stats.GetHP());
         float length = Stats.Length;
         Play.Cmd("frames 100");
         Assert.True(Stats.Length > length + 10f);
-        Assert.Equal(0, Gems);
+        Assert.Equal(0, Play.Gems);
 
         RunUntilDeath();
         // The second: the revive tip; declined, the lottery for the run's coins (left at once),
         // then the finish panel shows the run, and its coins are added to the saved gold.
         Play.Cmd("frames 60");
-        Assert.NotNull(Play.Find(Tip.Trim('"')));
-        Play.Cmd("send " + Tip + " Invoke_ResurrectNoReturn", "frames 5");
+        Assert.NotNull(GameObject.Find(Play.ReviveTip));
+        Play.Send(Play.ReviveTip, "Invoke_ResurrectNoReturn");
         Assert.True(LotteryManager.m_pIns.LRunningData.LotteryCount > 0);
         Play.Cmd("send \"/UI Root/LotteryPanel\" Invoke_Return", "frames 60");
         Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
@@ -396,23 +368,23 @@ public class RunTests
         Running();
         RunUntilDeath();
         Play.Cmd("frames 60");
-        TapDialog();
-        Play.Cmd("send " + Tip + " Invoke_BuyRevive", "frames 200");
+        Play.TapDialog();
+        Play.Send(Play.ReviveTip, "Invoke_BuyRevive", 200);
 
         // The next revive offer (today's quiz) has the VIP tip beside it; paying 6 yuan for VIP
         // gold turns the offer into a free revive.
         RunUntilDeath();
         Play.Cmd("frames 60");
-        Assert.Equal("答对题目,免费复活！", Play.Label(Tip.Trim('"') + "/FreeReadVideo_TitleTxt"));
+        Assert.Equal("答对题目,免费复活！", Play.Label(Play.ReviveTip + "/FreeReadVideo_TitleTxt"));
         Play.Cmd("send /PopPackageLogic Invoke_ButtomVipTipBuy");
         Assert.Equal("6元", PopPackageLogic.m_pIns.PriceLeb.text);
         AndroidActivity.BillingSucceeds = true;
         Play.Cmd("send /PopPackageLogic Invoke_SecConfirmTip_OK", "frames 2");
         AndroidActivity.BillingSucceeds = false;
         Assert.Equal(1, Singleton<VipRunningData>.Instance.CurVipLevel);
-        Assert.Equal("贵族免费复活", Play.Label(Tip.Trim('"') + "/FreeReadVideo_TitleTxt"));
+        Assert.Equal("贵族免费复活", Play.Label(Play.ReviveTip + "/FreeReadVideo_TitleTxt"));
         int calls = AndroidActivity.Calls.Count;
-        Play.Cmd("send " + Tip + " Invoke_BuyRevive", "frames 200");
+        Play.Send(Play.ReviveTip, "Invoke_BuyRevive", 200);
         Assert.False(Runner.m_bDead);
         Assert.Equal(calls, AndroidActivity.Calls.Count);
         Assert.Equal(0, Singleton<VipRunningData>.Instance.FreeReviveCount);
@@ -420,7 +392,7 @@ public class RunTests
         // Used up: the next offer is no longer free.
         RunUntilDeath();
         Play.Cmd("frames 60");
-        Assert.NotEqual("贵族免费复活", Play.Label(Tip.Trim('"') + "/FreeReadVideo_TitleTxt"));
+        Assert.NotEqual("贵族免费复活", Play.Label(Play.ReviveTip + "/FreeReadVideo_TitleTxt"));
         Assert.Empty(Host.Exceptions);
     }
     #endregion

@@ -15,14 +15,6 @@ public class SuitTests
         Play.TakeDailyAward();
     }
 
-    static void Send(string path, string method)
-    {
-        Play.Cmd("send \"" + path + "\" " + method, "frames 5");
-    }
-
-    static int Gems { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GEM].CurrencyValue; } }
-    static int Gold { get { return (int)GameRunningData.m_pIns.CurrencyInfoMap[CURRENCY_TYPE.GOLD].CurrencyValue; } }
-    static int Collected(StudyItemType _type) { return (int)GameRunningData.m_pIns.CollectionManager.PersistantCollectionMap[_type].ItemCount; }
     static ChangeSuitManager Suits { get { return Singleton<ChangeSuitManager>.Instance; } }
 
     /// <summary>Whether the running model of a hero wears the suit part mounted at its slot of that name.</summary>
@@ -52,23 +44,23 @@ public class SuitTests
     {
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(150);
-        Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
-        Send(Preview, "Invoke_ChangeSuitBtn");
+        Play.OpenCharacterPanel();
+        Play.Send(Preview, "Invoke_ChangeSuitBtn");
         Assert.Equal("100", Play.Label(Preview + "/SuitCandyPriceNum"));
 
-        Send("/UI Root/SuitCharacterPanel", "Invoke_CharacterPanelBuySuitBtn");
-        Send("/UI Root/PopPackage/BuyNewSuitTip(Clone)", "Invoke_BuyNewSuitBtn");
-        Assert.Equal(50, Gems);
+        Play.Send("/UI Root/SuitCharacterPanel", "Invoke_CharacterPanelBuySuitBtn");
+        Play.Send("/UI Root/PopPackage/BuyNewSuitTip(Clone)", "Invoke_BuyNewSuitBtn");
+        Assert.Equal(50, Play.Gems);
         Assert.True(Suits.RoleThisSuitIsUnlock(HeroType.BHSon, 2));
         Assert.Equal(2, Suits.ThisRoleNowSuitIndex(HeroType.BHSon));
         Assert.True(Wears(HeroType.BHSon, "BigHead_NewYear_MZ"));
         Assert.Equal("大头儿子的新年装", Play.Label("/UI Root/PopPackage/GetClothesSuccessPopTip(Clone)/suitNameTxt"));
 
         // Back to suit 1 and on to suit 2 again: both are owned, so each is worn at once.
-        Send(Preview, "Invoke_ChangeSuitBtn");
+        Play.Send(Preview, "Invoke_ChangeSuitBtn");
         Assert.Equal(1, Suits.ThisRoleNowSuitIndex(HeroType.BHSon));
         Assert.False(Wears(HeroType.BHSon, "BigHead_NewYear_MZ"));
-        Send(Preview, "Invoke_ChangeSuitBtn");
+        Play.Send(Preview, "Invoke_ChangeSuitBtn");
         Assert.Equal(2, Suits.ThisRoleNowSuitIndex(HeroType.BHSon));
         Assert.True(Wears(HeroType.BHSon, "BigHead_NewYear_BB"));
         Assert.Empty(Host.Exceptions);
@@ -80,26 +72,26 @@ public class SuitTests
     static void PreviewLocked()
     {
         Play.StartWithoutTutorial();
-        Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
+        Play.OpenCharacterPanel();
 
         // Suit 2 is also sold for lanterns; suit 3 only for gems.
-        Send(Preview, "Invoke_ChangeSuitBtn");
+        Play.Send(Preview, "Invoke_ChangeSuitBtn");
         Assert.Equal(2, Suits.ThisRolePreviewSuitIndex(HeroType.BHSon));
         Assert.Equal("100", Play.Label(Preview + "/SuitAccessUseLantTxt"));
         Assert.Equal("奔跑50米自动回血1点", Play.Label(Preview + "/SuitDescTxt"));
-        Send(Preview, "Invoke_ChangeSuitBtnTwo");
+        Play.Send(Preview, "Invoke_ChangeSuitBtnTwo");
         Assert.Equal(3, Suits.ThisRolePreviewSuitIndex(HeroType.BHSon));
-        Assert.Null(Play.Find(Preview + "/SuitAccessUseLantObj"));
+        Assert.Null(GameObject.Find(Preview + "/SuitAccessUseLantObj"));
         Assert.Equal("200", Play.Label(Preview + "/SuitCandyPriceNum"));
         Assert.Equal("葫芦娃装", Play.Label(Preview + "/SuitNameTxt"));
         Assert.Equal(1, Suits.ThisRoleNowSuitIndex(HeroType.BHSon));
         Assert.False(Wears(HeroType.BHSon, "BH_Huluwa_Head"));
 
         // The second toggle turns back to suit 1; heroes without a suit 3 ignore it.
-        Send(Preview, "Invoke_ChangeSuitBtnTwo");
+        Play.Send(Preview, "Invoke_ChangeSuitBtnTwo");
         Assert.Equal(1, Suits.ThisRolePreviewSuitIndex(HeroType.BHSon));
-        Send("/UI Root/CharacterPanel", "Invoke_NextPresentShowRole");
-        Send(Preview, "Invoke_ChangeSuitBtnTwo");
+        Play.Send("/UI Root/CharacterPanel", "Invoke_NextPresentShowRole");
+        Play.Send(Preview, "Invoke_ChangeSuitBtnTwo");
         Assert.Equal(1, Suits.ThisRolePreviewSuitIndex(HeroType.BHFather));
         Assert.Empty(Host.Exceptions);
     }
@@ -111,26 +103,26 @@ public class SuitTests
     {
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(50);
-        Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
-        Send(Preview, "Invoke_ChangeSuitBtn");
-        Send("/UI Root/SuitCharacterPanel", "Invoke_CharacterPanelBuySuitBtn");
+        Play.OpenCharacterPanel();
+        Play.Send(Preview, "Invoke_ChangeSuitBtn");
+        Play.Send("/UI Root/SuitCharacterPanel", "Invoke_CharacterPanelBuySuitBtn");
         // 50 gems short: the 15 yuan pack of 100 candies (Item10).
         Assert.Equal("仅需15元", Play.Label("/UI Root/PopPackage/BuyNewSuitTip(Clone)/BuySuitNeedMoney"));
-        Send("/UI Root/PopPackage/BuyNewSuitTip(Clone)/BuyButton", "OnClick");
-        Send("/PopPackageLogic", "Invoke_SecConfirmTip_OK");
+        Play.Send("/UI Root/PopPackage/BuyNewSuitTip(Clone)/BuyButton", "OnClick");
+        Play.Send("/PopPackageLogic", "Invoke_SecConfirmTip_OK");
         Host.Frames(5);
         Assert.Contains("Billing(10)", AndroidActivity.Calls);
-        Assert.Equal(50, Gems);
+        Assert.Equal(50, Play.Gems);
         Assert.False(Suits.RoleThisSuitIsUnlock(HeroType.BHSon, 2));
         Assert.Equal(1, Suits.ThisRoleNowSuitIndex(HeroType.BHSon));
 
         // Paid: the candies come, and closing the success pop-up buys the suit with them.
         AndroidActivity.BillingSucceeds = true;
-        Send("/UI Root/SuitCharacterPanel", "Invoke_CharacterPanelBuySuitBtn");
-        Send("/UI Root/PopPackage/BuyNewSuitTip(Clone)/BuyButton", "OnClick");
-        Send("/PopPackageLogic", "Invoke_SecConfirmTip_OK");
-        Send("/PopPackageLogic", "Invoke_CloseSuccessBuy");
-        Assert.Equal(50 + 200 - 100, Gems); // the first candy pack bought counts double
+        Play.Send("/UI Root/SuitCharacterPanel", "Invoke_CharacterPanelBuySuitBtn");
+        Play.Send("/UI Root/PopPackage/BuyNewSuitTip(Clone)/BuyButton", "OnClick");
+        Play.Send("/PopPackageLogic", "Invoke_SecConfirmTip_OK");
+        Play.Send("/PopPackageLogic", "Invoke_CloseSuccessBuy");
+        Assert.Equal(50 + 200 - 100, Play.Gems); // the first candy pack bought counts double
         Assert.True(Suits.RoleThisSuitIsUnlock(HeroType.BHSon, 2));
         Assert.True(Wears(HeroType.BHSon, "BigHead_NewYear_MZ"));
         Assert.Empty(Host.Exceptions);
@@ -144,24 +136,24 @@ public class SuitTests
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(30);
         GameRunningData.m_pIns.UpdateGold(50000);
-        Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
+        Play.OpenCharacterPanel();
         for (int i = 0; i < 4; i++)
-            Send("/UI Root/CharacterPanel", "Invoke_NextPresentShowRole");
-        Send(Preview, "Invoke_ChangeSuitBtn");
-        Send("/UI Root/SuitCharacterPanel", "Invoke_CharacterPanelBuySuitBtn");
+            Play.Send("/UI Root/CharacterPanel", "Invoke_NextPresentShowRole");
+        Play.Send(Preview, "Invoke_ChangeSuitBtn");
+        Play.Send("/UI Root/SuitCharacterPanel", "Invoke_CharacterPanelBuySuitBtn");
         // 56000 coins short: 200 gems would buy 98000, and 170 gems more come in the 30 yuan pack (Item23).
         Assert.Equal("金币不足，使用200棒棒糖兑换98000金币", Play.Label("/UI Root/PopPackage/BuyNewSuitTip(Clone)/BuySuitNeedCandyToBuy"));
-        Send("/UI Root/PopPackage/BuyNewSuitTip(Clone)/BuyButton", "OnClick");
-        Send("/PopPackageLogic", "Invoke_SecConfirmTip_OK");
+        Play.Send("/UI Root/PopPackage/BuyNewSuitTip(Clone)/BuyButton", "OnClick");
+        Play.Send("/PopPackageLogic", "Invoke_SecConfirmTip_OK");
         Assert.Contains("Billing(17)", AndroidActivity.Calls);
-        Assert.Equal(50000, Gold);
-        Assert.Equal(30, Gems);
+        Assert.Equal(50000, Play.Gold);
+        Assert.Equal(30, Play.Gems);
         Assert.False(Suits.RoleThisSuitIsUnlock(HeroType.XiaoMing, 2));
 
         GameRunningData.m_pIns.UpdateGold(60000);
-        Send("/UI Root/SuitCharacterPanel", "Invoke_CharacterPanelBuySuitBtn");
-        Send("/UI Root/PopPackage/BuyNewSuitTip(Clone)", "Invoke_BuyNewSuitBtn");
-        Assert.Equal(4000, Gold);
+        Play.Send("/UI Root/SuitCharacterPanel", "Invoke_CharacterPanelBuySuitBtn");
+        Play.Send("/UI Root/PopPackage/BuyNewSuitTip(Clone)", "Invoke_BuyNewSuitBtn");
+        Assert.Equal(4000, Play.Gold);
         Assert.True(Suits.RoleThisSuitIsUnlock(HeroType.XiaoMing, 2));
         Assert.Empty(Host.Exceptions);
     }
@@ -175,16 +167,17 @@ public class SuitTests
     {
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGem(240);
-        Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
-        Send("/UI Root/CharacterPanel", "Invoke_NextPresentShowRole");
-        Send("/UI Root/CharacterPanel", "Invoke_NextPresentShowRole");
+        Play.OpenCharacterPanel();
+        Play.Send("/UI Root/CharacterPanel", "Invoke_NextPresentShowRole");
+        Play.Send("/UI Root/CharacterPanel", "Invoke_NextPresentShowRole");
         // The locked hero with one suit to buy: the hero and its suit together.
-        Send("/UI Root/CharacterPanel", "Invoke_StartGame");
-        Send("/UI Root/PopPackage/UnlockNewRoleTip(Clone)", "Invoke_CandyEnoughBuyBtn");
+        Play.Send("/UI Root/CharacterPanel", "Invoke_StartGame");
+        Play.Send("/UI Root/PopPackage/UnlockNewRoleTip(Clone)", "Invoke_CandyEnoughBuyBtn");
         Assert.Equal(2, Suits.ThisRoleNowSuitIndex(HeroType.BHMother));
         Assert.Equal(HeroType.BHMother, GameRunningData.m_pIns.CurHeroType);
 
-        Play.Cmd("send \"/UI Root/CharacterPanel\" Invoke_StartGame", "frames 20", "send \"/UI Root/ItemBeginPanel\" Invoke_StartGame", "frames 20", "key UpArrow", "frames 100");
+        Play.StartRun();
+        Play.Cmd("key UpArrow", "frames 100");
         CurStatistics run = RoleRunLogic.m_pIns.CurStatisticsInfo;
         RoleRunLogic.m_pIns.BeAttack(DEATH_TYPE.BLOCK, run.MaxHP);
         Host.Frames(200);
@@ -207,19 +200,19 @@ public class SuitTests
     {
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.CollectionManager.GetItem(StudyItemType.LANTERN, 100);
-        Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
-        Send("/UI Root/CharacterPanel", "Invoke_EnterLanternShop");
-        Send(Shop + "/OptionItem0/ClothesGrid/SuitItem2", "Invoke_ClothesExchange");
-        Send(Shop, "Invoke_Return");
+        Play.OpenCharacterPanel();
+        Play.Send("/UI Root/CharacterPanel", "Invoke_EnterLanternShop");
+        Play.Send(Shop + "/OptionItem0/ClothesGrid/SuitItem2", "Invoke_ClothesExchange");
+        Play.Send(Shop, "Invoke_Return");
 
-        Play.Cmd("send \"/UI Root/CharacterPanel\" Invoke_StartGame", "frames 20", "send \"/UI Root/ItemBeginPanel\" Invoke_StartGame", "frames 20", "key UpArrow", "frames 5");
+        Play.StartRun();
+        Play.Cmd("key UpArrow", "frames 5");
         CurStatistics run = RoleRunLogic.m_pIns.CurStatisticsInfo;
         RoleRunLogic.m_pIns.BeAttack(DEATH_TYPE.BLOCK, 10);
         int hp = run.GetHP();
         foreach (int metres in new[] { 49, 51, 99, 101 })
         {
-            for (int i = 0; i < 1000 && run.Length < metres; i++)
-                Host.Frame();
+            Play.Until(() => run.Length >= metres, 1000);
             Assert.Equal(hp + metres / 50, run.GetHP());
         }
         Assert.Empty(Host.Exceptions);
@@ -234,20 +227,20 @@ public class SuitTests
     {
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.CollectionManager.GetItem(StudyItemType.LANTERN, 150);
-        Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
-        Send("/UI Root/CharacterPanel", "Invoke_EnterLanternShop");
+        Play.OpenCharacterPanel();
+        Play.Send("/UI Root/CharacterPanel", "Invoke_EnterLanternShop");
         Assert.Equal("150", Play.Label(Shop + "/lanternNumText"));
 
-        Send(Shop + "/OptionItem0/ClothesGrid/SuitItem2", "Invoke_ClothesExchange");
-        Assert.Equal(50, Collected(StudyItemType.LANTERN));
+        Play.Send(Shop + "/OptionItem0/ClothesGrid/SuitItem2", "Invoke_ClothesExchange");
+        Assert.Equal(50, Play.Collected(StudyItemType.LANTERN));
         Assert.Equal(2, Suits.ThisRoleNowSuitIndex(HeroType.BHSon));
-        Assert.Null(Play.Find(Shop + "/OptionItem0/ClothesGrid/SuitItem2"));
+        Assert.Null(GameObject.Find(Shop + "/OptionItem0/ClothesGrid/SuitItem2"));
 
-        Send(Shop, "Invoke_SpringFestivalGift");
-        Send(Shop + "/OptionItem1/GiftGrid/GiftItem4", "Invoke_GiftExchange");
-        Assert.Equal(40, Collected(StudyItemType.LANTERN));
-        Assert.Equal(30, Gems);
-        Assert.Null(Play.Find(Shop + "/OptionItem1/GiftGrid/GiftItem4"));
+        Play.Send(Shop, "Invoke_SpringFestivalGift");
+        Play.Send(Shop + "/OptionItem1/GiftGrid/GiftItem4", "Invoke_GiftExchange");
+        Assert.Equal(40, Play.Collected(StudyItemType.LANTERN));
+        Assert.Equal(30, Play.Gems);
+        Assert.Null(GameObject.Find(Shop + "/OptionItem1/GiftGrid/GiftItem4"));
         Assert.Equal("棒棒糖 30", Play.Label("/UI Root/PopPackage/ExchangeAwardSuccessTip(Clone)/root/giftAwardItemPrefab(Clone)/descAndCountTxt"));
         Assert.Empty(Host.Exceptions);
         Play.Restart(typeof(SuitTests), nameof(LanternShopRestarted));
@@ -257,12 +250,12 @@ public class SuitTests
     static void LanternShopRestarted(string prefs)
     {
         Restart(prefs);
-        Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
-        Send("/UI Root/CharacterPanel", "Invoke_EnterLanternShop");
-        Send(Shop, "Invoke_SpringFestivalGift");
-        Assert.Null(Play.Find(Shop + "/OptionItem1/GiftGrid/GiftItem4"));
-        Assert.NotNull(Play.Find(Shop + "/OptionItem1/GiftGrid/GiftItem0"));
-        Assert.Null(Play.Find(Shop + "/OptionItem0/ClothesGrid/SuitItem2"));
+        Play.OpenCharacterPanel();
+        Play.Send("/UI Root/CharacterPanel", "Invoke_EnterLanternShop");
+        Play.Send(Shop, "Invoke_SpringFestivalGift");
+        Assert.Null(GameObject.Find(Shop + "/OptionItem1/GiftGrid/GiftItem4"));
+        Assert.NotNull(GameObject.Find(Shop + "/OptionItem1/GiftGrid/GiftItem0"));
+        Assert.Null(GameObject.Find(Shop + "/OptionItem0/ClothesGrid/SuitItem2"));
         Assert.Empty(Host.Exceptions);
     }
 
@@ -273,24 +266,24 @@ public class SuitTests
     {
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.CollectionManager.GetItem(StudyItemType.LANTERN, 30);
-        Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
-        Send("/UI Root/CharacterPanel", "Invoke_EnterLanternShop");
+        Play.OpenCharacterPanel();
+        Play.Send("/UI Root/CharacterPanel", "Invoke_EnterLanternShop");
 
-        Send(Shop + "/OptionItem0/ClothesGrid/SuitItem0", "Invoke_ClothesExchange");
-        Assert.NotNull(Play.Find("/UI Root/PopPackage/ExchangeFailTip(Clone)"));
+        Play.Send(Shop + "/OptionItem0/ClothesGrid/SuitItem0", "Invoke_ClothesExchange");
+        Assert.NotNull(GameObject.Find("/UI Root/PopPackage/ExchangeFailTip(Clone)"));
         Assert.False(Suits.RoleThisSuitIsUnlock(HeroType.BHFather, 2));
-        Send(Shop, "Invoke_CloseExPanel");
+        Play.Send(Shop, "Invoke_CloseExPanel");
 
         // The 40-lantern gift is out of reach; the 10-lantern one can be taken again and again.
-        Send(Shop, "Invoke_SpringFestivalGift");
-        Send(Shop + "/OptionItem1/GiftGrid/GiftItem1", "Invoke_GiftExchange");
-        Assert.NotNull(Play.Find("/UI Root/PopPackage/ExchangeFailTip(Clone)"));
-        Assert.Equal(0, Gems);
-        Send(Shop + "/OptionItem1/GiftGrid/GiftItem0", "Invoke_GiftExchange");
-        Send(Shop + "/OptionItem1/GiftGrid/GiftItem0", "Invoke_GiftExchange");
-        Assert.Equal(12000, Gold);
-        Assert.Equal(10, Collected(StudyItemType.LANTERN));
-        Assert.NotNull(Play.Find(Shop + "/OptionItem1/GiftGrid/GiftItem0"));
+        Play.Send(Shop, "Invoke_SpringFestivalGift");
+        Play.Send(Shop + "/OptionItem1/GiftGrid/GiftItem1", "Invoke_GiftExchange");
+        Assert.NotNull(GameObject.Find("/UI Root/PopPackage/ExchangeFailTip(Clone)"));
+        Assert.Equal(0, Play.Gems);
+        Play.Send(Shop + "/OptionItem1/GiftGrid/GiftItem0", "Invoke_GiftExchange");
+        Play.Send(Shop + "/OptionItem1/GiftGrid/GiftItem0", "Invoke_GiftExchange");
+        Assert.Equal(12000, Play.Gold);
+        Assert.Equal(10, Play.Collected(StudyItemType.LANTERN));
+        Assert.NotNull(GameObject.Find(Shop + "/OptionItem1/GiftGrid/GiftItem0"));
         Assert.Empty(Host.Exceptions);
     }
     #endregion
@@ -308,21 +301,21 @@ public class SuitTests
         {
             SignIn(day);
             Assert.Equal(PANEL_NAME.DAILYLOG_PANEL, UILogic.m_pIns.CurPanelName);
-            Send(Daily, "Invoke_GetTodayAward");
-            Send(Daily, "Invoke_LogAwardOK");
+            Play.Send(Daily, "Invoke_GetTodayAward");
+            Play.Send(Daily, "Invoke_LogAwardOK");
         }
         Assert.Equal(3, PlayerPrefs.GetInt("ThisWeekSignNumber"));
 
         // The third sign-in's chest: 10 gems, 40 father chips and one draw of box D.
         Host.Frames(250);
         string item = Play.Label(Daily + "/text_RandItemName"), count = Play.Label(Daily + "/text_RandtemNumber");
-        Send(Daily, "Invoke_CloseOpenBox");
-        Send(Daily, "Invoke_AddUpLogAwardOK");
+        Play.Send(Daily, "Invoke_CloseOpenBox");
+        Play.Send(Daily, "Invoke_AddUpLogAwardOK");
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal(50, Collected(StudyItemType.FatherChip));
+        Assert.Equal(50, Play.Collected(StudyItemType.FatherChip));
         int boxCoins = item == "金币" ? int.Parse(count) : 0;
-        Assert.Equal(15, Gems);
-        Assert.Equal(1000 + boxCoins, Gold);
+        Assert.Equal(15, Play.Gems);
+        Assert.Equal(1000 + boxCoins, Play.Gold);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -334,25 +327,25 @@ public class SuitTests
         Play.StartWithoutTutorial();
         // A first sign-in on a Sunday ends its week: the Monday after starts a new one.
         SignIn("2100-01-03 10:00:00");
-        Send(Daily, "Invoke_GetTodayAward");
-        Assert.Equal(3000, Gold);
-        Send(Daily, "Invoke_LogAwardOK");
+        Play.Send(Daily, "Invoke_GetTodayAward");
+        Assert.Equal(3000, Play.Gold);
+        Play.Send(Daily, "Invoke_LogAwardOK");
         SignIn("2100-01-04 10:00:00");
         Assert.Equal(PANEL_NAME.DAILYLOG_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.Equal(0, PlayerPrefs.GetInt("LoginDayOfWeek0"));
-        Send(Daily, "Invoke_GetTodayAward");
-        Send(Daily, "Invoke_LogAwardOK");
+        Play.Send(Daily, "Invoke_GetTodayAward");
+        Play.Send(Daily, "Invoke_LogAwardOK");
         Assert.Equal(1, PlayerPrefs.GetInt("ThisWeekSignNumber"));
 
         // The same day again: no panel, no award.
         SignIn("2100-01-04 18:00:00");
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
-        Assert.Equal(4000, Gold);
+        Assert.Equal(4000, Play.Gold);
 
         // Sunday still counts in this week, the next Monday starts another.
         SignIn("2100-01-10 10:00:00");
-        Send(Daily, "Invoke_GetTodayAward");
-        Send(Daily, "Invoke_LogAwardOK");
+        Play.Send(Daily, "Invoke_GetTodayAward");
+        Play.Send(Daily, "Invoke_LogAwardOK");
         Assert.Equal(2, PlayerPrefs.GetInt("ThisWeekSignNumber"));
         SignIn("2100-01-11 10:00:00");
         Assert.Equal(0, PlayerPrefs.GetInt("ThisWeekSignNumber"));
@@ -372,12 +365,12 @@ public class SuitTests
         foreach (string day in new[] { "2100-01-04 10:00:00", "2100-01-05 10:00:00", "2100-01-06 10:00:00" })
         {
             SignIn(day);
-            Send(Daily, "Invoke_GetTodayAward");
-            Send(Daily, "Invoke_LogAwardOK");
+            Play.Send(Daily, "Invoke_GetTodayAward");
+            Play.Send(Daily, "Invoke_LogAwardOK");
         }
         // Tuesday's 2 planes, and the chest's 1 in place of 40 chips (its random draw holds no plane in box D).
         Assert.Equal(planes + 3, ItemClassManager.m_pIns.GetItemSurplusNumber(GameLogicNew.ItemLogic.ItemType.IBPlane));
-        Assert.Equal(0, Collected(StudyItemType.FatherChip));
+        Assert.Equal(0, Play.Collected(StudyItemType.FatherChip));
         Assert.Empty(Host.Exceptions);
     }
     #endregion
@@ -400,7 +393,7 @@ public class SuitTests
 
     static bool Shown(string _tip)
     {
-        return Play.Find("/UI Root/PopPackage/" + _tip + "(Clone)") != null;
+        return GameObject.Find("/UI Root/PopPackage/" + _tip + "(Clone)") != null;
     }
 
     /// <summary>The character panel's pop-up (the private rule that re-checks itself by name).</summary>
