@@ -2,10 +2,11 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// Runs the accelerate and decelerate pads on the runner: the pad's speed change lasts its Duration,
-/// then RestoreSpeed takes it off again. Only one pad acts at a time, so a new pad (or a bounce) ends
-/// the last one first. The change is undone only while the run speed is still the one it set; a run
-/// restarted in between (RoleControl.Reset) keeps its fresh speed.
+/// Runs the speed pads on the runner: an accelerate or decelerate pad changes the speed for its
+/// Duration, a bounce (BounceTrickLogic) for its time in the air, then RestoreSpeed takes the change
+/// off again. Only one pad acts at a time, so a new pad ends the last one first. The change is undone
+/// only while the run speed is still the one it set; a run restarted in between (RoleControl.Reset)
+/// keeps its fresh speed.
 /// </summary>
 public class AccelerateTrickLogic
 {
@@ -26,6 +27,8 @@ public class AccelerateTrickLogic
     private bool inChange = false;
     private float deltaSpeed;
     private float changedSpeed;
+    /// <summary> Ends the state of the pad that acts (accelerating or bouncing). </summary>
+    private Action endState;
 
     private AccelerateTrickLogic()
     {
@@ -47,15 +50,29 @@ public class AccelerateTrickLogic
     private void changeSpeed(SpeedTrickInfo _info)
     {
         RestoreSpeed();
-        BounceTrickLogic.m_pIns.RestoreSpeed();
+        ChangeSpeed(RoleControl.m_pIns.m_runSpeed * (_info.SpeedRate - 1f), _info.Duration, endAccelerate);
+        RoleRunLogic.m_pIns.CurStatisticsInfo.Score += _info.Score;
+    }
 
-        deltaSpeed = RoleControl.m_pIns.m_runSpeed * (_info.SpeedRate - 1f);
+    private static void endAccelerate()
+    {
+        RoleControl.m_pIns.BInAccelerateState = false;
+        RoleControl.m_pIns.HideAcceEff();
+    }
+
+    /// <summary>
+    /// Adds _deltaSpeed to the run speed for _duration seconds; _endState runs when it is taken off.
+    /// The pad that acted before must already be ended (RestoreSpeed).
+    /// </summary>
+    public void ChangeSpeed(float _deltaSpeed, float _duration, Action _endState)
+    {
+        deltaSpeed = _deltaSpeed;
         RoleControl.m_pIns.m_runSpeed += deltaSpeed;
         changedSpeed = RoleControl.m_pIns.m_runSpeed;
+        endState = _endState;
         inChange = true;
-        RoleRunLogic.m_pIns.CurStatisticsInfo.Score += _info.Score;
 
-        timer.Reset(DRIVE_TYPE.ONCE, _info.Duration);
+        timer.Reset(DRIVE_TYPE.ONCE, _duration);
         timer.StartCount();
     }
 
@@ -71,7 +88,6 @@ public class AccelerateTrickLogic
         {
             RoleControl.m_pIns.m_runSpeed -= deltaSpeed;
         }
-        RoleControl.m_pIns.BInAccelerateState = false;
-        RoleControl.m_pIns.HideAcceEff();
+        endState();
     }
 }

@@ -372,11 +372,6 @@ public class ActivityLogic :MonoBehaviour
 	public void FetchInfo(string _idg, string _secretKey, string _channelID, Action<string, Action<string>, Action<string>> _requestServer, IActivityView _activityView)
 	{
 		activityView = _activityView;
-		if (_requestServer == null)
-		{
-			onFailNoServer();
-			return;
-		}
 		_requestServer(url + "?idg=" + _idg + "&channel_id=" + _channelID + "&sign=" + ServerCommon.Md5Sum(_idg + _channelID + _secretKey), onSuccess, onFail);
 	}
 

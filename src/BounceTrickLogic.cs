@@ -1,11 +1,7 @@
-using System;
-using UnityEngine;
-
 /// <summary>
 /// Runs the bounce pads on the runner: RoleControl jumps the pad's height on its next grounded frame,
 /// and while in the air (twice the time to the top of the jump) its speed along the road is the pad's
-/// ZSpeed. Like AccelerateTrickLogic, one pad acts at a time and the speed goes back only while it is
-/// still the one the bounce set.
+/// ZSpeed. The speed change is AccelerateTrickLogic's, so one pad acts at a time.
 /// </summary>
 public class BounceTrickLogic
 {
@@ -22,46 +18,15 @@ public class BounceTrickLogic
         }
     }
 
-    private Timer timer;
-    private bool inBounce = false;
-    private float deltaSpeed;
-    private float changedSpeed;
-
-    private BounceTrickLogic()
-    {
-        timer = new Timer(DRIVE_TYPE.ONCE, 0, new Action(RestoreSpeed));
-    }
-
     public void StartBounce(BounceTrick _trick)
     {
-        RestoreSpeed();
         AccelerateTrickLogic.m_pIns.RestoreSpeed();
 
         float timeToTop = RoleControl.m_pIns.GetTimeLength(_trick.Info.YHeight);
         RoleControl.m_pIns.ActiveJump();
 
-        deltaSpeed = _trick.Info.ZSpeed - RoleControl.m_pIns.m_runSpeed;
-        RoleControl.m_pIns.m_runSpeed += deltaSpeed;
-        changedSpeed = RoleControl.m_pIns.m_runSpeed;
-        inBounce = true;
         RoleControl.m_pIns.BInBounceState = true;
-
-        timer.Reset(DRIVE_TYPE.ONCE, timeToTop * 2f);
-        timer.StartCount();
-    }
-
-    public void RestoreSpeed()
-    {
-        timer.PauseCount(true);
-        if (!inBounce)
-        {
-            return;
-        }
-        inBounce = false;
-        if (Mathf.Approximately(RoleControl.m_pIns.m_runSpeed, changedSpeed))
-        {
-            RoleControl.m_pIns.m_runSpeed -= deltaSpeed;
-        }
-        RoleControl.m_pIns.BInBounceState = false;
+        AccelerateTrickLogic.m_pIns.ChangeSpeed(_trick.Info.ZSpeed - RoleControl.m_pIns.m_runSpeed, timeToTop * 2f,
+            () => RoleControl.m_pIns.BInBounceState = false);
     }
 }

@@ -46,7 +46,7 @@ public class ClientRankLogic
         StartTime = DateTime.Parse(_json["start_time"].ToString());
         EndTime = DateTime.Parse(_json["end_time"].ToString());
         Singleton<RankConfigManager>.Instance.LimitReviveCount = int.Parse(_json["revive_limit"].ToString());
-        LastRankLst = parseLst(_json["last_rank_list"]);
+        LastRankLst = ItemManager<RankItem>.Parse(_json["last_rank_list"]);
         MyRank = parseMy(_json["my_rank"]);
         hasSeason = true;
         CallUpdate();
@@ -66,22 +66,10 @@ public class ClientRankLogic
     public void UpdateCurRankLst(JsonData _json, bool _afterGame)
     {
         int _lastRank = MyRank == null ? 0 : MyRank.Rank;
-        CurRankLst = parseLst(_json["rank_list"]);
+        CurRankLst = ItemManager<RankItem>.Parse(_json["rank_list"]);
         MyRank = parseMy(_json["my_rank"]);
         PreRank = _lastRank;
         RankRise = _afterGame && MyRank != null && (_lastRank == 0 || MyRank.Rank < _lastRank);
-    }
-
-    private IList<RankItem> parseLst(JsonData _json)
-    {
-        IList<RankItem> _lst = new List<RankItem>();
-        for (int i = 0; i < _json.Count; i++)
-        {
-            RankItem _item = new RankItem();
-            _item.Init(_json[i]);
-            _lst.Add(_item);
-        }
-        return _lst;
     }
 
     private RankItem parseMy(JsonData _json)

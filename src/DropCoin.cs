@@ -1,21 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// A coin dropped by a chest monster or boss. It waits where it fell, or is pulled to the player
-/// in the sorb state, and adds m_Value gold to the run when the player reaches it.
+/// A coin dropped by a chest monster or boss. It waits where it fell and adds m_Value gold to the
+/// run when the player comes within a unit of it.
 /// </summary>
 public class DropCoin : MonoBehaviour
 {
     public int m_Value = 1;
 
-    private DropCoinState state = DropCoinState.Coin_Wait;
-
     /// <summary>
-    /// Sent by SendMessage("SetState", ...) from the code that drops the coin.
+    /// Sent by SendMessage("SetState", ...) from the code that drops the coin; it is only ever
+    /// told to wait, which is what it does.
     /// </summary>
     public void SetState(DropCoinState _state)
     {
-        state = _state;
     }
 
     void Update()
@@ -24,14 +22,9 @@ public class DropCoin : MonoBehaviour
         {
             return;
         }
-        // Measured from half a unit above the player's feet; pulling widens the reach to 2.
+        // Measured from half a unit above the player's feet.
         Vector3 heroPos = RoleControl.m_pIns.transform.position + Vector3.up * 0.5f;
-        if (state == DropCoinState.Coin_Sorb)
-        {
-            transform.position += (heroPos - transform.position).normalized * Time.deltaTime * Common.COIN_SORB_SPEED;
-        }
-        float distance = state == DropCoinState.Coin_Sorb ? 2 : 1;
-        if (Vector3.Distance(heroPos, transform.position) < distance)
+        if (Vector3.Distance(heroPos, transform.position) < 1)
         {
             pick();
         }

@@ -1,21 +1,19 @@
 using UnityEngine;
 
 /// <summary>
-/// A gem dropped by a chest monster or boss. It waits where it fell, or is pulled to the player
-/// in the sorb state, and adds m_Value gems to the run when the player reaches it.
+/// A gem dropped by a chest monster or boss. It waits where it fell and adds m_Value gems to the
+/// run when the player comes within a unit of it.
 /// </summary>
 public class DropGem : MonoBehaviour
 {
     public int m_Value = 1;
 
-    private DropGemState state = DropGemState.Gem_Wait;
-
     /// <summary>
-    /// Sent by SendMessage("SetState", ...) from the code that drops the gem.
+    /// Sent by SendMessage("SetState", ...) from the code that drops the gem; it is only ever
+    /// told to wait, which is what it does.
     /// </summary>
     public void SetState(DropGemState _state)
     {
-        state = _state;
     }
 
     void Update()
@@ -24,14 +22,9 @@ public class DropGem : MonoBehaviour
         {
             return;
         }
-        // Measured from half a unit above the player's feet; pulling widens the reach to 2.
+        // Measured from half a unit above the player's feet.
         Vector3 heroPos = RoleControl.m_pIns.transform.position + Vector3.up * 0.5f;
-        if (state == DropGemState.Gem_Sorb)
-        {
-            transform.position += (heroPos - transform.position).normalized * Time.deltaTime * Common.COIN_SORB_SPEED;
-        }
-        float distance = state == DropGemState.Gem_Sorb ? 2 : 1;
-        if (Vector3.Distance(heroPos, transform.position) < distance)
+        if (Vector3.Distance(heroPos, transform.position) < 1)
         {
             pick();
         }

@@ -381,7 +381,7 @@ public class GameRunningData : MonoBehaviour
             // Item ids share the ChipType numbers.
             ItemClassManager.m_pIns.GetItem((int)_type, _count, false);
         }
-        else if (_type.IsRoleChip() || _type == ChipType.Cu || _type == ChipType.Ag || _type == ChipType.Au || _type == ChipType.Lantern)
+        else if (_type.IsRoleChip() || _type.IsTicket() || _type == ChipType.Lantern)
         {
             // Chips, tickets and lanterns share the StudyItemType numbers.
             CollectionManager.GetItem((StudyItemType)_type, _count);

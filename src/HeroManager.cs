@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 using GameLogicNew.RoleLogicNew;
 
 /// <summary>
@@ -36,16 +35,11 @@ public class HeroManager
     }
     #endregion
 
-    /// <summary> 跑步动画速度（与RoleControl的默认值相同） </summary>
-    private const float RUN_ANIM_SPEED = 1.2f;
-    /// <summary> 纸飞机相对角色挂点的位置 </summary>
-    private static readonly Vector3 planePos = new Vector3(0f, -0.2f, 0.1f);
-
     private IDictionary<int, HeroConfigInfo> heroInfoMap = new Dictionary<int, HeroConfigInfo>();
 
     private void add(int _roleType, string _roleName, SkillType _skillType, string _unlockNeedStr)
     {
-        heroInfoMap.Add(_roleType, new HeroConfigInfo(_roleType, _roleName, _skillType, _unlockNeedStr, RUN_ANIM_SPEED, planePos));
+        heroInfoMap.Add(_roleType, new HeroConfigInfo(_roleType, _roleName, _skillType, _unlockNeedStr));
     }
 
     public HeroConfigInfo GetHeroInfo(int _roleType)

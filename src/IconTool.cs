@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// </summary>
 public static class IconTool
 {
-    private static readonly IDictionary<StudyItemType, string> itemIconMap = new Dictionary<StudyItemType, string>()
+    private static readonly IDictionary<StudyItemType, string> chipIconMap = new Dictionary<StudyItemType, string>()
     {
         { StudyItemType.MotherChip, "Fragment_Mum" },
         { StudyItemType.FatherChip, "Fragment_Dad" },
@@ -14,12 +14,6 @@ public static class IconTool
         { StudyItemType.SugarChip, "Fragment_Mianhuatang" },
         { StudyItemType.MeiXianChip, "Fragment_Meixian" },
         { StudyItemType.PanadaChip, "Fragment_Panda" },
-        { StudyItemType.Cu, "Icon_Copper" },
-        { StudyItemType.Ag, "Icon_Silver" },
-        { StudyItemType.Au, "Icon_Gold" },
-        { StudyItemType.LANTERN, "Icon_Lantern" },
-        { StudyItemType.Coin, "Icon_Gold" },
-        { StudyItemType.Gem, "Icon_Candy" },
     };
 
     public static string GetIconName(CURRENCY_TYPE _type)
@@ -28,12 +22,11 @@ public static class IconTool
     }
 
     /// <summary>
-    /// A collected item's icon; an item without its own icon gives its type name.
+    /// A role chip's icon.
     /// </summary>
-    public static string GetIconName(StudyItemType _type)
+    public static string GetIconName(StudyItemType _chipType)
     {
-        string _name;
-        return itemIconMap.TryGetValue(_type, out _name) ? _name : _type.ToString();
+        return chipIconMap[_chipType];
     }
 
     /// <summary>

@@ -21,16 +21,6 @@ public struct Int
         return new Int(_value);
     }
 
-    public static bool operator <(Int _left, Int _right)
-    {
-        return _left.value < _right.value;
-    }
-
-    public static bool operator >(Int _left, Int _right)
-    {
-        return _left.value > _right.value;
-    }
-
     public override string ToString()
     {
         return this.value.ToString();

@@ -15,10 +15,9 @@ public class ItemManager<T> where T : Item, new()
     }
 
     /// <summary>
-    /// Builds one entry per element of the array, in order, then hands the new list to the
-    /// callback when there is one.
+    /// One entry per element of the array, in order.
     /// </summary>
-    public virtual void Init(JsonData _json, Action<IList<T>> _callback = null)
+    public static IList<T> Parse(JsonData _json)
     {
         IList<T> _lst = new List<T>();
         for (int i = 0; i < _json.Count; i++)
@@ -27,7 +26,16 @@ public class ItemManager<T> where T : Item, new()
             _item.Init(_json[i]);
             _lst.Add(_item);
         }
-        ItemLst = _lst;
+        return _lst;
+    }
+
+    /// <summary>
+    /// Replaces the entries with those of the array, then hands the new list to the callback when
+    /// there is one.
+    /// </summary>
+    public virtual void Init(JsonData _json, Action<IList<T>> _callback = null)
+    {
+        ItemLst = Parse(_json);
 
         if (_callback != null)
         {

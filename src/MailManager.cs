@@ -37,15 +37,7 @@ public class MailManager : ItemManager<Mail>
     {
         Singleton<ServerLogic>.Instance.GetMailAttachment(UserAccount.Instance.UID, _mail.EmailID, (string _msg) =>
         {
-            string[] _strArray = PKLogic.m_pIns.CorrectAward(_msg.Split(';'));
-            for (int i = 0; i != _strArray.Length; ++i)
-            {
-                string[] _typeAndNum = _strArray[i].Split(':');
-                if (_typeAndNum.Length == 2)
-                {
-                    GameRunningData.m_pIns.AcceptReward(ExMethod.Convert2EnumType<ChipType>(_typeAndNum[0]), int.Parse(_typeAndNum[1]));
-                }
-            }
+            PKLogic.m_pIns.AcceptAwards(_msg.Split(';'));
             _onSuccess();
             _mail.AttachmentMap = null;
         }, _onFail);

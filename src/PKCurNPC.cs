@@ -18,18 +18,16 @@ public class PKCurNPC
         }
     }
 
-    public PKCurNPC(PKNPCType _npcType, int _npcLevel, PKControl _control)
+    public PKCurNPC(PKNPCType _npcType, int _npcLevel)
     {
         NPCType = _npcType;
         NPCLevel = _npcLevel;
-        Control = _control;
         CurStatisticsInfo = new SingleStatistics();
         CurCollectionInfo = new CollectionInfo();
     }
 
     public PKNPCType NPCType { get; private set; }
     public int NPCLevel { get; private set; }
-    public PKControl Control { get; private set; }
     public SingleStatistics CurStatisticsInfo { get; private set; }
     public CollectionInfo CurCollectionInfo { get; private set; }
 

@@ -101,7 +101,7 @@ public class PKLogic
             _ctrl.transform.position = _startPos[i];
             _ctrl.gameObject.SetActive(true);
 
-            PKCurNPC _npc = new PKCurNPC(_npcTypes[i], _npcLevel, _ctrl);
+            PKCurNPC _npc = new PKCurNPC(_npcTypes[i], _npcLevel);
             _ctrl.Init(_npc, playerHPLevel);
             CurNPCMap[_npcTypes[i]] = _npc;
         }
@@ -171,17 +171,19 @@ public class PKLogic
         return (string[])stageAwardMap[_model][_stage].Clone();
     }
 
+    /// <summary>
+    /// Grants each "type:count" entry with the ticket bonus; empty or malformed entries are skipped.
+    /// </summary>
     public void AcceptAwards(string[] _awards)
     {
         string[] _arr = CorrectAward(_awards);
         for (int i = 0; i < _arr.Length; i++)
         {
-            if (_arr[i] == string.Empty)
-            {
-                continue;
-            }
             string[] _typeAndNum = _arr[i].Split(':');
-            GameRunningData.m_pIns.AcceptReward(_typeAndNum[0].Convert2EnumType<ChipType>(), int.Parse(_typeAndNum[1]));
+            if (_typeAndNum.Length == 2)
+            {
+                GameRunningData.m_pIns.AcceptReward(_typeAndNum[0].Convert2EnumType<ChipType>(), int.Parse(_typeAndNum[1]));
+            }
         }
     }
 
@@ -197,11 +199,6 @@ public class PKLogic
         return (int)Singleton<ChangeSuitManager>.Instance.ConfigInfo.SuitConfigInfoMap[HeroType.XiaoMing + "_" + (int)GameRunningData.SuitEffectType.PK].ConfigValue;
     }
 
-    private static bool isTicket(ChipType _type)
-    {
-        return _type == ChipType.Cu || _type == ChipType.Ag || _type == ChipType.Au;
-    }
-
     /// <summary>
     /// "type:count" entries (type as name or number) with the suit's ticket bonus added; other
     /// entries are kept as they are.
@@ -214,7 +211,7 @@ public class PKLogic
         {
             _arr[i] = _awards[i];
             string[] _typeAndNum = _awards[i].Split(':');
-            if (_bonus > 0 && _typeAndNum.Length == 2 && isTicket(_typeAndNum[0].Convert2EnumType<ChipType>()))
+            if (_bonus > 0 && _typeAndNum.Length == 2 && _typeAndNum[0].Convert2EnumType<ChipType>().IsTicket())
             {
                 _arr[i] = _typeAndNum[0] + ":" + (int.Parse(_typeAndNum[1]) + _bonus);
             }
@@ -228,7 +225,7 @@ public class PKLogic
         IDictionary<ChipType, int> _map = new Dictionary<ChipType, int>();
         foreach (KeyValuePair<ChipType, int> kvp in _awardMap)
         {
-            _map.Add(kvp.Key, isTicket(kvp.Key) ? kvp.Value + _bonus : kvp.Value);
+            _map.Add(kvp.Key, kvp.Key.IsTicket() ? kvp.Value + _bonus : kvp.Value);
         }
         return _map;
     }
@@ -296,11 +293,10 @@ public class PKLogic
         public int ThemeID;
         /// <summary> The hero the player ran with, 0 before the turn has been played. </summary>
         public int RoleType;
-        public bool IsWin;
     }
 
     /// <summary>
-    /// The turns of the tournament, saved as "npcType,npcLevel,theme,roleType,win" a turn.
+    /// The turns of the tournament, saved as "npcType,npcLevel,theme,roleType" a turn.
     /// </summary>
     public class PKHistory
     {
@@ -309,13 +305,12 @@ public class PKLogic
             HistoryMap = new Dictionary<int, PKTurnRecord>();
             for (int t = 1; t <= MAX_TURN; t++)
             {
-                string[] _arr = LocalInfoLogic.m_pIns.GetString("PKHistory" + t, "1,1,1,0,0").Split(',');
+                string[] _arr = LocalInfoLogic.m_pIns.GetString("PKHistory" + t, "1,1,1,0").Split(',');
                 PKTurnRecord _record = new PKTurnRecord();
                 _record.NPCType = (PKNPCType)int.Parse(_arr[0]);
                 _record.NPCLevel = int.Parse(_arr[1]);
                 _record.ThemeID = int.Parse(_arr[2]);
                 _record.RoleType = int.Parse(_arr[3]);
-                _record.IsWin = _arr[4] == "1";
                 HistoryMap[t] = _record;
             }
         }
@@ -341,11 +336,10 @@ public class PKLogic
         }
 
         /// <summary>
-        /// Records the result of the turn being played.
+        /// Saves the history once the turn being played is over.
         /// </summary>
         public void FinishPK(bool _win)
         {
-            HistoryMap[PKRunningLogic.m_pIns.TurnID].IsWin = _win;
             Save();
         }
 
@@ -354,7 +348,6 @@ public class PKLogic
             foreach (PKTurnRecord _record in HistoryMap.Values)
             {
                 _record.RoleType = 0;
-                _record.IsWin = false;
             }
             Save();
         }
@@ -365,7 +358,7 @@ public class PKLogic
             {
                 PKTurnRecord _r = kvp.Value;
                 LocalInfoLogic.m_pIns.SetString("PKHistory" + kvp.Key,
-                    (int)_r.NPCType + "," + _r.NPCLevel + "," + _r.ThemeID + "," + _r.RoleType + "," + (_r.IsWin ? 1 : 0));
+                    (int)_r.NPCType + "," + _r.NPCLevel + "," + _r.ThemeID + "," + _r.RoleType);
             }
         }
     }

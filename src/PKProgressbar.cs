@@ -19,7 +19,6 @@ public class PKProgressbar : MonoBehaviour
     private NPCViewLogic npcView;
 
     public PKRoleInfo RoleInfo { get; private set; }
-    public PKNPCInfo NPCInfo { get; private set; }
 
     private float startZ;
 
@@ -39,7 +38,6 @@ public class PKProgressbar : MonoBehaviour
     public void PKInit(PKNPCInfo _npcInfo, PKRoleInfo _roleInfo)
     {
         gameObject.SetActive(true);
-        NPCInfo = _npcInfo;
         RoleInfo = _roleInfo;
         startZ = _roleInfo.CurPos.z;
 
@@ -73,14 +71,12 @@ public class PKProgressbar : MonoBehaviour
 
     public void UpdateRolePos(Vector3 _pos)
     {
-        RoleInfo.CurPos = _pos;
         setIconPos(RoleIcon, _pos.z);
         PKRunningLogic.m_pIns.UpdateRacePos(true, _pos.z);
     }
 
     public void UpdateNPCPos(Vector3 _pos)
     {
-        NPCInfo.CurPos = _pos;
         setIconPos(NPCIcon, _pos.z);
         PKRunningLogic.m_pIns.UpdateRacePos(false, _pos.z);
     }
@@ -93,13 +89,12 @@ public class PKProgressbar : MonoBehaviour
 
     public void UpdateNPCState(PKStatus _status)
     {
-        NPCInfo.CurStatus = _status;
         setIconState(NPCIcon, _status);
     }
 
     private void setIconPos(UISprite _icon, float _posZ)
     {
-        float _rate = System.Math.Max(0f, System.Math.Min(1f, (_posZ - startZ) / (GetFinishLinePosZ() - startZ)));
+        float _rate = Mathf.Clamp01((_posZ - startZ) / (GetFinishLinePosZ() - startZ));
         Vector3 _local = _icon.transform.localPosition;
         _icon.transform.localPosition = new Vector3(BarStartX + (BarEndX - BarStartX) * _rate, _local.y, _local.z);
     }

@@ -7,20 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class PKRunningLogic
 {
-    #region singleton
-    private static PKRunningLogic _pIns = null;
-    public static PKRunningLogic m_pIns
-    {
-        get
-        {
-            if (_pIns == null)
-            {
-                _pIns = new PKRunningLogic();
-            }
-            return _pIns;
-        }
-    }
-    #endregion
+    public static PKRunningLogic m_pIns { get { return Singleton<PKRunningLogic>.Instance; } }
 
     /// <summary> Roads before the scenery may change; more than a race ever builds. </summary>
     private const int PK_ROAD_NUM_TO_CHANGE = 100;

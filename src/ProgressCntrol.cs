@@ -7,17 +7,13 @@ using UnityEngine;
 /// </summary>
 public class ProgressCntrol
 {
-    private int itemType;
     private float maxCondition;
     private float curCondition;
     private bool finished;
 
     public ProgressCntrol(int _itemType, float _maxCondition)
     {
-        itemType = _itemType;
         maxCondition = _maxCondition;
-        curCondition = 0f;
-        finished = false;
 
         if (ProgressManager.m_pIns != null)
         {

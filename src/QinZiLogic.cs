@@ -26,20 +26,7 @@ public class QinZiLogic
         public Int Result;
     }
 
-    #region singleton
-    private static QinZiLogic _pIns = null;
-    public static QinZiLogic m_pIns
-    {
-        get
-        {
-            if (_pIns == null)
-            {
-                _pIns = new QinZiLogic();
-            }
-            return _pIns;
-        }
-    }
-    #endregion
+    public static QinZiLogic m_pIns { get { return Singleton<QinZiLogic>.Instance; } }
 
     public bool IsInQinZiMode;
     /// <summary> Games started so far: 0 before play, then 1 and 2. </summary>

@@ -53,22 +53,9 @@ public class QuestionManager
         }
     }
 
-    #region singleton
-    private static QuestionManager _pIns = null;
-    public static QuestionManager m_pIns
-    {
-        get
-        {
-            if (_pIns == null)
-            {
-                _pIns = new QuestionManager();
-            }
-            return _pIns;
-        }
-    }
-    #endregion
+    public static QuestionManager m_pIns { get { return Singleton<QuestionManager>.Instance; } }
 
-    private QuestionManager()
+    public QuestionManager()
     {
         Config = new QuestionConfig();
     }

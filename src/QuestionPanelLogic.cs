@@ -211,10 +211,10 @@ public class QuestionPanelLogic : BaseWin
     /// </summary>
     public void Invoke_MoreAnswerChanceYes()
     {
-        if (!GameRunningData.m_pIns.CurrencyInfoMap.IsCurrencyEnough(moreChancePrice))
+        if (!GameRunningData.m_pIns.CurrencyInfoMap.IsCurrencyEnoughNoPop(moreChancePrice))
         {
             BuyQuesChance = true;
-            PopPackageLogic.m_pIns.ShowSecConfirmTip(5, 20 + "棒棒糖", buyGems);
+            PopPackageLogic.m_pIns.ShowSecConfirmTip(5, 20 + "棒棒糖", PayManager.m_pIns.Invoke_BuyCandy1);
             return;
         }
         GameRunningData.m_pIns.CurrencyInfoMap.UseCurrency(moreChancePrice);
@@ -222,14 +222,6 @@ public class QuestionPanelLogic : BaseWin
         UpdateRemainChance();
         BuyQuesChance = false;
         SoundController.m_pIns.PlaySoundByName("GetProp");
-    }
-
-    /// <summary>
-    /// The gem pack that the confirm tip buys (20 gems).
-    /// </summary>
-    private void buyGems()
-    {
-        PayManager.m_pIns.callPluginPurchase(PayType.Item9);
     }
 
     public void Invoke_MoreAnswerChancNo()

@@ -5,15 +5,7 @@
 /// </summary>
 public class RankLogic
 {
-    private static RankLogic _pIns = null;
-    public static RankLogic m_pIns
-    {
-        get
-        {
-            if (_pIns == null) _pIns = new RankLogic();
-            return _pIns;
-        }
-    }
+    public static RankLogic m_pIns { get { return Singleton<RankLogic>.Instance; } }
 
     /// <summary>
     /// Set when the last run lifted the player, so the ladder is shown before a new run.
@@ -69,7 +61,7 @@ public class RankLogic
             GameRunningData.m_pIns.UpdateGem(_award.Gem);
             if (_award.ChipObj != null)
             {
-                GameRunningData.m_pIns.CollectionManager.GetItem((StudyItemType)_award.ChipObj.CType, _award.ChipObj.CCount);
+                GameRunningData.m_pIns.AcceptReward(_award.ChipObj);
             }
         }
     }

@@ -7,24 +7,7 @@ using GameLogicNew.RoleLogicNew;
 /// </summary>
 public class RolePropertyManager
 {
-    private RolePropertyManager()
-    {
-    }
-
-    #region 单列模式
-    private static RolePropertyManager _pIns = null;
-    public static RolePropertyManager m_pIns
-    {
-        get
-        {
-            if (_pIns == null)
-            {
-                _pIns = new RolePropertyManager();
-            }
-            return _pIns;
-        }
-    }
-    #endregion
+    public static RolePropertyManager m_pIns { get { return Singleton<RolePropertyManager>.Instance; } }
 
     /// <summary> 最高等级 </summary>
     public const int MAX_LEVEL = 30;

@@ -6,10 +6,9 @@ using System.Collections.Generic;
 /// </summary>
 public class SceneObjManager
 {
-    private static SceneObjManager m_pInstance;
     private IDictionary<SceneObj_ID, SceneObj> m_SceneObjMap;
 
-    private SceneObjManager()
+    public SceneObjManager()
     {
         m_SceneObjMap = new Dictionary<SceneObj_ID, SceneObj>();
         add(SceneObj_ID.BUILDING_1, SceneObj_Base_Type.OBJ_PIRATEBOAT, 1.0f);    // 海盗船
@@ -38,11 +37,7 @@ public class SceneObjManager
 
     public static SceneObjManager GetSingleTon()
     {
-        if (m_pInstance == null)
-        {
-            m_pInstance = new SceneObjManager();
-        }
-        return m_pInstance;
+        return Singleton<SceneObjManager>.Instance;
     }
 
     public SceneObj GetSceneObj(SceneObj_ID _id)

@@ -7,18 +7,7 @@ using System.Collections.Generic;
 /// </summary>
 public class SceneTools
 {
-    private static SceneTools _pIns;
-    public static SceneTools m_pIns
-    {
-        get
-        {
-            if (null == _pIns)
-            {
-                _pIns = new SceneTools();
-            }
-            return _pIns;
-        }
-    }
+    public static SceneTools m_pIns { get { return Singleton<SceneTools>.Instance; } }
 
     /// <summary>
     /// The land and the snow: the two scenes the road tables have roads for.
@@ -34,7 +23,7 @@ public class SceneTools
         for (int i = 0; i < SceneList.Count; i++)
         {
             int next = (int)SceneList[i];
-            if (next != _curSceneIndex && System.Enum.IsDefined(typeof(RoadShapeType), _curSceneIndex * 10 + next))
+            if (next != _curSceneIndex && System.Enum.IsDefined(typeof(RoadShapeType), ((RoadShapeType)_curSceneIndex).GetTransType(SceneList[i])))
             {
                 nextLst.Add(next);
             }

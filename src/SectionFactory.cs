@@ -10,10 +10,9 @@ public class SectionFactory
 {
     public const float SECTION_LENGTH = 30.0f;
 
-    private static SectionFactory m_pInstance;
     private IDictionary<SectionType, SectionInfo> m_SectionMap;
 
-    private SectionFactory()
+    public SectionFactory()
     {
         m_SectionMap = new Dictionary<SectionType, SectionInfo>();
         foreach (SectionType type in Enum.GetValues(typeof(SectionType)))
@@ -30,11 +29,7 @@ public class SectionFactory
 
     public static SectionFactory GetSingleton()
     {
-        if (m_pInstance == null)
-        {
-            m_pInstance = new SectionFactory();
-        }
-        return m_pInstance;
+        return Singleton<SectionFactory>.Instance;
     }
 
     /// <summary>

@@ -6,25 +6,12 @@ using System.Collections.Generic;
 /// </summary>
 public class SkillManager
 {
-    private SkillManager()
+    public SkillManager()
     {
         SkillConfigObj = new SkillConfig();
     }
 
-    #region 单列模式
-    private static SkillManager _pIns = null;
-    public static SkillManager m_pIns
-    {
-        get
-        {
-            if (_pIns == null)
-            {
-                _pIns = new SkillManager();
-            }
-            return _pIns;
-        }
-    }
-    #endregion
+    public static SkillManager m_pIns { get { return Singleton<SkillManager>.Instance; } }
 
     #region 配置
     public class SkillConfig

@@ -9,29 +9,12 @@ using System.Collections.Generic;
 /// </summary>
 public class SwitchRoleTextureLogic
 {
-    private SwitchRoleTextureLogic()
-    {
-    }
-
-    #region 单列模式
-    private static SwitchRoleTextureLogic _pIns = null;
-    public static SwitchRoleTextureLogic m_pIns
-    {
-        get
-        {
-            if (_pIns == null)
-            {
-                _pIns = new SwitchRoleTextureLogic();
-            }
-            return _pIns;
-        }
-    }
-    #endregion
+    public static SwitchRoleTextureLogic m_pIns { get { return Singleton<SwitchRoleTextureLogic>.Instance; } }
 
     private static readonly float RESTORE_DELAY = 0.8f;
 
-    /// <summary> 备份的贴图（按渲染器、材质的顺序） </summary>
-    private List<Texture> textureBackLst = new List<Texture>();
+    /// <summary> Saves and puts back the textures; it has no NPC, so only BackUp and Restore are used. </summary>
+    private readonly NPCSwitchRoleTextureLogic backUp = new NPCSwitchRoleTextureLogic(null);
     /// <summary> 备份时的渲染器 </summary>
     private IList<Renderer> rendererLst;
 
@@ -41,25 +24,14 @@ public class SwitchRoleTextureLogic
     /// </summary>
     public void SwitchTexture()
     {
-        if (textureBackLst.Count > 0)
+        if (backUp.TextureBackLst.Count > 0)
         {
             return;
         }
 
         RoleTexture _tex = RoleRunLogic.m_pIns.ModelLogicObj.CurrentModel.GetComponent<RoleTexture>();
         rendererLst = _tex.GetModelRendererLst();
-        for (int i = 0; i < rendererLst.Count; i++)
-        {
-            if (null == rendererLst[i])
-            {
-                continue;
-            }
-            for (int t = 0; t < rendererLst[i].materials.Length; t++)
-            {
-                textureBackLst.Add(rendererLst[i].materials[t].mainTexture);
-                rendererLst[i].materials[t].mainTexture = _tex.Texture2Change;
-            }
-        }
+        backUp.BackUp(rendererLst, _tex.Texture2Change);
 
         RoleControl.m_pIns.StartCoroutine(restoreTexture(RESTORE_DELAY));
     }
@@ -75,23 +47,6 @@ public class SwitchRoleTextureLogic
     /// </summary>
     public void Reset()
     {
-        if (textureBackLst.Count <= 0)
-        {
-            return;
-        }
-
-        int _index = 0;
-        for (int i = 0; i < rendererLst.Count; i++)
-        {
-            if (null == rendererLst[i])
-            {
-                continue;
-            }
-            for (int t = 0; t < rendererLst[i].materials.Length; t++)
-            {
-                rendererLst[i].materials[t].mainTexture = textureBackLst[_index++];
-            }
-        }
-        textureBackLst.Clear();
+        backUp.Restore(rendererLst);
     }
 }

@@ -7,18 +7,7 @@ using System;
 /// </summary>
 public class TimeLimitView
 {
-    private static TimeLimitView _instance = null;
-    public static TimeLimitView instance
-    {
-        get
-        {
-            if (null == _instance)
-            {
-                _instance = new TimeLimitView();
-            }
-            return _instance;
-        }
-    }
+    public static TimeLimitView instance { get { return Singleton<TimeLimitView>.Instance; } }
 
     public GameObject IconFacePackageBtn_Obj
     {

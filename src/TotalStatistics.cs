@@ -27,29 +27,24 @@ public class TotalStatistics : SingleStatistics
     {
         if (_run == lastRun)
         {
-            add(lastRunAdded, -1);
+            add(this, lastRunAdded, -1);
             GamePlayCount--;
         }
         lastRun = _run;
         lastRunAdded = new SingleStatistics();
-        lastRunAdded.Gold = _run.Gold;
-        lastRunAdded.Gem = _run.Gem;
-        lastRunAdded.Score = _run.Score;
-        lastRunAdded.Length = _run.Length;
-        lastRunAdded.MonsterKill = _run.MonsterKill;
-        lastRunAdded.ReviveCount = _run.ReviveCount;
-        add(lastRunAdded, 1);
+        add(lastRunAdded, _run, 1);
+        add(this, lastRunAdded, 1);
         GamePlayCount++;
     }
 
-    private void add(SingleStatistics _run, int _sign)
+    private static void add(SingleStatistics _to, SingleStatistics _run, int _sign)
     {
-        Gold += _sign * _run.Gold;
-        Gem += _sign * _run.Gem;
-        Score += _sign * _run.Score;
-        Length += _sign * _run.Length;
-        MonsterKill += _sign * _run.MonsterKill;
-        ReviveCount += _sign * _run.ReviveCount;
+        _to.Gold += _sign * _run.Gold;
+        _to.Gem += _sign * _run.Gem;
+        _to.Score += _sign * _run.Score;
+        _to.Length += _sign * _run.Length;
+        _to.MonsterKill += _sign * _run.MonsterKill;
+        _to.ReviveCount += _sign * _run.ReviveCount;
     }
 
     public override void Load(string _prefix)

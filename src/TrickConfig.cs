@@ -7,25 +7,14 @@ using System.Collections.Generic;
 /// </summary>
 public class TrickConfig
 {
-    private static TrickConfig instance;
-    public static TrickConfig Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = new TrickConfig();
-            }
-            return instance;
-        }
-    }
+    public static TrickConfig Instance { get { return Singleton<TrickConfig>.Instance; } }
 
     public IDictionary<AccelerateType, SpeedTrickInfo> AccelerateTrickInfoMap { get; private set; }
     public IDictionary<DecelerateType, SpeedTrickInfo> DecelerateTrickInfoMap { get; private set; }
     public IDictionary<BounceType, BounceInfo> BounceTrickInfoMap { get; private set; }
     public IDictionary<MudTrpType, float> MudTrickInfoMap { get; private set; }
 
-    private TrickConfig()
+    public TrickConfig()
     {
         AccelerateTrickInfoMap = new Dictionary<AccelerateType, SpeedTrickInfo>();
         foreach (AccelerateType type in System.Enum.GetValues(typeof(AccelerateType)))

@@ -4,18 +4,7 @@
 /// </summary>
 public class UserAccount
 {
-    private static UserAccount instance = null;
-    public static UserAccount Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = new UserAccount();
-            }
-            return instance;
-        }
-    }
+    public static UserAccount Instance { get { return Singleton<UserAccount>.Instance; } }
 
     public string UID { get; private set; }
     public string UName { get; private set; }
@@ -26,7 +15,7 @@ public class UserAccount
         get { return UID != string.Empty; }
     }
 
-    private UserAccount()
+    public UserAccount()
     {
         UID = LocalInfoLogic.m_pIns.GetString("UserUID", string.Empty);
         UName = LocalInfoLogic.m_pIns.GetString("UserName", string.Empty);

@@ -6,62 +6,63 @@ namespace GameLogicNew.RoleLogicNew
     /// The fixed table row of one hero: name, skill, unlock price, and the clip and voice names
     /// that the runner plays. Voices are played under the hero's prefix (RoleRunLogic.HeroTypeNameArr).
     /// </summary>
-    public class HeroConfigInfo
+    public class HeroConfigInfo : HeroBase
     {
-        public HeroConfigInfo(int _roleType, string _roleName, SkillType _skillType, string _unlockNeedStr, float _animSpeed, Vector3 _planePos)
+        public HeroConfigInfo(int _roleType, string _roleName, SkillType _skillType, string _unlockNeedStr)
         {
-            ThisRoleType = _roleType;
+            HType = _roleType;
             CurRoleName = _roleName;
             SType = _skillType;
             UnlockNeedValue = _unlockNeedStr.Conver2CurrencyTypeValuePairArr();
-            AnimSpeed = _animSpeed;
-            PlanePos = _planePos;
+            // every hero runs at RoleControl's default speed and sits at the same place in the plane
+            AnimSpeed = 1.2f;
+            PlanePos = new Vector3(0f, -0.2f, 0.1f);
         }
 
-        public int ThisRoleType { get; private set; }
         public string CurRoleName { get; private set; }
         /// <summary> 英雄技能 </summary>
         public SkillType SType { get; private set; }
         /// <summary> 货币解锁价格（空表示初始拥有） </summary>
         public CurrencyTypeValuePair[] UnlockNeedValue { get; private set; }
-        /// <summary> 跑步动画速度 </summary>
-        public float AnimSpeed { get; private set; }
-        /// <summary> 坐纸飞机时飞机相对角色的位置 </summary>
-        public Vector3 PlanePos { get; private set; }
 
         /// <summary>
         /// BHSon has two jump clips and takes one at random; every other hero has one.
         /// </summary>
-        public string GetJumpAnimName()
+        public override string GetJumpAnimName()
         {
-            if (ThisRoleType == HeroType.BHSon)
+            if (HType == HeroType.BHSon)
             {
                 return "jump" + Random.Range(1, 3);
             }
             return "jump";
         }
 
-        public string GetLookBackAnimName()
+        public override string GetLookBackAnimName()
         {
             return "LookBack";
         }
 
-        public string GetJumpSoundName()
+        public override string GetBeAttackSoundName()
+        {
+            return "Hurt";
+        }
+
+        public override string GetJumpSoundName()
         {
             return "Jump";
         }
 
-        public string GetAppearSoundName()
+        public override string GetAppearSoundName()
         {
             return "Appear";
         }
 
-        public string GetCheerSoundName()
+        public override string GetCheerSoundName()
         {
             return "Cheer";
         }
 
-        public string GetSelectedSoundName()
+        public override string GetSelectedSoundName()
         {
             return "Selected";
         }
