@@ -30,16 +30,16 @@ public class MailManager : ItemManager<Mail>
     }
 
     /// <summary>
-    /// The server hands the attachment over once ("type:count;..."); each entry is granted, then
-    /// _onSuccess runs while the mail still holds its map, which is cleared after it.
+    /// The server hands the attachment over once ("type:count;..."); each entry is granted and the
+    /// mail's map cleared before _onSuccess redraws the list.
     /// </summary>
     public void AcceptAttachment(Mail _mail, Action _onSuccess, Action<string> _onFail)
     {
         Singleton<ServerLogic>.Instance.GetMailAttachment(UserAccount.Instance.UID, _mail.EmailID, (string _msg) =>
         {
             PKLogic.m_pIns.AcceptAwards(_msg.Split(';'));
-            _onSuccess();
             _mail.AttachmentMap = null;
+            _onSuccess();
         }, _onFail);
     }
 

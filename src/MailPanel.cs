@@ -41,13 +41,15 @@ public class MailPanel : BaseWin
         MailDetailPanel.m_pIns.Invoke_Return();
         if (curMail.AttachmentMap == null) return;
 
+        // The mail's map is cleared once handed over; the show binds the attachment as it was.
+        Mail _shown = new Mail { AttachmentMap = curMail.AttachmentMap };
         Mail _mail = curMail;
         PopPackageLogic.m_pIns.ShowRequestCacheAnim(true, true);
         Singleton<MailManager>.Instance.AcceptAttachment(_mail, () =>
         {
             PopPackageLogic.m_pIns.ShowRequestCacheAnim(false, false);
             mailAwardLogic.gameObject.SetActive(true);
-            mailAwardLogic.Bind(_mail);
+            mailAwardLogic.Bind(_shown);
             SoundController.m_pIns.PlaySoundByName("GetProp");
         }, onAcceptFail);
     }

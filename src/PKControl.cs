@@ -4,7 +4,7 @@ using UnityEngine;
 /// A rival NPC on the road: runs toward the finish line at its own speed, now and then dashes or
 /// (from level 8) grows into a titan, speeds up and slows down on trick pads, loses HP to the
 /// player's weapons, and counts what it collects on the way (distance, coins, fruit, numbers,
-/// monsters) at rates set by its level.
+/// monsters) at a share of what the room's roads hold, the share growing with its level.
 /// </summary>
 [RequireComponent(typeof(CharacterController))]
 public class PKControl : MonoBehaviour
@@ -77,6 +77,8 @@ public class PKControl : MonoBehaviour
     private float fruitAcc;
     private float numberAcc;
     private float monsterAcc;
+    /// <summary> Coins, fruit, numbers and monsters the rival picks up a metre (see setRates). </summary>
+    private float goldRate, fruitRate, numberRate, monsterRate;
     private int lastScore;
 
     void Awake()
@@ -109,6 +111,50 @@ public class PKControl : MonoBehaviour
         skillTimer = dashTimer = titanTimer = accTimer = bounceTimer = 0f;
         goldAcc = fruitAcc = numberAcc = monsterAcc = 0f;
         lastScore = -1;
+        setRates(_npc.NPCLevel);
+    }
+
+    /// <summary>
+    /// The rival's rates: what a metre of the race's roads holds, read from the road tables as the
+    /// game builds them (the walled roads of the room's hard level, one every m_LastSectionPos
+    /// metres; a fruit or a number counts by its spawn rate), times a share of 0.34 at level 1 up to
+    /// 0.94 at level 16. Room 1's roads hold 0.2 coins a metre, so its first rival gets about 0.07
+    /// and a player who gathers half the coins wins; the last rounds ask for nearly all of them.
+    /// </summary>
+    private void setRates(int _lv)
+    {
+        goldRate = fruitRate = numberRate = monsterRate = 0f;
+        float _length = 0f;
+        for (int i = 0; i < DataManager.RoadIndexs.Objects.Count; i++)
+        {
+            RoadInfo _road = RoadInfoManager.GetSingleton().GetRoadInfo((RoadID)DataManager.RoadIndexs.Objects[i].Id);
+            if (_road.m_hardLevel != PKRunningLogic.m_pIns.HardLevel || _road.m_shapeType != RoadShapeType.ROAD_WALL)
+            {
+                continue;
+            }
+            _length += _road.m_LastSectionPos;
+            foreach (CoinListPosInfoBase _coins in _road.m_CoinList)
+            {
+                goldRate += _coins.m_Info.m_PosList.Count;
+            }
+            foreach (CreateInfo4SI _item in _road.m_StudyItemInfoLst)
+            {
+                if (StudyItemTool.IsFruit(_item.SIType))
+                {
+                    fruitRate += _item.Rate / 100f;
+                }
+                else if (StudyItemTool.IsNumer(_item.SIType))
+                {
+                    numberRate += _item.Rate / 100f;
+                }
+            }
+            monsterRate += _road.RoadSideMonsterInfoLst.Count;
+        }
+        float _share = (0.3f + 0.04f * _lv) / _length;
+        goldRate *= _share;
+        fruitRate *= _share;
+        numberRate *= _share;
+        monsterRate *= _share;
     }
 
     void Update()
@@ -204,33 +250,32 @@ public class PKControl : MonoBehaviour
     }
 
     /// <summary>
-    /// What the rival picks up over _dz metres; each rate (items a metre) grows with its level.
+    /// What the rival picks up over _dz metres at its rates, each step varied by up to half.
     /// </summary>
     private void collect(float _dz)
     {
         SingleStatistics _stat = curNPC.CurStatisticsInfo;
-        int _lv = curNPC.NPCLevel;
         _stat.Length += _dz;
 
-        goldAcc += _dz * (0.25f + 0.02f * _lv) * Random.Range(0.5f, 1.5f);
+        goldAcc += _dz * goldRate * Random.Range(0.5f, 1.5f);
         if (goldAcc >= 1f)
         {
             _stat.Gold += (int)goldAcc;
             goldAcc -= (int)goldAcc;
         }
-        fruitAcc += _dz * (0.03f + 0.003f * _lv) * Random.Range(0.5f, 1.5f);
+        fruitAcc += _dz * fruitRate * Random.Range(0.5f, 1.5f);
         while (fruitAcc >= 1f)
         {
             curNPC.CurCollectionInfo.Add(StudyItemTool.RndOneFruit());
             fruitAcc -= 1f;
         }
-        numberAcc += _dz * (0.02f + 0.002f * _lv) * Random.Range(0.5f, 1.5f);
+        numberAcc += _dz * numberRate * Random.Range(0.5f, 1.5f);
         while (numberAcc >= 1f)
         {
             curNPC.CurCollectionInfo.Add(StudyItemTool.RndOneNumer());
             numberAcc -= 1f;
         }
-        monsterAcc += _dz * (0.01f + 0.001f * _lv) * Random.Range(0.5f, 1.5f);
+        monsterAcc += _dz * monsterRate * Random.Range(0.5f, 1.5f);
         if (monsterAcc >= 1f)
         {
             _stat.MonsterKill += (int)monsterAcc;

@@ -39,6 +39,12 @@ public class PKRunningLogic
         get { return PKLogic.m_pIns.PKProgressInfoObj.CurThemeID; }
     }
 
+    /// <summary> How hard the room's roads are (the first two roads of a race are simple). </summary>
+    public RoadHardLevel HardLevel
+    {
+        get { return roomHardLevelMap[CurModelID]; }
+    }
+
     /// <summary> The z of the finish line. </summary>
     public float EndPointDis { get; private set; }
 
@@ -66,7 +72,7 @@ public class PKRunningLogic
     /// </summary>
     public RoadID RndRoadID(int _roadNum, RoadShapeType _shape)
     {
-        RoadHardLevel _hard = _roadNum <= 2 ? RoadHardLevel.ROAD_SIMPLE : roomHardLevelMap[CurModelID];
+        RoadHardLevel _hard = _roadNum <= 2 ? RoadHardLevel.ROAD_SIMPLE : HardLevel;
         return RoadInfoManager.GetSingleton().GetRandomRoad(RoadType.ROAD_LEFT, _roadNum, _shape, _hard).m_ID;
     }
 

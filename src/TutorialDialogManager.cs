@@ -17,7 +17,8 @@ public class TutorialDialogManager : MonoBehaviour
     public static TutorialDialogManager m_pIns = null;
 
     /// <summary>
-    /// Raised on every change of DialogIndex, with the new index.
+    /// Raised on every change of DialogIndex, with the new index, which is saved so that a restart
+    /// resumes the tutorial where it was.
     /// </summary>
     public static event Action<int> OnDialogIndexChangeEvent;
 
@@ -42,6 +43,7 @@ public class TutorialDialogManager : MonoBehaviour
     private Animation fingerAnim;
 
     private const string CONTENT_FILE = "CSV/TutorialDialog";
+    private const string DIALOG_INDEX_KEY = "TutorialDialogIndex";
     private IDictionary<int, TutroailDialogContnet> contentMap;
 
     private int dialogIndex = 0;
@@ -54,6 +56,7 @@ public class TutorialDialogManager : MonoBehaviour
         set
         {
             dialogIndex = value;
+            LocalInfoLogic.m_pIns.SetInt(DIALOG_INDEX_KEY, dialogIndex);
             if (OnDialogIndexChangeEvent != null)
             {
                 OnDialogIndexChangeEvent(dialogIndex);
@@ -64,6 +67,7 @@ public class TutorialDialogManager : MonoBehaviour
     void Awake()
     {
         m_pIns = this;
+        dialogIndex = LocalInfoLogic.m_pIns.GetInt(DIALOG_INDEX_KEY, 0);
         ResetForceClick();
     }
 

@@ -107,9 +107,11 @@ namespace UnityEngine
         }
         #endregion
 
-        #region Screens of the Java side (recorded only)
+        #region Screens of the Java side (recorded only, but Exit)
+        /// <summary>A channel with no exit screen of its own hands back to the game's exit prompt.</summary>
         public void Exit()
         {
+            UnitySendMessage("InitPanel", "DefaultExit", "");
         }
 
         public void More()

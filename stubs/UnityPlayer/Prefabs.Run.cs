@@ -70,6 +70,8 @@ public static partial class Prefabs
             main.ItemBtnParObj = Children(panel, "ItemBtnPar", 3);
             main.buyIAPTips = Children(panel, "BuyIAPTip", 3);
             main.GoodTxt = Children(panel, "GoodTxt", 3);
+            // The new-record banner, played through its Animation when a run passes the best.
+            main.GameNewRecord = Hidden(panel, "GameNewRecord", typeof(Animation));
         });
     }
 

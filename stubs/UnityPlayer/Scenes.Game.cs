@@ -10,7 +10,12 @@ public static partial class Scenes
     static void BuildGame()
     {
         // Data, saves, settings and sound first: the others read them as they wake.
-        Root("GameRunningData", typeof(GameRunningData));
+        // A channel build's inspector values, from the setting GAME_CHANNEL (AloneEgame, Baidu or Kugou).
+        GameRunningData data = Root("GameRunningData", typeof(GameRunningData)).GetComponent<GameRunningData>();
+        string channel = System.Environment.GetEnvironmentVariable("GAME_CHANNEL");
+        data.m_bIsAloneEgame = channel == "AloneEgame";
+        data.m_bIsBaiduChannel = channel == "Baidu";
+        data.m_bIsKugouChannel = channel == "Kugou";
         Root("AudioManager", typeof(AudioManager));
         MusicController music = Root("MusicController", typeof(AudioSource), typeof(MusicController)).GetComponent<MusicController>();
         music.MusicClipArr = Clips("Music", 7);

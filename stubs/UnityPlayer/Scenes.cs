@@ -21,6 +21,7 @@ public static partial class Scenes
     static void BuildBoot()
     {
         LogoGUI logo = new GameObject("LogoGUI").AddComponent<LogoGUI>();
+        logo.m_ShowLoadingBar = true;
         logo.m_Logos = Blanks("Logo", 2);
         logo.BlackTexure = Blank("Black");
         logo.WhiteTexure = Blank("White");

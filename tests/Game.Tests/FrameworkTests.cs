@@ -105,6 +105,21 @@ public class FrameworkTests
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
         Assert.True(InitPanelLogic.m_pIns.SetBtn.activeSelf);
         Assert.Empty(Host.Exceptions);
+        Play.Restart(typeof(FrameworkTests), nameof(SkippedTutorialRestarted));
+    }
+
+    /// <summary>Restart: the tutorial stays skipped; START goes to the heroes, with no dialog and no package.</summary>
+    static void SkippedTutorialRestarted(string prefsPath)
+    {
+        Play.StartGame(prefsPath);
+        Assert.Equal(14, TutorialDialogManager.m_pIns.DialogIndex);
+        Play.AwaitServerTime();
+        Play.Cmd("key Escape", "frames 2", "send " + Init + " Invoke_CharacterPanel", "frames 2");
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Null(GameObject.Find("/UI Root/PopPackage/TutorialDialogManager/Dialog0(Clone)"));
+        Assert.Null(GameObject.Find("/UI Root/PopPackage/StepBtn(Clone)"));
+        Assert.Null(GameObject.Find("/UI Root/PopPackage/NewPlayer_Package(Clone)"));
+        Assert.Empty(Host.Exceptions);
     }
 
     /// <summary>
@@ -170,19 +185,17 @@ public class FrameworkTests
         Play.Cmd("key Escape", "frames 2", "send " + Init + " Invoke_ShowExitGameTip");
         Assert.DoesNotContain("Exit()", AndroidActivity.Calls);
 
+        // Back asks the channel, which has no exit screen of its own: it hands back to the game's prompt.
         PastTheTutorial();
         Play.Cmd("key Escape", "frames 2");
         Assert.Contains("Exit()", AndroidActivity.Calls);
         Assert.Equal(PANEL_NAME.INIT_PANEL, UILogic.m_pIns.CurPanelName);
-
-        // A channel without an exit screen of its own hands back to the game's prompt.
-        Play.Cmd("send " + Init + " DefaultExit", "frames 2");
         GameObject tip = GameObject.Find("/UI Root/PopPackage/GameExitTip(Clone)");
         Assert.NotNull(tip);
         Play.Cmd("send \"/UI Root/PopPackage/GameExitTip(Clone)\" Invoke_ExitGameTipNo", "frames 2");
         Assert.False(tip.activeSelf);
         Assert.False(Host.QuitRequested);
-        Play.Cmd("send " + Init + " DefaultExit", "frames 2", "send \"/UI Root/PopPackage/GameExitTip(Clone)\" Invoke_ExitGameTipYes");
+        Play.Cmd("key Escape", "frames 2", "send \"/UI Root/PopPackage/GameExitTip(Clone)\" Invoke_ExitGameTipYes");
         Assert.True(Host.QuitRequested);
         Assert.Empty(Host.Exceptions);
     }

@@ -107,26 +107,20 @@ public class OnlineTests
     static void WrongChannelKey()
     {
         GameServer server = Play.StartServer(Wednesday);
-        string secretBefore = Environment.GetEnvironmentVariable("SERVER_SECRET");
-        Environment.SetEnvironmentVariable("SERVER_SECRET", "WRONG_KEY");
-        try
+        Play.WithSetting("SERVER_SECRET", "WRONG_KEY", () =>
         {
             StartSignedInPlayer();
             // The request is tried three times in all, then given up.
             Assert.True(Play.Until(() => Play.Count(server, "manager_channel_name.php") == 3));
             Host.Frames(50);
-            Assert.Equal(3, Play.Count(server, "manager_channel_name.php"));
-            Assert.Null(ServerControl.m_pIns.m_ServerInfo);
-            Assert.False(GameUIController.m_pIns.enableShare);
-            Assert.DoesNotContain(AndroidActivity.Calls, c => c.StartsWith("SetPayChannelID"));
-            // The activity schedule, signed with the same key, is refused too: no multiplier.
-            Assert.Equal(1f, ActivityLogic.m_pIns.CoinRate);
-            Assert.Empty(Host.Exceptions);
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("SERVER_SECRET", secretBefore);
-        }
+        });
+        Assert.Equal(3, Play.Count(server, "manager_channel_name.php"));
+        Assert.Null(ServerControl.m_pIns.m_ServerInfo);
+        Assert.False(GameUIController.m_pIns.enableShare);
+        Assert.DoesNotContain(AndroidActivity.Calls, c => c.StartsWith("SetPayChannelID"));
+        // The activity schedule, signed with the same key, is refused too: no multiplier.
+        Assert.Equal(1f, ActivityLogic.m_pIns.CoinRate);
+        Assert.Empty(Host.Exceptions);
     }
 
     [Fact]
@@ -237,8 +231,8 @@ public class OnlineTests
         GameObject[] rows = Rows("/UI Root/ActivityCenterPanel/ActivityList");
         Assert.Equal(new[] { "Activity_PK", "Activity_Rank", "Activity_Question", "Activity_250Gem", "Activity_Old" }, rows.Select(row => Sprite(row, "bgSprite")));
 
-        // The rank activity's page, then its answer: the grand prix asks an unregistered player to sign up.
-        rows[1].SendMessage("Invoke_Click");
+        // The rank activity's page (the second row of one name), then its answer: the grand prix asks an unregistered player to sign up.
+        Play.Cmd("send \"/UI Root/ActivityCenterPanel/ActivityList/ItemPrefab(Clone)#2\" Invoke_Click");
         Assert.Contains("OpenURL(http://api.example/activity/rank.html)", AndroidActivity.Calls);
         AndroidActivity.UnitySendMessage("ActivityCenter", "pluginCallBack", "rank|{\"code\":\"0\",\"id\":\"2\",\"atta\":\"\"}");
         Host.Frames(2);
@@ -301,7 +295,7 @@ public class OnlineTests
         Assert.True(Play.Until(() => GameObject.Find("/UI Root/MailPanel/MailPopTip/ReceiveAllAwardPop") != null));
         Assert.Equal(1000, Play.Gold);
         Assert.Equal(70, Play.Gems);
-        Assert.False(Row(MailList, "大奖赛奖励").transform.Find("attachmentMark").gameObject.activeSelf);
+        Assert.All(Rows(MailList), row => Assert.False(row.transform.Find("attachmentMark").gameObject.activeSelf));
         Assert.Equal(5, Play.Collected((StudyItemType)ChipType.MotherChip));
         // A second press finds nothing left to take.
         Play.Cmd("send \"/UI Root/MailPanel\" Invoke_AcceptAll");
@@ -381,8 +375,7 @@ public class OnlineTests
         Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
         Play.Cmd("send \"/UI Root/RegistPanel\" Invoke_SelectIcon", "send \"/UI Root/IconSelectPanel/Head_Mum\" OnClick");
         Assert.Equal(PANEL_NAME.REGIST_PANEL, UILogic.m_pIns.CurPanelName);
-        GameObject.Find("/UI Root/RegistPanel/nameInput").GetComponent<UIInput>().value = "新玩家";
-        Play.Cmd("send \"/UI Root/RegistPanel\" Invoke_Regist");
+        Play.Cmd("type \"/UI Root/RegistPanel/nameInput\" 新玩家", "send \"/UI Root/RegistPanel\" Invoke_Regist");
 
         Assert.True(Play.Until(() => UILogic.m_pIns.CurPanelName == PANEL_NAME.RANKLST_PANEL && Play.Count(server, "get_rank_list.php") == 1));
         Assert.True(Play.Until(() => PanelLabel(PANEL_NAME.RANKLST_PANEL, "myRankTxt") != string.Empty));
@@ -430,12 +423,10 @@ public class OnlineTests
     {
         Play.StartServer(Wednesday);
         StartSignedInPlayer();
-        PopPackageLogic.m_pIns.Invoke_OpenRedeemPanel();
-        RedeemGiftTip tip = PopPackageLogic.m_pIns.redeemGiftTipObj;
-        tip.CDK.value = " lollipop ";
-        tip.gameObject.SendMessage("Invoke_Submit");
+        const string Tip = "\"/UI Root/PopPackage/RedeemGiftTip(Clone)";
+        Play.Cmd("send /PopPackageLogic Invoke_OpenRedeemPanel", "type " + Tip + "/CDK\" \" lollipop \"", "send " + Tip + "\" Invoke_Submit");
         Assert.True(Play.Until(() => Play.Gems == 30));
-        Assert.False(tip.gameObject.activeSelf);
+        Assert.False(PopPackageLogic.m_pIns.redeemGiftTipObj.gameObject.activeSelf);
         Assert.Equal("棒棒糖 30", Play.Label("/UI Root/PopPackage/RedeemGiftSuccessTip(Clone)/root/GiftAwardItem(Clone)/descAndCountTxt"));
         Assert.Empty(Host.Exceptions);
     }

@@ -75,8 +75,7 @@ public class PKTests
         // The PK season is on and the account is not registered: sign up first.
         Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
         Assert.Equal(PANEL_NAME.REGIST_PANEL, Panel);
-        GameObject.Find("/UI Root/RegistPanel").GetComponentInChildren<UIInput>().value = "小跑手";
-        Play.Cmd("send \"/UI Root/RegistPanel\" Invoke_Regist");
+        Play.Cmd("type \"/UI Root/RegistPanel/nameInput\" 小跑手", "send \"/UI Root/RegistPanel\" Invoke_Regist");
         Assert.True(Play.Until(() => Panel == PANEL_NAME.PKENTERANCEPANEL));
         Assert.True(UserAccount.Instance.IsRegisted);
         Assert.Contains(server.Requests, r => r.Contains("/regist.php?name="));
@@ -121,15 +120,16 @@ public class PKTests
     static void LostRaceBody()
     {
         StartWithServer(("UserUID", "10001"), ("GOLD", 5000), ("GEM", 10));
-        // Room 2 has no free entry: its fee is paid. Turn 4 of this draw counts the numbers picked up.
+        // Room 2 has no free entry: its fee is paid. Turn 4 of this draw counts the coins picked up.
         Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
         int gold = Play.Gold;
-        Host.Seed(94);
+        Host.Seed(157);
         Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom2", "frames 2");
         Assert.Equal(gold - 3000, Play.Gold);
-        Assert.Equal("本轮比赛：比谁拾取的数字多", Play.Label("/UI Root/PKTreeViewPanel/ThemeTxt"));
+        Assert.Equal("本轮比赛：比谁拾取的金币多", Play.Label("/UI Root/PKTreeViewPanel/ThemeTxt"));
 
-        // The rival picks up more numbers: the race is lost and may be played again for 4 gems.
+        // The runner keeps to the side lane and the rival picks up more coins: the race is lost
+        // and may be played again for 4 gems.
         Race();
         Assert.NotNull(GameObject.Find("/UI Root/PKContrastPanel/PlayerItem/LoseObj"));
         Assert.Equal("4", Play.Label("/UI Root/PKContrastPanel/AgainCostTxt"));
@@ -151,6 +151,40 @@ public class PKTests
         Assert.Equal(gold + 500, Play.Gold);
         Assert.Equal(0, PlayerPrefs.GetInt("PKInProgress", -1));
         Assert.False(PKRunningLogic.m_pIns.BeInPKModel);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void CoinRaceIsWonOnTheCoinLaneAndALevelUpRivalGathersMore() => Sandbox.Run(typeof(PKTests), nameof(CoinRaceBody));
+
+    static void CoinRaceBody()
+    {
+        // A new player, the server down: the entrance opens at once. Turn 4 of this draw counts coins.
+        Play.StartWithoutTutorial();
+        Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
+        Host.Seed(155);
+        Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom1", "frames 2");
+        Assert.Equal("本轮比赛：比谁拾取的金币多", Play.Label("/UI Root/PKTreeViewPanel/ThemeTxt"));
+
+        // The runner lands in the left lane and takes the middle one, where most coins lie: the
+        // level-1 rival gathers fewer and the tree goes on to the second round.
+        Play.Cmd("send \"/UI Root/PKTreeViewPanel\" Invoke_Continue", "frames 2");
+        Play.StartRun();
+        Play.Cmd("key W");
+        Assert.True(Play.Until(() => RoleControl.m_pIns.transform.position.z > 32f, 1000));
+        Play.Cmd("key D");
+        Assert.True(Play.Until(() => GameObject.Find("/UI Root/PopPackage/PKEndTip(Clone)") != null, 3000));
+        PKCurNPC first = PKLogic.m_pIns.CurNPCMap.Values.Single();
+        Assert.True(FinishPanelLogic.m_pIns.TotalCoin > first.CurStatisticsInfo.Gold, FinishPanelLogic.m_pIns.TotalCoin + " vs " + first.CurStatisticsInfo.Gold);
+        Play.Cmd("send \"/UI Root/PopPackage/PKEndTip(Clone)\" Invoke_PKGameOverOK", "frames 2");
+        Assert.NotNull(GameObject.Find("/UI Root/PKContrastPanel/PlayerItem/WinObj"));
+        Play.Cmd("send \"/UI Root/PKContrastPanel\" Invoke_Continue", "frames 2");
+        Assert.Equal(3, PKRunningLogic.m_pIns.TurnID);
+
+        // The level-2 rival of the next round gathers more coins a metre.
+        Race();
+        SingleStatistics second = PKLogic.m_pIns.CurNPCMap.Values.Single().CurStatisticsInfo;
+        Assert.True(second.Gold / second.Length > first.CurStatisticsInfo.Gold / first.CurStatisticsInfo.Length);
         Assert.Empty(Host.Exceptions);
     }
 

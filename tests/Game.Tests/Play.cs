@@ -167,6 +167,21 @@ static class Play
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
     }
 
+    /// <summary>Runs body with a setting (an environment variable) of the given value, then puts it back.</summary>
+    public static void WithSetting(string name, string value, Action body)
+    {
+        string before = Environment.GetEnvironmentVariable(name);
+        Environment.SetEnvironmentVariable(name, value);
+        try
+        {
+            body();
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable(name, before);
+        }
+    }
+
     /// <summary>Runs typed commands of the player; returns what they print.</summary>
     public static string Cmd(params string[] lines)
     {

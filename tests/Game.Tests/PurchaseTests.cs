@@ -61,13 +61,10 @@ public class PurchaseTests
         Play.Restart(typeof(PurchaseTests), nameof(EgameBuild));
     }
 
-    /// <summary>The Egame build's scene sets the channel flag.</summary>
+    /// <summary>The Egame build (setting GAME_CHANNEL) shows the button.</summary>
     static void EgameBuild(string prefsPath)
     {
-        Play.Start(Scenes.Game, prefsPath);
-        GameRunningData.m_pIns.m_bIsAloneEgame = true;
-        Host.Frames(5);
-        Host.Exceptions.Clear();
+        Play.WithSetting("GAME_CHANNEL", "AloneEgame", () => Play.StartGame(prefsPath));
         Assert.True(PopPackageLogic.m_pIns.MoreGameBtnForEgame.activeSelf);
         Play.Send("/PopPackageLogic", "Invoke_MoreGame");
         Assert.Equal("More()", AndroidActivity.Calls.Last());
@@ -79,12 +76,23 @@ public class PurchaseTests
 
     static void KugouPlayTime()
     {
-        Play.Start(Scenes.Game);
-        GameRunningData.m_pIns.m_bIsKugouChannel = true;
-        Host.Frames(5);
-        Host.Exceptions.Clear();
+        Play.WithSetting("GAME_CHANNEL", "Kugou", () => Play.StartGame());
         Play.Send("/UI Root/InitPanel", "Invoke_CharacterPanel");
         Assert.Contains("YKLoading()", AndroidActivity.Calls);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void TheBaiduChannelShowsItsPauseScreenOnBackInARun() => Sandbox.Run(typeof(PurchaseTests), nameof(BaiduPause));
+
+    static void BaiduPause()
+    {
+        Play.WithSetting("GAME_CHANNEL", "Baidu", () => Play.StartWithoutTutorial());
+        Play.OpenCharacterPanel();
+        Play.StartRun();
+        Play.Cmd("key UpArrow", "frames 100", "key Escape", "frames 2");
+        Assert.Equal(PANEL_NAME.PAUSE_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Contains("ShowBaiduPause()", AndroidActivity.Calls);
         Assert.Empty(Host.Exceptions);
     }
 

@@ -357,6 +357,26 @@ public class RunTests
         Assert.Empty(Host.Exceptions);
     }
 
+    [Fact]
+    public void PassingTheSavedBestShowsTheNewRecordBannerOnce() => Sandbox.Run(typeof(RunTests), nameof(NewRecord));
+
+    static void NewRecord()
+    {
+        Play.StartWithoutTutorial(("SingleScore", 50));
+        Host.Seed(1);
+        Play.OpenCharacterPanel();
+        Play.StartRun();
+        GameObject banner = GameObject.Find("/UI Root/MainPanel").transform.Find("GameNewRecord").gameObject;
+        Play.Cmd("key W");
+        Assert.True(Play.Until(() => banner.activeSelf, 1000));
+        Assert.InRange(Stats.Score, 51, 60);
+        // The banner goes when its clip ends, and does not come back in the same run.
+        Play.Cmd("frames 60");
+        Assert.False(banner.activeSelf);
+        Play.Cmd("frames 200");
+        Assert.False(banner.activeSelf);
+        Assert.Empty(Host.Exceptions);
+    }
     #endregion
 
     #region 16 a VIP's free revive

@@ -24,5 +24,7 @@ public class SplashTests
         Assert.InRange(frames[1], 1, 2);
         Assert.True(logo == null);
         Assert.NotNull(GameObject.Find("/UI Root/PopPackage"));
+        // The loading bar was drawn while "game" loaded.
+        Assert.Empty(Host.Exceptions);
     }
 }
