@@ -53,6 +53,12 @@ namespace UnityEngine
                 Engine.Frame();
         }
 
+        /// <summary>Calls a script method as the engine does: an exception is logged and kept in Exceptions.</summary>
+        public static void Call(object target, System.Reflection.MethodInfo method, object[] args)
+        {
+            Engine.Run(target, method, args);
+        }
+
         /// <summary>Input.GetKeyDown and GetKey are true for the key during the next frame.</summary>
         public static void PressKey(KeyCode key)
         {

@@ -113,15 +113,7 @@ public static class Program
                 .FirstOrDefault(c => c.Name == method && c.GetParameters().Length > 0 && c.GetParameters().All(p => p.IsOptional));
             if (m == null)
                 continue;
-            try
-            {
-                m.Invoke(script, m.GetParameters().Select(p => p.DefaultValue).ToArray());
-            }
-            catch (TargetInvocationException e)
-            {
-                Host.Exceptions.Add(e.InnerException);
-                Host.Log.WriteLine("Exception: " + e.InnerException);
-            }
+            Host.Call(script, m, m.GetParameters().Select(p => p.DefaultValue).ToArray());
             return true;
         }
         return false;
