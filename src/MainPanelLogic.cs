@@ -194,6 +194,7 @@ public class MainPanelLogic :BaseWin {
 
 		_curStatisticsInfo.OnMonsterKillChangeEvent += ( obj ) =>
 		{
+			MonsterKill_Txt.SetText(obj);
 			RoleRunLogic.m_pIns.UpdateScore( 0 );
 		};
 

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// A monster beside or on the road, moving the way its MonsterAIType says: standing, walking toward
-/// the runner, walking away, or crossing the road from side to side.
+/// the runner, walking away, or crossing the road from side to side. The runner who reaches it
+/// knocks it flying: it counts one to the run's MonsterKill, with the monster hit effect.
 /// </summary>
 public class RoadMonsterTypeBase : MonoBehaviour
 {
@@ -18,11 +19,16 @@ public class RoadMonsterTypeBase : MonoBehaviour
     /// Side a crossing monster walks toward; 0 until it first moves, as it is placed after Init.
     /// </summary>
     private float crossDir = 0f;
+    /// <summary>
+    /// Seconds since it was knocked flying, or -1 while it is on the road.
+    /// </summary>
+    private float flyTime = -1f;
 
     public void Init(MonsterAIType _aiType)
     {
         aiType = _aiType;
         crossDir = 0f;
+        flyTime = -1f;
         RoadSideMonsterManager.m_pIns.Regist(this);
     }
 
@@ -35,6 +41,25 @@ public class RoadMonsterTypeBase : MonoBehaviour
     {
         if (isPause)
         {
+            return;
+        }
+        if (flyTime >= 0f)
+        {
+            // Up and away ahead of the runner for a second, then hidden until its road is recycled.
+            transform.position += new Vector3(0, 8f, 12f) * Time.deltaTime;
+            flyTime += Time.deltaTime;
+            if (flyTime > 1f)
+            {
+                gameObject.SetActive(false);
+            }
+            return;
+        }
+        if (RoleControl.m_pIns != null && !RoleControl.m_pIns.m_bDead
+            && Vector3.Distance(RoleControl.m_pIns.transform.position, transform.position) < 1f)
+        {
+            flyTime = 0f;
+            RoleRunLogic.m_pIns.CurStatisticsInfo.MonsterKill += 1;
+            RoleControl.m_pIns.CreateHitEffect(transform);
             return;
         }
         float step = MoveSpeed * Time.deltaTime;

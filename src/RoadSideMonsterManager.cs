@@ -41,10 +41,17 @@ public class RoadSideMonsterManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A new run: the monsters of the last one are forgotten (their roads are recycled).
+    /// A new run: the monsters of the last one, whose roads are recycled, are forgotten; those of
+    /// the new run's first roads, placed just before, stay (and go on with the game's pause).
     /// </summary>
     public void Reset()
     {
-        monsterLst.Clear();
+        for (int i = monsterLst.Count - 1; i >= 0; i--)
+        {
+            if (null == monsterLst[i] || !monsterLst[i].gameObject.activeInHierarchy)
+            {
+                monsterLst.RemoveAt(i);
+            }
+        }
     }
 }

@@ -1,5 +1,5 @@
 // Part of the start (stubs/UnityPlayer): the run's prefabs (road sections, coins, obstacles, tricks,
-// bosses, chest monster and rewards): blank objects carrying the components, tags, layers and
+// study items, roadside animals, bosses, chest monster and rewards): blank objects carrying the components, tags, layers and
 // colliders the scripts look up; the art is missing. Also the layouts of the run's panels.
 using GameLogicNew.ItemLogic;
 using UnityEngine;
@@ -41,6 +41,14 @@ public static partial class Prefabs
         Run("DropGem", "Gem", Common.COIN_LAYER, null, typeof(DropGem));
         Run("ChestMonster", "ChestMonster", Common.DEFAULT_LAYER, null, typeof(BoxCollider), typeof(ChestMonsterLogic));
         Run("ExReward", "Untagged", Common.DEFAULT_LAYER, null, typeof(DropItemAnim));
+        // What a road places: the study items (numbers, fruit, chips, lantern) and the roadside animals, one per type, tagged with it.
+        foreach (StudyItemType type in System.Enum.GetValues(typeof(StudyItemType)))
+        {
+            if (SceneBuilder.GetStudyItemIndex(type) >= 0)
+                Run(type.ToString(), type.ToString(), Common.DEFAULT_LAYER, go => go.GetComponent<StudyItem>().SIType = type, typeof(StudyItem));
+        }
+        foreach (RoadSideMonsterType type in System.Enum.GetValues(typeof(RoadSideMonsterType)))
+            Run(type.ToString(), type.ToString(), Common.DEFAULT_LAYER, null, typeof(RoadMonsterTypeBase));
         // The heroes' thrown weapons in WeaponType order: the eight heroes' in suit 1, then suit 2, then suit 3.
         for (int i = 0; i < WeaponCount; i++)
         {

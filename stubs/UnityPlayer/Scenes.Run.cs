@@ -1,6 +1,8 @@
 // Part of the start (stubs/UnityPlayer): the objects of scene "game" that build and run the road,
 // with the prefabs of Prefabs.Run.cs in their lists as a Unity scene would reference them.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -19,6 +21,17 @@ public static partial class Scenes
         prefabs.DeBounceTrickPrefab = Prefabs.Load("Run/DeBounceTrick");
         prefabs.MudTrickPrefab = Prefabs.Load("Run/MudTrick");
         prefabs.m_EffectList = Prefabs.LoadAll("Run/Lightning", "Run/LandDust");
+        // The study items in SceneBuilder.GetStudyItemIndex's order, the animals at their type's value.
+        prefabs.StudyItemPrefabLst = new List<GameObject>();
+        prefabs.RoadSideMonsterPrefabLst = new List<GameObject>();
+        foreach (StudyItemType type in Enum.GetValues(typeof(StudyItemType)).Cast<StudyItemType>().Where(t => SceneBuilder.GetStudyItemIndex(t) >= 0).OrderBy(SceneBuilder.GetStudyItemIndex))
+            prefabs.StudyItemPrefabLst.Add(Prefabs.Load("Run/" + type));
+        foreach (RoadSideMonsterType type in Enum.GetValues(typeof(RoadSideMonsterType)))
+        {
+            while (prefabs.RoadSideMonsterPrefabLst.Count < (int)type)
+                prefabs.RoadSideMonsterPrefabLst.Add(null);
+            prefabs.RoadSideMonsterPrefabLst.Add(Prefabs.Load("Run/" + type));
+        }
 
         Root("SceneManager", typeof(SceneManager));
         Root("SceneBuilder", typeof(SceneBuilder));

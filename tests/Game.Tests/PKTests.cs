@@ -83,7 +83,7 @@ public class PKTests
 
         // Room 1's first entry of the day is free; every turn of this draw is a distance race.
         int gold = Play.Gold, gem = Play.Gems;
-        Host.Seed(35);
+        Host.Seed(59);
         Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom1", "frames 2");
         Assert.Equal(gold, Play.Gold);
         Assert.Equal(string.Empty, PKEntrancePanelLogic.m_pIns.RoomFreeTxt[0].text);
@@ -196,7 +196,7 @@ public class PKTests
         StartWithServer(("UserUID", "10001"), ("GOLD", 5000));
         // The tree is left through its exit prompt, back to the start screen (not to the day's
         // login panel shown before); the entrance then offers to continue.
-        Host.Seed(35);
+        Host.Seed(59);
         ShowPK();
         Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom1", "frames 2", "key Escape", "frames 2");
         Play.Cmd("send \"/UI Root/PopPackage/PKExitTip(Clone)\" Invoke_ExitPKPopOK", "frames 2");

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -32,10 +33,15 @@ public class RunTests
         Assert.True(Runner.m_bDead);
     }
 
-    /// <summary>A lane change toward the next obstacle ahead, if it is in another lane.</summary>
+    /// <summary>A lane change toward the next obstacle ahead.</summary>
     static void SteerToNextObstacle()
     {
-        Transform next = NextObstacle();
+        SteerTo(NextObstacle());
+    }
+
+    /// <summary>A lane change toward a thing ahead, if it is in another lane.</summary>
+    static void SteerTo(Transform next)
+    {
         if (next != null && next.position.x < Runner.transform.position.x - 1f)
             Play.Cmd("key A");
         else if (next != null && next.position.x > Runner.transform.position.x + 1f)
@@ -176,7 +182,7 @@ public class RunTests
     }
     #endregion
 
-    #region 13 collisions: coins, obstacles, tricks
+    #region 13 collisions: coins, obstacles, tricks, numbers, fruit, chips, animals
     [Fact]
     public void CoinsAreCountedObstaclesHurtAndTricksBounceSpeedUpAndSlowDown() => Sandbox.Run(typeof(RunTests), nameof(Collisions));
 
@@ -200,6 +206,54 @@ public class RunTests
             gold = Stats.Gold;
         }
         Assert.Equal("coin hurt bounce faster slower", string.Join(" ", new[] { coin ? "coin" : "", hurt ? "hurt" : "", bounce ? "bounce" : "", faster ? "faster" : "", slower ? "slower" : "" }));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void NumbersFruitAndAChipArePickedUpAndTheChipSavedAtTheRunsEnd() => Sandbox.Run(typeof(RunTests), nameof(PickUps));
+
+    static void PickUps()
+    {
+        Running();
+        // The runner steers to the next chip or lantern ahead; what it passes in the lanes counts too.
+        IDictionary<StudyItemType, Int> picked = GameRunningData.m_pIns.CollectionManager.RunningCollectionMap;
+        StudyItemType chip = StudyItemType.Coin;
+        for (int i = 0; i < 3000 && !(FinishPanelLogic.m_pIns.totalNumber > 0 && FinishPanelLogic.m_pIns.totalFruit > 0 && chip != StudyItemType.Coin); i++)
+        {
+            Host.Frame();
+            chip = picked.Keys.FirstOrDefault(t => StudyItemTool.IsChip(t) || t == StudyItemType.LANTERN, StudyItemType.Coin);
+            StudyItem next = All<StudyItem>().Where(s => s.gameObject.activeInHierarchy && s.SIType >= StudyItemType.MotherChip
+                && s.transform.position.z > Runner.transform.position.z + 5f).OrderBy(s => s.transform.position.z).FirstOrDefault();
+            if (i % 5 == 0 && next != null)
+                SteerTo(next.transform);
+        }
+        Assert.NotEqual(StudyItemType.Coin, chip);
+        Assert.Equal(0, Play.Collected(chip));
+
+        // At the run's end the chip joins the saved collection.
+        Play.Die();
+        Play.Send(Play.ReviveTip, "Invoke_ResurrectNoReturn");
+        Play.Cmd("send \"/UI Root/LotteryPanel\" Invoke_Return", "frames 60");
+        Assert.Equal(PANEL_NAME.FINISH_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal((int)picked[chip], Play.Collected(chip));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
+    public void AnAnimalInTheLaneIsKnockedFlyingAndCountedOnce() => Sandbox.Run(typeof(RunTests), nameof(KnockAway));
+
+    static void KnockAway()
+    {
+        Running();
+        RoadMonsterTypeBase animal = All<RoadMonsterTypeBase>().Where(m => System.Math.Abs(m.transform.position.x - Runner.transform.position.x) < 1f
+            && m.transform.position.z > Runner.transform.position.z).OrderBy(m => m.transform.position.z).First();
+        Assert.True(Play.Until(() => Stats.MonsterKill > 0, 1000));
+        Assert.Equal("1", Play.Label(Main.Trim('"') + "/MonsterKill_Txt"));
+        Assert.True(animal.transform.position.z - Runner.transform.position.z < 2f);
+        // It flies off and is gone, counted once.
+        Play.Cmd("frames 60");
+        Assert.False(animal.gameObject.activeSelf);
+        Assert.Equal(1, Stats.MonsterKill);
         Assert.Empty(Host.Exceptions);
     }
     #endregion
