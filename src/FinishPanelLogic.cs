@@ -196,11 +196,15 @@ public class FinishPanelLogic : BaseWin
     public Int totalFruit
     {
         get { return _totalFruit; }
-        // Each write is pushed to the parent-child goal display. During the second game it is also
-        // checked against the first game's result.
+        // In a parent-child game whose goal is fruit, each write is pushed to the goal display.
+        // During the second game it is also checked against the first game's result.
         set 
         {
             _totalFruit = value;
+            if (!QinZiLogic.m_pIns.IsInQinZiMode || QinZiLogic.m_pIns.ChildInfo.CurGoal != QinZiGameTarget.MOREFRUIT)
+            {
+                return;
+            }
             if (QinZiPanelLogic.m_pIns != null)
             {
                 QinZiPanelLogic.m_pIns.ChangeGoalNumber((int)_totalFruit);
@@ -216,10 +220,14 @@ public class FinishPanelLogic : BaseWin
     public Int totalNumber
     {
         get { return _totalNumber; }
-        // Same forwarding as totalFruit, for the crate-carrying goal.
+        // Same forwarding as totalFruit, for the numbers goal.
         set
         {
             _totalNumber = value; 
+            if (!QinZiLogic.m_pIns.IsInQinZiMode || QinZiLogic.m_pIns.ChildInfo.CurGoal != QinZiGameTarget.MORENUMBER)
+            {
+                return;
+            }
             if (QinZiPanelLogic.m_pIns != null)
             {
                 QinZiPanelLogic.m_pIns.ChangeGoalNumber((int)_totalNumber);
@@ -533,6 +541,8 @@ public class FinishPanelLogic : BaseWin
     {
         scoreNumber = 0;
         coinNumber = 0;
+        _totalFruit = 0;
+        _totalNumber = 0;
         newHisRecord = false;
         toDayBestScore = false;
     }

@@ -262,6 +262,37 @@ public class QinZiTests
     }
 
     [Fact]
+    public void AFruitGoalCountsTheFruitOfEachGameAlone() => Sandbox.Run(typeof(QinZiTests), nameof(FruitGoal));
+
+    static void FruitGoal()
+    {
+        Play.StartWithoutTutorial();
+        Host.Seed(9);
+        StartQinZi();
+        Assert.Equal("比一比谁拾取的水果多", Play.Label("/UI Root/QinZiPanel/GoalTxt"));
+
+        // The first game meets fruit, then numbers, in the middle lane: the goal shows the fruit alone.
+        Play.Send("/UI Root/QinZiPanel", "Invoke_ContinueIntoQinZiGame");
+        Run();
+        FinishPanelLogic finish = FinishPanelLogic.m_pIns;
+        Assert.True(Play.Until(() => finish.totalFruit > 0, 3000));
+        int numbers = finish.totalNumber;
+        Assert.True(Play.Until(() => finish.totalNumber > numbers, 3000));
+        Assert.Equal(((int)finish.totalFruit).ToString(), MainPanelLogic.m_pIns.LatterScore.text);
+        Play.Die();
+        Play.Send("/UI Root/MainPanel", "Invoke_ResurrectNoReturn");
+        Assert.Equal((int)finish.totalFruit, (int)QinZiLogic.m_pIns.CurrentGameResult);
+        Play.Send("/UI Root/FinishPanel", "Invoke_QinZiContinue");
+
+        // The second counts from 0.
+        Play.Send("/UI Root/QinZiPanel", "Invoke_ContinueIntoQinZiGame");
+        Run();
+        Assert.Equal(0, (int)finish.totalFruit);
+        Assert.Equal("0", MainPanelLogic.m_pIns.LatterScore.text);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void LeavingQinZiHalfWayAsksFirst() => Sandbox.Run(typeof(QinZiTests), nameof(LeaveQinZi));
 
     static void LeaveQinZi()
