@@ -5,7 +5,7 @@ using UnityEngine;
 /// A collectable on the road or dropped by a chest monster: a fruit, a number, a hero chip, a
 /// ticket or a lantern. The player picks it up by reaching it; it then counts towards this run's
 /// collection (submitted to the saved collection when the run ends) and, for fruits and numbers,
-/// towards the parent-child goal totals of the finish panel.
+/// towards the parent-child goal totals of the finish panel and the score of a PK race on them.
 /// </summary>
 public class StudyItem : MonoBehaviour
 {
@@ -46,6 +46,16 @@ public class StudyItem : MonoBehaviour
         else if (StudyItemTool.IsNumer(SIType))
         {
             FinishPanelLogic.m_pIns.totalNumber += itemValue;
+        }
+
+        // In a fruit or numbers race the player's count shows beside the rival's.
+        if (PKRunningLogic.m_pIns.BeInPKModel && PKRunningLogic.m_pIns.ThemeID == 3)
+        {
+            MainPanelLogic.m_pIns.UpdatePlayerScore(StudyItemTool.GetCollectedFruitNum(runningMap));
+        }
+        else if (PKRunningLogic.m_pIns.BeInPKModel && PKRunningLogic.m_pIns.ThemeID == 4)
+        {
+            MainPanelLogic.m_pIns.UpdatePlayerScore(StudyItemTool.GetCollectedNumerNum(runningMap));
         }
 
         SoundController.m_pIns.PlaySoundByName("GetProp");

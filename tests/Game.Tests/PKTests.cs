@@ -64,6 +64,21 @@ public class PKTests
         Play.Cmd("send \"/UI Root/PopPackage/PKEndTip(Clone)\" Invoke_PKGameOverOK", "frames 2");
         Assert.Equal(PANEL_NAME.PKCONTRASTPANEL, Panel);
     }
+
+    /// <summary>
+    /// A new player, the server down (the entrance opens at once), draws room 1's tree with the
+    /// seed: its first round, on the given theme, waits for the first tap.
+    /// </summary>
+    static void FirstRoundOfRoom1(int seed, string theme)
+    {
+        Play.StartWithoutTutorial();
+        Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
+        Host.Seed(seed);
+        Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom1", "frames 2");
+        Assert.Equal("本轮比赛：" + theme, Play.Label("/UI Root/PKTreeViewPanel/ThemeTxt"));
+        Play.Cmd("send \"/UI Root/PKTreeViewPanel\" Invoke_Continue", "frames 2");
+        Play.StartRun();
+    }
     #endregion
 
     [Fact]
@@ -155,21 +170,32 @@ public class PKTests
     }
 
     [Fact]
+    public void FruitRaceIsDecidedByTheFruitEachSidePickedUp() => Sandbox.Run(typeof(PKTests), nameof(FruitRaceBody));
+
+    static void FruitRaceBody()
+    {
+        // Both sides pick some up on the way; the race shows their counts and is decided by them.
+        FirstRoundOfRoom1(2, "比谁拾取的水果多");
+        Play.Cmd("key UpArrow");
+        Assert.True(Play.Until(() => GameObject.Find("/UI Root/PopPackage/PKEndTip(Clone)") != null, 5000));
+        int fruit = StudyItemTool.GetCollectedFruitNum(GameRunningData.m_pIns.CollectionManager.RunningCollectionMap);
+        int rival = StudyItemTool.GetCollectedFruitNum(PKLogic.m_pIns.CurNPCMap.Values.Single().CurCollectionInfo.CollectionMap);
+        Assert.True(fruit > 0 && rival > 0 && fruit != rival);
+        Assert.Equal(fruit.ToString(), Play.Label("/UI Root/MainPanel/PlayerScoreTxt"));
+        Play.Cmd("send \"/UI Root/PopPackage/PKEndTip(Clone)\" Invoke_PKGameOverOK", "frames 2");
+        Assert.Equal(fruit.ToString(), Play.Label("/UI Root/PKContrastPanel/PlayerItem/ScoreTxt"));
+        Assert.NotNull(GameObject.Find("/UI Root/PKContrastPanel/PlayerItem/" + (fruit > rival ? "WinObj" : "LoseObj")));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void CoinRaceIsWonOnTheCoinLaneAndALevelUpRivalGathersMore() => Sandbox.Run(typeof(PKTests), nameof(CoinRaceBody));
 
     static void CoinRaceBody()
     {
-        // A new player, the server down: the entrance opens at once. Turn 4 of this draw counts coins.
-        Play.StartWithoutTutorial();
-        Play.Cmd("send \"/UI Root/InitPanel\" Invoke_ShowPK", "frames 2");
-        Host.Seed(155);
-        Play.Cmd("send \"/UI Root/PKEntrancePanel\" Invoke_EnterRoom1", "frames 2");
-        Assert.Equal("本轮比赛：比谁拾取的金币多", Play.Label("/UI Root/PKTreeViewPanel/ThemeTxt"));
-
         // The runner lands in the left lane and takes the middle one, where most coins lie: the
         // level-1 rival gathers fewer and the tree goes on to the second round.
-        Play.Cmd("send \"/UI Root/PKTreeViewPanel\" Invoke_Continue", "frames 2");
-        Play.StartRun();
+        FirstRoundOfRoom1(155, "比谁拾取的金币多");
         Play.Cmd("key W");
         Assert.True(Play.Until(() => RoleControl.m_pIns.transform.position.z > 32f, 1000));
         Play.Cmd("key D");
