@@ -1,6 +1,7 @@
 // Part of the start (stubs/UnityPlayer): the run's prefabs (road sections, coins, obstacles, tricks,
-// study items, roadside animals, bosses, chest monster and rewards): blank objects carrying the components, tags, layers and
-// colliders the scripts look up; the art is missing. Also the layouts of the run's panels.
+// study items, roadside animals, bosses, chest monster and rewards): blank objects carrying the
+// components, tags, layers and colliders the scripts look up; the art is missing. Also the layouts
+// of the run's panels.
 using GameLogicNew.ItemLogic;
 using UnityEngine;
 
@@ -41,7 +42,8 @@ public static partial class Prefabs
         Run("DropGem", "Gem", Common.COIN_LAYER, null, typeof(DropGem));
         Run("ChestMonster", "ChestMonster", Common.DEFAULT_LAYER, null, typeof(BoxCollider), typeof(ChestMonsterLogic));
         Run("ExReward", "Untagged", Common.DEFAULT_LAYER, null, typeof(DropItemAnim));
-        // What a road places: the study items (numbers, fruit, chips, lantern) and the roadside animals, one per type, tagged with it.
+        // What a road places: the study items (numbers, fruit, chips, lantern) and the roadside
+        // animals, one per type, tagged with it for the pool.
         foreach (StudyItemType type in System.Enum.GetValues(typeof(StudyItemType)))
         {
             if (SceneBuilder.GetStudyItemIndex(type) >= 0)
