@@ -2,6 +2,7 @@
 // study items, roadside animals, bosses, chest monster and rewards): blank objects carrying the
 // components, tags, layers and colliders the scripts look up; the art is missing. Also the layouts
 // of the run's panels.
+using System.Linq;
 using GameLogicNew.ItemLogic;
 using UnityEngine;
 
@@ -9,6 +10,10 @@ public static partial class Prefabs
 {
     /// <summary>Hero.CreateWeapon's index: hero - 1 + 8 * (suit - 1), for 8 heroes in up to 3 suits.</summary>
     public const int WeaponCount = 24;
+
+    /// <summary>The study items a road places, in SceneBuilder.GetStudyItemIndex's order.</summary>
+    public static readonly StudyItemType[] StudyItems = ((StudyItemType[])System.Enum.GetValues(typeof(StudyItemType)))
+        .Where(t => SceneBuilder.GetStudyItemIndex(t) >= 0).OrderBy(SceneBuilder.GetStudyItemIndex).ToArray();
 
     static void RegisterRun()
     {
@@ -44,11 +49,8 @@ public static partial class Prefabs
         Run("ExReward", "Untagged", Common.DEFAULT_LAYER, null, typeof(DropItemAnim));
         // What a road places: the study items (numbers, fruit, chips, lantern) and the roadside
         // animals, one per type, tagged with it for the pool.
-        foreach (StudyItemType type in System.Enum.GetValues(typeof(StudyItemType)))
-        {
-            if (SceneBuilder.GetStudyItemIndex(type) >= 0)
-                Run(type.ToString(), type.ToString(), Common.DEFAULT_LAYER, go => go.GetComponent<StudyItem>().SIType = type, typeof(StudyItem));
-        }
+        foreach (StudyItemType type in StudyItems)
+            Run(type.ToString(), type.ToString(), Common.DEFAULT_LAYER, go => go.GetComponent<StudyItem>().SIType = type, typeof(StudyItem));
         foreach (RoadSideMonsterType type in System.Enum.GetValues(typeof(RoadSideMonsterType)))
             Run(type.ToString(), type.ToString(), Common.DEFAULT_LAYER, null, typeof(RoadMonsterTypeBase));
         // The heroes' thrown weapons in WeaponType order: the eight heroes' in suit 1, then suit 2, then suit 3.

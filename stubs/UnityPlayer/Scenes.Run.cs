@@ -2,7 +2,6 @@
 // with the prefabs of Prefabs.Run.cs in their lists as a Unity scene would reference them.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 
 public static partial class Scenes
@@ -24,7 +23,7 @@ public static partial class Scenes
         // The study items in SceneBuilder.GetStudyItemIndex's order, the animals at their type's value.
         prefabs.StudyItemPrefabLst = new List<GameObject>();
         prefabs.RoadSideMonsterPrefabLst = new List<GameObject>();
-        foreach (StudyItemType type in Enum.GetValues(typeof(StudyItemType)).Cast<StudyItemType>().Where(t => SceneBuilder.GetStudyItemIndex(t) >= 0).OrderBy(SceneBuilder.GetStudyItemIndex))
+        foreach (StudyItemType type in Prefabs.StudyItems)
             prefabs.StudyItemPrefabLst.Add(Prefabs.Load("Run/" + type));
         foreach (RoadSideMonsterType type in Enum.GetValues(typeof(RoadSideMonsterType)))
         {
