@@ -187,8 +187,8 @@ public class BossAttackInfoManager : MonoBehaviour
 	private IEnumerator attack()
 	{
 		BossLogicManager.m_pIns.CurBossLogic.PlayAttackAnim();
-		// The int overload excludes Max, so Range(1,2) always gives 1 and Range(1,3) gives 1 or 2.
-		int tBombCount = UnityEngine.Random.Range(CurBossInfo.BombCount.Min,CurBossInfo.BombCount.Max);
+		// The int overload excludes its upper bound, so Max + 1 is passed to include Max.
+		int tBombCount = UnityEngine.Random.Range(CurBossInfo.BombCount.Min,CurBossInfo.BombCount.Max + 1);
 		IList<float> tXLst =  new List<float>(){-2,0,2};		
 		// The clamp to 1–3 matches the three lanes. Each used lane is removed, so no two bombs
 		// share a lane.
