@@ -64,6 +64,9 @@ public class BuyNewSuitTip : MonoBehaviour
             this.BuySuitCandyNotEnoughObj.SetActive(false);
             this.BuySuitCandyEnoughObj.SetActive(true);
             this.BuySuitCandyEnoughCancelObj.SetActive(true);
+
+            tbuyCandyNum = 0;
+            tbuyCandyMoney = 0;
         }
         else
         {
