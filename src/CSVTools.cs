@@ -166,6 +166,8 @@ public class CSVTools
 
         for (int i = 3; i < lineArr.Length; i++)
         {
+            if (string.IsNullOrEmpty(lineArr[i].Trim()))
+                continue;
             T item = new T();
             ParseData(item, lineArr[i].Split(','));
             resLst.Add(item);
