@@ -215,13 +215,16 @@ public class CharacterBase : MonoBehaviour
         }
     }
 
+    private bool modelShrunk = false;
+
     public void ChangeModel()
     {
         // A model larger than 3 is shrunk to 0.55 of its size for the upgrade panel. ResetModel
-        // divides by 0.55 without any check, so the two calls must stay paired.
+        // restores only a model that was shrunk here, so the two calls must stay paired.
         if (RoleModelObj.transform.localScale.x > 3f)
         {
             RoleModelObj.transform.localScale = RoleModelObj.transform.localScale * 0.55f;
+            modelShrunk = true;
         }
         RoleModelObj.transform.localPosition = upgradePanelPos;
         RoleModelObj.transform.localRotation = Quaternion.identity;
@@ -229,7 +232,11 @@ public class CharacterBase : MonoBehaviour
 
     public void ResetModel()
     {
-        RoleModelObj.transform.localScale = RoleModelObj.transform.localScale / 0.55f;
+        if (modelShrunk)
+        {
+            RoleModelObj.transform.localScale = RoleModelObj.transform.localScale / 0.55f;
+            modelShrunk = false;
+        }
         RoleModelObj.transform.localPosition = characterPanelpos;
         RoleModelObj.transform.localRotation = Quaternion.identity;
     }

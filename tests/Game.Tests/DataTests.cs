@@ -55,6 +55,8 @@ public class DataTests
         Play.StartWithoutTutorial();
         GameRunningData.m_pIns.UpdateGold(1200);
         Play.OpenCharacterPanel();
+        Transform model = CharacterManager.m_pIns.GetCurRole();
+        Vector3 scale = model.localScale;
         Play.Send(Character, "Invoke_Upgrade", 0);
         Play.Send(Upgrade, "Invoke_UpgradeNormal", 60);
 
@@ -67,6 +69,11 @@ public class DataTests
         Play.Send(Upgrade, "Invoke_UpgradeNormal");
         Assert.Equal(2, Hero(HeroType.BHSon).GetPropertyCurLevel(RolePropertyType.HP));
         Assert.Equal(700, Play.Gold);
+
+        // Back (the first closes the want-more-gold tip): the hero's model has its size again.
+        Play.Cmd("key Escape", "frames 5", "key Escape", "frames 5");
+        Assert.Equal(PANEL_NAME.CHARACTER_PANEL, UILogic.m_pIns.CurPanelName);
+        Assert.Equal(scale, model.localScale);
         Assert.Empty(Host.Exceptions);
         Play.Restart(typeof(DataTests), nameof(UpgradeHeroRestarted));
     }
