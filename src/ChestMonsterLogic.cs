@@ -411,15 +411,15 @@ public class ChestMonsterLogic : MonoBehaviour
                 List<StudyItemType> keyLst = new List<StudyItemType>( CurCollectionInfo.CollectionMap.Keys);
                 for (int i = 0; i < CurCollectionInfo.CollectionMap.Count; i++)
                 {
-                    GameObject go1 = curChestMonsterManager.ExRewardPrefabLst[curChestMonsterManager.SITypePreMap[keyLst[i]]];
-                    GameObject go = (GameObject)GameObject.Instantiate(go1);
-                    go.transform.position = curChestMonsterManager.transform.position;
-                    // This check happens after Instantiate, so when it breaks, one spawned object
-                    // is never positioned or registered.
+                    // This check happens before Instantiate, so no object is spawned when it
+                    // breaks.
                     if( randomPosIndex >= 6)
                     {
                         break;
                     }
+                    GameObject go1 = curChestMonsterManager.ExRewardPrefabLst[curChestMonsterManager.SITypePreMap[keyLst[i]]];
+                    GameObject go = (GameObject)GameObject.Instantiate(go1);
+                    go.transform.position = curChestMonsterManager.transform.position;
                     go.GetComponent<DropItemAnim>().PlayDeadAnim(transform.position, randomPosLst[randomPosIndex], true);
                     randomPosIndex++;
                     remainderNum--;
@@ -436,13 +436,13 @@ public class ChestMonsterLogic : MonoBehaviour
             List<StudyItemType> keyLst = new List<StudyItemType>(CurCollectionInfo.CollectionMap.Keys);
             for (int i = 0; i < CurCollectionInfo.CollectionMap.Count; i++)
             {
-                GameObject go1 = curChestMonsterManager.ExRewardPrefabLst[curChestMonsterManager.SITypePreMap[keyLst[i]]];
-                GameObject go = (GameObject)GameObject.Instantiate(go1);
-                go.transform.position = curChestMonsterManager.transform.position;
                 if (randomPosIndex >= 6)
                 {
                     break;
                 }
+                GameObject go1 = curChestMonsterManager.ExRewardPrefabLst[curChestMonsterManager.SITypePreMap[keyLst[i]]];
+                GameObject go = (GameObject)GameObject.Instantiate(go1);
+                go.transform.position = curChestMonsterManager.transform.position;
                 go.GetComponent<DropItemAnim>().PlayDeadAnim(transform.position, randomPosLst[randomPosIndex], true);
                 randomPosIndex++;
 
