@@ -102,6 +102,10 @@ public class ConditionController : MonoBehaviour
         
         //* 设置雾颜色 *//
         RenderSettings.fogColor = new Color(141.0f / 255, 1.0f, 137.0f / 255);
+        for (int i = 0; i < SeaEffect.Length; i++)
+        {
+            SeaEffect[i].SetActive(false);
+        }
         //* 设置雾起始值 *//
         RenderSettings.fogStartDistance = 40;
         //* 设置天空盒子 *//
@@ -168,6 +172,10 @@ public class ConditionController : MonoBehaviour
 
         //* 设置雾颜色 *//
         RenderSettings.fogColor = new Color(255.0f / 255, 255.0f / 255, 255.0f / 255);
+        for (int i = 0; i < SeaEffect.Length; i++)
+        {
+            SeaEffect[i].SetActive(false);
+        }
         //* 设置雾起始值 *//
         RenderSettings.fogStartDistance = 40;
         //* 设置天空盒子 *//
