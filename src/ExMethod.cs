@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
 using LitJson;
@@ -58,7 +59,7 @@ public static class ExMethod
         }
 
         float rVal;
-        Single.TryParse(val, out rVal);
+        Single.TryParse(val, NumberStyles.Float, CultureInfo.InvariantCulture, out rVal);
 
         return rVal;
     }
@@ -204,7 +205,7 @@ public static class ExMethod
         {
             if (!MainPanelLogic.m_pIns.buyItem)
             {
-                PopPackageLogic.m_pIns.ShowNeedMoreCoinCandy(_currencyInfoArr.CurrencyType, (int)_currencyInfoArr.CurrencyValue);
+                PopPackageLogic.m_pIns.ShowNeedMoreCoinCandy(_currencyInfoArr.CurrencyType, (int)(_currencyInfoArr.CurrencyValue - CurrencyInfoMap[_currencyInfoArr.CurrencyType].CurrencyValue));
             }
 
             return false;
