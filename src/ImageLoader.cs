@@ -36,8 +36,8 @@ public class ImageLoader : MonoBehaviour
             uiAtlas.spriteMaterial = mat;
         }
 
-        // Texture is set under a property named after the texture itself.
-        uiAtlas.spriteMaterial.SetTexture(_tex.name, _tex);
+        // Texture is set as the material's main texture.
+        uiAtlas.spriteMaterial.mainTexture = _tex;
 
         UISpriteData spriteData = new UISpriteData();
         spriteData.name = _tex.name;
