@@ -28,8 +28,9 @@ public class LightingBuild : MonoBehaviour {
 			Vector3 curRolePos= RoleControl.m_pIns.gameObject.transform.position;
 			//产生闪电
 			GameObject lightingObj = (GameObject)Instantiate(PrefabInterface.m_pIns.m_EffectList[0], curRolePos, Quaternion.identity);
-            //*【注意，这里会导致闪电特效删不掉，留着后续项目用】*//
+            //*【注意，这里把闪电特效挂在机器人下，到下一次产生闪电时删除，留着后续项目用】*//
 			lightingObj.transform.parent = RoleControl.m_pIns.gameObject.transform;
+			Destroy(lightingObj, 3);
 		    // Integer overload, so x is a whole number from -15 to 14.
 		    float x = Random.Range(-15,15);
 		    // After parenting, this offset is in the role's local space: 10 up and 35 along its Z.
