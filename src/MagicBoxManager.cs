@@ -72,7 +72,7 @@ public class MagicBoxManager : MonoBehaviour
         // The level count is the number of entries in this type's map, so indexing Map by the
         // current level stays in range only while the level is below this count.
         int maxLevel = MBConfig.MBConfigInfo.MBConfigMap[_mbType].Map.Count;
-        if (MBRunningData.CommonCurLevel >= maxLevel)
+        if (MBRunningData.CommonCurLevel >= maxLevel - 1)
         {
             MyDebug.LogError("Has Been Max Level!!");
             return false;
