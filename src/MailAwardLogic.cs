@@ -52,6 +52,12 @@ public class MailAwardLogic : MonoBehaviour
             item.Init(this, kv);
         }
 
+        // Pooled items left unused by this mail stay hidden.
+        foreach (var cached in cacheLst)
+        {
+            cached.gameObject.SetActive(false);
+        }
+
         animRoot.gameObject.SetActive(true);
     }
 
