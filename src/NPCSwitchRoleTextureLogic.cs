@@ -159,6 +159,10 @@ public class NPCSwitchRoleTextureLogic {
 	
 	private void restoreTexture() {
 		
+		if (this.ShaderBackLst.Count > 0) {
+			return;
+		}
+		
 		RoleTexture tex = npc.CurRoleTexture;
 		this.Restore(tex.GetModelRendererLst());
 		
