@@ -1826,6 +1826,7 @@ public class PopPackageLogic : MonoBehaviour
     }
     void onDateChangeGetDailyAwardEventHandler(DateTime _newDate)
     {
+        hasAcceptThisDayVipAward = false;
         acceptVipAward();
     }
 
@@ -1843,8 +1844,8 @@ public class PopPackageLogic : MonoBehaviour
             GameRunningData.m_pIns.UpdateGem(50);
         }
 
-        // This flag is held in memory only and is cleared by ShowVipUpgradeSuccess. The award tip,
-        // the award items and the sound happen once while it is set.
+        // This flag is held in memory only and is cleared by ShowVipUpgradeSuccess and on a date
+        // change. The award tip, the award items and the sound happen once while it is set.
         if (hasAcceptThisDayVipAward == false)
         {
             hasAcceptThisDayVipAward = true;
