@@ -82,9 +82,9 @@ public class RankAwardTip:MonoBehaviour
         for (int i = 0; i < _typeNumebr; i++)
         {
             awardPic[i].gameObject.SetActive(true);
-            // Scale is multiplied by 0.1 × (6 + n) rather than set, so it compounds on each call.
-            // For n = 2 every call multiplies by 0.8.
-            awardPic[i].transform.localScale = new Vector3(awardPic[i].transform.localScale.x * (0.1f * (6 + _typeNumebr)), awardPic[i].transform.localScale.y * (0.1f * (6 + _typeNumebr)),1); 
+            // Scale is set to 0.1 × (6 + n), so it stays the same across calls.
+            // For n = 2 the scale is 0.8.
+            awardPic[i].transform.localScale = new Vector3(0.1f * (6 + _typeNumebr), 0.1f * (6 + _typeNumebr),1); 
             // Even spacing: with n = 3 and ±140 the x values are -140, 0 and 140. A single icon is
             // centred at 0.
             float posX = _typeNumebr > 1 ? leftPosX + (rightPosX - leftPosX) / (_typeNumebr - 1) * i : (leftPosX + rightPosX) / 2;
