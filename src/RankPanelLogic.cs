@@ -119,8 +119,8 @@ public class RankPanelLogic : BaseWin
 
     /// <summary>
     /// Builds one row per configured rank plus one for the player, so the count is
-    /// RankConfigLst.Count + 1. The player's row goes at BestRank - 1. After it, diff = 1 shifts
-    /// config lookups back by one. Example: with 5 configs and BestRank 3, rows 0..1 use configs
+    /// RankConfigLst.Count + 1. The player's row goes at LastRank - 1. After it, diff = 1 shifts
+    /// config lookups back by one. Example: with 5 configs and LastRank 3, rows 0..1 use configs
     /// 0..1, row 2 is the player, and rows 3..5 use configs 2..4.
     /// </summary>
     void initItemList()
@@ -135,7 +135,7 @@ public class RankPanelLogic : BaseWin
 
             InItem = (RankItemInfo)Instantiate(RankItem, Vector3.zero, Quaternion.identity);
 
-            if (RankLogic.m_pIns.BestRank - 1 == i)
+            if (RankLogic.m_pIns.LastRank - 1 == i)
             {
                 InItem.InitItemDec("Icon_Num" + (i + 1), "Head_Son","你", GameRunningData.m_pIns.SingleStatisticsInfo.Score, true);
                 diff = 1;

@@ -360,6 +360,30 @@ public class OnlineTests
         Assert.Equal("第三名", Play.Label("/UI Root/PopPackage/RankAwardTip(Clone)/rank123Txt"));
         Assert.Empty(Host.Exceptions);
     }
+
+    [Fact]
+    public void ARiseLeftUnseenShowsOnTheLadderAfterARestart() => Sandbox.Run(typeof(OnlineTests), nameof(UnseenRise));
+
+    static void UnseenRise()
+    {
+        StartSignedInPlayer();
+        FinishRun(60000, 0, 0);
+        Assert.True(RankLogic.m_pIns.ForceSeeRank);
+        Play.Restart(typeof(OnlineTests), nameof(UnseenRiseRestarted));
+    }
+
+    static void UnseenRiseRestarted(string prefsPath)
+    {
+        Play.StartGame(prefsPath);
+        Play.AwaitServerTime();
+        Play.TakeDailyAward();
+        Play.OpenCharacterPanel();
+        Play.Send("/UI Root/CharacterPanel", "Invoke_EnterRank", 160);
+        GameObject[] ladder = Rows("/UI Root/RankPanel/ItemRoot");
+        Assert.Equal(new[] { "小头爸爸", "围裙妈妈", "你", "美仙", "棉花糖", "小明" }, ladder.Select(row => Text(row, "nameTxt")));
+        Assert.Equal("Icon_Num3", Sprite(ladder[2], "rankIcon"));
+        Assert.Empty(Host.Exceptions);
+    }
     #endregion
 
     #region The grand prix (job 35)
