@@ -63,7 +63,7 @@ public class RoadFollowPoint : MonoBehaviour
         if (RoleControl.m_pIns.transform.position.z < Points[0].transform.position.z)
         {
             _start = false;
-            // _finish is never set to true anywhere. After End, only this reset and passing
+            // _finish is set once the last point is reached. After End, only this reset and passing
             // Points[0] again restart the sequence.
             _finish = false;
         }
@@ -76,6 +76,8 @@ public class RoadFollowPoint : MonoBehaviour
                 if (Points.IndexOf(_curPoint) >= Points.Count - 1)
                 {
                     End();
+                    _start = true;
+                    _finish = true;
                 }
                 else
                 {
