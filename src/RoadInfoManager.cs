@@ -144,12 +144,12 @@ public class RoadInfoManager
                 RoadStuffIndexData data = DataManager.RoadStuffIndex.Objects[_index];
                 if (data.Id==(int)_roadID)
                 {
-                    string[] _roadstuff = data.roadStuff.Split(',');
+                    string[] _roadstuff = data.roadStuff.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                     for (int i = 0; i < _roadstuff.Length; i++)
                     {
-                        // int.Parse throws on any entry that is not a number, including an empty
-                        // one from a trailing comma. That would stop the load, and IsInitFinished
-                        // would stay false.
+                        // int.Parse throws on any entry that is not a number. Empty entries, such
+                        // as one from a trailing comma, are dropped by the split. A throw would
+                        // stop the load, and IsInitFinished would stay false.
                         _curRoadInfo.m_RoadStuffList.Add(int.Parse(_roadstuff[i]));
                     }
                 }
