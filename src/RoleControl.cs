@@ -1655,17 +1655,17 @@ public class RoleControl : MonoBehaviour
 			case ROW_TYPE.MIDDLE:
 				
 				
-				// From the middle lane, any move that is not an allowed left move is treated as a
-				// right move.
-				if (m_moveAction == ROLE_ACTION.ACTION_MOVE_LEFT && FrontHasBrige == -1)
+				// From the middle lane, a move to either side is taken only when that side is clear
+				// and no bridge is ahead.
+				if (m_moveAction == ROLE_ACTION.ACTION_MOVE_LEFT)
 				{
-					if (!canSlider(new Vector3(-1, 0, 0)))
+					if (!canSlider(new Vector3(-1, 0, 0)) && FrontHasBrige == -1)
 					{
 						m_TargetRowType = ROW_TYPE.LEFT;
 						playLeftSliderAnim();
 					}
 				}
-				else if (!canSlider(new Vector3(1, 0, 0)))
+				else if (!canSlider(new Vector3(1, 0, 0)) && FrontHasBrige == -1)
 				{
 					m_TargetRowType = ROW_TYPE.RIGHT;
 					playRightSliderAnim();
