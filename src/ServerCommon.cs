@@ -33,12 +33,12 @@ public class ServerCommon
 		}
 		
 		string[] semver = version.Split('.');
-		int res = 0, unit = 1000;
+		int res = 0, unit = 1000000;
 		for(int i = 0; i < semver.Length; i++)
 		{
 			 
 			res += int.Parse(semver[i]) * unit;
-			unit = unit / 10;
+			unit = unit / 100;
 			if(unit == 1)
 			{
 				break;
