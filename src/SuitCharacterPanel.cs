@@ -343,13 +343,14 @@ public class SuitCharacterPanel : MonoBehaviour
 		int lessCoin = tempNeedCoin - needCoin;
 		int needExCoin = PopPackageLogic.m_pIns.GetExchangeCoins(lessCoin);
 		int needExGem = PopPackageLogic.m_pIns.GetNeedGems(needExCoin);
-		int needMoney = GetSuitPay(needExGem).NeedMoney;
+		SuitPayStru lessPay = GetSuitPay(needExGem - needGem);
+		int needMoney = lessPay.NeedMoney;
 		// If the candy held covers the exchange, only the exchange is offered. Otherwise a candy
 		// purchase priced by GetSuitPay is offered.
 		if(needGem - needExGem >= 0) {
 			PopPackageLogic.m_pIns.ShowSecTip(needExGem, needExCoin + "金币", Invoke_BuyNewRoleNotEnough_back);
 		} else {
-			PopPackageLogic.m_pIns.ShowSecConfirmTip(needMoney, needExGem + "棒棒糖", Invoke_BuyNewRoleNotEnough_back);
+			PopPackageLogic.m_pIns.ShowSecConfirmTip(needMoney, lessPay.CouldGetCandy + "棒棒糖", Invoke_BuyNewRoleNotEnough_back);
 		}
 	}
 	public BuyNewSuitTip buyNewSuitTipObj {

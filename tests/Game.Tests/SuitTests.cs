@@ -157,6 +157,27 @@ public class SuitTests
         Assert.True(Suits.RoleThisSuitIsUnlock(HeroType.XiaoMing, 2));
         Assert.Empty(Host.Exceptions);
     }
+
+    [Fact]
+    public void XiaoMingWithTooFewCoinsOffersThePackForTheCandyShort() => Sandbox.Run(typeof(SuitTests), nameof(CoinRole));
+
+    static void CoinRole()
+    {
+        Play.StartWithoutTutorial();
+        GameRunningData.m_pIns.UpdateGem(30);
+        GameRunningData.m_pIns.UpdateGold(10000);
+        Play.OpenCharacterPanel();
+        for (int i = 0; i < 4; i++)
+            Play.Send("/UI Root/CharacterPanel", "Invoke_NextPresentShowRole");
+        Play.Send("/UI Root/CharacterPanel", "Invoke_StartGame");
+        Play.Send("/UI Root/PopPackage/UnlockNewRoleTip(Clone)", "Invoke_BuyNewRoleNotEnough");
+        // 35000 coins short: 120 gems buy 55000, so 90 gems more come in the 15 yuan pack (Item10).
+        Assert.Equal("15元", Play.Label("/PopPackageLogic/PriceLeb"));
+        Assert.Equal("100棒棒糖", Play.Label("/PopPackageLogic/ItemLeb"));
+        Play.Send("/PopPackageLogic", "Invoke_SecConfirmTip_OK");
+        Assert.Contains("Billing(10)", AndroidActivity.Calls);
+        Assert.Empty(Host.Exceptions);
+    }
     #endregion
 
     #region Suit skills in a run (job 26)
