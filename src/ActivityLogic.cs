@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using LitJson;
 using UnityEngine;
 
@@ -74,11 +75,11 @@ public class ActivityLogic :MonoBehaviour
 							ActivityType type = ExMethod.Convert2EnumType<ActivityType>(subStrs[0]);
 							if (type==ActivityType.COIN)
 							{
-								CoinRate= float.Parse(subStrs[1]);
+								CoinRate= float.Parse(subStrs[1], CultureInfo.InvariantCulture);
 							}
 							else if (type == ActivityType.GEM)
 							{
-								GemRate = float.Parse(subStrs[1]);
+								GemRate = float.Parse(subStrs[1], CultureInfo.InvariantCulture);
 							}
 							else
 							{

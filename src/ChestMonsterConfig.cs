@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 using UnityEngine;
 
@@ -60,15 +61,15 @@ public class ChestMonsterInfo
         string[] rangeArr = _disRange.Split(';');
         RangeDis2Show = new KeyValuePair<int, int>(int.Parse(rangeArr[0]), int.Parse(rangeArr[1]));
 
-        StartRunDistance = float.Parse(_startRunDis);
+        StartRunDistance = float.Parse(_startRunDis, CultureInfo.InvariantCulture);
         string[] startRunAwayDropArr = _startRunAwayDropCoin.Split(';');
         DropCoinsNumWhenStartRun = int.Parse(startRunAwayDropArr[0]);
         EachCoinValue = int.Parse(startRunAwayDropArr[1]);
         DeltaDisBetweenCoins = int.Parse(startRunAwayDropArr[2]);
 
         string[] rateTimeArr = _rateTime.Split(';');
-        ConstantTime = float.Parse(rateTimeArr[0]);
-        SlowDownTime = float.Parse(rateTimeArr[1]);
+        ConstantTime = float.Parse(rateTimeArr[0], CultureInfo.InvariantCulture);
+        SlowDownTime = float.Parse(rateTimeArr[1], CultureInfo.InvariantCulture);
         RazzTimeLst = new List<float>();
         string[] razzArr = _razz.Split(';');
         for (int i = 0; i < razzArr.Length; ++i)
@@ -77,10 +78,10 @@ public class ChestMonsterInfo
             {
                 continue;
             }
-            RazzTimeLst.Add(float.Parse(razzArr[i]));
+            RazzTimeLst.Add(float.Parse(razzArr[i], CultureInfo.InvariantCulture));
         }
 
-        SlowDownRate = float.Parse(_slowRate);
+        SlowDownRate = float.Parse(_slowRate, CultureInfo.InvariantCulture);
 
         // Reward is "type;count", e.g. one item type followed by its amount.
         string[] deadRewardItem = _deadAward.Split(';');
