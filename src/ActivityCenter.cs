@@ -206,7 +206,7 @@ public  class ActivityViewItem : ViewItem<ActivityItem>
 
 	private ActivityViewManager viewManager;
 	[SerializeField]private UISprite bgSprite;
-	[SerializeField]private NGUIButton btnSprite;
+	[SerializeField]private UIButton btnSprite;
 	
 	private void Update()
 	{

@@ -19,7 +19,7 @@ public class BuyNewSuitTip : MonoBehaviour
     private int tbuyCandyNum = 0;
     private int tbuyCandyMoney = 0;
 
-    public NGUIButton BuyButton;
+    public UIButton BuyButton;
     public void Init(SuitCharacterPanel _suitCharacterPanel)
     {
         this.suitCharacterPanel = _suitCharacterPanel;

@@ -89,7 +89,7 @@ public class CharacterPanelLogic : BaseWin
     public UIAtlas OtherPanel;
 
     [SerializeField]
-    private NGUIButton suitBtn;
+    private UIButton suitBtn;
     public void BindCurStatisticsInfoShow(IDictionary<CURRENCY_TYPE, CurrencyTypeValuePair> _currencyInfoMap)
 	{
 		ExMethod.SetText (TotalCoinsTxt, _currencyInfoMap [CURRENCY_TYPE.GOLD].CurrencyValue);
@@ -262,19 +262,19 @@ public class CharacterPanelLogic : BaseWin
     /// <summary>
     /// The button component is fetched once from FullTxt and cached.
     /// </summary>
-    private NGUIButton fullBtn 
+    private UIButton fullBtn 
     {
         get 
         {
             if(null == _fullBtn)      
             {
-                _fullBtn = FullTxt.GetComponent<NGUIButton>();
+                _fullBtn = FullTxt.GetComponent<UIButton>();
             }
             return _fullBtn;
         }
     }
 
-    private NGUIButton _fullBtn;
+    private UIButton _fullBtn;
 
     public GameObject unlockPanel;						//解锁面板
     public GameObject unlock_IconFace;

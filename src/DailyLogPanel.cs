@@ -53,7 +53,7 @@ public class DailyLogPanel : BaseWin
     public UILabel AwardNumber;
 
     // ProBar
-    public NGUIProgressBar AwardProBar;
+    public UIProgressBar AwardProBar;
     /// <summary>
     /// Keyed by this week's sign-in count, 1 to 7. The steps are uneven so the bar reaches the
     /// chest marks; for example, 3 sign-ins give 0.2 and 5 give 0.65.

@@ -912,13 +912,13 @@ public static class ExMethod
     #region UI 类   设置值
 
 
-    public static void SetValue(this NGUISlider slider, float _value = 0)
+    public static void SetValue(this UISlider slider, float _value = 0)
     {
         slider.value = _value;
     }
 
 
-    public static void SetValue(this NGUIProgressBar progressBar, float _value = 0)
+    public static void SetValue(this UIProgressBar progressBar, float _value = 0)
     {
         progressBar.value = _value;
     }

@@ -144,11 +144,11 @@ public class FinishPanelLogic : BaseWin
     [SerializeField]
     private UILabel restartGameTxt;//显示按钮，底框显示"再来一局"
     [SerializeField]
-    private NGUIButton invokeBtn;//主按钮
+    private UIButton invokeBtn;//主按钮
     [SerializeField]
-    private NGUIButton returnBtn;//退出按钮
+    private UIButton returnBtn;//退出按钮
     [SerializeField]
-    private NGUIButton rankBtn;//排行按钮
+    private UIButton rankBtn;//排行按钮
     [SerializeField]
     private UILabel couldUpgradeNumTxt;
 
@@ -1162,7 +1162,7 @@ public class FinishPanelLogic : BaseWin
     {
         return restartGameTxt;
     }
-    public NGUIButton GetReturnBtn()
+    public UIButton GetReturnBtn()
     {
         return returnBtn;
     }

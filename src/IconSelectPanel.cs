@@ -7,7 +7,7 @@ using UnityEngine;
 public class IconSelectPanel : BaseWin
 {
     [SerializeField]
-    private NGUIButton[] iconBtns;
+    private UIButton[] iconBtns;
 
     private void Awake()
     {

@@ -356,7 +356,7 @@ public class InitPanelLogic : BaseWin
     #region Step Btn
 
     [SerializeField]
-    private NGUIButton StepBtnPrefab;
+    private UIButton StepBtnPrefab;
     private GameObject stepBtn;
     public GameObject StepBtn
     {
@@ -366,7 +366,7 @@ public class InitPanelLogic : BaseWin
             {
                 // The skip button is built from the prefab on first access and parented under the
                 // pop package root.
-                NGUIButton _ins = Instantiate(StepBtnPrefab) as NGUIButton;
+                UIButton _ins = Instantiate(StepBtnPrefab) as UIButton;
                 EventDelegate.Set(_ins.onClick, () =>
                 {
                     Invoke_StepTutor();

@@ -100,7 +100,7 @@ public class LanternShopPanelLogic : BaseWin
             OptionNamesPic[i].SetActive(true);
             OptionNamesLabel[i].SetActive(false);
             OptionCards[i].spriteName = "UI_Down";
-            OptionCards[i].gameObject.GetComponent<NGUIButton>().normalSprite = "UI_Down";
+            OptionCards[i].gameObject.GetComponent<UIButton>().normalSprite = "UI_Down";
         }
 
         int idx = (int)option;
@@ -108,7 +108,7 @@ public class LanternShopPanelLogic : BaseWin
         OptionNamesPic[idx].SetActive(false);
         OptionNamesLabel[idx].SetActive(true);
         OptionCards[idx].spriteName = "UI_Up";
-        OptionCards[idx].gameObject.GetComponent<NGUIButton>().normalSprite = "UI_Up";
+        OptionCards[idx].gameObject.GetComponent<UIButton>().normalSprite = "UI_Up";
         // Scrolls the tab that was just opened back to the top.
         OptionItems[idx].gameObject.GetComponent<UIScrollView>().verticalScrollBar.value = 0;
         SoundController.m_pIns.PlaySoundByName("Button");

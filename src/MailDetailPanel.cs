@@ -12,9 +12,9 @@ public class MailDetailPanel : BaseWin
     private UILabel contentTxt;
     private BoxCollider contentCollider;
     [SerializeField]
-    private NGUIButton closeBtn;
+    private UIButton closeBtn;
     [SerializeField]
-    private NGUIPanel uiPanel;
+    private UIPanel uiPanel;
 
     private void Awake()
     {

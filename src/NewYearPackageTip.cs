@@ -3,11 +3,11 @@ using UnityEngine;
 public class NewYearPackageTip : MonoBehaviour 
 {
     [SerializeField]
-    private NGUIButton purchaseBtn;
+    private UIButton purchaseBtn;
     [SerializeField]
     private GameObject purchaseObj;
     [SerializeField]
-    private NGUIButton confirmBtn;
+    private UIButton confirmBtn;
     [SerializeField]
     private GameObject confirmObj;
     [SerializeField]

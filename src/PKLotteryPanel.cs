@@ -182,14 +182,14 @@ public class PKLotteryPanel : BaseWin
         for (int i = 0; i < TitleSpr.Length; i++)
         {
             TitleSpr[i].spriteName = "UI_Down";
-            TitleSpr[i].transform.GetComponent<NGUIButton>().normalSprite = "UI_Down";
+            TitleSpr[i].transform.GetComponent<UIButton>().normalSprite = "UI_Down";
             // Color takes 0..1 values, so these components are clamped.
             GoldenTxt[i].color = new Color(47, 22, 85);
             GoldenTxt[i].effectStyle = UILabel.Effect.Outline;
         }
 
         TitleSpr[_index].spriteName = "UI_Up";
-        TitleSpr[_index].transform.GetComponent<NGUIButton>().normalSprite = "UI_Up";
+        TitleSpr[_index].transform.GetComponent<UIButton>().normalSprite = "UI_Up";
         GoldenTxt[_index].color = new Color(255, 255, 255);
         GoldenTxt[_index].effectStyle = UILabel.Effect.None;
     }

@@ -51,7 +51,7 @@ public class PKTutorialDialogManager : MonoBehaviour
         
         Transform content = DialogObj.transform.FindChild("Content");
         UIDialogShow.m_pIns.SetStr(ContentLst[_index].TalkStr, content.GetComponent<UILabel> ());
-        NGUIButton button = DialogObj.transform.FindChild("Mask").GetComponent<NGUIButton>();
+        UIButton button = DialogObj.transform.FindChild("Mask").GetComponent<UIButton>();
         //按钮需要监听下一部的动作
         button.onClick.Add(new EventDelegate(this, "Invoke_NextAction"));
         UIDialogShow.m_pIns.SetStr(ContentLst[_index].TalkStr, content.GetComponent<UILabel> ());

@@ -371,10 +371,10 @@ public class PowerupsPanelLogic :BaseWin , I360SDKLayout
 
 		// The button and scroll view arrays are built in the same order as OptionCards and
 		// OptionItems. ShowOneOptionItem indexes all of them with the same value.
-		optionCardBtns = new NGUIButton[OptionCards.Length];
+		optionCardBtns = new UIButton[OptionCards.Length];
 		for( int i = 0; i < optionCardBtns.Length; ++i )
 		{
-			optionCardBtns[i] = OptionCards[i].gameObject.GetComponent<NGUIButton>();
+			optionCardBtns[i] = OptionCards[i].gameObject.GetComponent<UIButton>();
 		}
 
 		OptionItemScrollViews = new UIScrollView[OptionItems.Length];
@@ -388,7 +388,7 @@ public class PowerupsPanelLogic :BaseWin , I360SDKLayout
 	public GameObject[] OptionItems;
 	private UIScrollView[] OptionItemScrollViews;
 	public UISprite[] OptionCards;
-	private NGUIButton[] optionCardBtns;
+	private UIButton[] optionCardBtns;
 	public GameObject[] OptionNamesLabel;
 	public GameObject[] OptionNamesPic;
 

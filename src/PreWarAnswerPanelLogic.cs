@@ -76,7 +76,7 @@ public class PreWarAnswerPanelLogic : BaseWin {
     public UILabel QuestionLabel;
     public PreWarQuesOptionsLogic[] PreWarQuesOptions;
     IList<UISprite> SpriteLst;
-    IList<NGUIButton> BtnLst;
+    IList<UIButton> BtnLst;
     public Animation QuestionAnim_2;
     void Init()
     {
@@ -94,11 +94,11 @@ public class PreWarAnswerPanelLogic : BaseWin {
         if (SpriteLst == null || SpriteLst.Count == 0)
         {
             SpriteLst = new List<UISprite>();
-            BtnLst = new List<NGUIButton>();
+            BtnLst = new List<UIButton>();
             for (int i = 0; i < optionsObj.Length; i++)
             {
                 SpriteLst.Add(optionsObj[i].GetComponent<UISprite>());
-                BtnLst.Add(optionsObj[i].GetComponent<NGUIButton>());
+                BtnLst.Add(optionsObj[i].GetComponent<UIButton>());
             }
         }
     }

@@ -172,7 +172,7 @@ public class TutorialDialogManager : MonoBehaviour
         dialogObj.transform.localScale = Vector3.one;
 
         UIDialogShow.m_pIns.SetStr(_content.DialogContent, dialogObj.transform.FindChild("Content").GetComponent<UILabel>());
-        NGUIButton _mask = dialogObj.transform.FindChild("Mask").GetComponent<NGUIButton>();
+        UIButton _mask = dialogObj.transform.FindChild("Mask").GetComponent<UIButton>();
         _mask.onClick.Add(new EventDelegate(this, "Invoke_NextAction"));
     }
 

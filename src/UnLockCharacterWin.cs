@@ -97,7 +97,7 @@ public class UnLockCharacterWin : BaseWin,I360SDKLayout {
 
     #region 360
     #region UI
-    public NGUIButton PurchaseBtn4360;
+    public UIButton PurchaseBtn4360;
     public GameObject PurchaseBtn4Common;
     #endregion
     private bool beIn360Mode = false;

@@ -18,7 +18,7 @@ public static partial class Prefabs
             for (int i = 1; i <= Scenes.HeroCount; i++)
                 circles.Add(Scenes.Child(panel, "HeroCircle" + i));
             Scenes.Set(panel.GetComponent<CharacterPanelLogic>(), "HeroCircleLst", circles);
-            panel.GetComponent<CharacterPanelLogic>().FullTxt = Scenes.Child(panel, "FullTxt", typeof(UISprite), typeof(NGUIButton)).GetComponent<UISprite>();
+            panel.GetComponent<CharacterPanelLogic>().FullTxt = Scenes.Child(panel, "FullTxt", typeof(UISprite), typeof(UIButton)).GetComponent<UISprite>();
         });
 
         // The shop: a tab per OptionItem (card, name picture, name label, scrolled list), the
@@ -27,7 +27,7 @@ public static partial class Prefabs
         {
             PowerupsPanelLogic shop = panel.GetComponent<PowerupsPanelLogic>();
             int tabs = Enum.GetValues(typeof(OptionItem)).Length;
-            shop.OptionCards = Components<UISprite>(panel, "OptionCard", tabs, typeof(NGUIButton));
+            shop.OptionCards = Components<UISprite>(panel, "OptionCard", tabs, typeof(UIButton));
             shop.OptionItems = Children(panel, "OptionItem", tabs, typeof(UIScrollView));
             foreach (GameObject item in shop.OptionItems)
                 item.GetComponent<UIScrollView>().verticalScrollBar = Scenes.Child(item, "ScrollBar", typeof(UIProgressBar)).GetComponent<UIProgressBar>();

@@ -7,10 +7,10 @@ public static partial class Prefabs
 {
     static partial void RegisterFramework()
     {
-        Host.RegisterPrefab("Prefabs/StepBtn", () => new GameObject("StepBtn", typeof(UISprite), typeof(NGUIButton)));
+        Host.RegisterPrefab("Prefabs/StepBtn", () => new GameObject("StepBtn", typeof(UISprite), typeof(UIButton)));
 
         // The skip button is a prefab of its own, not a child of the start screen.
-        AddSetup("InitPanel", panel => Scenes.Set(panel.GetComponent<InitPanelLogic>(), "StepBtnPrefab", Load("Prefabs/StepBtn").GetComponent<NGUIButton>()));
+        AddSetup("InitPanel", panel => Scenes.Set(panel.GetComponent<InitPanelLogic>(), "StepBtnPrefab", Load("Prefabs/StepBtn").GetComponent<UIButton>()));
 
         // The settings page carries the switches' handlers of its own.
         AddSetup("OptionsPanel", panel =>

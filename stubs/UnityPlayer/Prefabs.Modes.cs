@@ -45,7 +45,7 @@ public static partial class Prefabs
             // The tabs: gold, silver, copper, each a button whose sprite shows which is chosen.
             logic.TitleSpr = Components<UISprite>(panel, "TitleSpr", 3);
             foreach (UISprite title in logic.TitleSpr)
-                title.gameObject.AddComponent<NGUIButton>();
+                title.gameObject.AddComponent<UIButton>();
             logic.GoldenTxt = Components<UILabel>(panel, "GoldenTxt", 3);
             logic.NeedUseCandyPop = Scenes.Child(panel, "NeedUseCandyPop");
             logic.NeedUseCandyPop.SetActive(false);

@@ -26,10 +26,10 @@ public static partial class Prefabs
         AddSetup("IconSelectPanel", panel =>
         {
             string[] icons = { "Head_Son", "Head_Dad", "Head_Mum", "Head_XiaoMing" };
-            NGUIButton[] buttons = new NGUIButton[icons.Length];
+            UIButton[] buttons = new UIButton[icons.Length];
             for (int i = 0; i < icons.Length; i++)
             {
-                buttons[i] = Scenes.Child(panel, icons[i], typeof(UISprite), typeof(NGUIButton)).GetComponent<NGUIButton>();
+                buttons[i] = Scenes.Child(panel, icons[i], typeof(UISprite), typeof(UIButton)).GetComponent<UIButton>();
                 buttons[i].normalSprite = icons[i];
             }
             Scenes.Set(panel.GetComponent<IconSelectPanel>(), "iconBtns", buttons);

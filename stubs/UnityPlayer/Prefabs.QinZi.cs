@@ -49,7 +49,7 @@ public static partial class Prefabs
         AddSetup("PreAnswerPanel", panel =>
         {
             PreWarAnswerPanelLogic answer = panel.GetComponent<PreWarAnswerPanelLogic>();
-            answer.PreWarQuesOptions = Components<PreWarQuesOptionsLogic>(panel, "Option", 4, typeof(UISprite), typeof(NGUIButton));
+            answer.PreWarQuesOptions = Components<PreWarQuesOptionsLogic>(panel, "Option", 4, typeof(UISprite), typeof(UIButton));
             for (int i = 0; i < 4; i++)
                 answer.PreWarQuesOptions[i].ThisOption = (FourOptions)(i + 1);
             answer.FourRight = QinZiMarks(panel, "Right", 4);

@@ -30,7 +30,7 @@ public static partial class Prefabs
             LanternShopPanelLogic shop = panel.GetComponent<LanternShopPanelLogic>();
             int tabs = Enum.GetValues(typeof(LanTernOptionItems)).Length;
             shop.OptionItems = Children(panel, "OptionItem", tabs, typeof(UIScrollView));
-            shop.OptionCards = Components<UISprite>(panel, "OptionCard", tabs, typeof(NGUIButton));
+            shop.OptionCards = Components<UISprite>(panel, "OptionCard", tabs, typeof(UIButton));
             shop.OptionNamesLabel = Children(panel, "OptionNameLabel", tabs);
             shop.OptionNamesPic = Children(panel, "OptionNamePic", tabs);
             GameObject clothes = Scenes.Child(shop.OptionItems[(int)LanTernOptionItems.NewClothes], "ClothesGrid", typeof(UIGrid));

@@ -76,7 +76,7 @@ public static partial class Prefabs
             {
                 GameObject dialog = new GameObject(name, typeof(Animation));
                 Scenes.Child(dialog, "Content", typeof(UILabel));
-                Scenes.Child(dialog, "Mask", typeof(UISprite), typeof(NGUIButton));
+                Scenes.Child(dialog, "Mask", typeof(UISprite), typeof(UIButton));
                 return dialog;
             });
         }

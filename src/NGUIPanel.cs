@@ -1,6 +1,0 @@
-/// <summary>
-/// The game's panel: NGUI's UIPanel under the name the panels use.
-/// </summary>
-public class NGUIPanel : UIPanel
-{
-}

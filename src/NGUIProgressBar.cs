@@ -1,6 +1,0 @@
-/// <summary>
-/// The game's progress bar: NGUI's UIProgressBar under the name the panels use.
-/// </summary>
-public class NGUIProgressBar : UIProgressBar
-{
-}
