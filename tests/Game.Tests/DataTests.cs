@@ -21,7 +21,7 @@ public class DataTests
         return GameRunningData.m_pIns.LoadedHeroInfoMap[heroType].RoleRunningInfoObj;
     }
 
-    #region 45 new-player package
+    #region New-player package
     [Fact]
     public void NewPlayerPackageGivesFiveThousandGoldKeptOverARestart() => Sandbox.Run(typeof(DataTests), nameof(NewPlayerPackage));
 
@@ -46,7 +46,7 @@ public class DataTests
     }
     #endregion
 
-    #region 20 upgrade a hero
+    #region Upgrade a hero
     [Fact]
     public void UpgradingAHeroSpendsGoldAndRaisesItsLevelKeptOverARestart() => Sandbox.Run(typeof(DataTests), nameof(UpgradeHero));
 
@@ -109,7 +109,7 @@ public class DataTests
     }
     #endregion
 
-    #region 19 browse heroes, full-level preview
+    #region Browse heroes, full-level preview
     [Fact]
     public void BrowsingShowsEachHeroAndOnlyOwnedOnesArePlayed() => Sandbox.Run(typeof(DataTests), nameof(BrowseHeroes));
 
@@ -149,7 +149,7 @@ public class DataTests
     }
     #endregion
 
-    #region 22 upgrade a power-up
+    #region Upgrade a power-up
     [Fact]
     public void UpgradingAPowerUpSpendsGoldAndRaisesItsLevelKeptOverARestart() => Sandbox.Run(typeof(DataTests), nameof(UpgradePowerUp));
 
@@ -216,7 +216,7 @@ public class DataTests
     }
     #endregion
 
-    #region 23 exchange gems for coins
+    #region Exchange gems for coins
     [Fact]
     public void ExchangingGemsGivesTheTiersCoins() => Sandbox.Run(typeof(DataTests), nameof(ExchangeGems));
 
@@ -248,7 +248,7 @@ public class DataTests
     }
     #endregion
 
-    #region 24 unlock a hero with candy or coins
+    #region Unlock a hero with candy or coins
     /// <summary>From the character panel to a hero, then START: a hero not owned opens its unlock window.</summary>
     static void StartWith(int heroType)
     {
@@ -346,7 +346,7 @@ public class DataTests
     }
     #endregion
 
-    #region 11 pre-run boosts
+    #region Pre-run boosts
     [Fact]
     public void PreRunBoostsAreBoughtWithGoldWhileItLasts() => Sandbox.Run(typeof(DataTests), nameof(BuyBoosts));
 
@@ -381,7 +381,7 @@ public class DataTests
     }
     #endregion
 
-    #region 25 unlock a hero with chips
+    #region Unlock a hero with chips
     [Fact]
     public void ARunEndUnlocksEachHeroWhoseChipsAreAllCollected() => Sandbox.Run(typeof(DataTests), nameof(UnlockWithChips));
 
@@ -413,7 +413,7 @@ public class DataTests
     }
     #endregion
 
-    #region 9 record totals
+    #region Record totals
     [Fact]
     public void TheRecordsShowTheTotalsAndBestOfTheRunsOverARestart() => Sandbox.Run(typeof(DataTests), nameof(RecordTotals));
 

@@ -74,7 +74,7 @@ public class OnlineTests
     }
     #endregion
 
-    #region Server switches and the update prompt (jobs 41, 6)
+    #region Server switches and the update prompt
     [Fact]
     public void TheChannelsSwitchesFromTheServerAreApplied() => Sandbox.Run(typeof(OnlineTests), nameof(ServerSwitches));
 
@@ -142,7 +142,7 @@ public class OnlineTests
     }
     #endregion
 
-    #region Daily login (job 42)
+    #region Daily login
     [Fact]
     public void DailyLoginGoesByTheServersDate() => Sandbox.Run(typeof(OnlineTests), nameof(DailyLoginByServerTime));
 
@@ -180,7 +180,7 @@ public class OnlineTests
     }
     #endregion
 
-    #region Limited-time multipliers and the activity center (jobs 29, 39)
+    #region Limited-time multipliers and the activity center
     [Fact]
     public void TheActivityScheduleDoublesTheRunsCoins() => Sandbox.Run(typeof(OnlineTests), nameof(ActivityMultiplier));
 
@@ -241,7 +241,7 @@ public class OnlineTests
     }
     #endregion
 
-    #region Mail (job 38)
+    #region Mail
     [Fact]
     public void MailIsListedReadCollectedAndDeleted() => Sandbox.Run(typeof(OnlineTests), nameof(MailRoundTrip));
 
@@ -332,7 +332,7 @@ public class OnlineTests
     }
     #endregion
 
-    #region The local ladder (job 34)
+    #region The local ladder
     [Fact]
     public void ARunThatPassesLadderRivalsOpensTheLadderAndPaysTheirAwards() => Sandbox.Run(typeof(OnlineTests), nameof(LadderRise));
 
@@ -386,7 +386,7 @@ public class OnlineTests
     }
     #endregion
 
-    #region The grand prix (job 35)
+    #region The grand prix
     [Fact]
     public void TheGrandPrixListOpensAfterSigningUp() => Sandbox.Run(typeof(OnlineTests), nameof(GrandPrixSignUp));
 
@@ -439,7 +439,7 @@ public class OnlineTests
     }
     #endregion
 
-    #region Gift codes (job 40)
+    #region Gift codes
     [Fact]
     public void AGiftCodeIsRedeemed() => Sandbox.Run(typeof(OnlineTests), nameof(GiftRedeemed));
 

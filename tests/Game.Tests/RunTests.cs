@@ -104,7 +104,7 @@ public class RunTests
     }
     #endregion
 
-    #region 10 pick a hero and start a run
+    #region Pick a hero and start a run
     [Fact]
     public void PickAHeroAndStartARun() => Sandbox.Run(typeof(RunTests), nameof(StartARun));
 
@@ -128,7 +128,7 @@ public class RunTests
     }
     #endregion
 
-    #region 12 move, jump, drop, turn, attack
+    #region Move, jump, drop, turn, attack
     [Fact]
     public void TheRunnerChangesLaneJumpsDropsTurnsAndAttacks() => Sandbox.Run(typeof(RunTests), nameof(Commands));
 
@@ -182,7 +182,7 @@ public class RunTests
     }
     #endregion
 
-    #region 13 collisions: coins, obstacles, tricks, numbers, fruit, chips, animals
+    #region Collisions: coins, obstacles, tricks, numbers, fruit, chips, animals
     [Fact]
     public void CoinsAreCountedObstaclesHurtAndTricksBounceSpeedUpAndSlowDown() => Sandbox.Run(typeof(RunTests), nameof(Collisions));
 
@@ -258,7 +258,7 @@ public class RunTests
     }
     #endregion
 
-    #region 14 in-run items and their mini shop
+    #region In-run items and their mini shop
     [Fact]
     public void AnItemWithNoneLeftIsBoughtWithGemsInTheMiniShopAndUsed() => Sandbox.Run(typeof(RunTests), nameof(Items));
 
@@ -330,7 +330,7 @@ public class RunTests
     }
     #endregion
 
-    #region 18 pause, go back to the run or quit it
+    #region Pause, go back to the run or quit it
     [Fact]
     public void TheBackKeyPausesTheRunWhichGoesOnAfterTheCountdownOrIsQuit() => Sandbox.Run(typeof(RunTests), nameof(Pause));
 
@@ -362,7 +362,7 @@ public class RunTests
     }
     #endregion
 
-    #region 15-17 death, the free revive, the finish panel, restart
+    #region Death, the free revive, the finish panel, restart
     [Fact]
     public void TheFirstDeathRevivesFreeTheNextEndsOnTheFinishPanelWithRewardsSavedAndARestart() => Sandbox.Run(typeof(RunTests), nameof(Death));
 
@@ -433,7 +433,7 @@ public class RunTests
     }
     #endregion
 
-    #region 16 a VIP's free revive
+    #region A VIP's free revive
     [Fact]
     public void BecomingAVipAtTheReviveOfferRevivesForFreeOnce() => Sandbox.Run(typeof(RunTests), nameof(VipRevive));
 

@@ -36,7 +36,7 @@ public class SuitTests
     }
     #endregion
 
-    #region Suits: buy, preview, switch (job 26)
+    #region Suits: buy, preview, switch
     [Fact]
     public void BuyingASuitWithGemsDressesTheHeroAndTheSuitsSwitch() => Sandbox.Run(typeof(SuitTests), nameof(BuySuit));
 
@@ -180,7 +180,7 @@ public class SuitTests
     }
     #endregion
 
-    #region Suit skills in a run (job 26)
+    #region Suit skills in a run
     [Fact]
     public void TheMothersSuitRevivesOnceARun() => Sandbox.Run(typeof(SuitTests), nameof(ReviveOnce));
 
@@ -240,7 +240,7 @@ public class SuitTests
     }
     #endregion
 
-    #region Lantern shop (job 44)
+    #region Lantern shop
     [Fact]
     public void LanternsBuyASuitAndAOneTimeGiftThatStaysTaken() => Sandbox.Run(typeof(SuitTests), nameof(LanternShop));
 
@@ -309,7 +309,7 @@ public class SuitTests
     }
     #endregion
 
-    #region Daily sign-in (job 42)
+    #region Daily sign-in
     [Fact]
     public void SigningInGivesTheDaysAwardAndTheThirdSignInOpensAChest() => Sandbox.Run(typeof(SuitTests), nameof(ThreeDays));
 
