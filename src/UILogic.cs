@@ -419,8 +419,9 @@ public class UILogic : MonoBehaviour
     /// </summary>
     public void BringLastPanelIn()
     {
-        // Back during play opens the pause panel on top of MAIN_PANEL without popping history; it
-        // is skipped until the run has really started, and during the boss intro, the lottery or a
+        // Back during play opens the pause panel on top of MAIN_PANEL, and the pop at the end
+        // brings in PAUSE_PANEL, which the pre-run panel and the pause panel's resume push; it is
+        // skipped until the run has really started, and during the boss intro, the lottery or a
         // tutorial.
         if (CurPanelName == PANEL_NAME.MAIN_PANEL)
         {
