@@ -406,14 +406,14 @@ public class ChestMonsterLogic : MonoBehaviour
             }
 
             // Stops once the remainder is used up or all six spots are filled.
-            while (remainderNum != 0 && randomPosIndex < 6)
+            while (remainderNum != 0 && randomPosIndex < frameCount)
             {
                 List<StudyItemType> keyLst = new List<StudyItemType>( CurCollectionInfo.CollectionMap.Keys);
                 for (int i = 0; i < CurCollectionInfo.CollectionMap.Count; i++)
                 {
                     // This check happens before Instantiate, so no object is spawned when it
                     // breaks.
-                    if( randomPosIndex >= 6)
+                    if( randomPosIndex >= frameCount)
                     {
                         break;
                     }
@@ -436,7 +436,7 @@ public class ChestMonsterLogic : MonoBehaviour
             List<StudyItemType> keyLst = new List<StudyItemType>(CurCollectionInfo.CollectionMap.Keys);
             for (int i = 0; i < CurCollectionInfo.CollectionMap.Count; i++)
             {
-                if (randomPosIndex >= 6)
+                if (randomPosIndex >= frameCount)
                 {
                     break;
                 }
