@@ -205,7 +205,7 @@ public static class ExMethod
         {
             if (!MainPanelLogic.m_pIns.buyItem)
             {
-                PopPackageLogic.m_pIns.ShowNeedMoreCoinCandy(_currencyInfoArr.CurrencyType, (int)(_currencyInfoArr.CurrencyValue - CurrencyInfoMap[_currencyInfoArr.CurrencyType].CurrencyValue));
+                PopPackageLogic.m_pIns.ShowNeedMoreCoinCandy(_currencyInfoArr.CurrencyType, _currencyInfoArr.CurrencyValue - CurrencyInfoMap[_currencyInfoArr.CurrencyType].CurrencyValue);
             }
 
             return false;
