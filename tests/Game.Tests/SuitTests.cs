@@ -24,6 +24,17 @@ public class SuitTests
         return mount.childCount > 0 && mount.GetChild(0).gameObject.activeSelf;
     }
 
+    /// <summary>A player past the tutorial, with 30 gems and the given coins, looking at XiaoMing on the character panel.</summary>
+    static void ShowXiaoMing(int _gold)
+    {
+        Play.StartWithoutTutorial();
+        GameRunningData.m_pIns.UpdateGem(30);
+        GameRunningData.m_pIns.UpdateGold(_gold);
+        Play.OpenCharacterPanel();
+        for (int i = 0; i < 4; i++)
+            Play.Send("/UI Root/CharacterPanel", "Invoke_NextPresentShowRole");
+    }
+
     const string Preview = "/UI Root/SuitPreviewLogic";
     const string Shop = "/UI Root/LanternShopPanel";
     const string Daily = "/UI Root/DailyLogPanel";
@@ -133,12 +144,7 @@ public class SuitTests
 
     static void CoinSuit()
     {
-        Play.StartWithoutTutorial();
-        GameRunningData.m_pIns.UpdateGem(30);
-        GameRunningData.m_pIns.UpdateGold(50000);
-        Play.OpenCharacterPanel();
-        for (int i = 0; i < 4; i++)
-            Play.Send("/UI Root/CharacterPanel", "Invoke_NextPresentShowRole");
+        ShowXiaoMing(50000);
         Play.Send(Preview, "Invoke_ChangeSuitBtn");
         Play.Send("/UI Root/SuitCharacterPanel", "Invoke_CharacterPanelBuySuitBtn");
         // 56000 coins short: 200 gems would buy 98000, and 170 gems more come in the 30 yuan pack (Item23).
@@ -163,12 +169,7 @@ public class SuitTests
 
     static void CoinRole()
     {
-        Play.StartWithoutTutorial();
-        GameRunningData.m_pIns.UpdateGem(30);
-        GameRunningData.m_pIns.UpdateGold(10000);
-        Play.OpenCharacterPanel();
-        for (int i = 0; i < 4; i++)
-            Play.Send("/UI Root/CharacterPanel", "Invoke_NextPresentShowRole");
+        ShowXiaoMing(10000);
         Play.Send("/UI Root/CharacterPanel", "Invoke_StartGame");
         Play.Send("/UI Root/PopPackage/UnlockNewRoleTip(Clone)", "Invoke_BuyNewRoleNotEnough");
         // 35000 coins short: 120 gems buy 55000, so 90 gems more come in the 15 yuan pack (Item10).
