@@ -58,11 +58,6 @@ public class ConditionController : MonoBehaviour
 
         visCamera.fieldOfView = 70;
         visCamera.transform.localEulerAngles = new Vector3(0, 0, 0);
-
-        for (int i = 0; i < SeaEffect.Length; i++ )
-        {
-            SeaEffect[i].SetActive(false);
-        }
     }
 
     /// <summary>
@@ -85,10 +80,6 @@ public class ConditionController : MonoBehaviour
         //* 将画质设置为传送门 *//
         CameraFocus.m_pIns.ChangePortalQua();
 
-        for (int i = 0; i < SeaEffect.Length; i++)
-        {
-            SeaEffect[i].SetActive(false);
-        }
         visCamera.fieldOfView = 65;
         visCamera.transform.localEulerAngles = new Vector3(0, 0, 0);
     }
@@ -102,10 +93,6 @@ public class ConditionController : MonoBehaviour
         
         //* 设置雾颜色 *//
         RenderSettings.fogColor = new Color(141.0f / 255, 1.0f, 137.0f / 255);
-        for (int i = 0; i < SeaEffect.Length; i++)
-        {
-            SeaEffect[i].SetActive(false);
-        }
         //* 设置雾起始值 *//
         RenderSettings.fogStartDistance = 40;
         //* 设置天空盒子 *//
@@ -172,10 +159,6 @@ public class ConditionController : MonoBehaviour
 
         //* 设置雾颜色 *//
         RenderSettings.fogColor = new Color(255.0f / 255, 255.0f / 255, 255.0f / 255);
-        for (int i = 0; i < SeaEffect.Length; i++)
-        {
-            SeaEffect[i].SetActive(false);
-        }
         //* 设置雾起始值 *//
         RenderSettings.fogStartDistance = 40;
         //* 设置天空盒子 *//
@@ -197,6 +180,11 @@ public class ConditionController : MonoBehaviour
         if (m_pWaterRoot != null)
         {
             m_pWaterRoot.SetActive(false);
+        }
+        // The underwater effects go with the water.
+        for (int i = 0; i < SeaEffect.Length; i++)
+        {
+            SeaEffect[i].SetActive(false);
         }
     }
 
