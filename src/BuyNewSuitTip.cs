@@ -59,23 +59,19 @@ public class BuyNewSuitTip : MonoBehaviour
         ExMethod.SetText(this.CandyNum, tNeedCandy);
         // From here tNeedCandy holds the shortfall, i.e. price minus balance, not the price.
         tNeedCandy = (int)(tNeedCandy - _currencyInfoMap[currencyType].CurrencyValue);
+        tbuyCandyNum = 0;
+        tbuyCandyMoney = 0;
         if (ExMethod.IsCurrencyEnoughNoPop(_currencyInfoMap, _suitInfo.CurrencyNeed))
         {
             this.BuySuitCandyNotEnoughObj.SetActive(false);
             this.BuySuitCandyEnoughObj.SetActive(true);
             this.BuySuitCandyEnoughCancelObj.SetActive(true);
-
-            tbuyCandyNum = 0;
-            tbuyCandyMoney = 0;
         }
         else
         {
             this.BuySuitCandyNotEnoughObj.SetActive(true);
             this.BuySuitCandyEnoughObj.SetActive(false);
             this.BuySuitCandyEnoughCancelObj.SetActive(false);
-
-            tbuyCandyNum = 0;
-            tbuyCandyMoney = 0;
 
             if (currencyType == CURRENCY_TYPE.GEM)
             {
