@@ -120,8 +120,8 @@ public class ChestMonsterControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Order matters: jump check sets verticalSpeed before the move, gravity is applied only after
-    /// a move with no contact, and lane correction runs last.
+    /// Order matters: the ground clamp runs before the jump check, which sets verticalSpeed before
+    /// the move, gravity is applied only after a move with no contact, and lane correction runs last.
     /// </summary>
     public void CallUpdate()
     {
@@ -144,12 +144,12 @@ public class ChestMonsterControl : MonoBehaviour
             controller.center = curChestMonsterManager.CurChestMonsterLogic.Root.localPosition;
         }
 
-        jumpLogic();
-
         if (transform.position.y < 0.5f)
         {
             verticalSpeed = 0f; // 设为0可以让人物一直贴着地面，如果设为负数，会导致人物始终下压，而检测不到碰撞
         }
+
+        jumpLogic();
         Vector3 moveVector = moveDirection * RunSpeed * SpeedManager.m_pIns.speed + new Vector3(0, verticalSpeed, 0);
         // Scale by frame time after combining so both forward and vertical speed are per second.
         moveVector *= Time.deltaTime;
