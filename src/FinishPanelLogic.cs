@@ -753,8 +753,6 @@ public class FinishPanelLogic : BaseWin
             return;
         }
 
-        UpdateData();
-
         firstPlayGame = false;
         newHisRecord = false;
         NewRecord.SetActive(false);
@@ -779,6 +777,8 @@ public class FinishPanelLogic : BaseWin
             firstPlayGame = true;
             RankPanelLogic.m_pIns.UpdatePlayerScore();
         }
+
+        UpdateData();
 
         if (Singleton<PrixLogic>.Instance.IsInRankModel)
         {

@@ -399,6 +399,9 @@ public class RunTests
         Assert.Equal(Stats.Score.ToString(), Play.Label("/UI Root/FinishPanel/TotalScoreText"));
         Assert.Equal(((int)Stats.Length).ToString(), Play.Label("/UI Root/FinishPanel/DistanceText"));
         Assert.Equal("历史最高分" + Stats.Score, Play.Label("/UI Root/FinishPanel/text_highRecord"));
+        // The first run of the install is the best so far: its banner shows.
+        Assert.Equal("Text_The highest", GameObject.Find("/UI Root/FinishPanel/pic_theResults").GetComponent<UISprite>().spriteName);
+        Assert.True(FinishPanelLogic.m_pIns.newHisRecord);
         Assert.Equal(gold + Stats.Gold, LocalInfoLogic.m_pIns.GetInt("GOLD"));
 
         // Restart: a new run from the finish panel, waiting for the first tap.
