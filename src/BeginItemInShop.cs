@@ -14,9 +14,9 @@ public class BeginItemInShop : ItemInShopBase
 	
 	public virtual void Invoke_BuyBeginItem()
 	{
-		// Currency is spent before GetItem runs; if GetItem returns false, only a max-count error
-		// is logged.
-		if(couldBuyIPItem(CurItemType) && !ItemClassManager.m_pIns.GetItem(CurItemType))
+		// A count at its maximum is refused before the currency is spent, as GetItem would refuse it.
+		if(ItemClassManager.m_pIns.GetItemSurplusNumber(CurItemType) >= ItemClassManager.ItemConfig.MAX_COUNT
+			|| couldBuyIPItem(CurItemType) && !ItemClassManager.m_pIns.GetItem(CurItemType))
 			MyDebug.LogError("Item count has been Max!!");
 	}
 }

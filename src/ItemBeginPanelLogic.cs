@@ -122,12 +122,18 @@ public class ItemBeginPanelLogic : BaseWin
     }
 
     /// <summary>
-    /// Spends the currency as soon as the check passes, so the caller's GetItem result doesn't
-    /// refund it.
+    /// Spends the currency as soon as the check passes; a count that the caller's GetItem would
+    /// refuse at its maximum is refused first, so nothing is spent for it.
     /// </summary>
     private bool couldBuyIBItem(int _itemType, int _itemNum = 1)
     {
         CurrencyTypeValuePair[] _currencyNeed4Purchase = ItemClassManager.m_pIns.GetCurrencyNeed4Purchase(_itemType, _itemNum);
+
+        if (ItemClassManager.m_pIns.GetItemSurplusNumber(_itemType) + _itemNum > ItemClassManager.ItemConfig.MAX_COUNT)
+        {
+            MyDebug.LogError("Item count has been Max!!");
+            return false;
+        }
 
         if (!GameRunningData.m_pIns.CurrencyInfoMap.IsCurrencyEnough(_currencyNeed4Purchase))
         {

@@ -367,6 +367,14 @@ public class DataTests
         // 2000 + 1500 spent; 100 left does not pay the 1000 of more HP.
         Assert.Equal(0, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBMoreHP));
         Assert.Equal(100, Play.Gold);
+        // At the most a player may hold, more HP is refused before its gold is spent, by the
+        // panel's button and by the item's own.
+        ItemClassManager.m_pIns.GetItem(ItemType.IBMoreHP, ItemClassManager.ItemConfig.MAX_COUNT, false);
+        GameRunningData.m_pIns.UpdateGold(1000);
+        Play.Send("/UI Root/ItemBeginPanel", "Invoke_BuyIBMoreHP", 0);
+        Play.Send("/UI Root/ItemBeginPanel/IBMoreHPInShop", "Invoke_BuyBeginItem", 0);
+        Assert.Equal(ItemClassManager.ItemConfig.MAX_COUNT, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBMoreHP));
+        Assert.Equal(1100, Play.Gold);
         Assert.Empty(Host.Exceptions);
         Play.Restart(typeof(DataTests), nameof(BuyBoostsRestarted));
     }
@@ -376,7 +384,7 @@ public class DataTests
         Play.StartGame(prefsPath);
         Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBPlane));
         Assert.Equal(1, ItemClassManager.m_pIns.GetItemSurplusNumber(ItemType.IBDash));
-        Assert.Equal(100, Play.Gold);
+        Assert.Equal(1100, Play.Gold);
         Assert.Empty(Host.Exceptions);
     }
     #endregion
