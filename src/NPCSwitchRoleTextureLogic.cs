@@ -310,6 +310,7 @@ public class NPCSwitchRoleTextureLogic {
 		}
 
 		int curIndex = 0;
+		int colorIndex = 0;
 		
 		for (int i = 0; i < _renderLst.Count; i++) {
 			
@@ -326,9 +327,8 @@ public class NPCSwitchRoleTextureLogic {
 				tRender.materials[t].shader = ShaderBackLst[curIndex];
 
                 if (tRender.materials[t].HasProperty("_Color")) {
-                    // Colors are read with the shared index, which lines up with the save order
-                    // only while every material has _Color.
-                    tRender.materials[t].color = ColorBackLst [curIndex];
+                    // Colors were saved only for materials with _Color, so they keep their own index.
+                    tRender.materials[t].color = ColorBackLst [colorIndex++];
                 }
 				
 				curIndex++;
